@@ -1,0 +1,38 @@
+using System;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Norbeza.Core.Components.Models.Cloud.Abstract;
+using Norbeza.Core.Components.Models.Cloud.Concrete;
+using Norbeza.Infrastructure.Serializers;
+
+namespace Norbeza.Core.Components.Converters.Cloud
+{
+    /// <summary>
+    /// Read-only converter that maps the document info interface to CloudDocumentInfo and fills it
+    /// from JSON.
+    /// </summary>
+    public class CloudDocumentInfoJsonConverter : JsonConverter<ICloudDocumentInfo>, IJsonConverter
+    {
+        public override void WriteJson(JsonWriter writer, ICloudDocumentInfo value, JsonSerializer serializer)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override ICloudDocumentInfo ReadJson(JsonReader reader, Type objectType, ICloudDocumentInfo existingValue, bool hasExistingValue, JsonSerializer serializer)
+        {
+            if (reader.TokenType == JsonToken.Null)
+            {
+                return null;
+            }
+            // Buffered so Populate can fill the concrete instance with the serializer's settings.
+            var jObject = JObject.Load(reader);
+            var target = new CloudDocumentInfo();
+            serializer.Populate(jObject.CreateReader(), target);
+            return target;
+        }
+
+        public override bool CanWrite => false;
+
+        public JsonConverterType Type => JsonConverterType.Read;
+    }
+}

@@ -1,0 +1,12 @@
+namespace Norbeza.Core.Components.Enums
+{
+    /// <summary>
+    /// Horizontal compression applied to the font.
+    /// </summary>
+    public enum FontWidth
+    {
+        Standard = 0,
+        Narrow = 1,
+        SemiNarrow = 2
+    }
+}

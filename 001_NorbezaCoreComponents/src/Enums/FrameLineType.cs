@@ -1,0 +1,11 @@
+namespace Norbeza.Core.Components.Enums
+{
+    /// <summary>
+    /// Cell side border style, with either no line or a solid line.
+    /// </summary>
+    public enum FrameLineType
+    {
+        None = 0,
+        Solid = 1
+    }
+}

@@ -1,0 +1,15 @@
+namespace Norbeza.Core.Components.Enums
+{
+
+	/// <summary>
+	/// Conversion goes through ConverterEnum; changing these numbers would misread right borders in
+	/// saved documents.
+	/// </summary>
+	[System.ComponentModel.TypeConverter(typeof(Serializers.Conversion.ConverterEnum))]
+	public enum FrameRight
+	{
+		None = 0
+		,	Solid = 1
+		,
+	}
+}

@@ -1,0 +1,14 @@
+namespace Norbeza.Core.Components.Enums
+{
+
+	[System.ComponentModel.TypeConverter(typeof(Serializers.Conversion.ConverterEnum))]
+	public enum FrameTop
+	{
+		/// <summary>
+		/// None = 0 is the default for an unset field, so an unset top draws no border.
+		/// </summary>
+		None = 0
+		,	Solid = 1
+		,
+	}
+}

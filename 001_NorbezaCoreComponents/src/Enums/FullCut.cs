@@ -1,0 +1,11 @@
+namespace Norbeza.Core.Components.Enums
+{
+    /// <summary>
+    /// Whether the full cut happens only at the end or after each set.
+    /// </summary>
+    public enum FullCut
+    {
+        EndOnly = 0,
+        EachSet = 1
+    }
+}

@@ -1,0 +1,12 @@
+namespace Norbeza.Core.Components.Enums
+{
+    /// <summary>
+    /// Vertical alignment, where zero means Center and not Top.
+    /// </summary>
+    public enum VAlignment
+    {
+        Center = 0,
+        Top = 1,
+        Bottom = 2
+    }
+}

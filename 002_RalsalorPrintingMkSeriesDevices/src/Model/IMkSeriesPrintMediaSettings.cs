@@ -1,0 +1,20 @@
+using Ralsalor.Common.Models;
+using Ralsalor.Printing.GridReliant.Thermo.Model;
+
+namespace Ralsalor.Printing.MkSeriesDevices.Model
+{
+    /// <summary>
+    /// Media settings read when laying out a print, including rotation and how the back side is
+    /// handled.
+    /// </summary>
+    public interface IMkSeriesPrintMediaSettings : IPrintMediaSettings, IMediaSettings
+    {
+        int LayoutRotationAngle { get; }
+
+        bool DuplicateFrontOnBackSide { get; }
+
+        bool RotateBackSide { get; }
+
+        int FrontSideVerticalOffset { get; }
+    }
+}

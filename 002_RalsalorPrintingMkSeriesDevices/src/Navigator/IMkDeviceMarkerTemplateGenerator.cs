@@ -1,0 +1,17 @@
+using Ralsalor.Domain.Entities.AppSettings;
+
+namespace Ralsalor.Printing.MkSeriesDevices.Navigator
+{
+    /// <summary>
+    /// Produces a marker template as a string.
+    /// </summary>
+    public interface IMkDeviceMarkerTemplateGenerator
+    {
+        string CreateDefaultTemplate(int rows, int cols, int mediaId, int deviceId, bool doubleSide);
+        /// <summary>
+        /// Import takes separate front and back row counts, plus the full media object instead of a
+        /// media id.
+        /// </summary>
+        string CreateImportTemplate(int rows, int backRows, IMedia media, int deviceId, bool doubleSide);
+    }
+}

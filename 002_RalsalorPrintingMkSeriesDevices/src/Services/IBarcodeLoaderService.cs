@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using System.Drawing;
+using Ralsalor.Core.MarkerComponents;
+using Ralsalor.Printing.MkSeriesDevices.Navigator;
+
+namespace Ralsalor.Printing.MkSeriesDevices.Services
+{
+    /// <summary>
+    /// Stores the edited barcode settings into the cell at the given grid position.
+    /// </summary>
+    public interface IBarcodeLoaderService
+    {
+        /// <summary>
+        /// The maxSizes value caps the barcode size, and orientation sets its rotation in the cell.
+        /// </summary>
+        void SetBarcodeParameters(
+            IList<IComponentSettings> componentSettings,
+            decimal mediaHeight, 
+            Size maxSizes, 
+            Orientation orientation,
+            GridPosition gridPosition,
+            IBarcodeSettings currentSettings);
+    }
+}

@@ -1,0 +1,38 @@
+using System.Linq;
+using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+using Ralsalor.Core.Attached;
+using Ralsalor.Core.Controller;
+using Ralsalor.Core.MarkerComponents;
+using Ralsalor.Core.Services.MediaChangeServices;
+using Ralsalor.Domain.Entities.AppSettings;
+
+namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangePrimers
+{
+    /// <summary>
+    /// Primer for media whose dimension is an IPctMediaDimension; it records only the front grid
+    /// layout.
+    /// </summary>
+    public class PctMediaChangePrimer : MediaChangePrimerBase, IMediaChangePrimer
+    {
+        public bool IsSupported(IMediaDimension dimension)
+        {
+            return dimension is IPctMediaDimension;
+        }
+
+        public MediaChangerInfo GarnerInfo(IMarkerController controller, IMedia source, IMedia target, int deviceId)
+        {
+            var info = new MediaChangerInfo();
+            var _components = controller.ViewModel.GetComponentsSettings();
+            // SingleOrDefault throws if the settings hold more than one frame; with none, an empty
+            // info is returned.
+            var _frm = _components.OfType<IFrameSettings>().SingleOrDefault();
+            if (_frm == null)
+            {
+                return info;
+            }
+            // Back is never filled here, even when the frame has two sides.
+            info.Front = GetSourceFrameInfo(MarkerArea.Front, _frm.Rows, _frm.Columns, _components.Front().ToList());
+            return info;
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using Ralsalor.Domain.Entities.AppSettings;
+using Ralsalor.Printing.MkSeriesDevices.Commands.MediaPrintCommands;
+using Ralsalor.Printing.MkSeriesDevices.Builders;
+using Ralsalor.Printing.GridReliant.Commands.MediaPrintCommands;
+using Ralsalor.Core.Utils;
+using Ralsalor.Printing.GridReliant.Thermo.Services;
+using Ralsalor.Core.Services;
+
+namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaPrintCommandServices
+{
+    /// <summary>
+    /// Command service for IWmLadderMediaDimension media; the base class does the work and needs
+    /// only the sector count from here.
+    /// </summary>
+    public class WmLadderMediaPrintCommandService : LadderMediaPrintCommandServiceBase<IWmLadderMediaDimension>, IMediaPrintCommandService
+    {
+        public WmLadderMediaPrintCommandService(IPrinterNativeCommandsService printerNativeCommandsService) : base(printerNativeCommandsService)
+        {
+        }
+
+        /// <summary>
+        /// A null dimension fails the type test, so this returns false rather than throwing.
+        /// </summary>
+        public bool IsSupported(IMediaDimension mediaDimension)
+        {
+            return mediaDimension is IWmLadderMediaDimension;
+        }
+
+        protected override int GetSectorsCount(IWmLadderMediaDimension dimension)
+        {
+            return dimension.MarkerBlockSectorsCount;
+        }
+    }
+
+    public class WmLadderPrinterCommandBuilder : LadderPrinterCommandBuilderBase<IWmLadderMediaDimension>, IPrinterCommandBuilder
+    {
+        public WmLadderPrinterCommandBuilder(IMkPrintingTemplateService printingTemplateService, IPrinterNativeCommandsService printerNativeCommandsService, IMarkerListComposer[] markerListComposers) : base(printingTemplateService, printerNativeCommandsService, markerListComposers)
+        {
+        }
+
+        /// <summary>
+        /// Both checks must pass. The media type is tested first, so the printer check runs only
+        /// for matching media.
+        /// </summary>
+        public bool IsSupported(IMediaDimension mediaDimension, int printerId)
+        {
+            return mediaDimension is IWmLadderMediaDimension && IsPrinterSupported(printerId);
+        }
+
+        /// <summary>
+        /// The sector count is read straight from the dimension, with no default or range check
+        /// here.
+        /// </summary>
+        protected override int GetSectorsCount(IWmLadderMediaDimension dimension)
+        {
+            return dimension.MarkerBlockSectorsCount;
+        }
+    }
+}

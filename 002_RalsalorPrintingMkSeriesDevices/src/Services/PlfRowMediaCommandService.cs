@@ -1,0 +1,3 @@
+namespace Ralsalor.Printing.MkSeriesDevices.Services
+{
+}

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using Ralsalor.Core.MarkerComponents;
+using Ralsalor.Core.ViewModels;
+using Ralsalor.Core.ViewModels.MarkerComponents;
+using System.Linq;
+
+namespace Ralsalor.Printing.MkSeriesDevices.Validators
+{
+	/// <summary>
+	/// Reports one ImageWidthTooBig entry if any visible image is wider than its cell.
+	/// </summary>
+	public class MkImageWidthValidator : MkValidatorBase
+	{
+		public override IList<IValidationInfo> Validate(IMarkerViewModel markerViewModel, int printerId)
+		{
+			var ret = new List<IValidationInfo>();
+			var components = markerViewModel.ComponentsViewModel.OfType<IImageComponentViewModel>();
+			var brokenComponent = components.FirstOrDefault(x => GetBrokenComponent(x, markerViewModel));
+
+			if (brokenComponent != null)
+			{
+				ret.Add(MkValidationInfo.ImageWidthTooBig);
+			}
+			return ret;
+		}
+
+		/// <summary>
+		/// Settings must be IImageSettings whose Area, Row and Col index into CellsMatrix.
+		/// </summary>
+		private static bool GetBrokenComponent(IImageComponentViewModel imageComponent, IMarkerViewModel markerViewModel)
+		{
+			// The value taken here is the image width.
+			var height = imageComponent.Width;
+			var settings = imageComponent.Settings as IImageSettings;
+
+			var cellDimension = markerViewModel.CellsMatrix[settings.Area][settings.Row][settings.Col];
+			// When rotated by 90 or 270 degrees, the width is measured against the cell height.
+			if (imageComponent.RotateAngle % 180 != 0)
+			{
+				return !imageComponent.IsHidden && height > cellDimension.Height;
+			}
+			return !imageComponent.IsHidden && height > cellDimension.Width;
+		}
+	}
+}

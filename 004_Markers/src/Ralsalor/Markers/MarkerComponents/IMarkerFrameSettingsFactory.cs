@@ -1,0 +1,19 @@
+using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+using Ralsalor.Core.MarkerComponents;
+
+namespace Ralsalor.Markers.MarkerComponents
+{
+    public interface IMarkerFrameSettingsFactory
+    {
+        bool IsSupported(IComponentSettingsGrid settingsGrid);
+        /// <summary>
+        /// Call only with a grid for which IsSupported returned true; the width and margins
+        /// position the frame built from that grid.
+        /// </summary>
+        IFrameSettings Build(
+            decimal width,
+            decimal marginTop, 
+            decimal marginLeft,
+            IComponentSettingsGrid settingsGrid);
+    }
+}

@@ -1,0 +1,33 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
+
+namespace Ralsalor.Cloud.Services
+{
+  /// <summary>
+  /// Converts projects to and from camel-case JSON; the specific kind of each layout cell and text
+  /// source is chosen by converters on the interfaces.
+  /// </summary>
+  public class CloudSerializer : ICloudSerializer
+  {
+    private readonly JsonSerializerSettings _serializerSettings;
+
+    public CloudSerializer()
+    {
+      _serializerSettings = new JsonSerializerSettings
+      {
+        TypeNameHandling = TypeNameHandling.None,
+        ContractResolver = new CamelCasePropertyNamesContractResolver()
+      };
+    }
+
+    public string Serialize<T>(T item) where T : class
+    {
+      return JsonConvert.SerializeObject(item, _serializerSettings);
+    }
+
+    public T Deserialize<T>(string json) where T : class
+    {
+      return JsonConvert.DeserializeObject<T>(json, _serializerSettings);
+    }
+  }
+}

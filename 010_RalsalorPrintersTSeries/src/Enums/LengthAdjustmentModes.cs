@@ -1,0 +1,8 @@
+namespace Ralsalor.Printers.TSeries.Enums
+{
+    public enum LengthAdjustmentModes
+    {
+        Millimeter,
+        Percentage
+    }
+}

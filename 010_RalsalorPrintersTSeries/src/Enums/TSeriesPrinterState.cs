@@ -1,0 +1,9 @@
+namespace Ralsalor.Printers.TSeries.Enums
+{
+    public enum TSeriesPrinterState
+    {
+        Standby,
+        Printing,
+        Warming
+    }
+}

@@ -1,0 +1,8 @@
+namespace Ralsalor.Printers.TSeries.Services
+{
+    public interface IUnicodeSymbolConverter
+    {
+        byte[] ConvertToRalsalor(char value);
+        char ConvertToUnicode(short value);
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using Ralsalor.Core.Printing;
+
+namespace Ralsalor.Printing.Builders
+{
+    /// <summary>
+    /// Base Class for Build Device Details
+    /// </summary>
+    public abstract class DeviceDetailsBuilder<T>
+        where T : IPrinterConnector
+    {
+        /// <summary>
+        /// Keyed by string; each builder type supplies its own store of connectors of type T.
+        /// </summary>
+        protected abstract IDictionary<string, T> Cache { get; set; }
+    }
+}

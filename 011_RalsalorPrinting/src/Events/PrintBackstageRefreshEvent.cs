@@ -1,0 +1,11 @@
+using Ralsalor.Core.Events;
+
+namespace Ralsalor.Printing.Events
+{
+    /// <summary>
+    /// Provides notifity for Printsetting to refresh
+    /// </summary>
+    public class PrintBackstageRefreshEvent : CompositePresentationEvent<bool>
+    {
+    }
+}

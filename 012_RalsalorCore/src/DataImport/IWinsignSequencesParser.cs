@@ -1,0 +1,10 @@
+namespace Ralsalor.Core.DataImport
+{
+    /// <summary>
+    /// Parses one Winsign sequence string.
+    /// </summary>
+    public interface IWinsignSequencesParser
+    {
+        WinsignSequenceParsedData Parse(string sequence);
+    }
+}

@@ -1,0 +1,8 @@
+using Prism.Events;
+
+namespace Ralsalor.Core.Events
+{
+    public class AuthenticationEvent : CompositePresentationEvent<bool>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Prism.Events;
+
+namespace Ralsalor.Core.Events
+{
+    public class ModuleRegisteredEvent : CompositePresentationEvent
+    {
+
+    }
+}

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace Ralsalor.Core.Events
+{
+    /// <summary>
+    /// Published to open the license information view.
+    /// </summary>
+    public class OpenLicenseInfoEvent : CompositePresentationEvent<bool>
+    {
+    }
+}

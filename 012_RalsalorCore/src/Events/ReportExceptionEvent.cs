@@ -1,0 +1,10 @@
+using System;
+using Prism.Events;
+
+namespace Ralsalor.Core.Events
+{
+    public class ReportExceptionEvent : CompositePresentationEvent<Exception>
+    {
+
+    }
+}

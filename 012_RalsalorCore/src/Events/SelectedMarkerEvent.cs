@@ -1,0 +1,9 @@
+using Prism.Events;
+using Ralsalor.Core.ViewModels;
+
+namespace Ralsalor.Core.Events
+{
+    public class SelectedMarkerEvent : CompositePresentationEvent<IMarkerViewModel>
+    {
+    }
+}

@@ -1,0 +1,13 @@
+namespace Ralsalor.Core.Helpers
+{
+    public static class StringExtensions
+    {
+        public static string ToHttps(this string value)
+        {
+            if (!value.StartsWith("https"))
+                return "https://" + value;
+
+            return value;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Ralsalor.Core
+{
+    public interface ISolutionBuilder
+    {
+        void CreateSolution(string path);
+    }
+}

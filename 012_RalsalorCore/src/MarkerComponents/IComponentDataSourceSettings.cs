@@ -1,0 +1,14 @@
+using Newtonsoft.Json;
+using Norbeza.Infrastructure.Serializers.MarkerSerializer.Converters;
+using Ralsalor.Core.Models;
+
+namespace Ralsalor.Core.MarkerComponents
+{
+    /// <summary>
+    /// Grid component whose content comes from a data source, either text or a variable sequence.
+    /// </summary>
+    public interface IComponentDataSourceSettings : IEditableGridComponentSettings
+    {
+        IComponentDataSource DataSource { get; set; }
+    }
+}

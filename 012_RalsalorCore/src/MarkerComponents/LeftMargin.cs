@@ -1,0 +1,38 @@
+using System;
+
+namespace Ralsalor.Core.MarkerComponents
+{
+    /// <summary>
+    /// Optional left margin compared by its double value; two unset values are equal.
+    /// </summary>
+    public sealed class LeftMargin : IEquatable<LeftMargin>
+    {
+        public LeftMargin(double? value)
+        {
+            DoubleValue = value;
+        }
+
+        public decimal? Value => DoubleValue.HasValue ? Convert.ToDecimal(DoubleValue.Value) : (decimal?)null;
+
+        public double? DoubleValue { get; }
+
+        #region Domain logic
+
+        public override bool Equals(object? obj) => obj is LeftMargin other && Equals(other);
+        public bool Equals(LeftMargin? other)
+        {
+            // Equal when both are unset, or both set with the same value; one set and one unset
+            // are never equal.
+            if (DoubleValue.HasValue || other!.DoubleValue.HasValue)
+                if (DoubleValue.HasValue && other.DoubleValue.HasValue)
+                    return DoubleValue.Equals(other.DoubleValue);
+                else
+                    return false;
+            
+            return true;
+        }
+        public override int GetHashCode() => DoubleValue.GetHashCode();
+
+        #endregion
+    }
+}

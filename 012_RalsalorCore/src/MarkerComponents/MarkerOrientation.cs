@@ -1,0 +1,12 @@
+namespace Ralsalor.Core.MarkerComponents
+{
+    /// <summary>
+    /// The underlying values are 0 and 270, not 0 and 1, so any integer cast gives 270 for
+    /// Vertical.
+    /// </summary>
+    public enum MarkerOrientation
+    {
+        Horizontal = 0,
+        Vertical = 270
+    }
+}

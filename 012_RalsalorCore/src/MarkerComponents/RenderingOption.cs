@@ -1,0 +1,11 @@
+namespace Ralsalor.Core.MarkerComponents
+{
+    /// <summary>
+    /// Standard is 0, the default value.
+    /// </summary>
+    public enum RenderingOption
+    {
+        Standard = 0,
+        Extent = 1
+    }
+}

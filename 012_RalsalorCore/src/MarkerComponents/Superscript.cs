@@ -1,0 +1,11 @@
+namespace Ralsalor.Core.MarkerComponents
+{
+    /// <summary>
+    /// Off is 0, the default value.
+    /// </summary>
+    public enum Superscript
+    {
+        Off = 0,
+        On = 1
+    }
+}

@@ -1,0 +1,17 @@
+namespace Ralsalor.Core.Models
+{
+    public class PrinterBackupResponse : IPrinterBackupResponse
+    {
+        public bool Success { get; }
+        public string Error { get; }
+
+        /// <summary>
+        /// Any non-empty error marks failure; null or empty means success.
+        /// </summary>
+        public PrinterBackupResponse(string error = null)
+        {
+            Success = string.IsNullOrEmpty(error);
+            Error = error;
+        }
+    }
+}

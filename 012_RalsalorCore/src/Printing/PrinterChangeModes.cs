@@ -1,0 +1,13 @@
+namespace Ralsalor.Core.Printing
+{
+    /// <summary>
+    /// Result of changing the printer: unavailable, available, or available only after the document
+    /// is transformed.
+    /// </summary>
+    public enum PrinterChangeModes
+    {
+        Unavailable = 0,
+        Available = 1,
+        TransformRequired = 2
+    }
+}

@@ -1,0 +1,11 @@
+namespace Ralsalor.Core.Printing
+{
+    /// <summary>
+    /// How copies are ordered: Collated is 0, the default value.
+    /// </summary>
+    public enum SortingMode
+    {
+        Collated = 0,
+        Uncollated = 1
+    }
+}

@@ -1,0 +1,11 @@
+namespace Ralsalor.Core.Services
+{
+    /// <summary>
+    /// Copy works only when IsSupported returns true.
+    /// </summary>
+    public interface IClipboardCopyService
+    {
+        bool IsSupported();
+        void Copy();
+    }
+}

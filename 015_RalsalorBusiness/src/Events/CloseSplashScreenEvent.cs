@@ -1,0 +1,11 @@
+using Ralsalor.Core.Events;
+
+namespace Ralsalor.Business.Events
+{
+    /// <summary>
+    /// Raised to close the splash screen. It has no payload.
+    /// </summary>
+    public class CloseSplashScreenEvent : CompositePresentationEvent
+    {
+    }
+}

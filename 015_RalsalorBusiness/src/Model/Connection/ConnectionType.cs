@@ -1,0 +1,15 @@
+namespace Ralsalor.Business.Model.Connection {
+    /// <summary>
+    /// Data connection type
+    /// </summary>
+    public enum ConnectionType
+    {
+        /// <summary>
+        /// Numeric values are explicit, so reordering members does not change stored values.
+        /// </summary>
+        None = 0,
+        Sqlite = 1,
+        Cloud = 2,
+        InMemory = 3,
+    }
+}

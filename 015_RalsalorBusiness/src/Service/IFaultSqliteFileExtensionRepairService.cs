@@ -1,0 +1,14 @@
+using Ralsalor.Business.Model;
+using Ralsalor.Business.Model.Connection;
+
+namespace Ralsalor.Business.Service
+{
+    /// <summary>
+    /// Repair is meant to follow a Validate call that returned FileExtensionChangeRequired.
+    /// </summary>
+    public interface IFaultSqliteFileExtensionRepairService
+    {
+        SqliteConnectionDataValidatorResult Validate(IConnectionData connectionData);
+        void Repair(IConnectionData connectionData);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Ralsalor.Business.Service
+{
+    public interface IRawFileCopyService
+    {
+        string CopyWithoutReadOnlyAttribute(string fileName);
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace Ralsalor.Printing.EngravingDevices.Extensions
+{
+	public static class MathExtensions
+	{
+		/// <summary>
+		/// Returns maximum if minimum exceeds maximum.
+		/// </summary>
+		public static float Clamp(float value, float minimum, float maximum) => Math.Min(maximum, Math.Max(minimum, value));
+	}
+}

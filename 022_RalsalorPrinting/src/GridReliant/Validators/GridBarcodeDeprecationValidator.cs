@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using Norbeza.Core.Components.Models.Ralsalor.Barcodes;
+using Ralsalor.Core.MarkerComponents;
+using Ralsalor.Core.ViewModels;
+using Ralsalor.Core.ViewModels.MarkerComponents;
+using System.Linq;
+using Norbeza.Core.Components.Infrastructure.Reflection;
+using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+
+namespace Ralsalor.Printing.GridReliant.Validators
+{
+    /// <summary>
+    /// Flags a marker holding any visible barcode whose code type is in DeprecatedBarcodeTypes.
+    /// Hidden barcodes are ignored, and one entry covers all matches.
+    /// </summary>
+    public class GridBarcodeDeprecationValidator : GridValidatorBase
+    {
+        public override IList<IValidationInfo> Validate(IMarkerViewModel markerViewModel, int printerId)
+        {
+            var result = new List<IValidationInfo>();
+
+            if (markerViewModel.ComponentsViewModel.OfType<IBarcodeViewModel>().FirstOrDefault(Deprecated) != null)
+            {
+                result.Add(GridValidationInfo.DeprecatedBarcodeType);
+            }
+
+            return result;
+        }
+
+        private bool Deprecated(IBarcodeViewModel vm)
+        {
+            var barcodeSettings = (IBarcodeSettings)vm.Settings;
+            return (!vm.IsHidden && DeprecatedBarcodeTypes.Contains(barcodeSettings.CodeType));
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using Norbeza.Core.Components.Infrastructure.Reflection;
+using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+using Ralsalor.Common.Models;
+using Ralsalor.Core.MarkerComponents;
+using Ralsalor.Core.ViewModels;
+using Ralsalor.Core.ViewModels.MarkerComponents;
+using System.Linq;
+
+namespace Ralsalor.Printing.GridReliant.Validators
+{
+    /// <summary>
+    /// Flags a visible image whose height does not fit its cell after padding.
+    /// </summary>
+    public class GridImageHeightValidator : GridSizeValidatorBase
+    {
+        public GridImageHeightValidator(IResolution resolution) : base(resolution)
+        {
+        }
+
+        public override IList<IValidationInfo> Validate(IMarkerViewModel markerViewModel, int printerId)
+        {
+            List<IValidationInfo> result = new List<IValidationInfo>();
+
+            if (markerViewModel.ComponentsViewModel.OfType<IImageComponentViewModel>().FirstOrDefault(vm => ImageHeightTooBig(vm, markerViewModel)) != null)
+            {
+                result.Add(GridValidationInfo.ImageHeightTooBig);
+            }
+
+            return result;
+        }
+
+        private bool ImageHeightTooBig(IImageComponentViewModel vm, IMarkerViewModel mvm)
+        {
+            var imageHeight = vm.Height;
+            var settings = vm.Settings as IImageSettings;
+            // Uses the cell named by the image's area, row and column, which must exist in
+            // CellsMatrix.
+            var cellDimension = mvm.CellsMatrix[settings.Area][settings.Row][settings.Col];
+
+            // When rotated by 90 or 270 degrees, the image height is checked against the cell
+            // width.
+            if (vm.RotateAngle % 180 != 0)
+            {
+                return (!vm.IsHidden && imageHeight > CalculateAvailableWidth(cellDimension, settings));
+            }
+            return (!vm.IsHidden && imageHeight > CalculateAvailableHeight(cellDimension, settings));
+        }
+    }
+}

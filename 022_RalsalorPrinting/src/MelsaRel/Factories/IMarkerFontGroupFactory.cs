@@ -1,0 +1,22 @@
+using Ralsalor.Core;
+using Ralsalor.Core.MarkerComponents.Fields;
+using Ralsalor.Core.Views;
+using Ralsalor.Core.Views.Behavior;
+using Ralsalor.Core.ViewModels;
+using Ralsalor.Printing.MelsaRel.Extensions;
+using System.Windows;
+using Ralsalor.Common.Constants;
+
+namespace Ralsalor.Printing.MelsaRel.Factories
+{
+	/// <summary>
+	/// Builds the ribbon group that holds the marker font controls.
+	/// </summary>
+	public interface IMarkerFontGroupFactory
+	{
+		/// <summary>
+		/// Each call returns a new group view model for the ribbon.
+		/// </summary>
+		RibbonGroupViewModel CreateMarkerFontGroup();
+	}
+}

@@ -1,0 +1,14 @@
+using Ralsalor.Core.MarkerComponents.Fields;
+using Ralsalor.Core.Views.Behavior;
+using Ralsalor.Core.ViewModels;
+
+namespace Ralsalor.Printing.MelsaRel.Factories
+{
+	/// <summary>
+	/// Builds the ribbon group for marker frame settings.
+	/// </summary>
+	public interface IMarkerFrameGroupFactory
+	{
+		RibbonGroupViewModel CreateMarkerFrameGroup();
+	}
+}

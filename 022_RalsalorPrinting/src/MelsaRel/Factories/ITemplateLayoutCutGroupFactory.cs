@@ -1,0 +1,27 @@
+using Ralsalor.Core;
+using Ralsalor.Core.Interaction;
+using Ralsalor.Core.MarkerComponents.Fields;
+using Ralsalor.Core.ViewModels;
+using Ralsalor.Printing.MelsaRel.IoC;
+using Ralsalor.Printing.MelsaRel.ViewModel;
+
+namespace Ralsalor.Printing.MelsaRel.Factories
+{
+	/// <summary>
+	/// Builds the ribbon groups for template layout, marker length, margins, dimensions and
+	/// cutting.
+	/// </summary>
+	public interface ITemplateLayoutCutGroupFactory
+	{
+		RibbonGroupViewModel CreateTemplateAndLayoutGroup();
+		RibbonGroupViewModel CreateMarkerLengthGroup();
+		/// <summary>
+		/// One group applies margins, dimensions and cut to all markers at once.
+		/// </summary>
+		RibbonGroupViewModel CreateAllMarkersMarginDimensionsAndCutGroup();
+		/// <summary>
+		/// The other group applies them to a single marker only.
+		/// </summary>
+		RibbonGroupViewModel CreateSingleMarkerMarginDimensionsAndCutGroup();
+	}
+}

@@ -1,0 +1,23 @@
+using Norbeza.Core.Components.Models;
+using Norbeza.Core.Components.Models.Ralsalor;
+using Norbeza.Core.Components.Models.Ralsalor.Concrete;
+using Ralsalor.Common.Constants;
+using Ralsalor.Core.MarkerComponents;
+using Ralsalor.Core.Models;
+using Ralsalor.Core.Services;
+using Ralsalor.Domain.Entities;
+using Ralsalor.Domain.Entities.AppSettings;
+using Ralsalor.Printing.MelsaRel.Extensions;
+using System.Windows;
+
+namespace Ralsalor.Printing.MelsaRel.Services
+{
+	public interface IMarkerLayoutSizeService
+	{
+		/// <summary>
+		/// Width and height depend on the orientation: a rotated marker swaps them.
+		/// </summary>
+		int GetWidth(IMediaDimension dimension, MarkerOrientation orientation);
+		int GetHeight(IMediaDimension dimension, MarkerOrientation orientation);
+	}
+}

@@ -1,0 +1,15 @@
+using Norbeza.Core.Components.Models;
+using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+using Ralsalor.Core.Interaction;
+using Ralsalor.Printing.MelsaRel.Navigator;
+
+namespace Ralsalor.Printing.MelsaRel.ViewModel
+{
+	public interface IBarcode1DImageEditorViewModel : IBarcode1DEditorViewModel
+	{
+		/// <summary>
+		/// The module size is the width of the narrowest bar.
+		/// </summary>
+		int ModuleSize { get; set; }
+	}
+}

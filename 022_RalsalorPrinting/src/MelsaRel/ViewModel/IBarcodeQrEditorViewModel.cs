@@ -1,0 +1,16 @@
+using Norbeza.Core.Components.Enums;
+using Norbeza.Core.Components.Models;
+using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+using Ralsalor.Core.Interaction;
+using Ralsalor.Printing.MelsaRel.Navigator;
+
+namespace Ralsalor.Printing.MelsaRel.ViewModel
+{
+	public interface IBarcodeQrEditorViewModel : IBarcodeTypeViewModel
+	{
+		bool DisableEci { get; set; }
+		bool UseUtf8 { get; set; }
+		int QuietZoneSize { get; set; }
+		QrCodeErrorCorrectionLevel ErrorCorrectionLevel { get; set; }
+	}
+}

@@ -1,0 +1,18 @@
+using Ralsalor.Core.ViewModels;
+using Ralsalor.Ribbon.Properties;
+
+namespace Ralsalor.Ribbon.ViewModels
+{
+    public class ViewRibbonTabViewModel : RibbonTabViewModel, IViewRibbonTabViewModel
+    {
+
+        /// <summary>
+        /// Groups appear in the order they are passed.
+        /// </summary>
+        public ViewRibbonTabViewModel(params RibbonGroupViewModel[] ribbonGroups)
+        {
+            Groups.AddRange(ribbonGroups);
+            Text = Resources.ViewRibbonTabHeader;
+        }
+    }
+}

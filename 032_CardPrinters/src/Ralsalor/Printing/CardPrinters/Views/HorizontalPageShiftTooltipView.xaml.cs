@@ -1,0 +1,14 @@
+using System.Windows.Controls.Primitives;
+namespace Ralsalor.Printing.CardPrinters.Views
+{
+  public partial class HorizontalPageShiftTooltipView : Popup
+  {
+    /// <summary>
+    /// Popup whose content comes entirely from its XAML.
+    /// </summary>
+    public HorizontalPageShiftTooltipView()
+    {
+      InitializeComponent();
+    }
+  }
+}

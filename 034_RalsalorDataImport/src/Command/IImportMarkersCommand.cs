@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using Ralsalor.Business.Command;
+using Ralsalor.Core.DataImport;
+using Ralsalor.Core.Views;
+using Ralsalor.DataImport.ViewModels.Steps;
+
+namespace Ralsalor.DataImport.Command
+{
+    public interface IImportMarkersCommand : ITrackableCommand
+    {
+        /// <summary>
+        /// Call this before running the command. The rows, template and wizard mode it receives are
+        /// the data the import works on.
+        /// </summary>
+        void SetCommandParameters(INavigatorViewModelCore navigatorViewModel, IMarkerSettingsContextBase context,
+            IList<DataRow> rows,
+            bool singleStepWizard, string template);
+    }
+}

@@ -1,0 +1,11 @@
+using Ralsalor.Core.Events;
+
+namespace Ralsalor.DataImport.Events
+{
+    /// <summary>
+    /// A Prism-style event carrying one bool payload, raised when connection settings change.
+    /// </summary>
+    public class ConnectionSettingsUpdatedEvent : CompositePresentationEvent<bool>
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using Ralsalor.Core.DataImport;
+using Ralsalor.DataImport.ViewModels.Steps;
+
+namespace Ralsalor.DataImport.Factories
+{
+    /// <summary>
+    /// Wraps raw cell values in a data row together with its front and back row counts.
+    /// </summary>
+    public class DataRowFactory : IDataRowFactory
+    {
+        public IDataRow CreatFor(int frontRows, int backRows, params string[] data)
+        {
+            return new DataRow(frontRows, backRows, data);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace Ralsalor.Printing.TSeriesDevices.View
+{
+    /// <summary>
+    /// Empty resource dictionary; it carries only its type, with no entries.
+    /// </summary>
+    public class TSeriesTemplates : ResourceDictionary
+    {
+    }
+}

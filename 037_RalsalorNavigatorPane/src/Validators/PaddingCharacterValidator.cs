@@ -1,0 +1,49 @@
+using System;
+using System.Linq.Expressions;
+using Ralsalor.Core.ViewModels;
+using Ralsalor.Core.Validators;
+using IAdvancedSequenceValidator = Ralsalor.Markers.Components.ViewModels.IAdvancedSequenceValidator;
+
+namespace Ralsalor.NavigatorPane.Validators
+{
+	/// <summary>
+	/// Whether this applies depends on BlockingProperty, not on the sequence type, unlike the
+	/// sequence-value validators.
+	/// </summary>
+	public class PaddingCharacterValidator : RegexValueValidatorBase, IAdvancedSequenceValidator
+	{
+		#region IAdvancedSequenceValidator implementation
+
+		public Expression<Func<bool>> BlockingProperty { get; set; }
+
+
+		public bool CanBeUsed(SequenceType type)
+		{
+			// BlockingProperty must be set before this is called. The expression is compiled again
+			// on every call.
+			return BlockingProperty.Compile().Invoke();
+		}
+
+		#endregion //IAdvancedSequenceValidator implementation
+
+
+		#region RegexValueValidatorBase overrides
+
+		protected override string RegexPattern
+		{
+			get { return @"^[\x20000-\x2FFFF\x30000-\x3FFFF]$"; }
+		}
+
+		protected override string MessageEmpty
+		{
+			get { return Properties.Resources.PaddingCharRequiredErrorMessage; }
+		}
+
+		protected override string MessageInvalid
+		{
+			get { return Properties.Resources.InvalidValueErrorMessage; }
+		}
+
+		#endregion //RegexValueValidatorBase overrides
+	}
+}

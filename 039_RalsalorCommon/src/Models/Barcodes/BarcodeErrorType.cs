@@ -1,0 +1,28 @@
+namespace Ralsalor.Common.Models.Barcodes
+{
+    /// <summary>
+    /// Represents possible barcode error types
+    /// </summary>
+    public enum BarcodeErrorType
+    {
+        /// <summary>
+        /// Anything is okay
+        /// </summary>
+        None = 0,
+
+        /// <summary>
+        /// No content to encode
+        /// </summary>
+        NoContent,
+
+        /// <summary>
+        /// Content is too long
+        /// </summary>
+        Length,
+
+        /// <summary>
+        /// contained string is not correct
+        /// </summary>
+        ContentFault
+    }
+}

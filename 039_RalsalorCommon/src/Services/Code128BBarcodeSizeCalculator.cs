@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using Norbeza.Core.Components.Enums;
+using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+using ZXing;
+using ZXing.OneD;
+
+namespace Ralsalor.Common.Services
+{
+    /// <summary>
+    /// Code 128 width with code set B forced. The MARGIN hint adds the quiet zones to the encoded
+    /// width.
+    /// </summary>
+    public class Code128BBarcodeSizeCalculator : BarcodeSizeCalculatorBase, IBarcodeSizeCalculator
+    {
+        private readonly Code128Writer _writer = new Code128Writer();
+
+        private readonly Dictionary<EncodeHintType, object> _hints =
+            new Dictionary<EncodeHintType, object>
+            {
+                {EncodeHintType.MARGIN, QuietSpaceBarsCount},
+                {EncodeHintType.CODE128_FORCE_CODESET, Code128EncodingOptions.Codesets.B}
+            };
+
+        public override bool IsSupported(IBarcodeSettings settings)
+        {
+            return settings.CodeType == BarcodeType.Code128B && base.IsSupported(settings);
+        }
+
+        protected override int GetBarsQuantity(string codeValue, bool doNotRenderChecksum)
+        {
+            // Width 0 yields the minimal module count including margins. The checksum flag is
+            // ignored.
+            var barcode = _writer.encode(codeValue, BarcodeFormat.CODE_128, 0, 1, _hints);
+
+            return barcode.Width;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Ralsalor.Domain.Entities.AppSettings
+{
+    /// <summary>
+    /// Adds a back-reference to the owning media family.
+    /// </summary>
+    public class MediaFamilyTranslation : Translation, IMediaFamilyTranslation
+    {
+        public IMediaFamily MediaFamily { get; set; }
+    }
+}
