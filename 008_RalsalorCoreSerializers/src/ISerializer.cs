@@ -1,4 +1,4 @@
-namespace Ralsalor.Core.Serializers
+namespace Norbeza.Infrastructure.Serializers
 {
     /// <summary>
     /// Provides methods for serializing and deserializing objects

@@ -1,12 +1,19 @@
 using Newtonsoft.Json;
 
-namespace Ralsalor.Core.Serializers
+namespace Norbeza.Infrastructure.Serializers
 {
     /// <summary>
     /// Provides methods for serializing and deserializing objects
     /// </summary>
     public class Serializer : ISerializer
     {
+        private readonly ISerializationMappings mappings;
+
+        public Serializer(ISerializationMappings mappings)
+        {
+            this.mappings = mappings;
+        }
+
         /// <summary>
         /// Serializes the specified object into a json string
         /// </summary>
@@ -18,7 +25,8 @@ namespace Ralsalor.Core.Serializers
         {
             var settings = new JsonSerializerSettings
             {
-                TypeNameHandling = TypeNameHandling.Auto
+                TypeNameHandling = TypeNameHandling.Auto,
+                SerializationBinder = mappings
             };
 
             return JsonConvert.SerializeObject(item, settings);
@@ -36,7 +44,8 @@ namespace Ralsalor.Core.Serializers
         {
             var settings = new JsonSerializerSettings
             {
-                TypeNameHandling = TypeNameHandling.Auto
+                TypeNameHandling = TypeNameHandling.Auto,
+                SerializationBinder = mappings
             };
 
             return JsonConvert.DeserializeObject<T>(json, settings);

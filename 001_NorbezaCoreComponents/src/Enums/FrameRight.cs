@@ -5,7 +5,7 @@ namespace Norbeza.Core.Components.Enums
 	/// Conversion goes through ConverterEnum; changing these numbers would misread right borders in
 	/// saved documents.
 	/// </summary>
-	[System.ComponentModel.TypeConverter(typeof(Serializers.Conversion.ConverterEnum))]
+	[System.ComponentModel.TypeConverter(typeof(Norbeza.Infrastructure.Serializers.Conversion.ConverterEnum))]
 	public enum FrameRight
 	{
 		None = 0

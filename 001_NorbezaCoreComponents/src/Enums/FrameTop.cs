@@ -1,7 +1,7 @@
 namespace Norbeza.Core.Components.Enums
 {
 
-	[System.ComponentModel.TypeConverter(typeof(Serializers.Conversion.ConverterEnum))]
+	[System.ComponentModel.TypeConverter(typeof(Norbeza.Infrastructure.Serializers.Conversion.ConverterEnum))]
 	public enum FrameTop
 	{
 		/// <summary>

@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Linq;
 using Ralsalor.Core;
 using Ralsalor.Core.DataImport;
-using Ralsalor.Core.Serializers;
+using Norbeza.Infrastructure.Serializers;
 using Ralsalor.Core.Views.Behavior;
 using Ralsalor.Domain.Entities;
 using Ralsalor.Domain.Entities.AppSettings;

@@ -7,7 +7,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.DataImport
 
     using Ralsalor.Core.DataImport;
     using Ralsalor.Core.MarkerComponents;
-    using Ralsalor.Core.Serializers;
+    using Norbeza.Infrastructure.Serializers;
     using Ralsalor.Core.Services;
     using Ralsalor.Domain.Entities;
     using Ralsalor.Domain.Entities.AppSettings;

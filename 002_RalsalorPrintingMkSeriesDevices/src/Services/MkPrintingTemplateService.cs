@@ -4,7 +4,7 @@ using System.Linq;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Models;
 using Ralsalor.Core.Printing;
-using Ralsalor.Core.Serializers;
+using Norbeza.Infrastructure.Serializers;
 using Ralsalor.Domain.Entities;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Markers.Navigator;

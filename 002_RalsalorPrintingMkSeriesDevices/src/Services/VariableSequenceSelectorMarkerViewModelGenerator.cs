@@ -8,7 +8,7 @@ using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.Views;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Printing.MkSeriesDevices.ViewModel;
-using Ralsalor.Core.Serializers;
+using Norbeza.Infrastructure.Serializers;
 using Ralsalor.Domain.Entities;
 using Ralsalor.Core.Services;
 using Ralsalor.Core.ViewModels.MarkerComponents;

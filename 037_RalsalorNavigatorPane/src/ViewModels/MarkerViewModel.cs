@@ -17,7 +17,7 @@ using Ralsalor.Core.Events;
 using Ralsalor.Core.Helpers;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Registry;
-using Ralsalor.Core.Serializers;
+using Norbeza.Infrastructure.Serializers;
 using Ralsalor.Core.Services;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.ViewModels.MarkerComponents;

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Ralsalor.Core;
-using Ralsalor.Core.Serializers;
+using Norbeza.Infrastructure.Serializers;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Markers.Navigator;
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Ralsalor.Core.Controller;
 using Ralsalor.Core.MarkerComponents;
-using Ralsalor.Core.Serializers;
+using Norbeza.Infrastructure.Serializers;
 using Ralsalor.Core.Services.MediaChangeServices;
 using Ralsalor.Core.Views;
 using Ralsalor.Domain.Entities.AppSettings;

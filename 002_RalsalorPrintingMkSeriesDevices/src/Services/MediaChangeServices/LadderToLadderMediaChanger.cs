@@ -4,7 +4,7 @@ using System.Linq;
 using Microsoft.Practices.ObjectBuilder2;
 using Ralsalor.Core.Controller;
 using Ralsalor.Core.MarkerComponents;
-using Ralsalor.Core.Serializers;
+using Norbeza.Infrastructure.Serializers;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Printing.GridReliant.Navigator.TemplateBuilders;
 

@@ -5,7 +5,7 @@ using Microsoft.Practices.Prism;
 using Ralsalor.Core.Factories;
 using Ralsalor.Core.Controller;
 using Ralsalor.Core.MarkerComponents;
-using Ralsalor.Core.Serializers;
+using Norbeza.Infrastructure.Serializers;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Printing.GridReliant.Navigator.TemplateBuilders;
 
