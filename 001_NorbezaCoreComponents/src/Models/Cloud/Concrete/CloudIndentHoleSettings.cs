@@ -1,4 +1,5 @@
 using MarkOnline.Core.Enums;
+using Norbeza.Core.Components.Enums;
 using System;
 
 namespace Norbeza.Core.Components.Models.Cloud.Concrete

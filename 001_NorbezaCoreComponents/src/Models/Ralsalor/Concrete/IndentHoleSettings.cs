@@ -1,4 +1,5 @@
 using MarkOnline.Core.Enums;
+using Norbeza.Core.Components.Enums;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 
 namespace Norbeza.Core.Components.Models.Ralsalor.Concrete

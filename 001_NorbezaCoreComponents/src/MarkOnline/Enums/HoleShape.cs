@@ -1,0 +1,11 @@
+namespace MarkOnline.Core.Enums
+{
+    /// <summary>
+    /// Outline of a punched hole.
+    /// </summary>
+    public enum HoleShape
+    {
+        Round,
+        Square
+    }
+}
