@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using MarkOnline.Core;
-using Ralsalor.Domain.Entities.Incoming;
-
 using System.Xml.Serialization;
 
 namespace Ralsalor.Domain.Entities

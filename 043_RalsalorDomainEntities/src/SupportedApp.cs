@@ -13,6 +13,13 @@ namespace Ralsalor.Domain.Entities
 
         NorbezaLabels = 2,
 
-        MarkOnline = 4
+        MarkOnline = 4,
+
+        // Names the desktop program's code reads the RalsalorCreator flag under.
+        Ralsalor = RalsalorCreator,
+
+        Marker = RalsalorCreator,
+
+        RalsalorRibbon = RalsalorCreator
     }
 }

@@ -4,7 +4,7 @@ using System.Linq;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Printing;
 using Ralsalor.Core.Services;
-using Ralsalor.Database.Core.Serializers;
+using Norbeza.Infrastructure.Serializers;
 using Ralsalor.Domain.Entities;
 using Ralsalor.Domain.Entities.AppSettings;
 

@@ -6,7 +6,7 @@ using Ralsalor.Core;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Printing;
 using Ralsalor.Database.Core.Printing;
-using Ralsalor.Database.Core.Serializers;
+using Norbeza.Infrastructure.Serializers;
 using Ralsalor.Domain.Entities;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Printing.GridReliant.Navigator;

@@ -1,5 +1,3 @@
-using MarkOnline.Core.Model.AppSettings;
-
 namespace Ralsalor.Domain.Entities.AppSettings
 {
     /// <summary>

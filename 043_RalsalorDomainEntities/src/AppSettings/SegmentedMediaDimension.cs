@@ -1,4 +1,3 @@
-using MarkOnline.Core.Model.AppSettings;
 using System.Collections.Generic;
 
 namespace Ralsalor.Domain.Entities.AppSettings

@@ -1,5 +1,3 @@
-using Useful.Utils;
-
 namespace Ralsalor.Domain.Entities.AppSettings
 {
     /// <summary>

@@ -1,0 +1,10 @@
+namespace MarkOnline.Core.Enums
+{
+    /// <summary>
+    /// Material of a plate (PlateMediaDimension).
+    /// Stored by number in the settings database; the code names no single value.
+    /// </summary>
+    public enum MaterialType
+    {
+    }
+}
