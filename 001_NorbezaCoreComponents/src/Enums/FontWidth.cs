@@ -7,6 +7,8 @@ namespace Norbeza.Core.Components.Enums
     {
         Standard = 0,
         Narrow = 1,
-        SemiNarrow = 2
+        SemiNarrow = 2,
+        // T-series (tube printer) values, used by Ralsalor.Printers.TSeries.
+        Fixed = 3
     }
 }

@@ -6,6 +6,9 @@ namespace Norbeza.Core.Components.Enums
     public enum FullCut
     {
         EndOnly = 0,
-        EachSet = 1
+        EachSet = 1,
+        // T-series (tube printer) values, used by Ralsalor.Printers.TSeries.
+        SpaceNoLine = 2,
+        NoSpaceNoLine = 3
     }
 }

@@ -12,6 +12,9 @@ namespace Norbeza.Core.Components.Enums
         /// <summary>
         /// Text will fit in the object's width by expanding object's height to rectangle minimum height (unlimited vertical range).
         /// </summary>
-        Expansion = 1
+        Expansion = 1,
+        // T-series (tube printer) values, used by Ralsalor.Printers.TSeries.
+        Pitch = 2,
+        Millimeter = 3
     }
 }

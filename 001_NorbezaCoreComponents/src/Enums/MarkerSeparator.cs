@@ -8,6 +8,11 @@ namespace Norbeza.Core.Components.Enums
         None = 0,
         HalfCut = 1,
         Line = 2,
-        Dotted = 3
+        Dotted = 3,
+        // T-series (tube printer) values, used by Ralsalor.Printers.TSeries.
+        HalfCutSpaceLine = 4,
+        NoSpaceNoLine = 5,
+        NoSpaceLine = 6,
+        SpaceNoLine = 7
     }
 }

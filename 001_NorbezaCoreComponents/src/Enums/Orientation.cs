@@ -9,6 +9,10 @@ namespace Norbeza.Core.Components.Enums
         Vertical = 1,
         HorizontalVertical = 2,
         VerticalMirrored = 3,
-        HorizontalMirrored = 4
+        HorizontalMirrored = 4,
+        // T-series (tube printer) values, used by Ralsalor.Printers.TSeries.
+        Degree0 = 5,
+        Degree90 = 6,
+        Degree270 = 7
     }
 }

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 
-namespace Ralsalor.Core.Exceptions
+namespace Ralsalor.Printers.Core
 {
     [Serializable]
     public class ApiException : Exception

@@ -3,6 +3,7 @@ namespace Ralsalor.Printers.TSeries.Enums
     public enum ErrorCode
     {
         None                           = 0,
+        NoError                        = None,
 
         /// <summary>
         /// Head Elevation Sensor Error
@@ -40,6 +41,7 @@ namespace Ralsalor.Printers.TSeries.Enums
         /// The media jammed
         /// </summary>
         MediaJammed                    = 0x20,
+        MediaJum                       = MediaJammed,
         /// <summary>
         /// The cover is open.
         /// </summary>

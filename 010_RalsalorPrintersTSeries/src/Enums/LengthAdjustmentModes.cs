@@ -3,6 +3,9 @@ namespace Ralsalor.Printers.TSeries.Enums
     public enum LengthAdjustmentModes
     {
         Millimeter,
-        Percentage
+        Percentage,
+        Millimeters = Millimeter,
+        AbsoluteValue = Millimeter,
+        Relative = Percentage
     }
 }

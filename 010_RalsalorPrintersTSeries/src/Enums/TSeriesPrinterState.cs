@@ -4,6 +4,7 @@ namespace Ralsalor.Printers.TSeries.Enums
     {
         Standby,
         Printing,
+        PrinterIsExecutingPrintingTask = Printing,
         Warming
     }
 }

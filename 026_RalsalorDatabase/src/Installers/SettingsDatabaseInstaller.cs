@@ -1,6 +1,7 @@
 using Norbeza.Database.Core;
 using Norbeza.Infrastructure.Serializers;
 using Ralsalor.Database.Core.Services;
+using Ralsalor.Database.Repairers;
 using Ralsalor.Database.Repositories.AppSettings;
 using Ralsalor.Domain.Interfaces.AppSettings;
 using Unity;
@@ -102,6 +103,10 @@ namespace Ralsalor.Database.Installers
 
             Container.RegisterType<IMediaTemplateRepository, MediaTemplateRepository>(
                 new ContainerControlledLifetimeManager(),
+                ConstructorWithSessionManager());
+
+            // Repairs the MediaTemplate table, which lives in the built-in database.
+            Container.RegisterType<IDatabaseDefaultTemplateRepairer, DatabaseDefaultTemplateRepairer>(
                 ConstructorWithSessionManager());
 
             // Same wiring as the built-in stack, but bound to the per-user session factory name.

@@ -14,7 +14,7 @@ namespace Ralsalor.Database.Mappings
 
             // Key is stored in binary form via BinaryGuidConverter, not as text.
             Map(x => x.Key).Not.Nullable().CustomType<BinaryGuidConverter>();
-            References(x => x.Marker);
+            References(x => x.Marker).Class<Marker>();
             Map(x => x.Value).Not.Nullable().Length(MaxLength);
             // Default matches the MarkerDataMetaDataColumnRepairer default so new and upgraded
             // files agree.

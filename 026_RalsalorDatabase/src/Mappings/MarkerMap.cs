@@ -17,12 +17,12 @@ namespace Ralsalor.Database.Mappings
             
             // Data loads eagerly in one subselect per batch of markers; removing an item from the
             // collection deletes its row.
-            HasMany(x => x.Data).Inverse().Fetch.Subselect().Not.LazyLoad().Cascade.AllDeleteOrphan();
+            HasMany<MarkerData>(x => x.Data).Inverse().Fetch.Subselect().Not.LazyLoad().Cascade.AllDeleteOrphan();
             
             // Cascade.All saves and deletes the template with the marker.
-            References(x => x.MarkerTemplate).Fetch.Join().Not.LazyLoad().Nullable().Cascade.All();
+            References(x => x.MarkerTemplate).Class<MarkerTemplate>().Fetch.Join().Not.LazyLoad().Nullable().Cascade.All();
             
-            References(x => x.MarkingDocument);
+            References(x => x.MarkingDocument).Class<MarkingDocument>();
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Ralsalor.Database.Mappings
             Map(x => x.MachineName).Not.Nullable();
             Map(x => x.UserName).Not.Nullable();
             
-            References(x => x.Document);
+            References(x => x.Document).Class<MarkingDocument>();
         }
     }
 }

@@ -19,17 +19,17 @@ namespace Ralsalor.Database.Mappings
             Map(x => x.TextBoundingBoxRendering).Not.Nullable().Default("0");
 
             // Index name is built from the type names, e.g. IX_MarkingDocument_Project.
-            References(x => x.Project).Index("IX_" + nameof(MarkingDocument) + "_" + nameof(Project));
+            References(x => x.Project).Class<Project>().Index("IX_" + nameof(MarkingDocument) + "_" + nameof(Project));
             
-            References(x => x.MarkerTemplate).Fetch.Join().Not.LazyLoad().Not.Nullable().Cascade.All();
+            References(x => x.MarkerTemplate).Class<MarkerTemplate>().Fetch.Join().Not.LazyLoad().Not.Nullable().Cascade.All();
             
-            References(x => x.DocumentSettings).Fetch.Join().Not.LazyLoad().Not.Nullable().Cascade.All();
+            References(x => x.DocumentSettings).Class<DocumentSettings>().Fetch.Join().Not.LazyLoad().Not.Nullable().Cascade.All();
             
             // List index is kept in the Position column, so marker order is persisted through
             // Position.
-            HasMany(x => x.Markers).Inverse().Fetch.Subselect().Not.LazyLoad().AsList(x => x.Column(nameof(Marker.Position))).Cascade.AllDeleteOrphan();
+            HasMany<Marker>(x => x.Markers).Inverse().Fetch.Subselect().Not.LazyLoad().AsList(x => x.Column(nameof(Marker.Position))).Cascade.AllDeleteOrphan();
             
-            HasMany(x => x.Logs).Cascade.AllDeleteOrphan();
+            HasMany<MarkingDocumentLog>(x => x.Logs).Cascade.AllDeleteOrphan();
         }
     }
 }

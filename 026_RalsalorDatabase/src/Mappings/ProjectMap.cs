@@ -16,7 +16,7 @@ namespace Ralsalor.Database.Mappings
 
             // Inverse means the document side owns the foreign key, and adding to this list alone
             // writes nothing.
-            HasMany(x => x.Documents).Inverse();
+            HasMany<MarkingDocument>(x => x.Documents).Inverse();
         }
 	}
 }

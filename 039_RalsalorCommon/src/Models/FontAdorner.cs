@@ -20,9 +20,9 @@ namespace Ralsalor.Common.Models
         /// </summary>
         public FontAdorner(Bold bold, Italic italic, Underline underline)
         {
-            Bold = bold == Norbeza.Core.Components.Enums.Bold.Yes;
-            Italic = italic == Norbeza.Core.Components.Enums.Italic.Yes;
-            Underline = underline == Norbeza.Core.Components.Enums.Underline.Yes;
+            Bold = bold == Norbeza.Core.Components.Enums.Bold.On;
+            Italic = italic == Norbeza.Core.Components.Enums.Italic.On;
+            Underline = underline == Norbeza.Core.Components.Enums.Underline.On;
         }
 
         public bool Bold { get; }

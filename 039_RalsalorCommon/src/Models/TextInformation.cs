@@ -1,6 +1,5 @@
 using Ralsalor.Common.Enums;
 using Ralsalor.Common.Graphics;
-using Ralsalor.Domain.Models.Shared.Common;
 
 namespace Ralsalor.Common.Models
 {
@@ -33,7 +32,7 @@ namespace Ralsalor.Common.Models
 			{
 				// Font size in millimetres times the resolution factor gives the font height in
 				// pixels, which scales the ascent difference below.
-				var fontPixels = FontStyle.FontSizeInMm * FontStyle.Resolution.MillimetersToDpiFactor;
+				var fontPixels = FontStyle.FontSizeInMm * (double)FontStyle.Resolution.MillimetersToDpiFactor;
 				// Positive when the symbol font rises higher than the text font, so the symbol is
 				// shifted by that difference to share one baseline.
 				BaselineOffset = (SymbolMetrics.AscentPixels - FontMetrics.AscentPixels) * fontPixels;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Ralsalor.Domain.Models.Shared.Common;
 
 namespace Ralsalor.Common.Models
 {

@@ -7,7 +7,6 @@ using Ralsalor.Common.Models;
 using Ralsalor.Common.Services;
 using Ralsalor.Common.Extensions;
 using Ralsalor.Common.Graphics;
-using IHasModuleSize = Norbeza.Core.Components.Models.Ralsalor.Abstract.IHasModuleSize;
 
 namespace Ralsalor.Common.Rendering
 {

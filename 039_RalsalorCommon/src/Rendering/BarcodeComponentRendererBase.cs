@@ -104,7 +104,7 @@ namespace Ralsalor.Common.Rendering
 
         protected static bool IsHorizontal(IBarcode1DSettings settings)
         {
-            return (settings.Orientation == Orientation.Horizontal) || (settings.Orientation == Orientation.HorizontalReversed);
+            return (settings.Orientation == Orientation.Horizontal) || (settings.Orientation == Orientation.HorizontalMirrored);
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Ralsalor.Common.Rendering
                 FontFamily,
                 fontSize,
                 Adorner,
-                FontWidth.FixedWidth,
+                FontWidth.Standard,
                 resolution);
         }
 

@@ -50,7 +50,7 @@ namespace Ralsalor.Common.Rendering
 
         public bool IsSupported(IBarcodeSettings barcodeSettings)
         {
-            return barcodeSettings.CodeType == BarcodeType.Codabar;
+            return barcodeSettings.CodeType == BarcodeType.Codebar;
         }
 
         public string Calculate(string content)

@@ -18,14 +18,14 @@ namespace Ralsalor.Common.Rendering
         private readonly IEnumerable<IBarcodeChecksumCalculator> _barcodeChecksumCalculators;
 
         /// <summary>
-        /// Code128Raw maps to None so the encoder chooses code sets itself; the other variants
-        /// force one code set.
+        /// Code128 maps to None so the encoder chooses code sets itself; the other variants force
+        /// one code set.
         /// </summary>
         private readonly Dictionary<BarcodeType, Code128EncodingOptions.Codesets> _codeSetMap =
             new Dictionary<BarcodeType, Code128EncodingOptions.Codesets>
             {
-                {BarcodeType.Code128Raw, Code128EncodingOptions.Codesets.None},
-                {BarcodeType.Code128, Code128EncodingOptions.Codesets.A},
+                {BarcodeType.Code128, Code128EncodingOptions.Codesets.None},
+                {BarcodeType.Code128A, Code128EncodingOptions.Codesets.A},
                 {BarcodeType.Code128B, Code128EncodingOptions.Codesets.B},
                 {BarcodeType.Code128C, Code128EncodingOptions.Codesets.C}
             };
@@ -40,7 +40,7 @@ namespace Ralsalor.Common.Rendering
         }
 
         public bool IsSupported(IBarcodeSettings settings)
-            => settings.CodeType == BarcodeType.Code128 || settings.CodeType == BarcodeType.Code128B || settings.CodeType == BarcodeType.Code128C || settings.CodeType == BarcodeType.Code128Raw;
+            => settings.CodeType == BarcodeType.Code128 || settings.CodeType == BarcodeType.Code128A || settings.CodeType == BarcodeType.Code128B || settings.CodeType == BarcodeType.Code128C;
 
         public void Render(IGraphicsWrapper graphics, IBarcodeSettings settings, string content, IResolution resolution)
         {
@@ -50,8 +50,7 @@ namespace Ralsalor.Common.Rendering
             if (barcode1dSettings.ShowChecksum)
             {
                 // Exactly one calculator must match the settings' code type; Single throws if none
-                // or more than one does. Only Code128B and Code128C calculators appear here, so
-                // ShowChecksum on Code128 or Code128Raw throws.
+                // or more than one does.
                 var checksum = _barcodeChecksumCalculators
                     .Single(calculator => calculator.IsSupported(settings))
                     .Calculate(content);

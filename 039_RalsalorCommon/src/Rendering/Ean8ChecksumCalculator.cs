@@ -8,7 +8,7 @@ namespace Ralsalor.Common.Rendering
     {
         public bool IsSupported(IBarcodeSettings barcodeSettings)
         {
-            return barcodeSettings.CodeType == BarcodeType.Ean_8;
+            return barcodeSettings.CodeType == BarcodeType.Ean8;
         }
 
         /// <summary>

@@ -135,7 +135,7 @@ namespace Ralsalor.Common.Rendering
             var currentHeight = 0;
             for (int i = 0; i < frameLines.Length; i++)
             {
-                if (frameLines[i].Line == FrameLine.Normal)
+                if (frameLines[i].Line == FrameLine.Solid)
                 {
                     // Thickness is rounded up to whole dots, so any set thickness draws at least
                     // one dot; an unset thickness uses 0.25 mm.
@@ -165,8 +165,8 @@ namespace Ralsalor.Common.Rendering
         /// </summary>
         private static decimal GetNeighborThickness(IFrameLineModel[][] neighbors, int index, IResolution resolution)
         {
-            var top = neighbors[0][index].Line == FrameLine.Normal ? neighbors[0][index].Thickness ?? 0 : 0;
-            var down = neighbors[1][index].Line == FrameLine.Normal ? neighbors[1][index].Thickness ?? 0 : 0;
+            var top = neighbors[0][index].Line == FrameLine.Solid ? neighbors[0][index].Thickness ?? 0 : 0;
+            var down = neighbors[1][index].Line == FrameLine.Solid ? neighbors[1][index].Thickness ?? 0 : 0;
             return Math.Max(top, down) * resolution.MillimetersToDpiFactor * 0.5m;
         }
 
@@ -177,7 +177,7 @@ namespace Ralsalor.Common.Rendering
             int currentWidth = 0;
             for (int i = 0; i < frameLines.Length; i++)
             {
-                if (frameLines[i].Line == FrameLine.Normal)
+                if (frameLines[i].Line == FrameLine.Solid)
                 {
                     var thickness = (double)Math.Ceiling((frameLines[i].Thickness ?? DefaultLineThicknessInMillimeters) *
                                           resolution.MillimetersToDpiFactor);

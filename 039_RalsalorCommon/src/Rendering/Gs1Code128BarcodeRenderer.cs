@@ -31,7 +31,7 @@ namespace Ralsalor.Common.Rendering
 
         public bool IsSupported(IBarcodeSettings settings)
         {
-            return settings.CodeType == BarcodeType.Code128_UCC_EAN128;
+            return settings.CodeType == BarcodeType.Gs1Code128;
         }
 
         public void Render(IGraphicsWrapper graphics, IBarcodeSettings settings, string content,

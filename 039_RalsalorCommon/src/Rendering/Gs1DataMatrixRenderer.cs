@@ -27,7 +27,7 @@ namespace Ralsalor.Common.Rendering
 
         public bool IsSupported(IBarcodeSettings settings)
         {
-            return settings.CodeType == BarcodeType.GS1DataMatrix;
+            return settings.CodeType == BarcodeType.Gs1DataMatrix;
         }
 
         public void Render(IGraphicsWrapper graphics, IBarcodeSettings settings, string content, IResolution resolution)

@@ -13,7 +13,7 @@ namespace Ralsalor.Common.Rendering
         public bool IsSupported(IComponentSettings settings)
         {
             return settings is IDataMatrixSettings dataMatrixSettings &&
-                   dataMatrixSettings.CodeType == BarcodeType.GS1DataMatrix &&
+                   dataMatrixSettings.CodeType == BarcodeType.Gs1DataMatrix &&
                    dataMatrixSettings.VersionColumn != 0 && dataMatrixSettings.VersionRow != 0;
         }
 

@@ -27,7 +27,7 @@ namespace Ralsalor.Common.Rendering
             // Handles only version 0, so other builders must cover explicit versions for the
             // Single lookup to succeed.
             return settings is IQrCodeSettings dataMatrixSettings &&
-                   dataMatrixSettings.CodeType == BarcodeType.GS1QrCode &&
+                   dataMatrixSettings.CodeType == BarcodeType.Gs1QrCode &&
                    dataMatrixSettings.Version == 0;
         }
 

@@ -27,7 +27,7 @@ namespace Ralsalor.Common.Rendering
 
         public bool IsSupported(IBarcodeSettings settings)
         {
-            return settings.CodeType == BarcodeType.GS1QrCode;
+            return settings.CodeType == BarcodeType.Gs1QrCode;
         }
 
         public void Render(IGraphicsWrapper graphics, IBarcodeSettings settings, string content, IResolution resolution)

@@ -44,10 +44,10 @@ namespace Ralsalor.Common.Rendering
         private readonly IDictionary<QrCodeErrorCorrectionLevel, ErrorCorrectionLevel> _errorCorrectionLevelDictionary =
             new Dictionary<QrCodeErrorCorrectionLevel, ErrorCorrectionLevel>
             {
-                [QrCodeErrorCorrectionLevel.High] = ErrorCorrectionLevel.H,
-                [QrCodeErrorCorrectionLevel.Low] = ErrorCorrectionLevel.L,
-                [QrCodeErrorCorrectionLevel.Medium] = ErrorCorrectionLevel.M,
-                [QrCodeErrorCorrectionLevel.Quartile] = ErrorCorrectionLevel.Q,
+                [QrCodeErrorCorrectionLevel.H] = ErrorCorrectionLevel.H,
+                [QrCodeErrorCorrectionLevel.L] = ErrorCorrectionLevel.L,
+                [QrCodeErrorCorrectionLevel.M] = ErrorCorrectionLevel.M,
+                [QrCodeErrorCorrectionLevel.Q] = ErrorCorrectionLevel.Q,
             };
     }
 }

@@ -1,4 +1,4 @@
-using MarkOnline.Core.Enums;
+using Norbeza.Core.Components.Enums;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Common.Graphics;
 using Ralsalor.Common.Services;
@@ -44,15 +44,15 @@ namespace Ralsalor.Common.Rendering
         {
             switch (type)
             {
-                case IndentType.None:
+                case IndentType.Single:
                     return angle == 0;
-                case IndentType.Horizontal:
+                case IndentType.Double180:
                     return angle == 0 || angle == 180;
-                case IndentType.DoubleHorizontal:
+                case IndentType.Double90:
                     return angle == 0 || angle == 90;
-                case IndentType.DoubleVertical:
+                case IndentType.Triple:
                     return angle != 270;
-                case IndentType.All:
+                case IndentType.Quadruple:
                     return true;
                 default:
                     return false;

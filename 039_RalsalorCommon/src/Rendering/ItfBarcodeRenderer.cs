@@ -31,7 +31,7 @@ namespace Ralsalor.Common.Rendering
 
         public bool IsSupported(IBarcodeSettings settings)
         {
-            return settings.CodeType == BarcodeType.Itf;
+            return settings.CodeType == BarcodeType.Code25Interleaved;
         }
 
         public void Render(IGraphicsWrapper graphics, IBarcodeSettings settings, string content, IResolution resolution)

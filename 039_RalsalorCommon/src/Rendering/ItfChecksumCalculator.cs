@@ -9,7 +9,7 @@ namespace Ralsalor.Common.Rendering
     {
         public bool IsSupported(IBarcodeSettings barcodeSettings)
         {
-            return barcodeSettings.CodeType == BarcodeType.Itf;
+            return barcodeSettings.CodeType == BarcodeType.Code25Interleaved;
         }
 
         public string Calculate(string content)

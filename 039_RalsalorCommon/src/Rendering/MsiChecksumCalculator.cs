@@ -8,7 +8,7 @@ namespace Ralsalor.Common.Rendering
     {
         public bool IsSupported(IBarcodeSettings barcodeSettings)
         {
-            return barcodeSettings.CodeType == BarcodeType.Msi;
+            return barcodeSettings.CodeType == BarcodeType.CodeMsi;
         }
 
         /// <summary>

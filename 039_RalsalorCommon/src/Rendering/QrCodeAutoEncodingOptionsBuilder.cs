@@ -16,17 +16,17 @@ namespace Ralsalor.Common.Rendering
         private readonly IDictionary<QrCodeErrorCorrectionLevel, ErrorCorrectionLevel> _errorCorrectionLevelDictionary =
           new Dictionary<QrCodeErrorCorrectionLevel, ErrorCorrectionLevel>
           {
-               { QrCodeErrorCorrectionLevel.High, ErrorCorrectionLevel.H },
-               { QrCodeErrorCorrectionLevel.Low, ErrorCorrectionLevel.L },
-               { QrCodeErrorCorrectionLevel.Medium, ErrorCorrectionLevel.M },
-               { QrCodeErrorCorrectionLevel.Quarter, ErrorCorrectionLevel.Q },
+               { QrCodeErrorCorrectionLevel.H, ErrorCorrectionLevel.H },
+               { QrCodeErrorCorrectionLevel.L, ErrorCorrectionLevel.L },
+               { QrCodeErrorCorrectionLevel.M, ErrorCorrectionLevel.M },
+               { QrCodeErrorCorrectionLevel.Q, ErrorCorrectionLevel.Q },
           };
 
         public bool IsSupported(IComponentSettings settings)
         {
             // This condition and the one in the specific builder are disjoint, so at most one
             // builder matches. A negative Version matches neither.
-            return settings is IQrCodeSettings qrSettings && qrSettings.CodeType == BarcodeType.Qr && qrSettings.Version == 0;
+            return settings is IQrCodeSettings qrSettings && qrSettings.CodeType == BarcodeType.QrCode && qrSettings.Version == 0;
         }
 
         public EncodingOptions BuildFor(IComponentSettings settings)

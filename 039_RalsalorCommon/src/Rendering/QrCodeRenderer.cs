@@ -28,7 +28,7 @@ namespace Ralsalor.Common.Rendering
 
         public bool IsSupported(IBarcodeSettings settings)
         {
-            return settings.CodeType == BarcodeType.Qr;
+            return settings.CodeType == BarcodeType.QrCode;
         }
 
         public void Render(IGraphicsWrapper graphics, IBarcodeSettings settings, string content, IResolution resolution)

@@ -21,8 +21,8 @@ namespace Ralsalor.Common.Rendering
         /// </summary>
         private readonly IDictionary<FontWidth, float> _scaleDictionary = new Dictionary<FontWidth, float>
         {
-            { FontWidth.Normal, 1f },
-            { FontWidth.Superlative, 0.75f },
+            { FontWidth.Standard, 1f },
+            { FontWidth.SemiNarrow, 0.75f },
             { FontWidth.Narrow, 0.5f }
         };
 

@@ -39,7 +39,7 @@ namespace Ralsalor.Common.Rendering
 
         public bool IsSupported(IBarcodeSettings settings)
         {
-            return settings.CodeType == BarcodeType.Upca;
+            return settings.CodeType == BarcodeType.CodeUpca;
         }
 
         /// <summary>

@@ -31,8 +31,8 @@ namespace Ralsalor.Common.Rendering
             // Twelve characters means the check digit was appended, and eleven means it was not,
             // while shorter text makes the Substring calls below throw.
             var isChecksumTextExist = text.Length == 12;
-            var upcaFontStyle = new FontStyle(FontFamily, fontSize, Adorner, FontWidth.None, _resolution);
-            var upcaFontStyleSmall = new FontStyle(FontFamily, fontSize * SmallFontSizeFactor, Adorner, FontWidth.None, _resolution);
+            var upcaFontStyle = new FontStyle(FontFamily, fontSize, Adorner, FontWidth.Standard, _resolution);
+            var upcaFontStyleSmall = new FontStyle(FontFamily, fontSize * SmallFontSizeFactor, Adorner, FontWidth.Standard, _resolution);
             var moduleSize = barcodeInfoSet.ModuleSize;
 
             var firstDigit = new TextPart(TextTypes.Normal, text.Substring(0, 1));

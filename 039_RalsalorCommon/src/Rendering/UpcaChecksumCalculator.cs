@@ -10,7 +10,7 @@ namespace Ralsalor.Common.Rendering
     {
         public bool IsSupported(IBarcodeSettings barcodeSettings)
         {
-            return barcodeSettings.CodeType == BarcodeType.Upca;
+            return barcodeSettings.CodeType == BarcodeType.CodeUpca;
         }
 
         public string Calculate(string content)

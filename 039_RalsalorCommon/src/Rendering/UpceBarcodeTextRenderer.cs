@@ -31,8 +31,8 @@ namespace Ralsalor.Common.Rendering
             // Eight characters means the check digit was appended, while fewer than seven makes
             // the Substring calls throw.
             var isChecksumTextExist = text.Length == 8;
-            var upceFontStyle = new FontStyle(FontFamily, fontSize, Adorner, FontWidth.None, _resolution);
-            var upceFontStyleSmall = new FontStyle(FontFamily, fontSize * SmallFontSizeFactor, Adorner, FontWidth.None, _resolution);
+            var upceFontStyle = new FontStyle(FontFamily, fontSize, Adorner, FontWidth.Standard, _resolution);
+            var upceFontStyleSmall = new FontStyle(FontFamily, fontSize * SmallFontSizeFactor, Adorner, FontWidth.Standard, _resolution);
 
             var firstDigit = new TextPart(TextTypes.Normal, text.Substring(0, 1));
             var firstDigitDimension = MeasureString(graphics, firstDigit, upceFontStyleSmall);

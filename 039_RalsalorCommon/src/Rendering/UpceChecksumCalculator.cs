@@ -10,7 +10,7 @@ namespace Ralsalor.Common.Rendering
     {
         public bool IsSupported(IBarcodeSettings barcodeSettings)
         {
-            return barcodeSettings.CodeType == BarcodeType.Upce;
+            return barcodeSettings.CodeType == BarcodeType.CodeUpce;
         }
 
         public string Calculate(string content)

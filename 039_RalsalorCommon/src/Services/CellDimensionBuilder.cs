@@ -25,10 +25,10 @@ namespace Ralsalor.Common.Services
         {
             // Each padding is truncated to whole dots after the millimetre-to-dot scaling, so
             // fractional dots are lost on each side separately.
-            int paddingLeft = (int)(_cellPaddingCalculator.CalculatePaddingLeft(settings, components) * _resolution.MillimetersToDpiFactor);
-            int paddingTop = (int)(_cellPaddingCalculator.CalculatePaddingTop(settings, components) * _resolution.MillimetersToDpiFactor);
-            int paddingRight = (int)(_cellPaddingCalculator.CalculatePaddingRight(settings, components) * _resolution.MillimetersToDpiFactor);
-            int paddingBottom = (int)(_cellPaddingCalculator.CalculatePaddingBottom(settings, components) * _resolution.MillimetersToDpiFactor);
+            int paddingLeft = (int)(_cellPaddingCalculator.CalculatePaddingLeft(settings, components) * (double)_resolution.MillimetersToDpiFactor);
+            int paddingTop = (int)(_cellPaddingCalculator.CalculatePaddingTop(settings, components) * (double)_resolution.MillimetersToDpiFactor);
+            int paddingRight = (int)(_cellPaddingCalculator.CalculatePaddingRight(settings, components) * (double)_resolution.MillimetersToDpiFactor);
+            int paddingBottom = (int)(_cellPaddingCalculator.CalculatePaddingBottom(settings, components) * (double)_resolution.MillimetersToDpiFactor);
 
             // A padding larger than the cell gives a negative width or height. Nothing here clamps
             // it.

@@ -20,8 +20,8 @@ namespace Ralsalor.Common.Services
 
         public double CalculateLeftOffset(IGridComponentSettings settings, IList<IGridComponentSettings> components, IResolution resolution, Alignment alignment)
         {
-            double paddingLeft = _cellPaddingCalculator.CalculatePaddingLeft(settings, components) * resolution.MillimetersToDpiFactor;
-            double paddingRight = _cellPaddingCalculator.CalculatePaddingRight(settings, components) * resolution.MillimetersToDpiFactor;
+            double paddingLeft = _cellPaddingCalculator.CalculatePaddingLeft(settings, components) * (double)resolution.MillimetersToDpiFactor;
+            double paddingRight = _cellPaddingCalculator.CalculatePaddingRight(settings, components) * (double)resolution.MillimetersToDpiFactor;
 
             // Left alignment moves content right by the left padding, and right alignment moves it
             // left by the right padding.
@@ -40,8 +40,8 @@ namespace Ralsalor.Common.Services
         public double CalculateTopOffset(IGridComponentSettings settings, IList<IGridComponentSettings> components,
             IResolution resolution, VAlignment vAlignment)
         {
-            double paddingTop = _cellPaddingCalculator.CalculatePaddingTop(settings, components) * resolution.MillimetersToDpiFactor;
-            double paddingBottom = _cellPaddingCalculator.CalculatePaddingBottom(settings, components) * resolution.MillimetersToDpiFactor;
+            double paddingTop = _cellPaddingCalculator.CalculatePaddingTop(settings, components) * (double)resolution.MillimetersToDpiFactor;
+            double paddingBottom = _cellPaddingCalculator.CalculatePaddingBottom(settings, components) * (double)resolution.MillimetersToDpiFactor;
 
             // Top alignment moves content down by the top padding, and bottom alignment moves it
             // up by the bottom padding.
@@ -66,7 +66,7 @@ namespace Ralsalor.Common.Services
             double paddingLeft = _cellPaddingCalculator.CalculatePaddingLeft(settings, components);
             double paddingRight = _cellPaddingCalculator.CalculatePaddingRight(settings, components);
 
-            return (paddingLeft + paddingRight) * resolution.DotsPerMillimeter;
+            return (paddingLeft + paddingRight) * (double)resolution.DotsPerMillimeter;
         }
     }
 }

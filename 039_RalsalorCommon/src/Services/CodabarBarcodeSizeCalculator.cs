@@ -14,7 +14,7 @@ namespace Ralsalor.Common.Services
 
         public override bool IsSupported(IBarcodeSettings settings)
         {
-            return settings.CodeType == BarcodeType.Codabar && base.IsSupported(settings);
+            return settings.CodeType == BarcodeType.Codebar && base.IsSupported(settings);
         }
 
         protected override int GetBarsQuantity(string codeValue, bool doNotRenderChecksum)

@@ -18,7 +18,7 @@ namespace Ralsalor.Common.Services
             new Dictionary<EncodeHintType, object>
             {
                 {EncodeHintType.MARGIN, QuietSpaceBarsCount},
-                {EncodeHintType.CODE128_FORCE_CODESET, Code128EncodingOptions.Codesets.A}
+                {EncodeHintType.FORCE_CODE_SET, Code128EncodingOptions.Codesets.A}
             };
 
         public override bool IsSupported(IBarcodeSettings settings)

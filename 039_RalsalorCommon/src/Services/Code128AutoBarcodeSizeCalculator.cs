@@ -22,7 +22,7 @@ namespace Ralsalor.Common.Services
 
         public override bool IsSupported(IBarcodeSettings settings)
         {
-            return settings.CodeType == BarcodeType.Code128Auto && base.IsSupported(settings);
+            return settings.CodeType == BarcodeType.Code128 && base.IsSupported(settings);
         }
 
         protected override int GetBarsQuantity(string codeValue, bool doNotRenderChecksum)

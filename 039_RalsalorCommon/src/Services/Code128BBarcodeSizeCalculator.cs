@@ -18,7 +18,7 @@ namespace Ralsalor.Common.Services
             new Dictionary<EncodeHintType, object>
             {
                 {EncodeHintType.MARGIN, QuietSpaceBarsCount},
-                {EncodeHintType.CODE128_FORCE_CODESET, Code128EncodingOptions.Codesets.B}
+                {EncodeHintType.FORCE_CODE_SET, Code128EncodingOptions.Codesets.B}
             };
 
         public override bool IsSupported(IBarcodeSettings settings)

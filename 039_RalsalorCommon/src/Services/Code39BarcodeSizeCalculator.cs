@@ -5,7 +5,7 @@ using ZXing.OneD;
 namespace Ralsalor.Common.Services
 {
     /// <summary>
-    /// Code 39 bar count for both plain and start/stop variants, with quiet zones on both sides.
+    /// Code 39 bar count for both plain and extended variants, with quiet zones on both sides.
     /// </summary>
     public class Code39BarcodeSizeCalculator : BarcodeSizeCalculatorBase, IBarcodeSizeCalculator
     {
@@ -18,7 +18,7 @@ namespace Ralsalor.Common.Services
         public override bool IsSupported(IBarcodeSettings settings)
         {
             return (settings.CodeType == BarcodeType.Code39 || 
-                    settings.CodeType == BarcodeType.Code39StartStop) && base.IsSupported(settings);
+                    settings.CodeType == BarcodeType.Code39Extended) && base.IsSupported(settings);
         }
 
         protected override int GetBarsQuantity(string codeValue, bool doNotRenderChecksum)

@@ -14,13 +14,13 @@ namespace Ralsalor.Common.Services
             {
                 case Orientation.Horizontal:
                     return alignment;
-                case Orientation.HorizontalReflection:
+                case Orientation.HorizontalMirrored:
                     return Mirror(alignment);
                 case Orientation.Vertical:
                     // Rotated content takes its horizontal position from the vertical alignment:
                     // Top becomes Right, Bottom becomes Left, anything else Center.
                     return Vertical(vAlignment);
-                case Orientation.VerticalReflection:
+                case Orientation.VerticalMirrored:
                     return Mirror(Vertical(vAlignment));
                 default:
                     // Unknown orientations fall back to Left.
@@ -36,7 +36,7 @@ namespace Ralsalor.Common.Services
                     return Alignment.Right;
                 case Alignment.Right:
                     return Alignment.Left;
-                // Center, Justify and any other value stay centered under mirroring.
+                // Center, CenterAll and any other value stay centered under mirroring.
                 default:
                     return Alignment.Center;
             }

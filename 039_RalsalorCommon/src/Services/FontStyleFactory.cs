@@ -26,7 +26,7 @@ namespace Ralsalor.Common.Services
             }
 
             var fontAdorner = new FontAdorner(settings.Bold, settings.Italic, settings.Underline);
-            return new FontStyle(fontFamily, settings.FontSize, fontAdorner, settings.FontWidth, resolution);
+            return new FontStyle(fontFamily, (double)settings.FontSize, fontAdorner, settings.FontWidth, resolution);
         }
 
         public IFontStyle CreateForIndexedText(IFontStyle fontStyle)

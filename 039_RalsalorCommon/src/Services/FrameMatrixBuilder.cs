@@ -40,7 +40,7 @@ namespace Ralsalor.Common.Services
             // claimed it.
             if (result[cellSettings.Col][cellSettings.Row].Line == FrameLine.None)
             {
-                result[cellSettings.Col][cellSettings.Row].Line = cellSettings.CellFeatures.Left.Type == FrameLineType.Regular ? FrameLine.Solid : FrameLine.Gap;
+                result[cellSettings.Col][cellSettings.Row].Line = cellSettings.CellFeatures.Left.Type == FrameLineType.Solid ? FrameLine.Solid : FrameLine.Gap;
                 result[cellSettings.Col][cellSettings.Row].Thickness = cellSettings.CellFeatures.Left.Thickness;
             }
 
@@ -61,7 +61,7 @@ namespace Ralsalor.Common.Services
             // lands on an inner boundary already marked Unreachable and is skipped.
             if (result[cellSettings.Col + 1][cellSettings.Row].Line == FrameLine.None)
             {
-                result[cellSettings.Col + 1][cellSettings.Row].Line = cellSettings.CellFeatures.Right.Type == FrameLineType.Regular ? FrameLine.Solid : FrameLine.Gap;
+                result[cellSettings.Col + 1][cellSettings.Row].Line = cellSettings.CellFeatures.Right.Type == FrameLineType.Solid ? FrameLine.Solid : FrameLine.Gap;
                 result[cellSettings.Col + 1][cellSettings.Row].Thickness = cellSettings.CellFeatures.Right.Thickness;
             }
         }
@@ -97,7 +97,7 @@ namespace Ralsalor.Common.Services
             // free.
             if (result[cellSettings.Row][cellSettings.Col].Line == FrameLine.None)
             {
-                result[cellSettings.Row][cellSettings.Col].Line = cellSettings.CellFeatures.Top.Type == FrameLineType.Regular ? FrameLine.Solid : FrameLine.Gap;
+                result[cellSettings.Row][cellSettings.Col].Line = cellSettings.CellFeatures.Top.Type == FrameLineType.Solid ? FrameLine.Solid : FrameLine.Gap;
                 result[cellSettings.Row][cellSettings.Col].Thickness = cellSettings.CellFeatures.Top.Thickness;
             }
 
@@ -118,7 +118,7 @@ namespace Ralsalor.Common.Services
             // edge here.
             if (result[cellSettings.Row + 1][cellSettings.Col].Line == FrameLine.None)
             {
-                result[cellSettings.Row + 1][cellSettings.Col].Line = cellSettings.CellFeatures.Bottom.Type == FrameLineType.Regular ? FrameLine.Solid : FrameLine.Gap;
+                result[cellSettings.Row + 1][cellSettings.Col].Line = cellSettings.CellFeatures.Bottom.Type == FrameLineType.Solid ? FrameLine.Solid : FrameLine.Gap;
                 result[cellSettings.Row + 1][cellSettings.Col].Thickness = cellSettings.CellFeatures.Bottom.Thickness;
             }
         }

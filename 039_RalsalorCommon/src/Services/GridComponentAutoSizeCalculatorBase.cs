@@ -29,7 +29,7 @@ namespace Ralsalor.Common.Services
 
         protected bool IsHorizontal(Orientation orientation)
         {
-            return orientation == Orientation.Horizontal || orientation == Orientation.HorizontalReflection;
+            return orientation == Orientation.Horizontal || orientation == Orientation.HorizontalMirrored;
         }
 
         public double CalculateRatio(ICellDimension cellDimension, double width, double height, Orientation orientation)

@@ -12,13 +12,14 @@ namespace Ralsalor.Common.Services
         private readonly IGs1Code128ContentParser _gs1Code128ContentParser;
         private readonly Code128Writer _writer = new Code128Writer();
         /// <summary>
-        /// Quiet-zone margin of 10 and Code Set C are passed to the writer, so the returned width
-        /// already includes the margins.
+        /// Quiet-zone margin of 10 and the GS1 format the renderer uses (leading FNC1, code set C
+        /// for the digit runs) are passed to the writer, so the returned width already includes
+        /// the margins.
         /// </summary>
         private readonly IDictionary<EncodeHintType, object> _hints = new Dictionary<EncodeHintType, object>
         {
             [EncodeHintType.MARGIN] = 10,
-            [EncodeHintType.FORCE_CODE_SET_C] = true
+            [EncodeHintType.GS1_FORMAT] = true
         };
 
         public Gs1Code128BarcodeSizeCalculator(IGs1Code128ContentParser gs1Code128ContentParser)
@@ -28,7 +29,7 @@ namespace Ralsalor.Common.Services
 
         public override bool IsSupported(IBarcodeSettings settings)
         {
-            return settings.CodeType == BarcodeType.Code128Gs1 && base.IsSupported(settings);
+            return settings.CodeType == BarcodeType.Gs1Code128 && base.IsSupported(settings);
         }
 
         protected override int GetBarsQuantity(string codeValue, bool doNotRenderChecksum)

@@ -12,7 +12,7 @@ namespace Ralsalor.Common.Services
             return settings is IImageSettings;
         }
 
-        public (double newWidth, double newHeight) RecalculateSize(IGridComponentSettings gridComponentSettings, Models.ICellDimension cellDimension)
+        public (double width, double height) RecalculateSize(IGridComponentSettings gridComponentSettings, Models.ICellDimension cellDimension)
         {
             return RecalculateBaseSize(gridComponentSettings, cellDimension);
         }

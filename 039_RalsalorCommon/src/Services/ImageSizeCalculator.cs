@@ -12,14 +12,14 @@ namespace Ralsalor.Common.Services
         private readonly IGraphicsFactory _graphicsFactory;
         private readonly ITextLinesInformationFactory _textLinesInformationFactory;
         /// <summary>
-        /// Wider fonts take less horizontal space in layout: Double scales measured width by 0.75,
-        /// Quarter by 0.5; a FontWidth missing from the map throws.
+        /// Narrower fonts take less horizontal space in layout: SemiNarrow scales measured width by
+        /// 0.75, Narrow by 0.5; a FontWidth missing from the map throws.
         /// </summary>
         private readonly IDictionary<FontWidth, decimal> _fontScaleMap = new Dictionary<FontWidth, decimal>
         {
-            [FontWidth.Normal] = 1.0m,
-            [FontWidth.Double] = 0.75m,
-            [FontWidth.Quarter] = 0.5m
+            [FontWidth.Standard] = 1.0m,
+            [FontWidth.SemiNarrow] = 0.75m,
+            [FontWidth.Narrow] = 0.5m
         };
 
         /// <summary>
@@ -27,10 +27,10 @@ namespace Ralsalor.Common.Services
         /// </summary>
         private readonly IDictionary<Orientation, Orientation> _orientationMap = new Dictionary<Orientation, Orientation>
         {
-            [Orientation.Horizontal] = Orientation.HorizontalReflection,
-            [Orientation.HorizontalReflection] = Orientation.Horizontal,
-            [Orientation.Vertical] = Orientation.VerticalReflection,
-            [Orientation.VerticalReflection] = Orientation.Vertical
+            [Orientation.Horizontal] = Orientation.HorizontalMirrored,
+            [Orientation.HorizontalMirrored] = Orientation.Horizontal,
+            [Orientation.Vertical] = Orientation.VerticalMirrored,
+            [Orientation.VerticalMirrored] = Orientation.Vertical
         };
 
         public ImageSizeCalculator(IGraphicsFactory graphicsFactory, ITextLinesInformationFactory textLinesInformationFactory)
@@ -73,11 +73,11 @@ namespace Ralsalor.Common.Services
             // For vertical orientations width and height are swapped, because the content is drawn
             // rotated inside the cell.
             var fontHeightPx = orientation == Orientation.Horizontal ||
-                               orientation == Orientation.HorizontalReflection
+                               orientation == Orientation.HorizontalMirrored
                 ? height
                 : width;
             var fontWidthPx = orientation == Orientation.Horizontal ||
-                              orientation == Orientation.HorizontalReflection
+                              orientation == Orientation.HorizontalMirrored
                 ? width
                 : height;
 
@@ -89,8 +89,8 @@ namespace Ralsalor.Common.Services
         {
             switch (alignment)
             {
-                // Only Justify is centered here; Center and Left both give zero offset.
-                case Alignment.Justify:
+                // Only Center is centered here; CenterAll and Left both give zero offset.
+                case Alignment.Center:
                     // Offsets go negative when the content is larger than the cell, so it
                     // overflows to the left or up.
                     return (width - fontAreaFontWidthPx) / 2;

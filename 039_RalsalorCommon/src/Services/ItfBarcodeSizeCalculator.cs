@@ -10,7 +10,7 @@ namespace Ralsalor.Common.Services
         
         public override bool IsSupported(IBarcodeSettings settings)
         {
-            return settings.CodeType == BarcodeType.Itf && base.IsSupported(settings);
+            return settings.CodeType == BarcodeType.Code25Interleaved && base.IsSupported(settings);
         }
 
         protected override int GetBarsQuantity(string codeValue, bool doNotRenderChecksum)

@@ -31,9 +31,9 @@ namespace Ralsalor.Common.Services
         /// </summary>
         private readonly IDictionary<FontWidth, decimal> _fontScaleMap = new Dictionary<FontWidth, decimal>
         {
-            { FontWidth.Normal, 1M },
-            { FontWidth.Condensed, 0.75M },
-            { FontWidth.Wide, 0.5M },
+            { FontWidth.Standard, 1M },
+            { FontWidth.SemiNarrow, 0.75M },
+            { FontWidth.Narrow, 0.5M },
         };
 
         public MarkerGridSizesCalculator(
@@ -231,7 +231,7 @@ namespace Ralsalor.Common.Services
             return (int)(cellSideFeatures.Padding.Value * resolution.DotsPerMillimeter);
         }
 
-        private static bool IsHorizontally(Orientation orientation) => orientation == Orientation.Landscape || orientation == Orientation.ReversedLandscape;
+        private static bool IsHorizontally(Orientation orientation) => orientation == Orientation.Horizontal || orientation == Orientation.HorizontalMirrored;
 
         /// <summary>
         /// Works like CalculateColumnsSize but for heights: running totals limit rounding drift,

@@ -8,7 +8,7 @@ namespace Ralsalor.Common.Services
     {
         private readonly MSIWriter _writer = new MSIWriter();
 
-        public override bool IsSupported(IBarcodeSettings settings) => settings.CodeType == BarcodeType.Msi && base.IsSupported(settings);
+        public override bool IsSupported(IBarcodeSettings settings) => settings.CodeType == BarcodeType.CodeMsi && base.IsSupported(settings);
 
         protected override int GetBarsQuantity(string codeValue, bool doNotRenderChecksum)
         {

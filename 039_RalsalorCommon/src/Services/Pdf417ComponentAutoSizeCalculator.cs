@@ -41,7 +41,7 @@ namespace Ralsalor.Common.Services
 
             // The width repeat count is passed on as the narrow element size, and the row and
             // column counts come from the cell at the configured dot size.
-            var barcodeSize = new Pdf417BarcodeSize(calculatedBarcodeWidth, calculatedBarcodeHeight, narrowElement: numberOfRows, numberOfRows: rows, numberOfColumns: columns);
+            var barcodeSize = new Pdf417BarcodeSize(calculatedBarcodeWidth, calculatedBarcodeHeight, moduleSize: numberOfRows, rowsCount: rows, columnsCount: columns);
 
             return barcodeSize;
         }

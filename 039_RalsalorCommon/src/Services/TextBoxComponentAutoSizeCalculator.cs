@@ -23,8 +23,8 @@ namespace Ralsalor.Common.Services
 		private static readonly IDictionary<FontWidth, double> FontWidthScaleMap = new Dictionary<FontWidth, double>
 		{
 			[FontWidth.Narrow] = 0.5,
-			[FontWidth.Semi] = 0.75,
-			[FontWidth.Normal] = 1.0
+			[FontWidth.SemiNarrow] = 0.75,
+			[FontWidth.Standard] = 1.0
 		};
 
 		private readonly ITextLinesInformationFactory _textLinesInformationFactory;

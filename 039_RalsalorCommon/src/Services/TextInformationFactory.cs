@@ -1,4 +1,3 @@
-using Norbeza.Core.Components.Extensions;
 using Ralsalor.Common.Extensions;
 using Ralsalor.Common.Models;
 using Ralsalor.Common.Enums;

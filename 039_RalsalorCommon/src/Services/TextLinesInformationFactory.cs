@@ -36,7 +36,7 @@ namespace Ralsalor.Common.Services
 
 			var splitLines = _textSpliterService.SplitToLines(textModel);
 			// Font size converted from mm to dots for the metrics lookup and interline.
-			var textFontSizeInDots = fontStyle.FontSizeInMm * fontStyle.Resolution.MillimetersToDpiFactor;
+			var textFontSizeInDots = fontStyle.FontSizeInMm * (double)fontStyle.Resolution.MillimetersToDpiFactor;
 
 			var fontMetrics = _fontMetricsService.GetFor(fontStyle.FamilyName, textFontSizeInDots, fontStyle);
 

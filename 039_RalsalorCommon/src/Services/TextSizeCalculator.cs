@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Ralsalor.Common.Enums;
 using Ralsalor.Common.Graphics;
 using Ralsalor.Common.Models;
 
@@ -51,7 +52,7 @@ namespace Ralsalor.Common.Services
                         // A symbol counts as electric only when it sits between other pieces,
                         // never as the first or last piece of a line.
                         var isElectricSymbol = isSymbol && i != 0 && i != substrings.Count - 1;
-                        var fontArea = graphics.MeasureString(substring, fontStyle, isSymbol, isElectricSymbol, useTypographicFormatForText);
+                        var fontArea = graphics.MeasureString(new TextPart(isSymbol ? TextTypes.Symbol : TextTypes.Normal, substring), fontStyle, isElectricSymbol, useTypographicFormatForText);
                         localFontWidthPx += (int)Math.Ceiling(fontArea.Width);
                         if (isElectricSymbol)
                         {

@@ -194,9 +194,9 @@ namespace Ralsalor.Common.Services
 		{
 			switch (baselineAlignment)
 			{
-				case Norbeza.Core.Components.Enums.BaselineAlignment.SubScript:
+				case Norbeza.Core.Components.Enums.BaselineAlignment.Subscript:
 					return TextTypes.Subscript;
-				case Norbeza.Core.Components.Enums.BaselineAlignment.SuperScript:
+				case Norbeza.Core.Components.Enums.BaselineAlignment.Superscript:
 					return TextTypes.Superscript;
 				default:
 					return TextTypes.Normal;

@@ -20,7 +20,7 @@ namespace Ralsalor.Common.Services
 		private const int StandardCodeLength = 11;
 
 		public override bool IsSupported(IBarcodeSettings settings)
-		=> settings.CodeType == BarcodeType.UpcA && base.IsSupported(settings);
+		=> settings.CodeType == BarcodeType.CodeUpca && base.IsSupported(settings);
 
 		protected override int GetBarsQuantity(string codeValue, bool doNotRenderChecksum)
 		{

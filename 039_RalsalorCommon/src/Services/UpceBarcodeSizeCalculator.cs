@@ -14,7 +14,7 @@ namespace Ralsalor.Common.Services
 		private const int StandardCodeLength = 7;
 
 		public override bool IsSupported(IBarcodeSettings settings)
-		=> settings.CodeType == BarcodeType.UpcE && base.IsSupported(settings);
+		=> settings.CodeType == BarcodeType.CodeUpce && base.IsSupported(settings);
 
 		protected override int GetBarsQuantity(string codeValue, bool doNotRenderChecksum)
 		{

@@ -7,7 +7,6 @@ using Norbeza.Core.Components.Models.Ralsalor.Concrete;
 using Norbeza.Database.Core;
 using Ralsalor.Core.Builders.DocumentComponents;
 using Ralsalor.Core.Controller;
-using Ralsalor.Core.Exceptions;
 using Ralsalor.Core.Helpers;
 using Ralsalor.Core.Services.Bcztxt;
 using Ralsalor.Core.Views;

@@ -11,7 +11,7 @@ namespace Ralsalor.Database.Mappings.AppSettings
             Map(x => x.OverlayDescription).Nullable();
             // Segments are only cascaded on persist, so removing one from the list leaves its row
             // in place.
-            HasMany(x => x.Segments).Inverse().Cascade.Persist();
+            HasMany<MediaSegment>(x => x.Segments).Inverse().Cascade.Persist();
         }
     }
 }

@@ -11,9 +11,9 @@ namespace Ralsalor.Database.Mappings.AppSettings
             Proxy<IDevice>();
             Map(x => x.Code);
             Map(x => x.ImageName);
-            References(x => x.MarkingMode);
+            References(x => x.MarkingMode).Class<MarkingMode>();
             // This is the other side of the many-to-many in MediaMap, and neither side is inverse.
-            HasManyToMany(x => x.Medias);
+            HasManyToMany<Media>(x => x.Medias);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Ralsalor.Database.Mappings.AppSettings
             Map(x => x.XFromBorder).Nullable();
             Map(x => x.YFromBorder).Nullable();
             // Each hole belongs to at most one plate dimension, and the reference is nullable.
-            References(x => x.PlateMediaDimension);
+            References(x => x.PlateMediaDimension).Class<PlateMediaDimension>();
         }
     }
 }

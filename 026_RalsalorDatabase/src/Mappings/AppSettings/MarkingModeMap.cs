@@ -10,7 +10,7 @@ namespace Ralsalor.Database.Mappings.AppSettings
             Id(x => x.Id).GeneratedBy.Native();
             Proxy<IMarkingMode>();
             // Translations are owned, and removing one from the list deletes its row.
-            HasMany(x => x.TranslationsList).Cascade.AllDeleteOrphan();
+            HasMany<MarkingModeTranslation>(x => x.TranslationsList).Cascade.AllDeleteOrphan();
         }
     }
 }

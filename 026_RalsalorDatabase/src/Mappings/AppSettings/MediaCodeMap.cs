@@ -11,7 +11,7 @@ namespace Ralsalor.Database.Mappings.AppSettings
             Proxy<IMediaCode>();
             Map(x => x.Code);
             // Cascade.All means deleting a code also deletes its media.
-            References(x => x.Media).Cascade.All();
+            References(x => x.Media).Class<Media>().Cascade.All();
         }
 	}
 }

@@ -14,7 +14,7 @@ namespace Ralsalor.Database.Mappings.AppSettings
             Map(x => x.MediaColorCode);
             Map(x => x.IsStandard);
             // Media are only persisted through a colour, never deleted with it.
-            HasMany(x => x.Medias).Inverse().Cascade.Persist();
+            HasMany<Media>(x => x.Medias).Inverse().Cascade.Persist();
         }
 	}
 }

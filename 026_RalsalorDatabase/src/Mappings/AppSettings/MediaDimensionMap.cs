@@ -23,8 +23,8 @@ namespace Ralsalor.Database.Mappings.AppSettings
             Map(x => x.DefaultVerticalMargin).Nullable().Default("0.5");
             Map(x => x.CategoryId).Nullable().Default(null);
             // Every dimension must have a media type and a sensor, or the insert fails.
-            References(x => x.MediaType).Not.Nullable();
-            References(x => x.Sensor).Not.Nullable();
+            References(x => x.MediaType).Class<MediaType>().Not.Nullable();
+            References(x => x.Sensor).Class<Sensor>().Not.Nullable();
         }
     }
 }

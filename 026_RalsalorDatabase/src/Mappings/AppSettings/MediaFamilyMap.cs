@@ -12,7 +12,7 @@ namespace Ralsalor.Database.Mappings.AppSettings
             Proxy<IMediaFamily>();
             // Not inverse, so the family writes the translations' foreign key itself after
             // inserting them.
-            HasMany(x => x.Translations).Cascade.AllDeleteOrphan();
+            HasMany<MediaFamilyTranslation>(x => x.Translations).Cascade.AllDeleteOrphan();
             Map(x => x.ImageName);
         }
     }

@@ -9,7 +9,7 @@ namespace Ralsalor.Database.Mappings.AppSettings
         {
             Proxy<IMediaFamilyTranslation>();
             // This is the owning reference whose column the family's translation list fills.
-            References(x => x.MediaFamily);
+            References(x => x.MediaFamily).Class<MediaFamily>();
         }
     }
 }

@@ -19,18 +19,18 @@ namespace Ralsalor.Database.Mappings.AppSettings
             // size and colour only with different finishes.
             Map(x => x.Finish).UniqueKey(UniqueKeyName).CustomType<ColorFinish>();
             Map(x => x.ImageName);
-            References(x => x.MediaDimension).Not.Nullable().Not.LazyLoad().UniqueKey(UniqueKeyName);
-            References(x => x.Color).Not.Nullable().UniqueKey(UniqueKeyName);
+            References(x => x.MediaDimension).Class<MediaDimension>().Not.Nullable().Not.LazyLoad().UniqueKey(UniqueKeyName);
+            References(x => x.Color).Class<MediaColor>().Not.Nullable().UniqueKey(UniqueKeyName);
             // The picture is saved and deleted along with the media, so a shared picture would be
             // deleted with it.
-            References(x => x.Picture).Nullable().Cascade.All();
-            References(x => x.Family).Not.Nullable();
+            References(x => x.Picture).Class<Picture>().Nullable().Cascade.All();
+            References(x => x.Family).Class<MediaFamily>().Not.Nullable();
 
             HasManyToMany<Device>(x => x.Devices);
 
             // Translations are owned by the media, and removing one from the list deletes its row.
-            HasMany(x => x.Translations).Inverse().Cascade.AllDeleteOrphan();
-            HasMany(x => x.Codes).Cascade.AllDeleteOrphan();
+            HasMany<MediaTranslation>(x => x.Translations).Inverse().Cascade.AllDeleteOrphan();
+            HasMany<MediaCode>(x => x.Codes).Cascade.AllDeleteOrphan();
 
             Map(x => x.SupportedApp).CustomType<SupportedApp>();
         }

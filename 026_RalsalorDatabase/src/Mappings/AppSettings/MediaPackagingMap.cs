@@ -12,8 +12,8 @@ namespace Ralsalor.Database.Mappings.AppSettings
             Proxy<IMediaPackaging>();
             // The picture is not cascaded, so it must already be saved before the packaging is
             // flushed.
-            References(x => x.Picture);
-            HasMany(x => x.Translations).Cascade.AllDeleteOrphan();
+            References(x => x.Picture).Class<Picture>();
+            HasMany<MediaPackagingTranslation>(x => x.Translations).Cascade.AllDeleteOrphan();
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Ralsalor.Database.Mappings.AppSettings
         {
             Proxy<IMediaPackagingTranslation>();
             // This reference and the packaging's non-inverse list both write the same column.
-            References(x => x.MediaPackaging);
+            References(x => x.MediaPackaging).Class<MediaPackaging>();
         }
     }
 }

@@ -23,6 +23,11 @@ namespace Ralsalor.Common.Models.Barcodes
         /// <summary>
         /// contained string is not correct
         /// </summary>
-        ContentFault
+        ContentFault,
+
+        /// <summary>
+        /// Value check failed without a more specific reason
+        /// </summary>
+        ValidationFailed
     }
 }

@@ -18,7 +18,7 @@ namespace Ralsalor.Common.Models.Barcodes
 		public static readonly int CodeLength = 11;
 		public static readonly int CodeLengthWithChecksum = 12;
 
-		public BarcodeType BarcodeType => BarcodeType.Upca;
+		public BarcodeType BarcodeType => BarcodeType.CodeUpca;
 		public string DefaultValue => "00000000000";
 		public string PlaceholderValue => "01234567891";
 

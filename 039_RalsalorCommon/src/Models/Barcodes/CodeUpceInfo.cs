@@ -18,7 +18,7 @@ namespace Ralsalor.Common.Models.Barcodes
 		public static readonly int CodeLength = 7;
 		public static readonly int CodeLengthWithChecksum = 8;
 
-		public BarcodeType BarcodeType => BarcodeType.Upce;
+		public BarcodeType BarcodeType => BarcodeType.CodeUpce;
 		public string DefaultValue => "0000000";
 		public string PlaceholderValue => "0123456";
 

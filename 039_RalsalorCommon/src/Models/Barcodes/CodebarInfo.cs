@@ -8,7 +8,7 @@ namespace Ralsalor.Common.Models.Barcodes
 	{
 		private readonly char[] _specialCharacters =  { ':', '/', '.', '+', '-', '$' };
 
-		public BarcodeType BarcodeType => BarcodeType.Codabar;
+		public BarcodeType BarcodeType => BarcodeType.Codebar;
 		/// <summary>
 		/// Default and placeholder start and end with 'A', yet the check below only admits digits
 		/// and the listed symbols.

@@ -1,9 +1,5 @@
 using Norbeza.Core.Components.Enums;
-using Norbeza.Core.Components.Models.Barcodes.Extensions;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
-using Norbeza.Core.Components.Models.System.Abstract;
-using Norbeza.Core.Localization;
-using Norbeza.Core.Utilities;
 
 namespace Ralsalor.Common.Models.Barcodes
 {
