@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Norbeza.Core.Components.Enums;
-using Norbeza.Core.Components.Extensions;
 using Ralsalor.Printers.TSeries.Enums;
-using Ralsalor.Printers.TSeries.Exceptions;
 using Ralsalor.Printers.TSeries.Responses;
 using Ralsalor.Printers.TSeries.Services;
 

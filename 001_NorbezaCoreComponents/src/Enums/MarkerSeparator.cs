@@ -13,6 +13,9 @@ namespace Norbeza.Core.Components.Enums
         HalfCutSpaceLine = 4,
         NoSpaceNoLine = 5,
         NoSpaceLine = 6,
-        SpaceNoLine = 7
+        SpaceNoLine = 7,
+        // Read by the T1000 (Edge) and T2000 (Top) half-cut commands.
+        Edge = 8,
+        Top = 9
     }
 }

@@ -23,9 +23,9 @@ namespace Ralsalor.Tests.P033
                          _service.PrintLengthAdjustmentDesignated(1.5m, LengthAdjustmentModes.Percentage, "PO-06", 1));
             // Clear tube (negative colour) rewrites PHZ to the PHM family.
             Assert.Equal(new byte[] { 0x1B, 0x4F, 0x0B, 0x30, 0x35, (byte)'3', 0x00 }, _service.PrintDensityCommand(3, "PHZ20048", -1));
-            // PP+100 takes the special half cut '2', PP+090 the plain '0'.
-            Assert.Equal((byte)'2', _service.HalfCutCommand("PP+100", MarkerSeparator.None)[3]);
-            Assert.Equal((byte)'0', _service.HalfCutCommand("PP+090", MarkerSeparator.None)[3]);
+            // PP+100 takes the special half cut '2', PP+046 the plain '0'.
+            Assert.Equal((byte)'2', _service.HalfCutCommand("PP+100", MarkerSeparator.SpaceNoLine)[3]);
+            Assert.Equal((byte)'0', _service.HalfCutCommand("PP+046", MarkerSeparator.SpaceNoLine)[3]);
         }
 
         [Fact]
