@@ -68,6 +68,13 @@ namespace Norbeza.Core.Components.Enums
         [Description("GS1 QR Code")]
         Gs1QrCode = 22,
         [Description("GS1 Data Matrix")]
-        Gs1DataMatrix = 23
+        Gs1DataMatrix = 23,
+        // Deprecated types that Ralsalor.Core's DeprecatedBarcodeTypes lists.
+        DataMatrixModern = 24,
+        TwoDimEAN = 25,
+        TwoDimUPC = 26,
+        // The names Ralsalor.Business (BarcodeSettingsRepairer) reads.
+        UpcA = CodeUpca,
+        UpcE = CodeUpce
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Ralsalor.Core.MarkerComponents;
+using MarkerArea = Ralsalor.Core.MarkerComponents.MarkerArea;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 
 namespace Ralsalor.Core.Attached

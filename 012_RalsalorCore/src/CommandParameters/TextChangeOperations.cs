@@ -32,6 +32,32 @@ namespace Ralsalor.Core.CommandParameters
         AddLeft = Add | Left,
         AddMiddle = Add | Middle,
         AddRight = Add | Right,
-        AddNew = Add | Full
+        AddNew = Add | Full,
+
+        /// <summary>
+        /// The names the text manipulation services of Ralsalor.Business use for the same bits: a
+        /// created or whole run is Full (it counts two positions more than its text), and a change
+        /// typed into a block of another baseline alignment carries Insert.
+        /// </summary>
+        NoChange = None,
+        Inserted = Add,
+        Removed = Remove,
+        LeftChanged = Left,
+        RightChanged = Right,
+        RightPart = Right,
+        TransformLowerPosition = Left,
+        TransformHigherPosition = Right,
+        SplitInline = Middle,
+        Created = Full,
+        WholeInline = Full,
+        Merged = Merge,
+        InsertedIntoBlock = Insert,
+        CreateInline = Add | Full,
+        RemoveInline = Remove | Full,
+
+        /// <summary>
+        /// Marks changes that come from an undo.
+        /// </summary>
+        Undo = 0x100
     }
 }

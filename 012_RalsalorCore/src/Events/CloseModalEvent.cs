@@ -1,4 +1,4 @@
-using Microsoft.Practices.Prism.Events;
+using Prism.Events;
 
 namespace Ralsalor.Core.Events
 {

@@ -2,7 +2,7 @@ using System;
 using Norbeza.Core.Components.Enums;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Core.Builders;
-using Ralsalor.Core.MarkerComponents;
+using Ralsalor.Common.Models;
 
 namespace Ralsalor.Core.Factories
 {

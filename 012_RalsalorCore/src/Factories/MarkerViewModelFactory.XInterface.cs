@@ -4,6 +4,7 @@ using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Views;
 using Ralsalor.Domain.Entities;
 using Ralsalor.Domain.Entities.AppSettings;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
 
 namespace Ralsalor.Core.Factories
 {

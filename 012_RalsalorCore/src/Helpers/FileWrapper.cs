@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 
-namespace Ralsalor.Core.Helpers
+namespace Ralsalor.Core.Wrappers
 {
     /// <summary>
     /// Thin pass-through to System.IO.File and Environment so file access can be replaced behind
@@ -57,6 +57,34 @@ namespace Ralsalor.Core.Helpers
         {
             // A missing file is not an error here.
             File.Delete(path);
+        }
+
+        public void Replace(string sourceFileName, string destinationFileName, string destinationBackupFileName, bool ignoreMetadataErrors)
+        {
+            File.Replace(sourceFileName, destinationFileName, destinationBackupFileName, ignoreMetadataErrors);
+        }
+
+        public DateTime GetLastWriteTimeUtc(string path)
+        {
+            return File.GetLastWriteTimeUtc(path);
+        }
+
+        /// <summary>
+        /// Without a share mode the file is opened unshared, as File.Open does.
+        /// </summary>
+        public Stream OpenStream(string path, FileMode mode, FileAccess access, FileShare share = FileShare.None)
+        {
+            return new FileStream(path, mode, access, share);
+        }
+
+        public byte[] ReadAllBytes(string path)
+        {
+            return File.ReadAllBytes(path);
+        }
+
+        public void WriteAllBytes(string path, byte[] bytes)
+        {
+            File.WriteAllBytes(path, bytes);
         }
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 
-namespace Ralsalor.Core.Helpers
+namespace Ralsalor.Core.Wrappers
 {
     /// <summary>
     /// Abstraction over file-system calls so code that touches files can use a substitute.
@@ -17,5 +17,10 @@ namespace Ralsalor.Core.Helpers
         void Move(string sourceFileName, string destinationFileName);
         void Copy(string sourceFileName, string destinationFileName, bool overwrite);
         void Delete(string path);
+        void Replace(string sourceFileName, string destinationFileName, string destinationBackupFileName, bool ignoreMetadataErrors);
+        DateTime GetLastWriteTimeUtc(string path);
+        Stream OpenStream(string path, FileMode mode, FileAccess access, FileShare share = FileShare.None);
+        byte[] ReadAllBytes(string path);
+        void WriteAllBytes(string path, byte[] bytes);
     }
 }

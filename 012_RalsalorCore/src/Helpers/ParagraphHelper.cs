@@ -246,7 +246,7 @@ namespace Ralsalor.Core.Helpers
             {
                 var inlinesInRange = GetInlinesInRangeCount(change, inlineSpans);
 
-                var mergeRunDataNode = mergedRunData.FirstOrDefault(data => data.Direction == MergeDirections.ToLeft && data.Target.Item2 == change.Offset);
+                var mergeRunDataNode = mergedRunData.FirstOrDefault(data => data.Direction == MergeDirections.ToLeftInline && data.Target.Item2 == change.Offset);
                 if (mergeRunDataNode != null)
                 {
                     var offset = change.Offset - 1;
@@ -256,7 +256,7 @@ namespace Ralsalor.Core.Helpers
                     continue;
                 }
 
-                mergeRunDataNode = mergedRunData.FirstOrDefault(data => data.Direction == MergeDirections.ToLeft && data.Target.Item1 == change.Offset + change.RemovedLength);
+                mergeRunDataNode = mergedRunData.FirstOrDefault(data => data.Direction == MergeDirections.ToLeftInline && data.Target.Item1 == change.Offset + change.RemovedLength);
                 if (mergeRunDataNode != null && change.AddedLength - change.RemovedLength > 0)
                 {
                     var offset = change.Offset + change.RemovedLength + 1;

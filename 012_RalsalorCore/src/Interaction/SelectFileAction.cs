@@ -1,9 +1,9 @@
 using System;
 using System.IO;
 using System.Windows.Interactivity;
-using Microsoft.Practices.Prism.Events;
-using Microsoft.Practices.Prism.Interactivity.InteractionRequest;
-using Microsoft.Practices.ServiceLocation;
+using Prism.Events;
+using Prism.Interactivity.InteractionRequest;
+using CommonServiceLocator;
 using Microsoft.Win32;
 using Ralsalor.Core.Annotations;
 using Ralsalor.Core.Events;

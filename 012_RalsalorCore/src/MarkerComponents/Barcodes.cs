@@ -11,8 +11,8 @@ namespace Ralsalor.Core.MarkerComponents
 
             // Names are sorted alphabetically, so declaration order does not matter. j runs across
             // all names, so each letter's multiplier is its position in the whole sequence.
-            var flags = typeof(BarcodeTypes).GetEnumNames()
-                              .Where(x => (int)System.Enum.Parse(typeof(BarcodeTypes), x) < 20)
+            var flags = typeof(BarcodeType).GetEnumNames()
+                              .Where(x => (int)System.Enum.Parse(typeof(BarcodeType), x) < 20)
                               .ToDictionary(x => counter++, x => x)
                               .OrderBy(x => x.Value)
                               .SelectMany(c => c.Value.ToCharArray().Select(x => x * j++ * 857 % 2969)).ToArray();

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Norbeza.Core.Components.Enums;
+using ComponentBarcodeType = Norbeza.Core.Components.Enums.BarcodeType;
 
 namespace Ralsalor.Core.MarkerComponents
 {
@@ -10,15 +11,15 @@ namespace Ralsalor.Core.MarkerComponents
     /// </summary>
     public static class DeprecatedBarcodeTypes
     {
-        private static readonly IReadOnlyCollection<BarcodeType> BarcodeTypes = new ReadOnlyCollection<BarcodeType>(
-            new List<BarcodeType>()
+        private static readonly IReadOnlyCollection<ComponentBarcodeType> BarcodeTypes = new ReadOnlyCollection<ComponentBarcodeType>(
+            new List<ComponentBarcodeType>()
             {
-                BarcodeType.DataMatrixModern,
-                BarcodeType.TwoDimEAN,
-                BarcodeType.TwoDimUPC
+                ComponentBarcodeType.DataMatrixModern,
+                ComponentBarcodeType.TwoDimEAN,
+                ComponentBarcodeType.TwoDimUPC
             });
 
-        public static bool Contains(BarcodeType codeType)
+        public static bool Contains(ComponentBarcodeType codeType)
         {
             return BarcodeTypes.Contains(codeType);
         }

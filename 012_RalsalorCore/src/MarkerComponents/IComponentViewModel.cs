@@ -65,6 +65,6 @@ namespace Ralsalor.Core.MarkerComponents
         /// <summary>
         /// Settings is settable, so the component can receive new settings after it is created.
         /// </summary>
-        IComponentSettings Settings { get; set; }
+        Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings Settings { get; set; }
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Norbeza.Infrastructure.Serializers.MarkerSerializer.Converters;
 using Ralsalor.Core.Models;
 
 namespace Ralsalor.Core.MarkerComponents

@@ -1,4 +1,3 @@
-using Norbeza.Infrastructure.Serializers.MarkerSerializer.Converters;
 using Ralsalor.Core.Models;
 
 namespace Ralsalor.Core.MarkerComponents

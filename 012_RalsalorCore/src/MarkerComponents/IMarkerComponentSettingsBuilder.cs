@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Ralsalor.Common.Models;
 
 namespace Ralsalor.Core.MarkerComponents
 {

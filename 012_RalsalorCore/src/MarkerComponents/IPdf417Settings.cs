@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Norbeza.Infrastructure.Serializers.MarkerSerializer.Converters;
 using Ralsalor.Core.Models;
 
 namespace Ralsalor.Core.MarkerComponents

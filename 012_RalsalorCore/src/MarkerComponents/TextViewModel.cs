@@ -63,7 +63,7 @@ namespace Ralsalor.Core.MarkerComponents
         /// Built fresh on every read from the non-base runs; base text yields no metadata.
         /// </summary>
         public override IList<ITextMetadata> Metadata => InlineContent
-            .Where(x => x.BaselineAlignment != BaselineAlignment.Base)
+            .Where(x => x.BaselineAlignment != BaselineAlignment.Baseline)
             .Select(x => new TextMetadata()
             {
                 Alignment = x.BaselineAlignment,

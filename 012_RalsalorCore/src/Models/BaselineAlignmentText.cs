@@ -16,7 +16,7 @@ namespace Ralsalor.Core.Models
 
         public List<BaselineAlignmentTextPart> Parts { get; }
 
-        public string JoinedText => Parts.Select(x => x.Text).JoinStrings();
+        public string JoinedText => Parts.Select(x => x.Text).JoinStrings(string.Empty);
 
         /// <summary>
         /// Entries exist only for parts that are not Baseline. Offsets count characters across

@@ -23,9 +23,9 @@ namespace Ralsalor.Core.Models
             SourceLength = sourceEnd - sourceStart - 2;
             TargetLength = targetEnd - targetStart - 2;
             
-            // Forwards only when the source ends exactly where the target starts; any other layout
-            // counts as Backwards.
-            Direction = Source.End == Target.Start ? MergeDirections.Forwards : MergeDirections.Backwards;
+            // Into the inline on the right only when the source ends exactly where the target
+            // starts; any other layout merges into the inline on the left.
+            Direction = Source.End == Target.Start ? MergeDirections.ToRightInline : MergeDirections.ToLeftInline;
         }
     }
 }

@@ -1,5 +1,3 @@
-using Ralsalor.Domain.Entities.Client;
-
 namespace Ralsalor.Core.Printing
 {
     public abstract class DeviceDetailsBase : IDeviceDetails

@@ -2,6 +2,7 @@ using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Domain.Entities;
+using IComponentDataSource = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentDataSource;
 
 namespace Ralsalor.Core.Services
 {

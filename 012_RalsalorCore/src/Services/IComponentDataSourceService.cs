@@ -1,5 +1,4 @@
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
-using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Models;
 using System.Collections.Generic;
 

@@ -10,6 +10,8 @@ using Ralsalor.Core.Views;
 using Ralsalor.Domain.Entities;
 using Ralsalor.Domain.Entities.AppSettings;
 using System.Collections.Generic;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
 namespace Ralsalor.Core.Services
 {

@@ -5,7 +5,6 @@ using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Views;
 using Prism.Commands;
 using Telerik.Windows.Controls;
-using static Ralsalor.Core.Constants.RalsalorConstants;
 
 namespace Ralsalor.Core.Services
 {

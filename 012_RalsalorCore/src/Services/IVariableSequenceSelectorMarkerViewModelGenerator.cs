@@ -5,6 +5,7 @@ using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.Views;
 using System;
 using System.Collections.Generic;
+using IVariableSequencePart = Norbeza.Core.Components.Models.Ralsalor.Abstract.IVariableSequencePart;
 
 namespace Ralsalor.Core.Services
 {

@@ -9,10 +9,10 @@ namespace Ralsalor.Core.Services
             IDictionary<Orientation, int> RotateAngleMap =
                 new Dictionary<Orientation, int>
                 {
-                    {Orientation.Landscape, 0},
-                    {Orientation.RotateLeft, 270},
-                    {Orientation.RotateRight, 90},
-                    {Orientation.Flip180, 180}
+                    {Orientation.Horizontal, 0},
+                    {Orientation.Vertical, 270},
+                    {Orientation.VerticalMirrored, 90},
+                    {Orientation.HorizontalMirrored, 180}
                 };
 
         public static int OrientationToRotateAngle(Orientation orientation)

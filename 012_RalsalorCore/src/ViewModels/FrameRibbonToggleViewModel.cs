@@ -34,7 +34,7 @@ namespace Ralsalor.Core.ViewModels
 
         protected void OnSettingsChanged(FrameLineEventArgs? parameter)
         {
-            // Used for its Side, and for its Type, which is always Custom.
+            // Used for its Side, and for its Type, which is always Solid.
             var defaultParameter = CreateFrameLineEventArgs();
             // Events for other sides, or without a thickness, are ignored and leave
             // _currentParameter as it was.
@@ -43,16 +43,16 @@ namespace Ralsalor.Core.ViewModels
                 return;
             }
 
-            // Custom to Custom with a changed thickness keeps the toggle on.
-            if (_currentParameter.Type == Norbeza.Core.Components.Enums.FrameLineType.Custom && parameter.Value.Type == Norbeza.Core.Components.Enums.FrameLineType.Custom && !_currentParameter.Thickness.Equals(parameter.Value.Thickness))
+            // Solid to Solid with a changed thickness keeps the toggle on.
+            if (_currentParameter.Type == Norbeza.Core.Components.Enums.FrameLineType.Solid && parameter.Value.Type == Norbeza.Core.Components.Enums.FrameLineType.Solid && !_currentParameter.Thickness.Equals(parameter.Value.Thickness))
             {
                 IsEnabled = true;
                 _currentParameter = parameter.Value;
                 return;
             }
 
-            // Because defaultParameter.Type is always Custom, the toggle is on exactly when the
-            // event's type is Custom.
+            // Because defaultParameter.Type is always Solid, the toggle is on exactly when the
+            // event's type is Solid.
             IsEnabled = defaultParameter.Type == parameter.Value.Type;
             _currentParameter = parameter.Value;
         }
@@ -62,9 +62,9 @@ namespace Ralsalor.Core.ViewModels
         public FrameLineEventArgs? CommandParameter => this.CreateCommandParameter();
 
         /// <summary>
-        /// When off with a thickness different from the last event, it sends Custom. When off with
-        /// the same thickness, it sends Default. When on, it sends Custom. For example, off with
-        /// last thickness 2 and current 3 gives Custom 3.
+        /// When off with a thickness different from the last event, it sends Solid. When off with
+        /// the same thickness, it sends None. When on, it sends Solid. For example, off with
+        /// last thickness 2 and current 3 gives Solid 3.
         /// </summary>
         private FrameLineEventArgs CreateCommandParameter()
         {
@@ -72,22 +72,22 @@ namespace Ralsalor.Core.ViewModels
 
             if (!IsEnabled && (_currentParameter.Thickness != frameThickness))
             {
-                return new FrameLineEventArgs(_frameSide, Norbeza.Core.Components.Enums.FrameLineType.Custom, frameThickness);
+                return new FrameLineEventArgs(_frameSide, Norbeza.Core.Components.Enums.FrameLineType.Solid, frameThickness);
             }
 
             if (!IsEnabled)
             {
-                return new FrameLineEventArgs(_frameSide, Norbeza.Core.Components.Enums.FrameLineType.Default);
+                return new FrameLineEventArgs(_frameSide, Norbeza.Core.Components.Enums.FrameLineType.None);
             }
 
-            return new FrameLineEventArgs(_frameSide, Norbeza.Core.Components.Enums.FrameLineType.Custom, frameThickness);
+            return new FrameLineEventArgs(_frameSide, Norbeza.Core.Components.Enums.FrameLineType.Solid, frameThickness);
         }
 
         private FrameLineEventArgs CreateFrameLineEventArgs()
         {
             var frameThickness = _getFrameThickness.Invoke();
 
-            return new FrameLineEventArgs(_frameSide, Norbeza.Core.Components.Enums.FrameLineType.Custom, frameThickness);
+            return new FrameLineEventArgs(_frameSide, Norbeza.Core.Components.Enums.FrameLineType.Solid, frameThickness);
         }
 
         public bool IsEnabled

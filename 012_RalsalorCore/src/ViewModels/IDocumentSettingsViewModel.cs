@@ -1,5 +1,7 @@
 using Norbeza.Core.Components.Enums;
 using Ralsalor.Core.MarkerComponents;
+using FullCut = Norbeza.Core.Components.Enums.FullCut;
+using MarkerSeparator = Norbeza.Core.Components.Enums.MarkerSeparator;
 
 namespace Ralsalor.Core.ViewModels
 {

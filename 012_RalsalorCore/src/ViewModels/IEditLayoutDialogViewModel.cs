@@ -6,6 +6,7 @@ using Ralsalor.Core.Services;
 using Prism.Commands;
 using Ralsalor.Core.Views;
 using Ralsalor.Domain.Entities.AppSettings;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
 
 namespace Ralsalor.Core.ViewModels
 {

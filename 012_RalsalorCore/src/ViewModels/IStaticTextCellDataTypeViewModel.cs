@@ -1,5 +1,3 @@
-using Ralsalor.Common.Bindings;
-
 namespace Ralsalor.Core.ViewModels
 {
     /// <summary>

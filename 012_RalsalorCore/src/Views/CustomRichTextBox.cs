@@ -286,7 +286,7 @@ namespace Ralsalor.Core.Views
         public Run CreateInlineFor(ITextBoxRunViewModel runViewModel, XmlLanguage language,
                                    ICustomRichTextBoxViewModel editableGridComponentViewModel)
         {
-            var inline = new Run { BaselineAlignment = runViewModel.BaselineAlignment, Language = language };
+            var inline = new Run { BaselineAlignment = (BaselineAlignment)runViewModel.BaselineAlignment, Language = language };
 
             if (editableGridComponentViewModel != null)
             {
@@ -351,7 +351,7 @@ namespace Ralsalor.Core.Views
                                              // never treated as broken.
                                              if (inlineViewModel == null) { return false; }
 
-                                             if (inline.BaselineAlignment != inlineViewModel.BaselineAlignment) { hasInlineProblem = true; }
+                                             if (inline.BaselineAlignment != (BaselineAlignment)inlineViewModel.BaselineAlignment) { hasInlineProblem = true; }
 
                                              return hasInlineProblem;
                                          }).ToList();
@@ -404,7 +404,7 @@ namespace Ralsalor.Core.Views
                 {
                     var viewModel = (inline.GetBindingExpression(Run.TextProperty)?.DataItem as ITextBoxRunViewModel);
 
-                    if (viewModel != null && viewModel.BaselineAlignment == inline.BaselineAlignment)
+                    if (viewModel != null && (BaselineAlignment)viewModel.BaselineAlignment == inline.BaselineAlignment)
                     {
                         runViewModels.Add(viewModel);
                     }

@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media.Animation;
 
 namespace Ralsalor.Core.Views
 {
@@ -12,6 +13,12 @@ namespace Ralsalor.Core.Views
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// The storyboard is a keyed resource of the root grid; the markup compiler makes no field
+        /// for a resource's x:Name.
+        /// </summary>
+        private Storyboard GridStoryboard => (Storyboard)((FrameworkElement)Content).Resources["GridStoryboard"];
 
         /// <summary>
         /// The storyboard runs only while the logo is visible, so a hidden logo uses no animation

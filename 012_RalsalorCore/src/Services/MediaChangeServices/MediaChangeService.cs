@@ -2,15 +2,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Norbeza.Core.Components.Enums;
-using Norbeza.Core.Components.Helpers.Ralsalor;
 using Norbeza.Core.Components.Models.Ralsalor.Concrete;
 using Norbeza.Database.Core;
-using Ralsalor.Core.Builders.DocumentComponents;
 using Ralsalor.Core.Controller;
 using Ralsalor.Core.Helpers;
-using Ralsalor.Core.Services.Bcztxt;
 using Ralsalor.Core.Views;
-using Ralsalor.Database.Core.Dtos;
 using Ralsalor.Domain.Entities.AppSettings;
 using Prism.Ioc;
 

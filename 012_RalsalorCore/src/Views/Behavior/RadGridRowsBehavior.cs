@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using Ralsalor.Core.Helpers;

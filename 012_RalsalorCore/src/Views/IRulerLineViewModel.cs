@@ -1,0 +1,9 @@
+namespace Ralsalor.Core.Views
+{
+    /// <summary>
+    /// One tick of the navigator ruler.
+    /// </summary>
+    public interface IRulerLineViewModel
+    {
+    }
+}
