@@ -5,6 +5,7 @@ using Ralsalor.Common.Services;
 using Ralsalor.Rendering.PdfSharpCore.Abstract;
 using SixLabors.Fonts;
 using FontMetrics = Ralsalor.Common.Models.FontMetrics;
+using FontStyle = SixLabors.Fonts.FontStyle;
 
 namespace Ralsalor.Rendering.PdfSharpCore
 {

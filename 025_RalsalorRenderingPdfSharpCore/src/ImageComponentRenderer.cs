@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using PdfSharpCore.Utils;
-using Ralsalor.Common.Exceptions;
 using Ralsalor.Common.Graphics;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Common.Models;

@@ -57,7 +57,7 @@ namespace Ralsalor.Rendering.PdfSharpCore
             ITextGraphicsWrapper textGraphicsWrapper,
             IResolution resolution,
             PdfDocument ownedDocument)
-            : this(textGraphicsWrapper, 1.0 / resolution.DotsPerMillimeter)
+            : this(textGraphicsWrapper, 1.0 / (double)resolution.DotsPerMillimeter)
         {
             _ownedDocument = ownedDocument;
             // The page is created on the owned document, so drawing goes to a new page rather than
@@ -85,7 +85,7 @@ namespace Ralsalor.Rendering.PdfSharpCore
         /// <param name="textGraphicsWrapper">Use to draw the text bloc on the pdf graphic document.</param>
         /// <param name="resolution">The dpi resolution of the pdf.</param>
         public XGraphicsWrapper(PdfPage pdfPage, ITextGraphicsWrapper textGraphicsWrapper, IResolution resolution)
-            : this(textGraphicsWrapper, 1.0 / resolution.DotsPerMillimeter)
+            : this(textGraphicsWrapper, 1.0 / (double)resolution.DotsPerMillimeter)
         {
             _page = pdfPage;
             _graphics = XGraphics.FromPdfPage(pdfPage, XGraphicsUnit.Millimeter);
@@ -99,7 +99,7 @@ namespace Ralsalor.Rendering.PdfSharpCore
         /// <param name="textGraphicsWrapper">Use to draw the text bloc on the pdf graphic document.</param>
         /// <param name="resolution">The dpi resolution of the pdf.</param>
         public XGraphicsWrapper(XImage image, ITextGraphicsWrapper textGraphicsWrapper, IResolution resolution)
-            : this(textGraphicsWrapper, 1.0 / resolution.DotsPerMillimeter)
+            : this(textGraphicsWrapper, 1.0 / (double)resolution.DotsPerMillimeter)
         {
             // No page is kept here, so Dispose skips content-stream compression for image targets.
             _graphics = XGraphics.FromImage(image, XGraphicsUnit.Millimeter);
@@ -343,6 +343,17 @@ namespace Ralsalor.Rendering.PdfSharpCore
         public IGraphicsRect MeasureStringBoundingBox(ITextPart textPart, IFontStyle fontStyle, bool optimize, bool forceTypographic)
         {
             return _textGraphicsWrapper.MeasureStringBoundingBox(_graphics, _brush, textPart, fontStyle, optimize, forceTypographic);
+        }
+
+        // The string overloads are obsolete on the interface and have no PDF implementation.
+        IGraphicsRect IGraphicsWrapper.MeasureString(string content, IFontStyle fontStyle, bool isSymbol, bool optimize, bool forceTypographic, bool useBoundingBox)
+        {
+            throw new NotSupportedException("Use methods consuming ITextPart as argument instead");
+        }
+
+        void IGraphicsWrapper.DrawString(string content, IFontStyle fontStyle, IGraphicsRect position, bool isSymbol, bool optimize, bool forceTypographic, bool useBoundingBox)
+        {
+            throw new NotSupportedException("Use methods consuming ITextInformation as argument instead");
         }
 
         public void DrawString(ITextInformation textInformation, IGraphicsRect position, bool optimize, bool forceTypographic)

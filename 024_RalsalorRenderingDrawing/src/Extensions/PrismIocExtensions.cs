@@ -1,6 +1,7 @@
 #region
 
 using System;
+using Norbeza.Core.Components.Models.Ralsalor.Concrete;
 using Norbeza.Infrastructure.Serializers;
 using Prism.Ioc;
 using Ralsalor.Common.Graphics;
@@ -53,14 +54,14 @@ namespace Ralsalor.Rendering.Drawing.Extensions
             // Each grid renderer is keyed by the name of the model class it draws, so the model's
             // type name selects its renderer. Renaming a model class changes its key, and any
             // lookup that uses a literal string instead of the type name must be changed too.
-            containerRegistry.Register<IGridComponentRenderer, TextComponentRenderer>(nameof(TextModel));
-            containerRegistry.Register<IGridComponentRenderer, ImageComponentRenderer>(nameof(ImageModel));
-            containerRegistry.Register<IGridComponentRenderer, Barcode1DComponentRenderer>(nameof(BarcodeModel));
-            containerRegistry.Register<IGridComponentRenderer, BarcodeDataMatrixComponentRenderer>(nameof(BarcodeDataMatrixModel));
-            containerRegistry.Register<IGridComponentRenderer, BarcodeQrCodeComponentRenderer>(nameof(BarcodeQrModel));
-            containerRegistry.Register<IGridComponentRenderer, BarcodePdf417ComponentRenderer>(nameof(BarcodePdf417Model));
-            containerRegistry.Register<IGridComponentRenderer, HoleComponentRenderer>(nameof(HoleModel));
-            containerRegistry.Register<IGridComponentRenderer, IndentHoleComponentRenderer>(nameof(IndentHoleModel));
+            containerRegistry.Register<IGridComponentRenderer, TextComponentRenderer>(nameof(TextBoxSettings));
+            containerRegistry.Register<IGridComponentRenderer, ImageComponentRenderer>(nameof(ImageSettings));
+            containerRegistry.Register<IGridComponentRenderer, Barcode1DComponentRenderer>(nameof(Barcode1DSettings));
+            containerRegistry.Register<IGridComponentRenderer, BarcodeDataMatrixComponentRenderer>(nameof(DataMatrixSettings));
+            containerRegistry.Register<IGridComponentRenderer, BarcodeQrCodeComponentRenderer>(nameof(QrCodeSettings));
+            containerRegistry.Register<IGridComponentRenderer, BarcodePdf417ComponentRenderer>(nameof(Pdf417Settings));
+            containerRegistry.Register<IGridComponentRenderer, HoleComponentRenderer>(nameof(HoleSettings));
+            containerRegistry.Register<IGridComponentRenderer, IndentHoleComponentRenderer>(nameof(IndentHoleSettings));
             containerRegistry.Register<ITextLinesRenderer, TextLinesRenderer>();
 
             // From here on, most services are singletons: one instance is shared by every consumer
@@ -76,10 +77,10 @@ namespace Ralsalor.Rendering.Drawing.Extensions
             // The auto-size calculators use the same model-name keys as the grid renderers above.
             // A barcode model therefore finds its renderer and its size calculator under one key,
             // and a new barcode model needs an entry in both places.
-            containerRegistry.RegisterSingleton<IBarcodeComponentAutoSizeCalculator, Barcode1DComponentAutoSizeCalculator>(nameof(BarcodeModel));
-            containerRegistry.RegisterSingleton<IBarcodeComponentAutoSizeCalculator, DataMatrixComponentAutoSizeCalculator>(nameof(BarcodeDataMatrixModel));
-            containerRegistry.RegisterSingleton<IBarcodeComponentAutoSizeCalculator, QrCodeComponentAutoSizeCalculator>(nameof(BarcodeQrModel));
-            containerRegistry.RegisterSingleton<IBarcodeComponentAutoSizeCalculator, Pdf417ComponentAutoSizeCalculator>(nameof(BarcodePdf417Model));
+            containerRegistry.RegisterSingleton<IBarcodeComponentAutoSizeCalculator, Barcode1DComponentAutoSizeCalculator>(nameof(Barcode1DSettings));
+            containerRegistry.RegisterSingleton<IBarcodeComponentAutoSizeCalculator, DataMatrixComponentAutoSizeCalculator>(nameof(DataMatrixSettings));
+            containerRegistry.RegisterSingleton<IBarcodeComponentAutoSizeCalculator, QrCodeComponentAutoSizeCalculator>(nameof(QrCodeSettings));
+            containerRegistry.RegisterSingleton<IBarcodeComponentAutoSizeCalculator, Pdf417ComponentAutoSizeCalculator>(nameof(Pdf417Settings));
             containerRegistry.RegisterSingleton<ITextBoxComponentAutoSizeCalculator, TextBoxComponentAutoSizeCalculator>();
             containerRegistry.RegisterSingleton<IFontStyleFactory, FontStyleFactory>();
             containerRegistry.RegisterSingleton<IDetermineAlignmentService, DetermineAlignmentService>();

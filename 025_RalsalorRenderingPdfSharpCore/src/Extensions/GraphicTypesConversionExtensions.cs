@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Ralsalor.Common.Enumerations;
 using Ralsalor.Common.Graphics;
 using PdfSharpCore.Drawing;
 

@@ -12,6 +12,7 @@ namespace Ralsalor.Common.Enums
         Normal = 0,
         Symbol = 1,
         Superscript = 2,
-        Subscript = 4
+        Subscript = 4,
+        Underline = 8
     };
 }

@@ -41,9 +41,11 @@ namespace Ralsalor.Common.Rendering
             {
                 Height = height,
                 Width = width,
+                // The symbol is fixed to the chosen size; ZXing.Net 0.16.11 fails on compact
+                // encoding once a size is given.
                 MaxSize = new ZXing.Dimension(dataMatrixStandardSize.Y, dataMatrixStandardSize.X),
-                Margin = 0,
-                CompactEncoding = true
+                MinSize = new ZXing.Dimension(dataMatrixStandardSize.Y, dataMatrixStandardSize.X),
+                Margin = 0
             };
         }
     }

@@ -28,9 +28,11 @@ namespace Ralsalor.Common.Rendering
             {
                 Height = rows * dmSettings.DotSize,
                 Width = columns * dmSettings.DotSize,
+                // The symbol is fixed to the chosen size; ZXing.Net 0.16.11 fails on compact
+                // encoding once a size is given.
                 MaxSize = new ZXing.Dimension(columns, rows),
-                Margin = 0,
-                CompactEncoding = true
+                MinSize = new ZXing.Dimension(columns, rows),
+                Margin = 0
             };
         }
     }

@@ -17,6 +17,8 @@ namespace Ralsalor.Tests.P024
 {
     public class BarcodeRenderingTests
     {
+        // Wide enough for 4-dot modules of the auto-sized linear code: libgdiplus fills paths one
+        // pixel wider than GDI+, which 2-dot modules would not survive.
         private const int CellWidth = 600;
         private const int CellHeight = 300;
 

@@ -58,7 +58,6 @@ namespace Ralsalor.Tests.P024
                 container.Resolve<IFrameComponentRenderer>().Render(graphics, gridComponents, grid, 0, resolution);
             }
 
-            canvas.Save("/tmp/t_024/text.png");
             var x0 = (int)offset.Left;
             var y0 = (int)offset.Top;
             var rowHeight = grid.RowsDimension[0];
