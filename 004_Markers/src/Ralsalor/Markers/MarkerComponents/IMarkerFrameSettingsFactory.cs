@@ -1,5 +1,7 @@
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+using Ralsalor.Common.Models;
 using Ralsalor.Core.MarkerComponents;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
 
 namespace Ralsalor.Markers.MarkerComponents
 {

@@ -1,3 +1,4 @@
+using Ralsalor.Common.Models;
 using Ralsalor.Core.MarkerComponents;
 
 namespace Ralsalor.Markers.Navigator

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Ralsalor.Common.Models;
 using Ralsalor.Core.MarkerComponents;
 
 namespace Ralsalor.Markers.Navigator
