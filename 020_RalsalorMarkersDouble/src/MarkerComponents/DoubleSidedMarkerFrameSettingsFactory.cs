@@ -1,6 +1,8 @@
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Norbeza.Core.Components.Models.Ralsalor.Concrete;
+using Ralsalor.Common.Models;
 using Ralsalor.Core.MarkerComponents;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
 using Ralsalor.Markers.MarkerComponents;
 
 namespace Ralsalor.Markers.Double.MarkerComponents

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Ralsalor.Core.MarkerComponents;
-using Ralsalor.Markers.Single.Navigator;
+using Ralsalor.Common.Models;
 
 namespace Ralsalor.Markers.Double.Navigator
 {

@@ -1,5 +1,6 @@
 namespace Ralsalor.Markers.Double.Navigator
 {
+    using Ralsalor.Common.Models;
     using Ralsalor.Core.MarkerComponents;
     using Ralsalor.Markers.Navigator;
     using System;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Ralsalor.Core.MarkerComponents;
+using Ralsalor.Common.Models;
 
-namespace Ralsalor.Printing.MkSeriesDevices.Navigator
+namespace Ralsalor.Markers.Double.Navigator
 {
     /// <summary>
     /// Grid dimensions for a two-sided marker; the base describes the front and BackSide holds the

@@ -1,7 +1,7 @@
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Common.Models;
 using Ralsalor.Common.Services;
-using Ralsalor.Core.MarkerComponents;
+using MarkerArea = Ralsalor.Core.MarkerComponents.MarkerArea;
 using System.Collections.Generic;
 using System.Linq;
 
