@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Ralsalor.Core;
 
-namespace Ralsalor.Printing
+namespace Ralsalor.Printing.Models
 {
     /// <summary>
     /// One step of a printer exchange: an optional PreAction gate, then either a send-and-read
@@ -17,6 +17,7 @@ namespace Ralsalor.Printing
         private int writeAmount;
         private int maxReadAmount;
         private int offset;
+        private int postCommandDelay;
         private Func<IList<byte>, bool> predicate;
         private Func<bool> preAction;
 
@@ -60,6 +61,15 @@ namespace Ralsalor.Printing
         {
             get => this.offset;
             set => this.offset = value;
+        }
+
+        /// <summary>
+        /// Milliseconds the connector waits after this command before it runs the next one.
+        /// </summary>
+        public int PostCommandDelay
+        {
+            get => this.postCommandDelay;
+            set => this.postCommandDelay = value;
         }
 
         public Func<IList<byte>, bool> Predicate

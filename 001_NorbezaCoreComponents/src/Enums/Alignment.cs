@@ -8,6 +8,10 @@ namespace Norbeza.Core.Components.Enums
         Left = 0,
         Center = 1,
         CenterAll = 2,
-        Right = 3
+        Right = 3,
+        // Used by Ralsalor.Business (MarkingDocumentTransformer).
+        Justify = 4,
+        // Used by Ralsalor.Markers.Components (TextBoxComponentViewModel).
+        BlockJustify = 5
     }
 }

@@ -12,6 +12,8 @@ namespace Norbeza.Core.Components.Enums
         TextTop = 4,
         TextBottom = 5,
         Subscript = 6,
-        Superscript = 7
+        Superscript = 7,
+        // The name Ralsalor.DataImport (sequence parts read from sign-editor files) gives Bottom.
+        AlignAtBottom = Bottom
     }
 }

@@ -9,6 +9,8 @@ namespace Norbeza.Core.Components.Enums
         Narrow = 1,
         SemiNarrow = 2,
         // T-series (tube printer) values, used by Ralsalor.Printers.TSeries.
-        Fixed = 3
+        Fixed = 3,
+        // The condensed width that Ralsalor.DataImport leaves out of its font width choices.
+        Condensed = 4
     }
 }

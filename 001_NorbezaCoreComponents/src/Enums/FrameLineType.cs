@@ -6,6 +6,9 @@ namespace Norbeza.Core.Components.Enums
     public enum FrameLineType
     {
         None = 0,
-        Solid = 1
+        Solid = 1,
+        // The names Ralsalor.Business (GridComponentSettingsCellFeaturesRepairer) reads.
+        NotFrameLine = None,
+        Straight = Solid
     }
 }

@@ -15,6 +15,8 @@ namespace Norbeza.Core.Components.Enums
         Expansion = 1,
         // T-series (tube printer) values, used by Ralsalor.Printers.TSeries.
         Pitch = 2,
-        Millimeter = 3
+        Millimeter = 3,
+        // Used by Ralsalor.Business (MarkingDocumentTransformer).
+        Relative = 4
     }
 }

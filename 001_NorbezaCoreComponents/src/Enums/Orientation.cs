@@ -13,6 +13,19 @@ namespace Norbeza.Core.Components.Enums
         // T-series (tube printer) values, used by Ralsalor.Printers.TSeries.
         Degree0 = 5,
         Degree90 = 6,
-        Degree270 = 7
+        Degree270 = 7,
+        // Used by Ralsalor.Business (MarkingDocumentTransformer).
+        Vertical90 = 8,
+        Horizontal180 = 9,
+        // Text directions the component view models of Ralsalor.Markers.Components read.
+        Normal = 10,
+        Center = 11,
+        Right = 12,
+        Up = 13,
+        Down = 14,
+        Left = 15,
+        // The names Ralsalor.DataImport gives the two mirrored orientations.
+        MirrorBottomUp = VerticalMirrored,
+        MirrorLeftRight = HorizontalMirrored
     }
 }

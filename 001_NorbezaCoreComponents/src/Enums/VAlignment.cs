@@ -7,6 +7,8 @@ namespace Norbeza.Core.Components.Enums
     {
         Center = 0,
         Top = 1,
-        Bottom = 2
+        Bottom = 2,
+        // The name Ralsalor.Business (MarkingDocumentTransformer) reads for the centre.
+        Middle = Center
     }
 }

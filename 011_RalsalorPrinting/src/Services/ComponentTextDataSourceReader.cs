@@ -3,6 +3,8 @@ using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Services;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Domain.Entities;
+using IComponentDataSource = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentDataSource;
+using IComponentTextDataSource = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentTextDataSource;
 
 namespace Ralsalor.Printing.Services
 {

@@ -2,7 +2,6 @@ namespace Ralsalor.Printing.Services
 {
     using System.Collections.Generic;
     using Ralsalor.Core.Printing;
-    using Ralsalor.Core.Printing.Interpretations;
     using Ralsalor.Core.ViewModels;
     using Ralsalor.Core.Views;
     using Ralsalor.Domain;

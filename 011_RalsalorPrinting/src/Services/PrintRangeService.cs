@@ -79,9 +79,8 @@ namespace Ralsalor.Printing.Services
             }
 
             int end;
-            // Substring(1) drops the first character of the end group, so it assumes the "L" form;
-            // for "12-15" it parses "5".
-            if (Int32.TryParse(showStrategyString.Substring(1), out end))
+            // The end may carry a leading "L", as in "3-L7"; it is dropped before parsing.
+            if (Int32.TryParse(showStrategyString.TrimStart('L'), out end))
             {
                 // Both ends are inclusive: 3 to 7 gives 1 + 7 - 3 = 5.
                 result = 1 + end - startIndex;

@@ -4,7 +4,7 @@ namespace Ralsalor.Printing.ViewModel
     using System.Collections.ObjectModel;
     using System.ComponentModel;
     using System.Windows;
-    using Microsoft.Practices.Prism.Commands;
+    using Prism.Commands;
     using Ralsalor.Core.Printing;
     using Ralsalor.Core.Views;
     using Ralsalor.Domain.Entities;
@@ -15,7 +15,7 @@ namespace Ralsalor.Printing.ViewModel
     /// per property, such as for the custom range text.
     /// </summary>
     public interface IPrintDialogViewModel
-        : INotifyPropertyChanged, IDataErrorInfo, IMarkerListWithSettings, ISelectebleMarkersList
+        : INotifyPropertyChanged, IDataErrorInfo, IMarkerListWithSettings, ISelectableMarkersList
     {
         /// <summary>
         /// Sets the Print Button label depending on the chosen mode.

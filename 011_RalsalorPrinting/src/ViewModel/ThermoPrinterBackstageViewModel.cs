@@ -108,9 +108,9 @@ namespace Ralsalor.Printing.ViewModel
         {
             if (searchedDeviceId == PrintersCodes.Mk10Dh)
             {
-                return DeviceCapabilities.Head2;
+                return DeviceCapabilities.DoubleSide;
             }
-            return DeviceCapabilities.Head1;
+            return DeviceCapabilities.OneSide;
         }
 
         private void OnDevicesEventHandler(DevicesModel model)

@@ -7,6 +7,8 @@ namespace Ralsalor.Core.MarkerComponents
 	{
 		Standard,
 		Narrow,
-		SemiNarrow
+		SemiNarrow,
+		// The name the text box settings of Ralsalor.Markers.Components read.
+		Default = Standard
 	}
 }

@@ -7,6 +7,8 @@ namespace Ralsalor.Core.MarkerComponents
 	{
 		Standard,
 		Narrow,
-		Wide
+		Wide,
+		// The name the text box settings of Ralsalor.Markers.Components and Ralsalor.NavigatorPane read.
+		None = Standard
 	}
 }

@@ -11,7 +11,13 @@ namespace Ralsalor.Core.ViewModels
         Hex = 1,
         LowerCharacters = 2,
         CapitalCharacters = 3,
-        ConstText = 4
+        ConstText = 4,
+        // The names Ralsalor.DataImport (sequences read from sign-editor files) gives these kinds.
+        Numeric = Dec,
+        HexNumeric = Hex,
+        Lowercase = LowerCharacters,
+        Uppercase = CapitalCharacters,
+        FixedText = ConstText
     }
 
     /// <summary>

@@ -3,7 +3,10 @@ namespace Ralsalor.Business.Installers
     using System.Threading.Tasks;
     using Common.Models;
     using Service;
+    using Service.Connections;
     using Service.DataReaders;
+    using Service.TextManipulation;
+    using NavigatorPane.Service.TextManipulation;
     using Wrappers;
     using Core;
     using Core.Services;
@@ -34,6 +37,22 @@ namespace Ralsalor.Business.Installers
             this.Container.RegisterSingleton<IDefaultSettingsWrapper, DefaultSettingsWrapper>();
             this.Container.RegisterInstance<IApplicationSettingsWrapper>(ApplicationSettingsWrapper.Instance);
             this.Container.RegisterSingleton<ISettingsWrapper, SettingsWrapper>();
+
+            // Project opening: the SQLite access service is named, so the array that
+            // ProjectsAccessService takes holds it next to the other connection kinds.
+            this.Container.RegisterType<IFileServiceFacade, FileServiceFacade>()
+                          .RegisterType<IProjectAccessService, SqliteProjectAccessService>(nameof(SqliteProjectAccessService))
+                          .RegisterType<IProjectsAccessService, ProjectsAccessService>()
+                          .RegisterType<IFaultSqliteFileExtensionRepairService, FaultSqliteFileExtensionRepairService>();
+
+            // Text editing in the marker components: the change records for undo and redo.
+            this.Container.RegisterType<ITextChangedService, TextChangedService>()
+                          .RegisterType<IFixedTextCommandService, FixedTextCommandService>()
+                          .RegisterType<ITextChangedArgumentsBuilder, TextChangedArgumentsBuilder>()
+                          .RegisterType<ITextAddService, TextAddService>()
+                          .RegisterType<ITextRemoveService, TextRemoveService>()
+                          .RegisterType<ITextChangedArgumentsCalculator, TextChangedArgumentsCalculator>()
+                          .RegisterType<IAbsolutePositionTextModelSelector, AbsolutePositionTextModelSelector>();
 
             this.Container.RegisterSingleton<IStandardStringOperationService, StandardStringOperationService>();
             this.Container.RegisterType<IExcelDataService, ExcelDataService>();

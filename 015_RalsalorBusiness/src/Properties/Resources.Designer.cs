@@ -61,11 +61,19 @@ namespace Ralsalor.Business.Properties
 
         public static string DimensionDescriptionLength => ResourceManager.GetString("DimensionDescriptionLength", resourceCulture);
 
+        public static string DimensionDescriptionPPQWxH => ResourceManager.GetString("DimensionDescriptionPPQWxH", resourceCulture);
+
+        public static string DimensionDescriptionWMLadder => ResourceManager.GetString("DimensionDescriptionWMLadder", resourceCulture);
+
         public static string MigrationConfirmationPopupContent => ResourceManager.GetString("MigrationConfirmationPopupContent", resourceCulture);
 
         public static string MigrationConfirmationPopupTitle => ResourceManager.GetString("MigrationConfirmationPopupTitle", resourceCulture);
 
         public static string OpenFileBusyContent => ResourceManager.GetString("OpenFileBusyContent", resourceCulture);
+
+        public static string ProjectLockFileNamePatternProper => ResourceManager.GetString("ProjectLockFileNamePatternProper", resourceCulture);
+
+        public static string Ralsalor4 => ResourceManager.GetString("Ralsalor4", resourceCulture);
 
         public static string RalsalorFile => ResourceManager.GetString("RalsalorFile", resourceCulture);
 

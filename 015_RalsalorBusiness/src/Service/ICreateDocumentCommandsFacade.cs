@@ -1,7 +1,5 @@
 using Ralsalor.Business.Command;
 using Ralsalor.Business.Model;
-using Ralsalor.Core.EventAggregation.Events;
-using Ralsalor.Core.RuntimeAccess;
 using Ralsalor.Domain.Entities;
 
 namespace Ralsalor.Business.Service

@@ -4,6 +4,7 @@ using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Services;
 using Prism.Commands;
 using Norbeza.Core.Components.Enums;
+using MarginMode = Norbeza.Core.Components.Enums.MarginMode;
 
 namespace Ralsalor.Business.Service
 {

@@ -14,7 +14,7 @@ namespace Ralsalor.Business.Service
     {
         private readonly ISerializer _serializer;
         /// <summary>
-        /// The label-type list is never read in the shown code.
+        /// Printers whose documents hold one frame with one to three text lines.
         /// </summary>
         private readonly ImmutableArray<int> _labelTypes = new[]
             {
@@ -36,6 +36,16 @@ namespace Ralsalor.Business.Service
         public MarkingDocumentTransformer(ISerializer serializer)
         {
             _serializer = serializer;
+        }
+
+
+        /// <summary>
+        /// Converts between two different label printers only; Transform expects the single-frame
+        /// layout of their templates.
+        /// </summary>
+        public bool IsSupported(int sourcePrinterId, int targetPrinterId)
+        {
+            return sourcePrinterId != targetPrinterId && _labelTypes.Contains(sourcePrinterId) && _labelTypes.Contains(targetPrinterId);
         }
 
 

@@ -6,6 +6,9 @@ using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Business.Command;
 using Ralsalor.Business.Service;
 using Prism.Events;
+using System.Collections.ObjectModel;
+using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+using IBarcodeSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IBarcodeSettings;
 
 namespace Ralsalor.Markers.Components.ViewModels
 {
@@ -19,8 +22,8 @@ namespace Ralsalor.Markers.Components.ViewModels
         private readonly IComponentDataSourceService _componentDataSourceService;
 
 
-        public Barcode2DViewModel(IEventAggregator eventAggregator, INavigatorManagementService navigatorManagementService, IAddRemoveMarkerService addRemoveMarkerService, IComponentDataSourceService componentDataSourceService, Func<ISetFixedTextCommand> createSetFixedTextCommand, Func<ITextChangedCommand> createTextChangedCommand)
-            : base(eventAggregator, navigatorManagementService, addRemoveMarkerService, componentDataSourceService, createSetFixedTextCommand, createTextChangedCommand)
+        public Barcode2DViewModel(IEventAggregator eventAggregator, INavigatorManagementService navigatorManagementService, IAddRemoveMarkerService addRemoveMarkerService, IComponentDataSourceService componentDataSourceService, IFixedTextCommandService fixedTextCommandService, ITextChangedService textChangedService, IClipboardServiceWrapper clipboardServiceWrapper)
+            : base(eventAggregator, navigatorManagementService, addRemoveMarkerService, componentDataSourceService, fixedTextCommandService, textChangedService, clipboardServiceWrapper)
         {
            
             _componentDataSourceService = componentDataSourceService;
@@ -82,7 +85,7 @@ namespace Ralsalor.Markers.Components.ViewModels
             // history entry.
             if (!_componentDataSourceService.IsEditable(Settings))
             {
-                SetTextNoHistory(EncodedText);
+                SyncInlineDataNoHistory(((ITextModelBase<ObservableCollection<ITextBoxRunViewModel>, ITextBoxRunViewModel>)EncodedTextModel).InlineContent);
             }
         }
     }

@@ -1,5 +1,4 @@
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
-using Norbeza.Core.Extensions;
 using Prism.Commands;
 using Prism.Events;
 using Ralsalor.Business.Service;

@@ -5,6 +5,7 @@ using Prism.Mvvm;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.TemplateSelectors;
 using Ralsalor.Core.ViewModels;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
 
 namespace Ralsalor.Markers.Components.ViewModels {
     /// <summary>

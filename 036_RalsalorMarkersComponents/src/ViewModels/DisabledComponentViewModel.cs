@@ -1,4 +1,3 @@
-using Norbeza.Core.Extensions;
 using Prism.Events;
 using Prism.Mvvm;
 using Ralsalor.Business.Service;

@@ -10,7 +10,7 @@ namespace Ralsalor.Markers.Components.ViewModels
     using Prism.Commands;
     using Prism.Events;
     using Ralsalor.Business.Command;
-    using Ralsalor.Business.Entities;
+    using AppSettings = Ralsalor.Domain.Entities.AppSettings;
     using Ralsalor.Business.Events;
     using Ralsalor.Business.Service;
     using Ralsalor.Core.Events;
@@ -20,6 +20,9 @@ namespace Ralsalor.Markers.Components.ViewModels
     using Ralsalor.Core.ViewModels.MarkerComponents;
     using Ralsalor.Domain.Entities;
     using BaselineAlignment = Norbeza.Core.Components.Enums.BaselineAlignment;
+    using Alignment = Norbeza.Core.Components.Enums.Alignment;
+    using VAlignment = Norbeza.Core.Components.Enums.VAlignment;
+    using Orientation = Norbeza.Core.Components.Enums.Orientation;
     public abstract class EditableGridComponentViewModel : GridComponentViewModel, IEditableGridComponentViewModel
     {
         private readonly IComponentDataSourceService _componentDataSourceService;

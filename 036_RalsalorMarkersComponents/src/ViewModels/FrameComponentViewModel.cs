@@ -9,6 +9,7 @@ namespace Ralsalor.Markers.Components.ViewModels
   using Core.ViewModels.MarkerComponents;
   using Norbeza.Core.Components.Enums;
   using Prism.Events;
+  using FrameType = Norbeza.Core.Components.Enums.FrameType;
 
   /// <summary>
   /// View model for a frame outline; it draws through two geometry children, front and back, which

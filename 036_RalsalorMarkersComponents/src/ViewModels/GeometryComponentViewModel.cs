@@ -21,7 +21,7 @@ namespace Ralsalor.Markers.Components.ViewModels
     {
       // An empty text model is assigned, since this component shows shapes and holds no text of
       // its own.
-      Model = new TextViewModel();
+      Model = new TextViewModel(null);
       Depth = 99;
       // Starts as an empty string, not null, so a binding to the dash pattern always receives a
       // string.

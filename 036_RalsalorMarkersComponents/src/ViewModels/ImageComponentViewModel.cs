@@ -6,12 +6,11 @@ namespace Ralsalor.Markers.Components.ViewModels
   using Core.MarkerComponents;
   using Core.Services;
   using Core.ViewModels.MarkerComponents;
-  using Extensions;
   using Norbeza.Core.Components.Enums;
   using Norbeza.Core.Components.Models.Ralsalor.Abstract;
-  using Norbeza.Core.Components.Models.Ralsalor.Abstract.BarcodesSettings;
-  using Norbeza.Core.Components.Models.Ralsalor.BarcodesSettings;
   using Prism.Events;
+  using Alignment = Norbeza.Core.Components.Enums.Alignment;
+  using IImageSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IImageSettings;
 
   /// <summary>
   /// Grid component showing an image; alignment follows the image settings and whether the marker
@@ -38,7 +37,7 @@ namespace Ralsalor.Markers.Components.ViewModels
     {
       NavigatorManagementService = navigatorManagementService;
       // An empty text model is assigned, since the image carries no text.
-      Model = new TextViewModel();
+      Model = new TextViewModel(null);
     }
 
     /// <summary>

@@ -6,6 +6,9 @@ namespace Ralsalor.Markers.Components.ViewModels
   using Norbeza.Core.Components.Enums;
   using Norbeza.Core.Components.Models.Ralsalor.Abstract;
   using Prism.Mvvm;
+  using ITextBoxSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.ITextBoxSettings;
+  using Orientation = Norbeza.Core.Components.Enums.Orientation;
+  using FontWidth = Norbeza.Core.Components.Enums.FontWidth;
 
   /// <summary>
   /// One character of a text box preview, with its own spacing, horizontal scale and rotation

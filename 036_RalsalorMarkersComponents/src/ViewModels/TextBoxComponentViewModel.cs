@@ -14,12 +14,14 @@ using Ralsalor.Business.Events;
 using Ralsalor.Business.Service;
 using Ralsalor.Core.Helpers;
 using Ralsalor.Core.MarkerComponents;
-using Ralsalor.Core.Resources;
 using Ralsalor.Core.Services;
+using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Domain.Entities;
 using Ralsalor.Markers.Components.Enums;
 using Orientation = System.Windows.Controls.Orientation;
+using Alignment = Norbeza.Core.Components.Enums.Alignment;
+using ITextBoxSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.ITextBoxSettings;
 
 namespace Ralsalor.Markers.Components.ViewModels
 {
@@ -106,7 +108,7 @@ namespace Ralsalor.Markers.Components.ViewModels
             _navigatorManagementService = navigatorManagementService;
             _componentDataSourceService = componentDataSourceService;
 
-            Model = new TextViewModel();
+            Model = new TextViewModel(null);
             Underline = string.Empty;
             FontSize = 3d;
             EditFontSize = 3d;

@@ -7,7 +7,7 @@ namespace Ralsalor.Business.Model.DataReaders
     /// One row of cell text; the counts of property and description rows stay zero unless the
     /// second constructor is used.
     /// </summary>
-    public class DataRow : IDataRow
+    public class DataRow : IDataRow, Ralsalor.Core.DataImport.IDataRow
     {
         private readonly int frontRows;
         private readonly int backRows;

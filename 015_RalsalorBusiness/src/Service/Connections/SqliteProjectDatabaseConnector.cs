@@ -17,6 +17,11 @@ namespace Ralsalor.Business.Service.Connections
     /// </summary>
     public class SqliteProjectDatabaseConnector : IProjectDatabaseConnector
     {
+        /// <summary>
+        /// The name the connector is registered under among the other connectors.
+        /// </summary>
+        public const string Name = nameof(SqliteProjectDatabaseConnector);
+
         private readonly ISolutionBuilder _SolutionBuilder;
 
         private readonly IProjectRepository _ProjectRepository;
