@@ -5,6 +5,7 @@ using System.Linq;
 using Prism.Events;
 using Prism.Mvvm;
 using Ralsalor.Core.Events;
+using Ralsalor.Core.Helpers;
 using Ralsalor.Core.Printing;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Printing.Events;
