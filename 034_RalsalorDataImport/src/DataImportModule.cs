@@ -9,6 +9,7 @@ using Ralsalor.Core.DataImport;
 using Ralsalor.Core.Events;
 using Ralsalor.Core.Registry;
 using Ralsalor.Core.Services;
+using Ralsalor.Core.Wrappers;
 using Ralsalor.DataImport.Command;
 using Ralsalor.DataImport.Factories;
 using Ralsalor.DataImport.Factories.Ribbon;
@@ -124,6 +125,7 @@ namespace Ralsalor.DataImport
             containerRegistry.Register<IDataImportContextService, DataImportContextService>("DataImportContextService");
             containerRegistry.Register<IUserDataImportTemplateFactory, UserDataImportTemplateFactory>();
             containerRegistry.RegisterSingleton<IClipboardExcelDataProcessor, ClipboardExcelDataProcessor>();
+            containerRegistry.Register<IRegionalizationInfoWrapper, RegionalizationInfoWrapper>();
 
             // User Data Import Repair
             containerRegistry.Register<IUserDataImportTemplateRepairService, UserDataImportTemplateRepairService>();

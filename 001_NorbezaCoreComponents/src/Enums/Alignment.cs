@@ -12,6 +12,12 @@ namespace Norbeza.Core.Components.Enums
         // Used by Ralsalor.Business (MarkingDocumentTransformer).
         Justify = 4,
         // Used by Ralsalor.Markers.Components (TextBoxComponentViewModel).
-        BlockJustify = 5
+        BlockJustify = 5,
+        // The names Ralsalor.Printing.TSeriesDevices offers in its ribbon and imports with.
+        CenterContent = Center,
+        CenterLines = CenterAll,
+        TopLeft = Left,
+        TopRight = Center,
+        MiddleCenter = CenterAll
     }
 }

@@ -14,6 +14,10 @@ namespace Norbeza.Core.Components.Enums
         Subscript = 6,
         Superscript = 7,
         // The name Ralsalor.DataImport (sequence parts read from sign-editor files) gives Bottom.
-        AlignAtBottom = Bottom
+        AlignAtBottom = Bottom,
+        // The names Ralsalor.NavigatorPane (sequence parts, inversion) gives the plain baseline.
+        Normal = Baseline,
+        None = Baseline,
+        SuperOrSub = Baseline
     }
 }

@@ -9,6 +9,9 @@ namespace Norbeza.Core.Components.Enums
         Solid = 1,
         // The names Ralsalor.Business (GridComponentSettingsCellFeaturesRepairer) reads.
         NotFrameLine = None,
-        Straight = Solid
+        Straight = Solid,
+        // The names Ralsalor.NavigatorPane (frame commands) reads.
+        OneLine = Solid,
+        InsideOutside = Solid
     }
 }

@@ -11,11 +11,32 @@ namespace Norbeza.Core.Components.Enums
         DoubleArrow = 3,
         LeftArrow = 4,
         RightArrow = 5,
-        // T-series (tube printer) values, used by Ralsalor.Printers.TSeries.
-        Rectangle = 6,
-        Donut = 7,
-        DonutTwo = 8,
-        OvalTwo = 9,
-        DonutTwoDoubled = 10
+        // T-series (tube printer) names, used by Ralsalor.Printers.TSeries; the printer's frame
+        // codes '0'..'5' follow the stored values above.
+        Rectangle = Square,
+        Donut = Rounded,
+        DonutTwo = DoubleArrow,
+        OvalTwo = LeftArrow,
+        DonutTwoDoubled = RightArrow,
+        // The names Ralsalor.Printing.TSeriesDevices draws, sizes, offers in its ribbon and
+        // imports (Winsign frame codes '0'..'5') the same frames under.
+        NoFrame = None,
+        FrameAndBasement = Square,
+        Flashing = Square,
+        FrameOval = Square,
+        UpperLeftRightSidesRound = Rounded,
+        Anchored = Rounded,
+        FrameReverseOval = Rounded,
+        LeftRightLine = DoubleArrow,
+        Centered = DoubleArrow,
+        FrameAndSeparator = DoubleArrow,
+        UpperLine = LeftArrow,
+        BaseUnderlined = LeftArrow,
+        BevelCut = LeftArrow,
+        FrameAndLine = LeftArrow,
+        LeftRight = RightArrow,
+        FrameUnderlined = RightArrow,
+        Continous = RightArrow,
+        FrameCircle = RightArrow
     }
 }

@@ -7,8 +7,11 @@ namespace Norbeza.Core.Components.Enums
     {
         EndOnly = 0,
         EachSet = 1,
-        // T-series (tube printer) values, used by Ralsalor.Printers.TSeries.
-        SpaceNoLine = 2,
-        NoSpaceNoLine = 3
+        // T-series (tube printer) names, used by Ralsalor.Printers.TSeries, of the stored values.
+        SpaceNoLine = EachSet,
+        NoSpaceNoLine = EndOnly,
+        // The names the T-series ribbon (Ralsalor.Printing.TSeriesDevices) stores.
+        AfterWholePrintout = EndOnly,
+        AfterEachCopy = EachSet
     }
 }

@@ -13,9 +13,12 @@ namespace Norbeza.Core.Components.Enums
         /// Text will fit in the object's width by expanding object's height to rectangle minimum height (unlimited vertical range).
         /// </summary>
         Expansion = 1,
-        // T-series (tube printer) values, used by Ralsalor.Printers.TSeries.
-        Pitch = 2,
-        Millimeter = 3,
+        // T-series (tube printer) names, used by Ralsalor.Printers.TSeries and
+        // Ralsalor.Printing.TSeriesDevices: the expanded mode has no side margins.
+        Pitch = Normal,
+        Millimeter = Expansion,
+        CustomExpanded = Expansion,
+        AutoArea = Expansion,
         // Used by Ralsalor.Business (MarkingDocumentTransformer).
         Relative = 4
     }

@@ -10,10 +10,16 @@ namespace Norbeza.Core.Components.Enums
         HorizontalVertical = 2,
         VerticalMirrored = 3,
         HorizontalMirrored = 4,
-        // T-series (tube printer) values, used by Ralsalor.Printers.TSeries.
-        Degree0 = 5,
-        Degree90 = 6,
-        Degree270 = 7,
+        // T-series (tube printer) names, used by Ralsalor.Printers.TSeries and
+        // Ralsalor.Printing.TSeriesDevices (ribbon; Winsign directions '0'..'2' are the printer's).
+        Degree0 = Horizontal,
+        Degree90 = HorizontalVertical,
+        Degree270 = Vertical,
+        Hor_Hor = Horizontal,
+        Ver_Ver = Vertical,
+        Hor_Ver = HorizontalVertical,
+        Forward = Horizontal,
+        Reverse = HorizontalVertical,
         // Used by Ralsalor.Business (MarkingDocumentTransformer).
         Vertical90 = 8,
         Horizontal180 = 9,

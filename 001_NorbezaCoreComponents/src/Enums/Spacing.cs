@@ -8,9 +8,14 @@ namespace Norbeza.Core.Components.Enums
         Standard = 0,
         Narrow = 1,
         Wide = 2,
-        // T-series (tube printer) values, used by Ralsalor.Printers.TSeries.
-        Normal = 3,
-        Condensed = 4,
-        Slim = 5
+        // T-series (tube printer) names, used by Ralsalor.Printers.TSeries and
+        // Ralsalor.Printing.TSeriesDevices: T-series templates store 1 as the normal spacing.
+        Normal = Narrow,
+        Condensed = Standard,
+        Slim = Wide,
+        // The Winsign import's names (character spacing 0, 5 and 10).
+        OverlappingChars = Standard,
+        NormalChars = Narrow,
+        WiderChars = Wide
     }
 }

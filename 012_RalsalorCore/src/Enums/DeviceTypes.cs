@@ -6,6 +6,9 @@ namespace Ralsalor.Core.Enums
     public enum DeviceTypes
     {
         Printer = 0,
-        Engraver
+        Engraver,
+        // The names the USB device searcher is asked with: marking printers and laser engravers.
+        Marking = Printer,
+        Laser = Engraver
     }
 }

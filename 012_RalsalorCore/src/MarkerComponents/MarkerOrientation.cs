@@ -7,6 +7,8 @@ namespace Ralsalor.Core.MarkerComponents
     public enum MarkerOrientation
     {
         Horizontal = 0,
+        // The name the T-series navigator connector (Ralsalor.Printing.TSeriesDevices) uses.
+        Normal = Horizontal,
         Vertical = 270
     }
 }

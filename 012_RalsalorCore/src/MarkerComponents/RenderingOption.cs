@@ -6,6 +6,9 @@ namespace Ralsalor.Core.MarkerComponents
     public enum RenderingOption
     {
         Standard = 0,
-        Extent = 1
+        Extent = 1,
+        // The names Ralsalor.NavigatorPane gives text rendering in the bounding box or proportional.
+        Bounded = Extent,
+        Proportional = Standard
     }
 }

@@ -6,6 +6,11 @@ namespace Ralsalor.Core.MarkerComponents
     public enum Underline6And9
     {
         Off = 0,
-        On = 1
+        On = 1,
+        // The names the T-series module (Ralsalor.Printing.TSeriesDevices) reads and stores.
+        Disabled = Off,
+        Enabled = On,
+        Hidden = Off,
+        Visible = On
     }
 }

@@ -6,6 +6,8 @@ namespace Ralsalor.Core.MarkerComponents
     public enum ValidationInfoStatus
     {
         Warning = 0,
-        Error = 1
+        Error = 1,
+        // Read by Ralsalor.NavigatorPane, which counts the infos whose status is not Ok.
+        Ok = 2
     }
 }

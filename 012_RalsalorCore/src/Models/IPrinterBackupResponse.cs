@@ -1,3 +1,5 @@
+using Ralsalor.Core.Versioning;
+
 namespace Ralsalor.Core.Models
 {
     /// <summary>
@@ -7,5 +9,9 @@ namespace Ralsalor.Core.Models
     {
         bool Success { get; }
         string Error { get; }
+        /// <summary>
+        /// Versions of the printer's files after a restore; null when they are not known.
+        /// </summary>
+        PrinterFileVersions FileVersions { get; }
     }
 }

@@ -8,6 +8,14 @@ namespace Ralsalor.Core.Printing
     {
         Unavailable = 0,
         Available = 1,
-        TransformRequired = 2
+        TransformRequired = 2,
+        // The names the T-series navigator connector (Ralsalor.Printing.TSeriesDevices) returns.
+        NotSupported = Unavailable,
+        SupportingAll = Available,
+        NotSupportingSize = TransformRequired,
+        // The names Ralsalor.NavigatorPane reads.
+        CannotChange = Unavailable,
+        PrinterChange = Available,
+        Transform = TransformRequired
     }
 }

@@ -6,6 +6,9 @@ namespace Ralsalor.Core.Printing
     public enum SortingMode
     {
         Collated = 0,
-        Uncollated = 1
+        Uncollated = 1,
+        // The T-series names (Ralsalor.Printing.TSeriesDevices) of printing whole sets in turn.
+        StackedImages = Collated,
+        Series = Collated
     }
 }

@@ -17,7 +17,17 @@ namespace Ralsalor.Core.ViewModels
         HexNumeric = Hex,
         Lowercase = LowerCharacters,
         Uppercase = CapitalCharacters,
-        FixedText = ConstText
+        FixedText = ConstText,
+        // The names Ralsalor.NavigatorPane (sequence parts, their validators and the sequence
+        // generator) gives these kinds.
+        Decimal = Dec,
+        Hexadecimal = Hex,
+        LowercaseLetters = LowerCharacters,
+        UppercaseLetters = CapitalCharacters,
+        List = ConstText,
+        Low = LowerCharacters,
+        Up = CapitalCharacters,
+        Text = ConstText
     }
 
     /// <summary>

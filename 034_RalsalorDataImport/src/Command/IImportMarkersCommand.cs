@@ -3,6 +3,7 @@ using Ralsalor.Business.Command;
 using Ralsalor.Core.DataImport;
 using Ralsalor.Core.Views;
 using Ralsalor.DataImport.ViewModels.Steps;
+using DataRow = Ralsalor.Business.Model.DataReaders.DataRow;
 
 namespace Ralsalor.DataImport.Command
 {

@@ -14,6 +14,7 @@ namespace Ralsalor.DataImport.Command {
     using Ralsalor.Business.Command;
     using Ralsalor.Domain.Entities;
     using ViewModels.Steps;
+    using DataRow = Ralsalor.Business.Model.DataReaders.DataRow;
     /// <summary>
     /// Undoable import of data rows as new markers after the last selected marker. Parameters must
     /// be set before Execute; Execute can run again after Undo (redo) and then reuses the markers

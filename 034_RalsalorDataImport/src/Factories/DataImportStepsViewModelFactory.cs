@@ -1,10 +1,11 @@
 using System;
 using System.Linq;
-using Microsoft.Practices.Prism;
+using Ralsalor.Core.Helpers;
 using Ralsalor.Core;
 using Ralsalor.DataImport.ViewModels.Context;
 using Ralsalor.DataImport.ViewModels.Steps;
 using Ralsalor.Domain.Entities.AppSettings;
+using DataRow = Ralsalor.Business.Model.DataReaders.DataRow;
 
 namespace Ralsalor.DataImport.Factories
 {

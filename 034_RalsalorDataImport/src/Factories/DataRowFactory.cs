@@ -1,5 +1,6 @@
 using Ralsalor.Core.DataImport;
 using Ralsalor.DataImport.ViewModels.Steps;
+using DataRow = Ralsalor.Business.Model.DataReaders.DataRow;
 
 namespace Ralsalor.DataImport.Factories
 {

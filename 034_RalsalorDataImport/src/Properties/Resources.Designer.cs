@@ -70,6 +70,12 @@ namespace Ralsalor.DataImport.Properties {
             }
         }
         
+        public static string ColumnName {
+            get {
+                return ResourceManager.GetString("ColumnName", resourceCulture);
+            }
+        }
+        
         public static string CommaDelimiterLabel {
             get {
                 return ResourceManager.GetString("CommaDelimiterLabel", resourceCulture);
@@ -256,6 +262,18 @@ namespace Ralsalor.DataImport.Properties {
             }
         }
         
+        public static string MarkerTitle {
+            get {
+                return ResourceManager.GetString("MarkerTitle", resourceCulture);
+            }
+        }
+        
+        public static string NewColumnNameFormat {
+            get {
+                return ResourceManager.GetString("NewColumnNameFormat", resourceCulture);
+            }
+        }
+        
         public static string NewColumnNameLabel {
             get {
                 return ResourceManager.GetString("NewColumnNameLabel", resourceCulture);
@@ -343,6 +361,12 @@ namespace Ralsalor.DataImport.Properties {
         public static string RecycleBinDescription {
             get {
                 return ResourceManager.GetString("RecycleBinDescription", resourceCulture);
+            }
+        }
+        
+        public static string RepairDatabaseError {
+            get {
+                return ResourceManager.GetString("RepairDatabaseError", resourceCulture);
             }
         }
         

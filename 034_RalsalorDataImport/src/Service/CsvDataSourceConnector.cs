@@ -10,6 +10,7 @@ using Prism.Events;
 using Ralsalor.Core.Events;
 using Ralsalor.DataImport.ViewModels.Context;
 using Ralsalor.DataImport.ViewModels.Steps;
+using DataRow = Ralsalor.Business.Model.DataReaders.DataRow;
 
 namespace Ralsalor.DataImport.Service
 {

@@ -11,6 +11,7 @@ namespace Ralsalor.DataImport.Service
     using Prism.Events;
     using ViewModels.Context;
     using ViewModels.Steps;
+    using DataRow = Ralsalor.Business.Model.DataReaders.DataRow;
 
     /// <summary>
     /// Reads one sheet of a workbook into rows, applying the header, range and merge options from

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Ralsalor.DataImport.ViewModels.Steps;
+using DataRow = Ralsalor.Business.Model.DataReaders.DataRow;
 
 namespace Ralsalor.DataImport.Service
 {

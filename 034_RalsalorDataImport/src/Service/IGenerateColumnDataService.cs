@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Ralsalor.DataImport.ViewModels.Steps;
+using DataRow = Ralsalor.Business.Model.DataReaders.DataRow;
 
 namespace Ralsalor.DataImport.Service
 {

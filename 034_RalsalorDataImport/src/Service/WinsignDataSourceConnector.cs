@@ -16,6 +16,7 @@ using Ralsalor.Core.Helpers;
 using Ralsalor.DataImport.ViewModels.Context;
 using Ralsalor.DataImport.ViewModels.Steps;
 using Ralsalor.ErrorReporter;
+using DataRow = Ralsalor.Business.Model.DataReaders.DataRow;
 
 namespace Ralsalor.DataImport.Service
 {

@@ -7,6 +7,7 @@ namespace Ralsalor.DataImport.Service
     using Core.Helpers;
     using Core.Models;
     using Core.Services;
+    using Core.ViewModels;
     using Norbeza.Core.Components.Enums;
     using ViewModels;
 

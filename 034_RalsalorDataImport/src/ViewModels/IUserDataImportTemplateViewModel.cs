@@ -1,8 +1,6 @@
-using Ralsalor.Core.Common.Common;
 using Ralsalor.DataImport.ViewModels.Context;
 using Ralsalor.DataImport.ViewModels.Steps;
 using Ralsalor.Domain.Entities.AppSettings;
-using Ralsalor.Domain.ValueTypes.DataImport;
 
 namespace Ralsalor.DataImport.ViewModels
 {

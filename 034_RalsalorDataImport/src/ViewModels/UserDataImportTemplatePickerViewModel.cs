@@ -18,6 +18,7 @@ using Ralsalor.DataImport.Service.UserDataImport;
 using Ralsalor.DataImport.ViewModels.Context;
 using Ralsalor.DataImport.ViewModels.Steps;
 using Ralsalor.Domain.Entities.AppSettings;
+using DataRow = Ralsalor.Business.Model.DataReaders.DataRow;
 
 namespace Ralsalor.DataImport.ViewModels
 {

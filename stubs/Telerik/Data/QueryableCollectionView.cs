@@ -149,16 +149,18 @@ namespace Telerik.Windows.Data
     /// descriptor first, ties keep the source order). Any change of the source or the descriptors
     /// is reported as a reset.
     /// </summary>
-    public class QueryableCollectionView : IEnumerable, INotifyCollectionChanged
+    public class QueryableCollectionView : IEnumerable, INotifyCollectionChanged, IDisposable
     {
+        private readonly NotifyCollectionChangedEventHandler _sourceCollectionChanged;
         private List<object> _view;
 
         public QueryableCollectionView(IEnumerable sourceCollection)
         {
             SourceCollection = sourceCollection ?? throw new ArgumentNullException(nameof(sourceCollection));
+            _sourceCollectionChanged = (sender, args) => Refresh();
             if (sourceCollection is INotifyCollectionChanged observable)
             {
-                observable.CollectionChanged += (sender, args) => Refresh();
+                observable.CollectionChanged += _sourceCollectionChanged;
             }
             SortDescriptors.CollectionChanged += (sender, args) => Refresh();
             SortDescriptors.ItemChanged += (sender, args) => Refresh();
@@ -177,6 +179,17 @@ namespace Telerik.Windows.Data
         public IEnumerator GetEnumerator()
         {
             return (_view ?? (_view = BuildView())).GetEnumerator();
+        }
+
+        /// <summary>
+        /// Stops following the source collection.
+        /// </summary>
+        public void Dispose()
+        {
+            if (SourceCollection is INotifyCollectionChanged observable)
+            {
+                observable.CollectionChanged -= _sourceCollectionChanged;
+            }
         }
 
         public void Refresh()

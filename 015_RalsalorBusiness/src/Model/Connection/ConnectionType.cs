@@ -11,5 +11,7 @@ namespace Ralsalor.Business.Model.Connection {
         Sqlite = 1,
         Cloud = 2,
         InMemory = 3,
+        // The name Ralsalor.NavigatorPane gives the online (cloud) connection.
+        OnlineDevice = Cloud,
     }
 }

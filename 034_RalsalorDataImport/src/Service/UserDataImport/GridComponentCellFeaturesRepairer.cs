@@ -35,7 +35,7 @@ namespace Ralsalor.DataImport.Service.UserDataImport
 			}
 			catch (Exception e)
 			{
-				_logger.LogError(e, Resources.RepairDatabaseError, nameof(ClassCreator));
+				_logger.LogError(e, Resources.RepairDatabaseError, nameof(GridComponentCellFeaturesRepairer));
 				return null;
 			}
 		}

@@ -6,6 +6,7 @@ using Ralsalor.DataImport.Service;
 using Ralsalor.DataImport.View.Behavior;
 using Ralsalor.DataImport.ViewModels.Context;
 using Ralsalor.Core.TemplateSelectors;
+using Ralsalor.Core.Helpers;
 using Ralsalor.Core.Views.Behavior;
 using System;
 using System.Collections.Generic;
@@ -16,6 +17,7 @@ using System.Globalization;
 using System.Linq;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Data;
+using DataRow = Ralsalor.Business.Model.DataReaders.DataRow;
 
 namespace Ralsalor.DataImport.ViewModels.Steps
 {

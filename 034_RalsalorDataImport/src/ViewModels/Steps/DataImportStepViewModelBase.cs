@@ -3,6 +3,7 @@ using Prism.Mvvm;
 using Ralsalor.DataImport.ViewModels.Context;
 using Ralsalor.Core.TemplateSelectors;
 using System.Collections.ObjectModel;
+using DataRow = Ralsalor.Business.Model.DataReaders.DataRow;
 
 namespace Ralsalor.DataImport.ViewModels.Steps
 {

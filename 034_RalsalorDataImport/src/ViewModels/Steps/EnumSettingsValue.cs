@@ -23,7 +23,8 @@ namespace Ralsalor.DataImport.ViewModels.Steps
 
             // Filter is virtual and called from the base constructor, so an override runs before
             // the derived constructor body; it must not depend on derived fields.
-            foreach (var option in ((IEnumerable)Enum.GetValues(typeof(T))).Cast<T>().Where(Filter).Select(GetEnumComboOption).ToList())
+            // Distinct: members that alias another value give one option, not two with the same value.
+            foreach (var option in ((IEnumerable)Enum.GetValues(typeof(T))).Cast<T>().Distinct().Where(Filter).Select(GetEnumComboOption).ToList())
             {
                 Options.Add(option);
             }

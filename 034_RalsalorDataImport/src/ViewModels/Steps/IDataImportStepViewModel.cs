@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using Ralsalor.Core.TemplateSelectors;
 using Telerik.Windows.Data;
+using DataRow = Ralsalor.Business.Model.DataReaders.DataRow;
 
 namespace Ralsalor.DataImport.ViewModels.Steps
 {

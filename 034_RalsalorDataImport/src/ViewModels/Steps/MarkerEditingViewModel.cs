@@ -7,10 +7,11 @@ using Norbeza.Infrastructure.Serializers;
 using Ralsalor.Core.DataImport;
 using Ralsalor.Core.Services;
 using Ralsalor.Core.TemplateSelectors;
+using Ralsalor.Core.Helpers;
 using Ralsalor.Core.Views.Behavior;
 using Ralsalor.DataImport.Events;
-using Ralsalor.DataImport.ViewModels.Factories;
 using Ralsalor.DataImport.Properties;
+using DataRow = Ralsalor.Business.Model.DataReaders.DataRow;
 
 namespace Ralsalor.DataImport.ViewModels.Steps
 {

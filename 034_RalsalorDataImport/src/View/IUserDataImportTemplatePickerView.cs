@@ -1,0 +1,11 @@
+using Ralsalor.Core.Interaction;
+
+namespace Ralsalor.DataImport.View
+{
+    /// <summary>
+    /// Modal view of the user template picker.
+    /// </summary>
+    public interface IUserDataImportTemplatePickerView : IModalDialogView
+    {
+    }
+}
