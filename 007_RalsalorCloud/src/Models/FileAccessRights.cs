@@ -1,11 +1,11 @@
 namespace Ralsalor.Cloud.Models
 {
     /// <summary>
-    /// ReadWrite (3) includes the Read bit (1).
+    /// Write (3) includes the Read bit (1).
     /// </summary>
     public enum FileAccessRights
     {
         Read = 1,
-        ReadWrite = 3
+        Write = 3
     }
 }

@@ -80,7 +80,7 @@ namespace Ralsalor.Cloud.Services
                         Document = markingDocument,
                         MachineName = log.MachineName,
                         CreationDate = new DateTime(log.CreationDate).ToLocalTime(),
-                        Description = log.Action == LogAction.Modified ? Domain.Entities.LogAction.Modified : Domain.Entities.LogAction.Created,
+                        Description = log.Action == Models.LogAction.Saved ? Domain.Entities.LogAction.Saved : Domain.Entities.LogAction.Created,
                         UserName = userNamesMap.ContainsKey(log.UserId) ? userNamesMap[log.UserId] : string.Empty
                     });
                 }

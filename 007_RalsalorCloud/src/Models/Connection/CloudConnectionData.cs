@@ -19,7 +19,12 @@ namespace Ralsalor.Cloud.Models.Connection
         {
         }
 
-        public CloudConnectionData(string fileId, string versionId, string fileName, int access, bool hasOwnership) : this()
+        /// <summary>
+        /// updateCacheDocuments is set by the cloud Save As, which reopens the file it has just
+        /// written.
+        /// </summary>
+        public CloudConnectionData(string fileId, string versionId, string fileName, int access, bool hasOwnership = false,
+            bool updateCacheDocuments = false) : this()
         {
             FileId = fileId;
             VersionId = versionId;
@@ -28,6 +33,7 @@ namespace Ralsalor.Cloud.Models.Connection
             // writing.
             IsReadonly = access == 1;
             HasOwnership = hasOwnership;
+            UpdateCacheDocuments = updateCacheDocuments;
             // The local copy is named after the file Id in the temp folder, so connections with
             // the same Id share one path.
             FilePath = Path.Combine(Path.GetTempPath(), fileId + ".json");
@@ -46,6 +52,8 @@ namespace Ralsalor.Cloud.Models.Connection
         public bool IsReadonly { get; set; }
 
         public bool HasOwnership { get; set; }
+
+        public bool UpdateCacheDocuments { get; set; }
 
         /// <summary>
         /// The open stream is kept here while the file is locked.

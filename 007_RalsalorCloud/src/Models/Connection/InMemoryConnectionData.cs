@@ -11,7 +11,7 @@ namespace Ralsalor.Cloud.Models.Connection
         /// </summary>
         public InMemoryConnectionData()
         {
-            Type = ConnectionType.Memory;
+            Type = ConnectionType.InMemory;
         }
 
         /// <summary>
