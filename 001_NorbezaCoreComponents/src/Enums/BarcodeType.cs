@@ -75,6 +75,23 @@ namespace Norbeza.Core.Components.Enums
         TwoDimUPC = 26,
         // The names Ralsalor.Business (BarcodeSettingsRepairer) reads.
         UpcA = CodeUpca,
-        UpcE = CodeUpce
+        UpcE = CodeUpce,
+        // Types the barcode editors of Ralsalor.Printing.GridReliant offer.
+        [Description("ISBN-10")]
+        ISBN10 = 27,
+        [Description("ISBN-13")]
+        ISBN13 = 28,
+        [Description("Plessey")]
+        Plessey = 29,
+        [Description("PZN7")]
+        PZN7 = 30,
+        [Description("PZN8")]
+        PZN8 = 31,
+        [Description("HIBC")]
+        HIBC = 32,
+        [Description("Micro QR Code")]
+        MicroQrCode = 33,
+        [Description("Square")]
+        Square = 34
     }
 }

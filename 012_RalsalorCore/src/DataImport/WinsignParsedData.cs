@@ -26,6 +26,17 @@ namespace Ralsalor.Core.DataImport
     /// </summary>
     public class WinsignSequenceParsedData : WinsignParsedData
     {
+        /// <summary>
+        /// Format of the numeric enum values (alignment, bold, italic, underline) written to the
+        /// imported columns.
+        /// </summary>
+        public const string AlignmentFormat = "D";
+
+        /// <summary>
+        /// The marker length written for an automatic length: 0, which the length check accepts.
+        /// </summary>
+        public const string AutomaticToken = "0";
+
         public WinsignSequenceParsedData(IList<WinsignSequenceParts> data,
                                            decimal fontSize,
                                            string fontFamily,

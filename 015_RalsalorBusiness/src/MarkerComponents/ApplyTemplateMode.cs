@@ -5,6 +5,8 @@ namespace Ralsalor.Business.MarkerComponents {
     public enum ApplyTemplateMode
     {
         AsDocumentTemplate = 0,
-        FromDocumentTemplate = 1
+        FromDocumentTemplate = 1,
+        // Ralsalor.NavigatorPane: the document template applied to every selected marker.
+        All = 2
     }
 }

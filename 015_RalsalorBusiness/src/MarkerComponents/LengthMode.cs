@@ -5,6 +5,8 @@ namespace Ralsalor.Business.MarkerComponents {
     public enum LengthMode
     {
         Auto = 0,
-        Custom = 1
+        Custom = 1,
+        // The name the T-series ribbon (Ralsalor.Printing.TSeriesDevices) uses for a set length.
+        Fixed = Custom
     }
 }

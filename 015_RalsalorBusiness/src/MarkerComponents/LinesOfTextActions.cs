@@ -15,6 +15,20 @@ namespace Ralsalor.Business.MarkerComponents {
         /// Data in center of text are removed
         RemoveMiddle,
         /// Data in bottom text of text are removed
-        RemoveBottom
+        RemoveBottom,
+        // Line counts changed by Ralsalor.NavigatorPane (one to three text lines).
+        OneToTwoLines,
+        TwoToThreeLines,
+        AddLine,
+        TwoToOneLine,
+        ThreeToTwoLines,
+        RemoveLine,
+        // Line actions the T-series ribbon (Ralsalor.Printing.TSeriesDevices) offers.
+        InsertLeft,
+        InsertAbove,
+        InsertBelow,
+        Delete,
+        MoveUp,
+        MoveDown
     }
 }

@@ -11,7 +11,12 @@ namespace Ralsalor.Business.Service
         Dec = 0x0,
         Hex = 0x10,
         LowerCaseAZ = 0x1,
-        CapitalAZ = 0x2
+        CapitalAZ = 0x2,
+        // The names the ribbon's sequence validators (Ralsalor.Ribbon) give these kinds.
+        Decimal = Dec,
+        Hexadecimal = Hex,
+        LowercaseLetters = LowerCaseAZ,
+        UppercaseLetters = CapitalAZ
     }
 
     /// <summary>

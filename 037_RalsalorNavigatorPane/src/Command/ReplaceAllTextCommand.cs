@@ -27,7 +27,7 @@ namespace Ralsalor.NavigatorPane.Command
             {
                 // The old text is captured here at construction, not at Execute, so it must be
                 // built before any field changes.
-                Before[kvp.Key] = kvp.Key.Text;
+                Before[kvp.Key] = ReplaceOneTextCommand.GetText(kvp.Key);
                 After[kvp.Key] = kvp.Value;
             }
         }
@@ -39,7 +39,7 @@ namespace Ralsalor.NavigatorPane.Command
                 // History reporting is off around SetText so the change is not recorded again as a
                 // separate undoable step.
                 kvp.Key.NoReportHistory = true;
-                kvp.Key.SetText(kvp.Value);
+                ReplaceOneTextCommand.SetText(kvp.Key, kvp.Value);
                 kvp.Key.NoReportHistory = false;
             }
 
@@ -52,7 +52,7 @@ namespace Ralsalor.NavigatorPane.Command
             foreach (var kvp in Before)
             {
                 kvp.Key.NoReportHistory = true;
-                kvp.Key.SetText(kvp.Value);
+                ReplaceOneTextCommand.SetText(kvp.Key, kvp.Value);
                 kvp.Key.NoReportHistory = false;
             }
 

@@ -4,6 +4,7 @@ using Prism.Events;
 using Ralsalor.Business.Command;
 using Ralsalor.Core.Controller;
 using Ralsalor.Core.Events;
+using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Core.Views;
 
@@ -37,9 +38,9 @@ namespace Ralsalor.NavigatorPane.Command
             _editableComponentViewModel.NoReportHistory = true;
             // The old text is captured at Execute, so a null text becomes empty and Undo restores
             // the field as it was when the command last ran.
-            Before = _editableComponentViewModel.Text ?? string.Empty;
+            Before = GetText(_editableComponentViewModel) ?? string.Empty;
             _editableComponentViewModel.IsFocused = true;
-            _editableComponentViewModel.SetText(After);
+            SetText(_editableComponentViewModel, After);
             // Puts the caret after the new text, e.g. "ABC" gives caret index 3.
             _editableComponentViewModel.CaretIndex = After.Length;
             _editableComponentViewModel.NoReportHistory = false;
@@ -53,11 +54,24 @@ namespace Ralsalor.NavigatorPane.Command
         {
             _editableComponentViewModel.NoReportHistory = true;
             _editableComponentViewModel.IsFocused = true;
-            _editableComponentViewModel.SetText(Before);
+            SetText(_editableComponentViewModel, Before);
             _editableComponentViewModel.CaretIndex = Before.Length;
             _editableComponentViewModel.NoReportHistory = false;
             _selectableMarkersList.SelectedMarkerControllers.ReplaceRange(_referenceList);
             _eventAggregator.GetEvent<ValidationInfosChangedEvent>().Publish(true);
+        }
+
+        /// <summary>
+        /// The text of the component is the joined text of its model.
+        /// </summary>
+        internal static string GetText(IEditableGridComponentViewModel component) => component.Model?.JoinedValue;
+
+        /// <summary>
+        /// Gives the component a model holding the plain text, under the id of its current model.
+        /// </summary>
+        internal static void SetText(IEditableGridComponentViewModel component, string text)
+        {
+            component.Model = new TextViewModel(text) { Id = component.Model?.Id ?? System.Guid.Empty };
         }
     }
 }

@@ -1,5 +1,6 @@
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Core.MarkerComponents;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
 
 namespace Ralsalor.NavigatorPane.Factories
 {

@@ -3,10 +3,15 @@ using System;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 
 using Ralsalor.Core.MarkerComponents;
-using Ralsalor.Core.MarkerComponents.TextReplacement;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 
 using NampMessages = Ralsalor.NavigatorPane.Properties.Messages;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IBarcodeSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IBarcodeSettings;
+using IDisabledSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IDisabledSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IImageSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IImageSettings;
+using ITextBoxSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.ITextBoxSettings;
 
 
 namespace Ralsalor.NavigatorPane.Factories

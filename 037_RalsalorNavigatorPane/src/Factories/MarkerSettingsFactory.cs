@@ -3,9 +3,19 @@ using System.Linq;
 using Norbeza.Core.Components.Enums;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Core.Builders;
+using Ralsalor.Common.Models;
 using Ralsalor.Core.Factories;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Markers.MarkerComponents;
+using Alignment = Norbeza.Core.Components.Enums.Alignment;
+using BarcodeType = Norbeza.Core.Components.Enums.BarcodeType;
+using FrameType = Norbeza.Core.Components.Enums.FrameType;
+using IDataMatrixSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IDataMatrixSettings;
+using IDisabledSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IDisabledSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IImageSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IImageSettings;
+using IPdf417Settings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IPdf417Settings;
+using MarginMode = Norbeza.Core.Components.Enums.MarginMode;
 
 namespace Ralsalor.NavigatorPane.Factories
 {

@@ -15,6 +15,11 @@ using Ralsalor.NavigatorPane.ViewModels;
 using Ralsalor.NavigatorPane.Service;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Core.Views;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IComponentDataSourceSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentDataSourceSettings;
+using IComponentVariableDataSource = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentVariableDataSource;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
 namespace Ralsalor.NavigatorPane.Factories
 {

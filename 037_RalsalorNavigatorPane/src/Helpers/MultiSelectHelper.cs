@@ -126,7 +126,7 @@ namespace Ralsalor.NavigatorPane.Helpers
                 {
                     // When this throws, the end callback and the flag reset are skipped, so later
                     // changes on both sides stay ignored.
-                    throw new InvalidOperationException(new Norbeza.Infrastructure.Serializers.Serializer(new SerializationMappings()).Serialize(ViewSelectedItems));
+                    throw new InvalidOperationException(new Norbeza.Infrastructure.Serializers.Serializer(new Norbeza.Infrastructure.Serializers.SerializationMappings()).Serialize(ViewSelectedItems));
                 }
 
                 EndUpdateSelectionInView();

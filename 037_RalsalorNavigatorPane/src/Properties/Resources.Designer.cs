@@ -116,6 +116,15 @@ namespace Ralsalor.NavigatorPane.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The application must be restarted for the change of language to take effect.
+        /// </summary>
+        public static string ApplicationRestart {
+            get {
+                return ResourceManager.GetString("ApplicationRestart", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to You can not select inverted copies with currently selected printer functionality. Do you want to change printer profile and continue?.
         /// </summary>
         public static string CannotChangePrinterContent {
@@ -593,6 +602,15 @@ namespace Ralsalor.NavigatorPane.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to New column.
+        /// </summary>
+        public static string NewColumnDefaultName {
+            get {
+                return ResourceManager.GetString("NewColumnDefaultName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Serial number.
         /// </summary>
         public static string OrdinalNumberNavigatorHeader {
@@ -661,6 +679,15 @@ namespace Ralsalor.NavigatorPane.Properties {
         public static string RecycleBinDescription {
             get {
                 return ResourceManager.GetString("RecycleBinDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Restart.
+        /// </summary>
+        public static string Restart {
+            get {
+                return ResourceManager.GetString("Restart", resourceCulture);
             }
         }
         

@@ -2,33 +2,27 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Norbeza.Core.Components.Models.Ralsalor;
-using Norbeza.Core.Events;
 using Prism.Events;
 using Ralsalor.Business.Command;
 using Ralsalor.Business.Events;
 using Ralsalor.Business.Service;
-using Ralsalor.Common.Commands;
-using Ralsalor.Common.EventArgs;
 using Ralsalor.Core;
 using Ralsalor.Core.Controller;
 using Ralsalor.Core.Events;
 using Ralsalor.Core.Models;
-using Ralsalor.Core.Prism.Commands;
 using Ralsalor.Core.Services;
 using Ralsalor.Core.Views;
 using Ralsalor.Domain;
 using Ralsalor.NavigatorPane.Command;
-using Ralsalor.NavigatorPane.Defaults;
 using Ralsalor.NavigatorPane.ViewModels;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
-using Norbeza.Core.Enums;
 using Norbeza.Infrastructure.Serializers;
 using Norbeza.Core.Components.Models;
 using System.Collections.ObjectModel;
 using Ralsalor.Core.MarkerComponents;
 using System.Collections.Generic;
-using Ralsalor.NavigatorPane.Commands;
-using Ralsalor.Business.EventArgs;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IDoubleSideFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IDoubleSideFrameSettings;
 
 namespace Ralsalor.NavigatorPane.Service
 {

@@ -7,7 +7,6 @@ namespace Ralsalor.NavigatorPane.Service
     using Business.Model.Connection;
     using Business.Service;
     using Business.Service.Connections;
-    using Common.Diagnostic;
     using Core.Interaction;
     using Core.Services;
     using Core.Views;
@@ -167,11 +166,11 @@ namespace Ralsalor.NavigatorPane.Service
 
         private Task<bool> ShowUnsavedChangesConfirmation()
         {
-            // Online device connections use the unsaved-changes prompt without checking recently
-            // deleted items; other connections save the document.
+            // Online device connections use the unsaved-changes prompt; other connections save the
+            // document.
             if (_connectionDataStorage.ConnectionData.Type == ConnectionType.OnlineDevice)
             {
-                return this._unsavedChangesService.ShowUnsavedChangesConfirmation(checkRecentlyDeleted: false);
+                return this._unsavedChangesService.ShowUnsavedChangesConfirmation();
             }
 
             return this._saveDocumentService.SaveMarkingDocument();

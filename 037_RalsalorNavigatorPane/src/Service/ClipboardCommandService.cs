@@ -128,9 +128,9 @@ namespace Ralsalor.NavigatorPane.Service
 		/// <param name="args">Параметры свойств.</param>
 		private void OnViewModelPropertyChanged(object sender, PropertyChangedEventArgs args)
 		{
-			// Only a change of the read-only mode affects whether the commands are available.
-			// Other property changes are ignored to avoid needless re-queries.
-			if (args.PropertyName == nameof(IEditableGridComponentViewModel.IsReadOnlyMode))
+			// Only a change of the read-only mode (fixed text) affects whether the commands are
+			// available. Other property changes are ignored to avoid needless re-queries.
+			if (args.PropertyName == nameof(IEditableGridComponentViewModel.IsFixed))
 			{
 				this.RaiseCommandsCanExecuteChanged();
 			}

@@ -2,6 +2,7 @@ using Prism.Events;
 using Ralsalor.Business.Command;
 using Ralsalor.Business.Events;
 using Ralsalor.Core.MarkerComponents;
+using Ralsalor.Core.Models;
 using Ralsalor.Core.Services;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Core.Views;

@@ -14,6 +14,13 @@ using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Core.Views;
 using Ralsalor.NavigatorPane.Command.ComponentSettings;
+using Bold = Norbeza.Core.Components.Enums.Bold;
+using FontWidth = Norbeza.Core.Components.Enums.FontWidth;
+using ITextBoxSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.ITextBoxSettings;
+using Italic = Norbeza.Core.Components.Enums.Italic;
+using Spacing = Norbeza.Core.Components.Enums.Spacing;
+using Underline = Norbeza.Core.Components.Enums.Underline;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
 
 namespace Ralsalor.NavigatorPane.Service
 {

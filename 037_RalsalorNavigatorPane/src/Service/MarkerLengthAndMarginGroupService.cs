@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Ralsalor.NavigatorPane.ViewModel;
 using Prism.Events;
 using Ralsalor.Business.Command;
 using Ralsalor.Business.Events;
@@ -18,6 +17,10 @@ using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Prism.Commands;
 using Ralsalor.Business.MarkerComponents;
 using Ralsalor.NavigatorPane.Command.ComponentSettings;
+using Alignment = Norbeza.Core.Components.Enums.Alignment;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using MarginMode = Norbeza.Core.Components.Enums.MarginMode;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
 
 namespace Ralsalor.NavigatorPane.Service
 {
@@ -474,17 +477,17 @@ namespace Ralsalor.NavigatorPane.Service
                 PublishNewSettingsValue<MarginMode?>(null);
             }
 
-            // A zero width on the first frame shows Manual, but only if all widths are zero. A
-            // non-zero width shows Calculate, but only if no width is zero. A mix of both
-            // publishes null for the mode.
+            // A zero width on the first frame shows Auto, but only if all widths are zero. A
+            // non-zero width shows Custom, but only if no width is zero. A mix of both publishes
+            // null for the mode.
             if (firstMarkerSetting.Width == decimal.Zero)
             {
-                PublishNewSettingsValue(selectedMarkerSetting.All(c => c.Width == firstMarkerSetting.Width) ? (LengthMode?)LengthMode.Manual : null);
+                PublishNewSettingsValue(selectedMarkerSetting.All(c => c.Width == firstMarkerSetting.Width) ? (LengthMode?)LengthMode.Auto : null);
                 PublishNewSettingsValue(LoadMarkerLengthValue(firstMarkerSetting));
             }
             else
             {
-                PublishNewSettingsValue(selectedMarkerSetting.All(c => c.Width != decimal.Zero) ? (LengthMode?)LengthMode.Calculate : null);
+                PublishNewSettingsValue(selectedMarkerSetting.All(c => c.Width != decimal.Zero) ? (LengthMode?)LengthMode.Custom : null);
                 PublishNewSettingsValue(LoadMarkerLengthValue(selectedMarkerSetting, firstMarkerSetting));
             }
 

@@ -17,6 +17,9 @@ using Ralsalor.Domain.Entities;
 using Ralsalor.NavigatorPane.Command;
 using Ralsalor.NavigatorPane.ViewModels;
 using Ralsalor.NavigatorPane.Views;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IComponentDataSourceSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentDataSourceSettings;
+using IComponentVariableDataSource = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentVariableDataSource;
 
 namespace Ralsalor.NavigatorPane.Service
 {

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Norbeza.Core.Components.Models.Enums;
 using Prism.Commands;
 using Prism.Events;
 using Ralsalor.Business.Command;
 using Ralsalor.Business.Events;
-using Ralsalor.Core.Behaviors;
 using Ralsalor.Core.CommandParameters;
 using Ralsalor.Core.Controller;
 using Ralsalor.Core.MarkerComponents;
@@ -15,7 +13,6 @@ using Ralsalor.Core.Services;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Core.Views;
 using Ralsalor.NavigatorPane.Events;
-using Ralsalor.NavigatorPane.ViewModel;
 
 namespace Ralsalor.NavigatorPane.Service
 {

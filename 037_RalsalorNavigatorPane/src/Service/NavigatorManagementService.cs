@@ -13,6 +13,8 @@ using Ralsalor.Domain.Entities.AppSettings;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Core.Models;
 using Ralsalor.Core.Views;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
 namespace Ralsalor.NavigatorPane.Service
 {

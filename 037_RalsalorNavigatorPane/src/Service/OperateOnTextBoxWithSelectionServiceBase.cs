@@ -42,7 +42,7 @@ namespace Ralsalor.NavigatorPane.Service
             {
                 SelectionChanged();
             }
-            if (e.PropertyName == nameof(_textBoxComponentViewModel.CursorPosition))
+            if (e.PropertyName == nameof(_textBoxComponentViewModel.CaretIndex))
             {
                 CursorPositionChanged();
             }

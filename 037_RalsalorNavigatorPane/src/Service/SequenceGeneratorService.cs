@@ -141,7 +141,7 @@ namespace Ralsalor.NavigatorPane.Service
             {
                 // "D" or "X" adds no leading zeros; width alignment is left to PadFor. Example:
                 // 8..10 in hex gives 8, 9, A.
-                var x = string.Format(CultureInfo.CurrentCulture, format, i);
+                var x = i.ToString(format, CultureInfo.CurrentCulture);
                 for (var j = 0; j < e.NumberOfEach; j++)
                 {
                     result.Add(x);

@@ -14,6 +14,8 @@ using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Core.Views;
 using Ralsalor.Domain.Entities;
 using Ralsalor.NavigatorPane.Command.ComponentSettings;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
 namespace Ralsalor.NavigatorPane.Service
 {

@@ -6,7 +6,6 @@ using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Norbeza.Core.Components.Models.Ralsalor.Concrete;
 using Norbeza.Infrastructure.Serializers;
 
-using Ralsalor.Core.MarkerComponents.TextReplacement;
 
 
 namespace Ralsalor.NavigatorPane.Service

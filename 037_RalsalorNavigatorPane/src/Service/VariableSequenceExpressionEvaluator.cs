@@ -10,6 +10,8 @@ using Ralsalor.Core;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Services;
 using Ralsalor.Domain.Entities;
+using TextModel = Norbeza.Core.Components.Models.Ralsalor.Concrete.TextModel;
+using VariableSequencePart = Norbeza.Core.Components.Models.Ralsalor.Concrete.VariableSequencePart;
 
 namespace Ralsalor.NavigatorPane.Service
 {
@@ -109,18 +111,20 @@ namespace Ralsalor.NavigatorPane.Service
 
         public ITextModel? EvaluateText(IVariableSequencePart part, IList<IMarkerData> data, IMarkingDocument? document, int orderingNumber)
         {
-            // Part types without a case here return null, and callers must handle that.
+            // Part types without a case here return null, and callers must handle that. The cases
+            // use the part type names of Norbeza.Core.Components.Enums.VariableType; the time of
+            // day is formatted like the date parts.
             return part.PartType switch
             {
-                VariableType.Day => Day(part.SelectedFormat, part),
-                VariableType.Month => Month(part.SelectedFormat, part),
-                VariableType.Week => Week(part.SelectedFormat, part),
-                VariableType.Year => Year(part.SelectedFormat, part),
-                VariableType.CalendarWeek => Week(part),
-                VariableType.DocumentIndex => DocumentIndex(orderingNumber, part),
-                VariableType.DocumentName => DocumentName(document, part),
-                VariableType.Project => Project(document, part),
-                VariableType.TextMarker => LoadMarkerResult(part.ReferenceId, data),
+                VariableType.DateDay => Day(part.SelectedFormat, part),
+                VariableType.DateMonth => Month(part.SelectedFormat, part),
+                VariableType.Time => Week(part.SelectedFormat, part),
+                VariableType.DateYear => Year(part.SelectedFormat, part),
+                VariableType.DateWeekOfYear => Week(part),
+                VariableType.MarkerNumber => DocumentIndex(orderingNumber, part),
+                VariableType.MarkerSetName => DocumentName(document, part),
+                VariableType.ProjectName => Project(document, part),
+                VariableType.ReferenceField => LoadMarkerResult(part.ReferenceId, data),
                 VariableType.Text => Text(part),
                 _ => null,
             };
@@ -132,26 +136,26 @@ namespace Ralsalor.NavigatorPane.Service
             // the matching part type; other types get an empty list.
             return part.PartType switch
             {
-                VariableType.Day => new List<string>
+                VariableType.DateDay => new List<string>
                 {
                     Literals.DayFullFormat,
                     Literals.DayFormat,
                     Literals.DayShortFormat,
                     Literals.DayInMinutesFormat
                 },
-                VariableType.Month => new List<string>
+                VariableType.DateMonth => new List<string>
                 {
                     Literals.MonthFullFormat,
                     Literals.MonthFormat,
                     Literals.MonthShortFormat,
                     Literals.MonthInMinuteFormat
                 },
-                VariableType.Week => new List<string>
+                VariableType.Time => new List<string>
                 {
                     Literals.WeekDuration1,
                     Literals.WeekDuration2
                 },
-                VariableType.Year => new List<string>
+                VariableType.DateYear => new List<string>
                 {
                     Literals.YearDuration1,
                     Literals.YearDuration2,

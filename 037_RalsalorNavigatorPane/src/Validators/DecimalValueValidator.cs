@@ -1,6 +1,5 @@
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.Validators;
-using IAdvancedSequenceValidator = Ralsalor.Markers.Components.ViewModels.IAdvancedSequenceValidator;
 
 namespace Ralsalor.NavigatorPane.Validators
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq.Expressions;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.Validators;
-using IAdvancedSequenceValidator = Ralsalor.Markers.Components.ViewModels.IAdvancedSequenceValidator;
 
 namespace Ralsalor.NavigatorPane.Validators
 {

@@ -2,24 +2,18 @@ using Norbeza.Core.Components;
 using Norbeza.Core.Components.Enums;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Norbeza.Core.Components.Models.Ralsalor.Concrete;
-using Norbeza.Core.Properties;
-using Norbeza.Core.Services.Serializers;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Mvvm;
 using Ralsalor.Business.Command;
 using Ralsalor.Business.Events;
 using Ralsalor.Core;
-using Ralsalor.Core.Adorners.Behaviours;
-using Ralsalor.Core.Command;
 using Ralsalor.Core.Controller;
 using Ralsalor.Core.Events;
-using Ralsalor.Core.Extensions;
+using Ralsalor.Core.Helpers;
 using Ralsalor.Core.Interaction;
-using Ralsalor.Core.Markers;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Models;
-using Ralsalor.Core.Renderers;
 using Ralsalor.Core.Services;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.ViewModels.MarkerComponents;
@@ -34,6 +28,11 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Globalization;
 using System.Linq;
+using IComponentDataSourceSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentDataSourceSettings;
+using IComponentVariableDataSource = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentVariableDataSource;
+using IDoubleSideFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IDoubleSideFrameSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
+using IImageSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IImageSettings;
 
 namespace Ralsalor.NavigatorPane.ViewModels
 {
@@ -185,7 +184,7 @@ namespace Ralsalor.NavigatorPane.ViewModels
                 _eventAggregator.GetEvent<RunUndoRedoCommandEvent>().Publish(addAdvancedSequenceCommand);
 
                 _eventAggregator.GetEvent<CloseModalDialogEvent>()
-                  .Publish(new ModalDialogInfo(Id, isOk: true));
+                  .Publish(new ModalDialogInfo(Id, result: true));
             }
         }
 
@@ -489,7 +488,7 @@ namespace Ralsalor.NavigatorPane.ViewModels
                 // the CollectionChanged validation it triggers do not regenerate the preview for a
                 // half-built part list.
                 _ignoreNewSequenceUpdates = true;
-                var sequenceFormat = new SequenceFormat(Resources.NewColumnDefaultName, new List<ISequencePart>());
+                var sequenceFormat = new SequenceFormat(Properties.Resources.NewColumnDefaultName, new List<ISequencePart>());
                 NewSequenceParts.Clear();
                 _editedSequenceFormat = sequenceFormat;
                 _ignoreNewSequenceUpdates = false;
@@ -769,6 +768,12 @@ namespace Ralsalor.NavigatorPane.ViewModels
         {
             get => _markerControllers;
         }
+
+        /// <summary>
+        /// The default view of the preview markers, unfiltered.
+        /// </summary>
+        public System.Windows.Data.ListCollectionView MarkerControllersCollectionView =>
+            (System.Windows.Data.ListCollectionView)System.Windows.Data.CollectionViewSource.GetDefaultView(MarkerControllers);
 
         public void MarkerLengthChanged()
         {

@@ -1,6 +1,8 @@
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.ViewModels;
 using Norbeza.Core.Components.Enums;
+using FullCut = Norbeza.Core.Components.Enums.FullCut;
+using MarkerSeparator = Norbeza.Core.Components.Enums.MarkerSeparator;
 
 namespace Ralsalor.NavigatorPane.ViewModels
 {

@@ -5,7 +5,6 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Windows;
 using Norbeza.Core.Components.Enums;
-using Norbeza.Core.Components.Helpers;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Prism.Commands;
 using Prism.Events;
@@ -27,6 +26,11 @@ using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.NavigatorPane.Command;
 using Ralsalor.NavigatorPane.Events;
 using Ralsalor.NavigatorPane.Service;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using MarkerSeparator = Norbeza.Core.Components.Enums.MarkerSeparator;
+using IDoubleSideFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IDoubleSideFrameSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
 namespace Ralsalor.NavigatorPane.ViewModels
 {

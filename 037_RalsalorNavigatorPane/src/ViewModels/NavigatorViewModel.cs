@@ -26,6 +26,8 @@ using Ralsalor.NavigatorPane.Command;
 using Ralsalor.NavigatorPane.Events;
 using Ralsalor.NavigatorPane.Facades;
 using Ralsalor.NavigatorPane.Properties;
+using FullCut = Norbeza.Core.Components.Enums.FullCut;
+using MarkerSeparator = Norbeza.Core.Components.Enums.MarkerSeparator;
 
 namespace Ralsalor.NavigatorPane.ViewModels {
     /// <summary>

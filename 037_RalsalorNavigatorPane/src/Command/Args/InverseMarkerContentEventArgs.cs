@@ -16,6 +16,22 @@ namespace Ralsalor.NavigatorPane.Command.Args
     public enum InversionMarkerOptions
     {
         ChangeCurrent,
-        ChangeAdded
+        ChangeAdded,
+        None
+    }
+
+    /// <summary>
+    /// Settings of a content inversion: the indicator text, which of its occurrences to invert
+    /// around, and what to do with the indicator and the marker.
+    /// </summary>
+    public class InverseMarkerContentEventArgs
+    {
+        public int Occurrence { get; set; }
+
+        public string Indicator { get; set; }
+
+        public InversionIndicatorOptions InversionIndicatorOption { get; set; }
+
+        public InversionMarkerOptions InversionMarkerOption { get; set; }
     }
 }

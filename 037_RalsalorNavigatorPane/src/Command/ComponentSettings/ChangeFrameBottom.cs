@@ -7,6 +7,8 @@ using Ralsalor.Core.Events.Args;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Services;
 using Ralsalor.Core.Views;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
 namespace Ralsalor.NavigatorPane.Command.ComponentSettings {
     public class ChangeFrameBottom : ChangeFrameSide {

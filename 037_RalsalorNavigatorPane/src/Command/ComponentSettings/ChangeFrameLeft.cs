@@ -8,6 +8,8 @@ using Prism.Events;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
 namespace Ralsalor.NavigatorPane.Command.ComponentSettings
 {

@@ -7,6 +7,8 @@ using Ralsalor.Core.Views;
 using Prism.Events;
 using System.Collections.Generic;
 using System.Linq;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
 namespace Ralsalor.NavigatorPane.Command.ComponentSettings
 {

@@ -10,6 +10,8 @@ using Ralsalor.Core.Services;
 using Ralsalor.Core.Views;
 using Prism.Events;
 using System.Collections;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
 namespace Ralsalor.NavigatorPane.Command.ComponentSettings
 {

@@ -4,6 +4,7 @@ using Ralsalor.Core.Services;
 using Ralsalor.Core.Views;
 using System.Linq;
 using Prism.Events;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
 
 namespace Ralsalor.NavigatorPane.Command.ComponentSettings
 {

@@ -6,7 +6,7 @@ using Ralsalor.Core.Services;
 using Ralsalor.Core.ViewModels;
 using Prism.Events;
 using Ralsalor.Core.Views;
-using Ralsalor.Domain.Enums;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
 
 namespace Ralsalor.NavigatorPane.Command.ComponentSettings
 {
@@ -41,7 +41,7 @@ namespace Ralsalor.NavigatorPane.Command.ComponentSettings
 
         protected override TopMargin DefaultValue()
         {
-            return new TopMargin();
+            return new TopMargin(null);
         }
     }
 

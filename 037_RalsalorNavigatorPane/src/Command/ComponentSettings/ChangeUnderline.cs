@@ -8,7 +8,7 @@ namespace Ralsalor.NavigatorPane.Command.ComponentSettings
 {
     public class ChangeUnderline : ChangeSettingsPerMarkerLineBase<Underline?, ITextBoxSettings>
     {
-        private const Underline DefaultValue = Underline.None;
+        private const Underline DefaultValue = Underline.Off;
 
         public ChangeUnderline(INavigatorViewModelCore navigatorViewModel,
             Underline? targetSetting,
@@ -22,7 +22,7 @@ namespace Ralsalor.NavigatorPane.Command.ComponentSettings
         }
 
         /// <summary>
-        /// A missing settings object or a null underline reads as Underline.None, so the source
+        /// A missing settings object or a null underline reads as Underline.Off, so the source
         /// value is never null.
         /// </summary>
         protected override Underline? CreateSourceSettings(ITextBoxSettings componentSettings)
@@ -34,7 +34,7 @@ namespace Ralsalor.NavigatorPane.Command.ComponentSettings
         /// </summary>
         protected override void UpdateSettings(ITextBoxSettings componentSettings, Underline? targetSetting)
         {
-            // Clearing the target (null) stores Underline.None instead of keeping the current
+            // Clearing the target (null) stores Underline.Off instead of keeping the current
             // underline.
             componentSettings.Underline = targetSetting ?? DefaultValue;
         }

@@ -1,6 +1,5 @@
 using Norbeza.Core.Components.Enums;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
-using Ralsalor.Core.MarkerComponents.ComponentHelper;
 using Ralsalor.Core.Services;
 using Ralsalor.Core.Views;
 using Prism.Events;

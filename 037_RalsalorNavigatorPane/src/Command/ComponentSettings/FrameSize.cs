@@ -7,6 +7,8 @@ using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Services;
 using Ralsalor.Core.Views;
 using Ralsalor.NavigatorPane.Command.Args;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
 
 namespace Ralsalor.NavigatorPane.Command.ComponentSettings
 {
@@ -35,9 +37,8 @@ namespace Ralsalor.NavigatorPane.Command.ComponentSettings
         /// </summary>
         public FrameInfo(Frame frame, decimal thickness)
         {
-            // Any value other than Frame.OneLine, including a multi-line one, gives no border on
-            // all four sides.
-            var frameLineType = frame == Frame.OneLine
+            // Frame.All gives a single line on all four sides, Frame.None no border.
+            var frameLineType = frame == Frame.All
                 ? Norbeza.Core.Components.Enums.FrameLineType.OneLine
                 : Norbeza.Core.Components.Enums.FrameLineType.None;
 
@@ -135,13 +136,13 @@ namespace Ralsalor.NavigatorPane.Command.ComponentSettings
         }
 
         /// <summary>
-        /// Reports Manual when the first frame settings found has a non-zero width, and Auto when
+        /// Reports Custom when the first frame settings found has a non-zero width, and Auto when
         /// there are none or its width is 0; later components are not consulted.
         /// </summary>
         protected override LengthMode? CreateSourceSettings(ComponentSettingsList componentSettingses)
         {
             var defaultSizeSettings = componentSettingses.OfType<IFrameSettings>().FirstOrDefault();
-            return (defaultSizeSettings?.Width ?? 0) == 0 ? LengthMode.Auto : LengthMode.Manual;
+            return (defaultSizeSettings?.Width ?? 0) == 0 ? LengthMode.Auto : LengthMode.Custom;
         }
 
         protected override LengthModeInfo GetDefaultValue(Core.ViewModels.IMarkerViewModel markerViewModel)
@@ -165,7 +166,7 @@ namespace Ralsalor.NavigatorPane.Command.ComponentSettings
             {
                 // A width of 0 is what marks a component as Auto, matching the check in
                 // CreateSourceSettings, so switching to Auto discards the stored width.
-                defaultSizeSettings.Width = targetSetting == LengthMode.Manual ? defaultValue.MarkerWidth : 0m;
+                defaultSizeSettings.Width = targetSetting == LengthMode.Custom ? defaultValue.MarkerWidth : 0m;
                 // Columns are replaced with the given sizes in both modes, so switching to Auto
                 // also overwrites any manual column layout.
                 defaultSizeSettings.Columns.Clear();
