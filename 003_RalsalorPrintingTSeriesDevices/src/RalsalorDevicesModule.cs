@@ -8,7 +8,6 @@ using Ralsalor.Core.Printing;
 using Ralsalor.Core.Registry;
 using Ralsalor.Core.Services;
 using Ralsalor.Printers.TSeries.Services;
-using Ralsalor.Printing.DI;
 using Ralsalor.Printing.Services;
 using Ralsalor.Printing.TSeriesDevices.DataImport;
 using Ralsalor.Printing.TSeriesDevices.Factories;
@@ -16,11 +15,10 @@ using Ralsalor.Printing.TSeriesDevices.Navigator;
 using Ralsalor.Printing.TSeriesDevices.Navigator.Calculators;
 using Ralsalor.Printing.TSeriesDevices.Print;
 using Ralsalor.Printing.TSeriesDevices.PropertiesPane;
-using Ralsalor.Printing.TSeriesDevices.Resources.Constants;
 using Ralsalor.Printing.TSeriesDevices.Services;
 using Ralsalor.Printing.TSeriesDevices.Services.PrinterBackup;
 using Ralsalor.Printing.TSeriesDevices.Validators;
-using Ralsalor.UI.RibbonView;
+using IUnicodeSymbolConverter = Ralsalor.Printers.TSeries.Services.IUnicodeSymbolConverter;
 
 namespace Ralsalor.Printing.TSeriesDevices
 {

@@ -176,15 +176,15 @@ namespace Ralsalor.Printing.TSeriesDevices.DataImport
         }
 
         /// <summary>
-        /// Only Left maps to TopLeft and CenterAll to MiddleCenter; every other value, whatever it
-        /// is, becomes TopRight.
+        /// The left alignments (Left2 to Left5) map to TopLeft and CenterAll to MiddleCenter; every
+        /// other value becomes TopRight.
         /// </summary>
         private static Norbeza.Core.Components.Enums.Alignment GetLeftByAlignment(Alignment alignment)
         {
             if (alignment == Alignment.CenterAll)
                 return Norbeza.Core.Components.Enums.Alignment.MiddleCenter;
 
-            return alignment == Alignment.Left
+            return alignment >= Alignment.Left2
                 ? Norbeza.Core.Components.Enums.Alignment.TopLeft
                 : Norbeza.Core.Components.Enums.Alignment.TopRight;
         }

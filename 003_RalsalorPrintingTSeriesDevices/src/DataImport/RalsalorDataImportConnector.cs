@@ -10,6 +10,9 @@ using Ralsalor.Printing.TSeriesDevices.Properties;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using ITextBoxSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.ITextBoxSettings;
 
 namespace Ralsalor.Printing.TSeriesDevices.DataImport
 {

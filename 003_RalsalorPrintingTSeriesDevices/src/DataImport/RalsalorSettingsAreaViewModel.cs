@@ -206,10 +206,10 @@ namespace Ralsalor.Printing.TSeriesDevices.DataImport
             if (x == null)
                 return null;
 
-            if (x.Alignment == Alignment.Left)
+            if (x.Alignment == Norbeza.Core.Components.Enums.Alignment.Left)
                 return 1.ToString();
 
-            if (x.Alignment == Alignment.Right)
+            if (x.Alignment == Norbeza.Core.Components.Enums.Alignment.Right)
                 return 0.ToString();
 
             return x.Left.ToString();

@@ -5,7 +5,6 @@ using System.Linq;
 using Norbeza.Core.Components.Enums;
 using Ralsalor.Core;
 using Ralsalor.Core.DataImport;
-using Ralsalor.Core.Resources;
 
 namespace Ralsalor.Printing.TSeriesDevices.DataImport
 {

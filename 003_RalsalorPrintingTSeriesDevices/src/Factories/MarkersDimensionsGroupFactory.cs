@@ -8,10 +8,12 @@ using Ralsalor.Core;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.ViewModels;
 using Norbeza.Core.Components.Enums;
-using Ralsalor.Printing.TSeriesDevices.Events;
 using Ralsalor.Printing.TSeriesDevices.Services;
 using Telerik.Windows.Controls.RibbonView;
 using Markers = Ralsalor.Printing.TSeriesDevices.Properties.Resources;
+using FullCut = Norbeza.Core.Components.Enums.FullCut;
+using MarkerSeparator = Norbeza.Core.Components.Enums.MarkerSeparator;
+using MarginMode = Norbeza.Core.Components.Enums.MarginMode;
 
 namespace Ralsalor.Printing.TSeriesDevices.Factories
 {

@@ -18,6 +18,8 @@ using Ralsalor.Domain.Entities;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Printing.TSeriesDevices.Services;
 using Ralsalor.Printing.TSeriesDevices.ViewModel;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
 namespace Ralsalor.Printing.TSeriesDevices.Navigator
 {
@@ -27,6 +29,8 @@ namespace Ralsalor.Printing.TSeriesDevices.Navigator
     /// </summary>
     public class RalsalorNavigatorConnector : INavigatorConnector
     {
+        public const string ConnectorKey = nameof(RalsalorNavigatorConnector);
+
         private readonly ISequenceSelectorMarkerFactory _sequenceSelectorMarkerFactory;
         private readonly IDefaultDocumentSettingsService _defaultDocumentSettingsService;
 
@@ -149,7 +153,7 @@ namespace Ralsalor.Printing.TSeriesDevices.Navigator
         /// </summary>
         public ISequenceSelectorMarkerViewModel CreateSequenceSelectorMarkerViewModel(IMarkerViewModel markerViewModel, int markerHeight)
         {
-            var viewModel = _sequenceSelectorMarkerFactory.CreateSequenceSelectorMarkerViewModel(width: markerViewModel.Width, height: markerHeight, backgroundColor: markerViewModel.Background, mediaShape: markerViewModel.MediaShape, fontColor: markerViewModel.Foreground, orientation: MarkerOrientation.Normal);
+            var viewModel = _sequenceSelectorMarkerFactory.CreateSequenceSelectorMarkerViewModel(markerWidth: markerViewModel.Width, markerHeight: markerHeight, markerBackground: markerViewModel.Background, mediaGeometry: markerViewModel.MediaShape, foregroundColor: markerViewModel.Foreground, markerOrientation: MarkerOrientation.Normal);
 
             viewModel.EditTemplateAllowed = true;
 

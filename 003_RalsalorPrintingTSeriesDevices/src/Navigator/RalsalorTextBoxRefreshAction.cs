@@ -13,6 +13,10 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using ITextBoxSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.ITextBoxSettings;
+using FontWidth = Norbeza.Core.Components.Enums.FontWidth;
+using FrameType = Norbeza.Core.Components.Enums.FrameType;
 
 namespace Ralsalor.Printing.TSeriesDevices.Navigator
 {

@@ -1640,5 +1640,32 @@ namespace Ralsalor.Printing.TSeriesDevices.Properties
                 return ResourceManager.GetString("WrongValueFormat", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Read {0} of {1} bytes from the printer.
+        /// </summary>
+        public static string NotSuccessfulByteReceiving {
+            get {
+                return ResourceManager.GetString("NotSuccessfulByteReceiving", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Sent {0} of {1} bytes to the printer.
+        /// </summary>
+        public static string NotSuccessfulByteSending {
+            get {
+                return ResourceManager.GetString("NotSuccessfulByteSending", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to mm.
+        /// </summary>
+        public static string Millimeters {
+            get {
+                return ResourceManager.GetString("Millimeters", resourceCulture);
+            }
+        }
     }
 }

@@ -12,6 +12,8 @@ namespace Ralsalor.Printing.TSeriesDevices.PropertiesPane
     /// </summary>
     public class RalsalorPropertiesPaneConnector : IPropertiesPaneConnector
     {
+        public const string ConnectorKey = nameof(RalsalorPropertiesPaneConnector);
+
         private readonly Func<ITextCellDataTypeViewModel> createText;
 
         public RalsalorPropertiesPaneConnector(Func<ITextCellDataTypeViewModel> createText)

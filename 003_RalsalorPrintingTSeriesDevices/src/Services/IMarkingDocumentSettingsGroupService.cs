@@ -2,6 +2,8 @@ using Norbeza.Core.Components.Enums;
 using Ralsalor.Core;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Services;
+using FullCut = Norbeza.Core.Components.Enums.FullCut;
+using MarkerSeparator = Norbeza.Core.Components.Enums.MarkerSeparator;
 
 namespace Ralsalor.Printing.TSeriesDevices.Services
 {

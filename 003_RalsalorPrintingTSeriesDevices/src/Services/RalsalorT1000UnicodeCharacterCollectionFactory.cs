@@ -4,6 +4,7 @@ using System.Linq;
 using Ralsalor.Core;
 using Ralsalor.Core.Properties;
 using Ralsalor.Core.Services;
+using IUnicodeSymbolConverter = Ralsalor.Printers.TSeries.Services.IUnicodeSymbolConverter;
 
 namespace Ralsalor.Printing.TSeriesDevices.Services
 {

@@ -143,7 +143,7 @@ public abstract class TSeriesPrintingServiceBase : ITSeriesPrintingService
             AddBatch(batchContainer.Batch, batchContainer.PrintCommand, printerCommandsSets, printDialogPrinterSettingsViewModel);
 
         return new PrintCommandResult(printerCommandsSets,
-            progressFactor: GetProgressFactor(printDialogPrinterSettingsViewModel, batchContainer.TotalCount));
+            expectedStorage: GetProgressFactor(printDialogPrinterSettingsViewModel, batchContainer.TotalCount));
     }
 
     private bool CompleteSet(RalsalorBatchContainer batchContainer, List<PrinterCommandsSet> printerCommandsSets,

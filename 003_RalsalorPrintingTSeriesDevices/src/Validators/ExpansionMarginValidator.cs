@@ -5,6 +5,8 @@ using Ralsalor.Core.MarkerComponents.Validation;
 using Ralsalor.Core.ViewModels;
 using System.Collections.Generic;
 using System.Linq;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using MarginMode = Norbeza.Core.Components.Enums.MarginMode;
 
 namespace Ralsalor.Printing.TSeriesDevices.Validators
 {
@@ -14,6 +16,8 @@ namespace Ralsalor.Printing.TSeriesDevices.Validators
     /// </summary>
     public class ExpansionMarginValidator : RalsalorPpValidatorBase, IMarkerValidator
     {
+        public const string ValidatorKey = nameof(ExpansionMarginValidator);
+
         public IList<IValidationInfo> Validate(IMarkerViewModel markerViewModel, int printerId)
         {
             var result = new List<IValidationInfo>();

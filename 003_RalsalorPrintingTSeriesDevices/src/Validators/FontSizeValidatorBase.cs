@@ -6,6 +6,7 @@ using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.MarkerComponents.Validation;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Domain.Entities.AppSettings;
+using ITextBoxSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.ITextBoxSettings;
 
 namespace Ralsalor.Printing.TSeriesDevices.Validators
 {

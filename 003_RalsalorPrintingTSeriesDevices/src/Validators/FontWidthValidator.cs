@@ -5,6 +5,8 @@ using Ralsalor.Core.MarkerComponents.Validation;
 using Ralsalor.Core.ViewModels;
 using System.Collections.Generic;
 using System.Linq;
+using FontWidth = Norbeza.Core.Components.Enums.FontWidth;
+using ITextBoxSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.ITextBoxSettings;
 
 namespace Ralsalor.Printing.TSeriesDevices.Validators
 {
@@ -14,6 +16,8 @@ namespace Ralsalor.Printing.TSeriesDevices.Validators
     /// </summary>
     public class FontWidthValidator : RalsalorValidatorBase, IMarkerValidator
     {
+        public const string ValidatorKey = nameof(FontWidthValidator);
+
         public IList<IValidationInfo> Validate(IMarkerViewModel markerViewModel, int printerId)
         {
             var result = new List<IValidationInfo>();

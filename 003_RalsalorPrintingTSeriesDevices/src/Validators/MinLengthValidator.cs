@@ -6,11 +6,14 @@ using Ralsalor.Domain.Entities.AppSettings;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
 
 namespace Ralsalor.Printing.TSeriesDevices.Validators
 {
     public class MinLengthValidator : RalsalorPpValidatorBase, IMarkerValidator
     {
+        public const string ValidatorKey = nameof(MinLengthValidator);
+
         private readonly Regex _ambigramRegex = new Regex(@"AMBI");
 
         /// <summary>

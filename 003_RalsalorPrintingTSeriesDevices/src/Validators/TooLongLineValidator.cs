@@ -6,6 +6,8 @@ using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.MarkerComponents.Validation;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.ViewModels.MarkerComponents;
+using ITextBoxSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.ITextBoxSettings;
+using Orientation = Norbeza.Core.Components.Enums.Orientation;
 
 namespace Ralsalor.Printing.TSeriesDevices.Validators
 {
@@ -15,6 +17,8 @@ namespace Ralsalor.Printing.TSeriesDevices.Validators
     /// </summary>
     public class TooLongLineValidator : RalsalorValidatorBase, IMarkerValidator
     {
+        public const string ValidatorKey = nameof(TooLongLineValidator);
+
         private const int HorizontalTextLimit = 72;
 
         public IList<IValidationInfo> Validate(IMarkerViewModel markerViewModel, int printerId)

@@ -1,5 +1,4 @@
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
-using Norbeza.Core.Components.Models.Ralsalor.Content;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.MarkerComponents.Validation;
 using Ralsalor.Core.ViewModels;
@@ -16,6 +15,8 @@ namespace Ralsalor.Printing.TSeriesDevices.Validators
     /// </summary>
     public class UnsupportedCharValidator : RalsalorValidatorBase, IMarkerValidator
     {
+        public const string ValidatorKey = nameof(UnsupportedCharValidator);
+
         private readonly IUnicodeSymbolConverter unicodeSymbolConverter;
         /// <summary>
         /// Lower bound inclusive, upper exclusive: (128, 173) accepts codes 128 to 172. Order does

@@ -6,6 +6,9 @@ using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using System.Collections.Generic;
 using System.Linq;
+using ITextBoxSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.ITextBoxSettings;
+using Orientation = Norbeza.Core.Components.Enums.Orientation;
+using Spacing = Norbeza.Core.Components.Enums.Spacing;
 
 namespace Ralsalor.Printing.TSeriesDevices.Validators
 {
@@ -15,6 +18,8 @@ namespace Ralsalor.Printing.TSeriesDevices.Validators
     /// </summary>
     public class UnsupportedSpacingValidation : RalsalorValidatorBase, IMarkerValidator
     {
+        public const string ValidatorKey = nameof(UnsupportedSpacingValidation);
+
         public IList<IValidationInfo> Validate(IMarkerViewModel markerViewModel, int printerId)
         {
             var result = new List<IValidationInfo>();

@@ -7,7 +7,7 @@ namespace Ralsalor.Printing.TSeriesDevices.ViewModel
     /// <summary>
     /// Print dialog options that can override the printer settings or save on the printer.
     /// </summary>
-    public interface IPrintDialogPrinterSettingsViewModel : ITSeriesStorablePrinterSettings
+    public interface IPrintDialogPrinterSettingsViewModel : ITSeriesStorablePrinterSettings, IStorablePrintDialogPrinterSettings
     {
         int PrintSpeed { get; set; }
         int PrintDensity { get; set; }

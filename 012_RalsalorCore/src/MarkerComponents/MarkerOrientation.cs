@@ -9,6 +9,12 @@ namespace Ralsalor.Core.MarkerComponents
         Horizontal = 0,
         // The name the T-series navigator connector (Ralsalor.Printing.TSeriesDevices) uses.
         Normal = Horizontal,
-        Vertical = 270
+        Vertical = 270,
+        // The name the engraving devices' page renderer (Ralsalor.Printing.EngravingDevices) uses.
+        Angle270 = Vertical,
+        // The names the spooler printers' page layout (Ralsalor.Printing.Spooling, LaserPrinters)
+        // uses: a marker placed as is, and one turned by 270 degrees.
+        Portrait = Horizontal,
+        PortraitVertical = Vertical
     }
 }

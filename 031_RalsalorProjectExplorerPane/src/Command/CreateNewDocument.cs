@@ -158,7 +158,7 @@ namespace Ralsalor.ProjectExplorerPane.Command
             markingDocument.Logs.Add(new MarkingDocumentLog
             {
                 MachineName = this.environmentWrapper.MachineName,
-                Description = LogAction.CreateDocument,
+                Description = LogAction.Created,
                 Document = markingDocument,
                 CreationDate = DateTime.Now,
                 UserName = this.environmentWrapper.UserName

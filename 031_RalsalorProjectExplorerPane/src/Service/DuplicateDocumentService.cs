@@ -76,7 +76,7 @@ namespace Ralsalor.ProjectExplorerPane.Service
             newMarkingDocument.Logs.Add(new MarkingDocumentLog()
             {
                 MachineName = _environmentWrapper.MachineName,
-                Description = LogAction.DocumentCreated,
+                Description = LogAction.Created,
                 Document = newMarkingDocument,
                 CreationDate = DateTime.Now,
                 UserName = _environmentWrapper.UserName

@@ -1,4 +1,3 @@
-using Ralsalor.Business.ProjectTree;
 using Ralsalor.Domain;
 using System;
 

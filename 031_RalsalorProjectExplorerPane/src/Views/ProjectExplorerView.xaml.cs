@@ -1,11 +1,17 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Windows.Threading;
 using Ralsalor.Core;
 using Ralsalor.Domain.Entities;
 using Ralsalor.ProjectExplorerPane.ViewModels;
 using Prism;
 using Prism.Common;
 using Prism.Regions;
+using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Docking;
 
 namespace Ralsalor.ProjectExplorerPane.Views
@@ -46,6 +52,51 @@ namespace Ralsalor.ProjectExplorerPane.Views
         protected virtual void OnIsActiveChanged(EventArgs e)
         {
             IsActiveChanged?.Invoke(this, e);
+        }
+
+        /// <summary>
+        /// The plain tree view cannot cancel a selection, so the view model's preview check runs
+        /// first and an item it refuses is not passed on. A null item (tree rebuilt or node
+        /// removed) leaves the view model's selection as the view model set it.
+        /// </summary>
+        private void OnTreeSelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            if (e.NewValue == null)
+                return;
+
+            if (ViewModel is ProjectExplorerViewModel projectExplorerViewModel)
+            {
+                var args = new SelectionChangedEventArgs(Selector.SelectionChangedEvent, new[] { e.OldValue }, new[] { e.NewValue });
+                projectExplorerViewModel.OnPreviewSelectionChanged(sender, args);
+                if (args.Handled)
+                    return;
+            }
+
+            ViewModel.SelectedItem = e.NewValue;
+        }
+
+        private void OnNameEditorVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            var textBox = (TextBox)sender;
+            if (textBox.IsVisible)
+                textBox.Dispatcher.BeginInvoke(new Action(() => { textBox.Focus(); textBox.SelectAll(); }), DispatcherPriority.Input);
+        }
+
+        /// <summary>
+        /// Ends a rename on Enter or when the name box loses focus, and hands the node to the view
+        /// model, which saves what the node returns from ObjectForSave.
+        /// </summary>
+        private void OnNameEditEnded(object sender, RoutedEventArgs e)
+        {
+            if (e is KeyEventArgs keyEventArgs && keyEventArgs.Key != Key.Enter)
+                return;
+
+            var node = ((FrameworkElement)sender).DataContext as TreeNodeBase;
+            if (node == null || !node.IsEditing)
+                return;
+
+            node.IsEditing = false;
+            (ViewModel as ProjectExplorerViewModel)?.OnEdited(sender, new RadTreeViewItemEditedEventArgs(node, null, null, sender));
         }
 
         /// <summary>

@@ -6,6 +6,12 @@ using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.MarkerComponents.Validation;
 using Ralsalor.Core.ViewModels.MarkerComponents;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using ITextBoxSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.ITextBoxSettings;
+using Alignment = Norbeza.Core.Components.Enums.Alignment;
+using FrameType = Norbeza.Core.Components.Enums.FrameType;
+using MarginMode = Norbeza.Core.Components.Enums.MarginMode;
+using Orientation = Norbeza.Core.Components.Enums.Orientation;
 
 namespace Ralsalor.Printing.TSeriesDevices.Navigator.Calculators
 {
