@@ -6,7 +6,6 @@ using Ralsalor.Printing.GridReliant.Navigator;
 using Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices;
 using Ralsalor.Printing.GridReliant.Navigator.TemplateBuilders;
 using Ralsalor.Printing.GridReliant.PropertiesPane;
-using Ralsalor.Printing.GridReliant.PropertiesPane.Validation;
 using Ralsalor.Printing.GridReliant.Services;
 using Ralsalor.Printing.GridReliant.Services.CellContentGenerators;
 using Ralsalor.Printing.GridReliant.View;

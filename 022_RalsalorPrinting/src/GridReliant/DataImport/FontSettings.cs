@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Drawing.Text;
 using System.Linq;
 
-namespace Ralsalor.Printing.MkSeriesDevices.DataImport
+namespace Ralsalor.Printing.GridReliant.DataImport
 {
     /// <summary>
     /// Font names and sizes offered in the ribbon and shared with data import.

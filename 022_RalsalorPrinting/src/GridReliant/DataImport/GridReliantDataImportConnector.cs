@@ -7,21 +7,16 @@ using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Norbeza.Infrastructure.Serializers;
 
 using Ralsalor.Core;
-using Ralsalor.Core.Controllers;
 using Ralsalor.Core.DataImport;
 using Ralsalor.Core.Factories;
 using Ralsalor.Core.MarkerComponents;
-using Ralsalor.Core.Printers.Config;
-using Ralsalor.Core.Sql;
-using Ralsalor.Core.Utils;
-using Ralsalor.Core.Utils.UnitConvertors;
 using Ralsalor.Core.Views.Behavior;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Domain.Entities;
 using Ralsalor.Domain.Entities.AppSettings;
-using Ralsalor.Domain.Services;
 using Ralsalor.Printing.GridReliant.Properties;
 using Ralsalor.Rendering.Drawing;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
 
 namespace Ralsalor.Printing.GridReliant.DataImport
 {

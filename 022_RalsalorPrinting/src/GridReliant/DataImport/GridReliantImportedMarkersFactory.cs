@@ -11,6 +11,15 @@ using Ralsalor.Core.Services;
 using Ralsalor.Domain.Entities;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Printing.GridReliant.Navigator;
+using IComponentDataSourceSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentDataSourceSettings;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using Bold = Norbeza.Core.Components.Enums.Bold;
+using CutOption = Norbeza.Core.Components.Enums.CutOption;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
+using ITextBoxSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.ITextBoxSettings;
+using Italic = Norbeza.Core.Components.Enums.Italic;
+using Underline = Norbeza.Core.Components.Enums.Underline;
 
 namespace Ralsalor.Printing.GridReliant.DataImport
 {

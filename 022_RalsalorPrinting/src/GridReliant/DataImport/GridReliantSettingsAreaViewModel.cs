@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
-using Norbeza.Core.Components.Decorators.Factories.Ralsalor;
 using Norbeza.Core.Components.Enums;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
-using Norbeza.Core.Components.Models.Ralsalor.Binding;
 using Norbeza.Core.Components.Models.Ralsalor.Concrete;
-using Norbeza.Infrastructure.Serializers.Factories.Base;
 using Ralsalor.Common.Models;
 using Ralsalor.Core;
 using Ralsalor.Core.DataImport;
@@ -17,14 +14,24 @@ using Ralsalor.Core.Helpers;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Models;
 using Ralsalor.Core.ViewModels.MarkerComponents;
-using Ralsalor.Core.ViewModels.TemplateSelectors;
 using Ralsalor.Core.Views.Behavior;
-using Ralsalor.Core.Views.Ribbon;
 using Ralsalor.Domain.Entities.AppSettings;
-using Ralsalor.Domain.Entities.ThirdPartyServices;
 using Ralsalor.Printing.GridReliant.Navigator;
 using Ralsalor.Printing.GridReliant.Properties;
 using Prism.Mvvm;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IEditableGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IEditableGridComponentSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using Alignment = Norbeza.Core.Components.Enums.Alignment;
+using CutOption = Norbeza.Core.Components.Enums.CutOption;
+using IBarcodeSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IBarcodeSettings;
+using IComponentDataSourceSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentDataSourceSettings;
+using IComponentTextDataSource = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentTextDataSource;
+using IComponentVariableDataSource = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentVariableDataSource;
+using IDoubleSideFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IDoubleSideFrameSettings;
+using IImageSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IImageSettings;
+using ITextBoxSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.ITextBoxSettings;
+using Orientation = Norbeza.Core.Components.Enums.Orientation;
 
 namespace Ralsalor.Printing.GridReliant.DataImport
 {
@@ -219,7 +226,7 @@ namespace Ralsalor.Printing.GridReliant.DataImport
 				var image = (this._createCanvasImageViewModel()).Init(imageTemplate, size, DocumentMedia.Color.ForegroundColorCode);
 
 				// Back-side images start one marker height lower, below the front side.
-				if (imageTemplate is { Area: MarkerArea.Back })
+				if (imageTemplate.Area == MarkerArea.Back)
 				{
 					image.Top += MarkerHeight;
 				}

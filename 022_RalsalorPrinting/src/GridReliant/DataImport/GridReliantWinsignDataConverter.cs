@@ -71,9 +71,9 @@ namespace Ralsalor.Printing.GridReliant.DataImport
                         pair.Item2.FontFamily,
                         ((int)(pair.Item2.FontSize * 2)).ToString(CultureInfo.CurrentCulture),
                         pair.Item2.Alignment.ToString(WinsignSequenceParsedData.AlignmentFormat),
-                        (pair.Item2.Bold ? Bold.Yes : Bold.No).ToString(WinsignSequenceParsedData.AlignmentFormat),
-                        (pair.Item2.Italic ? Italic.Yes : Italic.No).ToString(WinsignSequenceParsedData.AlignmentFormat),
-                        (pair.Item2.Underline ? Underline.Yes : Underline.No).ToString(WinsignSequenceParsedData.AlignmentFormat)
+                        (pair.Item2.Bold ? Bold.On : Bold.Off).ToString(WinsignSequenceParsedData.AlignmentFormat),
+                        (pair.Item2.Italic ? Italic.On : Italic.Off).ToString(WinsignSequenceParsedData.AlignmentFormat),
+                        (pair.Item2.Underline ? Underline.On : Underline.Off).ToString(WinsignSequenceParsedData.AlignmentFormat)
                     });
 
                     return _dataRowFactory.CreatFor(frontLinesCount, backLinesCount, parts.ToArray());

@@ -3,13 +3,13 @@ using Ralsalor.Domain.Entities;
 using Ralsalor.Domain.Entities.AppSettings;
 using System.Collections.Generic;
 
-namespace Ralsalor.Printing.MelsaRel.DataImport
+namespace Ralsalor.Printing.GridReliant.DataImport
 {
     /// <summary>
     /// Builds printable markers from imported rows for one media and device; the settings context
     /// supplies the printer settings the rows are laid out against.
     /// </summary>
-    public interface IMelsaRelImportedMarkersFactory
+    public interface IGridReliantImportedMarkersFactory
     {
         IList<IMarker> CreateFor(
             IMedia media,
@@ -17,6 +17,6 @@ namespace Ralsalor.Printing.MelsaRel.DataImport
             int controllerIndex,
             string documentTemplate,
             bool isDocumentTemplate,
-            IList<IDataRow> rows, IMelsaRelSettingsContext context);
+            IList<IDataRow> rows, IGridReliantSettingsContext context);
     }
 }

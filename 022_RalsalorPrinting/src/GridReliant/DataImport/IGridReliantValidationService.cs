@@ -2,16 +2,16 @@ using Ralsalor.Core.DataImport;
 using Ralsalor.Domain.Entities.AppSettings;
 using System.Collections.Generic;
 
-namespace Ralsalor.Printing.MelsaRel.DataImport
+namespace Ralsalor.Printing.GridReliant.DataImport
 {
-    public interface IMelsaRelValidationService
+    public interface IGridReliantValidationService
     {
-        void Validate(IList<IDataRow> rows, IMelsaRelSettingsAreaViewModel settingsAreaViewModel);
+        void Validate(IList<IDataRow> rows, IGridReliantSettingsAreaViewModel settingsAreaViewModel);
         /// <summary>
         /// Validates against a settings context, while Validate works through the settings area
         /// view model; isContinuous changes which errors GetErrors reports.
         /// </summary>
-        bool CheckValidation(IList<IDataRow> rows, IMelsaRelSettingsContext settingsContext);
-        IList<string> GetErrors(IList<IDataRow> rows, IMelsaRelSettingsContext settingsContext, bool isContinuous);
+        bool CheckValidation(IList<IDataRow> rows, IGridReliantSettingsContext settingsContext);
+        IList<string> GetErrors(IList<IDataRow> rows, IGridReliantSettingsContext settingsContext, bool isContinuous);
     }
 }

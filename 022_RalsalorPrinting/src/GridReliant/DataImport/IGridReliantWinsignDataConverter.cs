@@ -1,9 +1,9 @@
 using Ralsalor.Core.DataImport;
 using System.Collections.Generic;
 
-namespace Ralsalor.Printing.MelsaRel.DataImport
+namespace Ralsalor.Printing.GridReliant.DataImport
 {
-    public interface IMelsaRelWinsignDataConverter
+    public interface IGridReliantWinsignDataConverter
     {
         /// <summary>
         /// Turns sign-design data into parsed rows; doubleSide selects two-sided output.

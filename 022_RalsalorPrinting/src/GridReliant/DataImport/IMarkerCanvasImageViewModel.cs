@@ -1,7 +1,8 @@
 using System.Windows.Media.Imaging;
-using Ralsalor.Core.MarkerComponents;
+using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+using Ralsalor.Common.Models;
 
-namespace Ralsalor.Printing.MkSeriesDevices.DataImport
+namespace Ralsalor.Printing.GridReliant.DataImport
 {
     /// <summary>
     /// Describes an image placed on the marker canvas; Init returns the same interface so calls can

@@ -1,16 +1,19 @@
 using System.Drawing;
 using System.Windows.Media.Imaging;
-using Microsoft.Practices.Prism.ViewModel;
-using Ralsalor.Core.MarkerComponents;
+using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+using Prism.Mvvm;
+using Ralsalor.Common.Models;
+using Ralsalor.Common.Services;
+using Ralsalor.Core.Models;
 using Ralsalor.Core.Services;
-using Ralsalor.Printing.MkSeriesDevices.Services;
+using Ralsalor.Printing.GridReliant.Services;
 
-namespace Ralsalor.Printing.MkSeriesDevices.DataImport
+namespace Ralsalor.Printing.GridReliant.DataImport
 {
     /// <summary>
     /// Positions and renders one marker image on the design canvas.
     /// </summary>
-    public class MarkerCanvasImageViewModel : NotificationObject, IMarkerCanvasImageViewModel
+    public class MarkerCanvasImageViewModel : BindableBase, IMarkerCanvasImageViewModel
     {
         private readonly IImageConverter _imageConverter;
         private readonly IImageSizeCalculator _imageSizeCalculator;
@@ -32,7 +35,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.DataImport
                 imageSettings.ImageWidth, imageSettings, imageSettings.Orientation);
 
             ImageData = _imageConverter.ColorsBitsToBitmapImage(imageSettings.ImageData, imageSettings.ImageWidth,
-                imageSettings.ImageHeight, color);
+                imageSettings.ImageHeight, color, Resolutions.Instance.Navigator);
 
             // Sets the backing field directly so initialisation raises no change notification;
             // later moves go through Top, which does.

@@ -1,8 +1,7 @@
 using Ralsalor.Common.Models;
-using Ralsalor.Core.MarkerComponents.Fields;
 using Ralsalor.Domain.Entities;
 
-namespace Ralsalor.Printing.MelsaRel.Factories
+namespace Ralsalor.Printing.GridReliant.Factories
 {
 	/// <summary>
 	/// Builds a template with no content from an existing one.

@@ -1,13 +1,10 @@
 using Ralsalor.Core;
-using Ralsalor.Core.MarkerComponents.Fields;
 using Ralsalor.Core.Views;
 using Ralsalor.Core.Views.Behavior;
 using Ralsalor.Core.ViewModels;
-using Ralsalor.Printing.MelsaRel.Extensions;
 using System.Windows;
-using Ralsalor.Common.Constants;
 
-namespace Ralsalor.Printing.MelsaRel.Factories
+namespace Ralsalor.Printing.GridReliant.Factories
 {
 	/// <summary>
 	/// Builds the ribbon group that holds the marker font controls.

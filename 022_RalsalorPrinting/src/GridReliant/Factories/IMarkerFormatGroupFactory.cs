@@ -1,15 +1,12 @@
-using Ralsalor.Common.Constants;
-using Ralsalor.Core.MarkerComponents.Fields;
 using Ralsalor.Core.Views;
 using Ralsalor.Core.Views.Behavior;
 using Ralsalor.Core.ViewModels;
-using Ralsalor.Printing.MelsaRel.Extensions;
 using System.Net.Mime;
 using Norbeza.Core.Components.Enums;
 using HorizontalAlignment = System.Windows.HorizontalAlignment;
 using VerticalAlignment = System.Windows.VerticalAlignment;
 
-namespace Ralsalor.Printing.MelsaRel.Factories
+namespace Ralsalor.Printing.GridReliant.Factories
 {
 	/// <summary>
 	/// Builds the ribbon group for aligning marker content horizontally and vertically.

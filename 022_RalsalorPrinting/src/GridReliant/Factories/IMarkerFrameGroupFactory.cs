@@ -1,8 +1,7 @@
-using Ralsalor.Core.MarkerComponents.Fields;
 using Ralsalor.Core.Views.Behavior;
 using Ralsalor.Core.ViewModels;
 
-namespace Ralsalor.Printing.MelsaRel.Factories
+namespace Ralsalor.Printing.GridReliant.Factories
 {
 	/// <summary>
 	/// Builds the ribbon group for marker frame settings.

@@ -1,11 +1,9 @@
 using Ralsalor.Core;
 using Ralsalor.Core.Interaction;
-using Ralsalor.Core.MarkerComponents.Fields;
 using Ralsalor.Core.ViewModels;
-using Ralsalor.Printing.MelsaRel.IoC;
-using Ralsalor.Printing.MelsaRel.ViewModel;
+using Ralsalor.Printing.GridReliant.ViewModel;
 
-namespace Ralsalor.Printing.MelsaRel.Factories
+namespace Ralsalor.Printing.GridReliant.Factories
 {
 	/// <summary>
 	/// Builds the ribbon groups for template layout, marker length, margins, dimensions and

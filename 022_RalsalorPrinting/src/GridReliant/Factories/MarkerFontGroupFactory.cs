@@ -9,6 +9,11 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using FontWidth = Norbeza.Core.Components.Enums.FontWidth;
+using Bold = Norbeza.Core.Components.Enums.Bold;
+using Italic = Norbeza.Core.Components.Enums.Italic;
+using Orientation = Norbeza.Core.Components.Enums.Orientation;
+using Underline = Norbeza.Core.Components.Enums.Underline;
 
 namespace Ralsalor.Printing.GridReliant.Factories
 {
@@ -85,19 +90,19 @@ namespace Ralsalor.Printing.GridReliant.Factories
         /// </summary>
         private RibbonButtonWrapGroupViewModel GetMarkerFontGroup()
         {
-            // Each toggle maps its on or off state to the Yes or No member of its own enum before
+            // Each toggle maps its on or off state to the On or Off member of its own enum before
             // handing it to the service method, with the text hidden so only the icon shows.
             RibbonToggleViewModel<Bold?> bold = new RibbonToggleViewModel<Bold?>(Telerik.Windows.Controls.RibbonView.ButtonSize.Small,
-                Resources.RibbonBold, Resources.RibbonBoldButton, _markerFontGroupService.ChangeBold, _eventAggregator, isActive => isActive ? Bold.Yes : Bold.No) { ShowText = false };
+                Resources.RibbonBold, Resources.RibbonBoldButton, _markerFontGroupService.ChangeBold, _eventAggregator, isActive => isActive ? Bold.On : Bold.Off) { ShowText = false };
             RibbonToggleViewModel<Italic?> italic = new RibbonToggleViewModel<Italic?>(Telerik.Windows.Controls.RibbonView.ButtonSize.Small,
-                Resources.RibbonItalic, Resources.RibbonItalicButton, _markerFontGroupService.ChangeItalic, _eventAggregator, isActive => isActive ? Italic.Yes : Italic.No) { ShowText = false };
+                Resources.RibbonItalic, Resources.RibbonItalicButton, _markerFontGroupService.ChangeItalic, _eventAggregator, isActive => isActive ? Italic.On : Italic.Off) { ShowText = false };
             RibbonToggleViewModel<Underline?> underline = new RibbonToggleViewModel<Underline?>(Telerik.Windows.Controls.RibbonView.ButtonSize.Small,
-                Resources.RibbonUnderline, Resources.RibbonUnderlineButton, _markerFontGroupService.ChangeUnderline, _eventAggregator, isActive => isActive ? Underline.Yes : Underline.No) { ShowText = false };
+                Resources.RibbonUnderline, Resources.RibbonUnderlineButton, _markerFontGroupService.ChangeUnderline, _eventAggregator, isActive => isActive ? Underline.On : Underline.Off) { ShowText = false };
             // Superscript and subscript go to the text index service rather than the font service.
             RibbonToggleViewModel<Superscript?> superscript = new RibbonToggleViewModel<Superscript?>(Telerik.Windows.Controls.RibbonView.ButtonSize.Small,
-                Resources.RibbonSuperscript, Resources.RibbonSuperscriptButton, _textIndexGroupService.ChangeSuperscriptCommand, _eventAggregator, isActive => isActive ? Superscript.Yes : Superscript.No) { ShowText = false };
+                Resources.RibbonSuperscript, Resources.RibbonSuperscriptButton, _textIndexGroupService.ChangeSuperscriptCommand, _eventAggregator, isActive => isActive ? Superscript.On : Superscript.Off) { ShowText = false };
             RibbonToggleViewModel<Subscript?> subscript = new RibbonToggleViewModel<Subscript?>(Telerik.Windows.Controls.RibbonView.ButtonSize.Small,
-                Resources.RibbonSubscript, Resources.RibbonSubscriptButton, _textIndexGroupService.ChangeSubscriptCommand, _eventAggregator, isActive => isActive ? Subscript.Yes : Subscript.No) { ShowText = false };
+                Resources.RibbonSubscript, Resources.RibbonSubscriptButton, _textIndexGroupService.ChangeSubscriptCommand, _eventAggregator, isActive => isActive ? Subscript.On : Subscript.Off) { ShowText = false };
             var textTypeGroup = new RibbonButtonsRowViewModel(bold, italic, underline, superscript, subscript);
 
             // The order here is the order the orientation buttons appear: portrait, landscape,
@@ -106,25 +111,25 @@ namespace Ralsalor.Printing.GridReliant.Factories
             {
                 new RibbonRadioItemViewModel<Orientation?> (
                         Resources.RibbonOrientationVerticalButton,
-                        Orientation.Portrait,
+                        Orientation.Vertical,
                         Resources.TopContainerToolTipTitle,
                         Telerik.Windows.Controls.RibbonView.ButtonSize.Small,
                         Resources.RibbonOrientationVerticalToolTip),
                 new RibbonRadioItemViewModel<Orientation?> (
                         Resources.RibbonOrientationHorizontalButton,
-                        Orientation.Landscape,
+                        Orientation.Horizontal,
                         Resources.TopContainerToolTipTitle,
                         Telerik.Windows.Controls.RibbonView.ButtonSize.Small,
                         Resources.RibbonOrientationHorizontalToolTip),
                 new RibbonRadioItemViewModel<Orientation?> (
                         Resources.RibbonOrientationHorizontalMirroredButton,
-                    Orientation.LandscapeMirrored,
+                    Orientation.HorizontalMirrored,
                     Resources.TopContainerToolTipTitle,
                         Telerik.Windows.Controls.RibbonView.ButtonSize.Small,
                         Resources.RibbonOrientationHorizontalMirroredToolTip),
                 new RibbonRadioItemViewModel<Orientation?> (
                         Resources.RibbonOrientationVerticalMirroredButton, 
-                    Orientation.PortraitMirrored,
+                    Orientation.VerticalMirrored,
                     Resources.TopContainerToolTipTitle,
                         Telerik.Windows.Controls.RibbonView.ButtonSize.Small,
                         Resources.RibbonOrientationVerticalMirroredToolTip),

@@ -4,6 +4,8 @@ using Ralsalor.Business.Service;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Printing.GridReliant.Properties;
+using Alignment = Norbeza.Core.Components.Enums.Alignment;
+using VAlignment = Norbeza.Core.Components.Enums.VAlignment;
 
 namespace Ralsalor.Printing.GridReliant.Factories
 {

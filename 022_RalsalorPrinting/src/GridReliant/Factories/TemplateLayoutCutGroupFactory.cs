@@ -8,7 +8,6 @@ using Ralsalor.Printing.GridReliant.Properties;
 using Ralsalor.Printing.GridReliant.ViewModel;
 using Prism.Events;
 using Ralsalor.Core.Services;
-using Norbeza.Infrastructure.Messages.Details.Parameters;
 using Telerik.Windows.Controls.RibbonView;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 

@@ -2,7 +2,6 @@ using Ralsalor.Core.ViewModels;
 using Ralsalor.Common.Services;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using System.Linq;
-using Ralsalor.Core.Utils;
 using System;
 using Norbeza.Core.Components.Enums;
 using Ralsalor.Printing.GridReliant.ViewModel;
@@ -77,7 +76,7 @@ namespace Ralsalor.Printing.GridReliant.Factories
             switch (alignment)
             {
                 case Alignment.Center:
-                case Alignment.Full:
+                case Alignment.Justify:
                     return (gridWidth - lineWidth) / 2;
                 case Alignment.Right:
                     return gridWidth - lineWidth;

@@ -1,34 +1,34 @@
 using System.Collections.Generic;
-using Ralsalor.Core.MarkerComponents;
-using Ralsalor.Core.ViewModels;
+using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+using Ralsalor.Domain.Entities.AppSettings;
 
-namespace Ralsalor.Printing.MkSeriesDevices.Navigator
+namespace Ralsalor.Printing.GridReliant.Navigator
 {
     /// <summary>
-    /// Layout edits keyed by media type code, applied in place to the given component list.
+    /// Layout edits keyed by media dimension, applied in place to the given component list.
     /// </summary>
     public interface IMarkerComponentSettingsService
     {
         /// <summary>
-        /// Every layout edit takes the media type code, so the same call can behave differently per
+        /// Every layout edit takes the media dimension, so the same call can behave differently per
         /// media type.
         /// </summary>
-        void ChangeRowSize(string mediaTypeCode, IList<IComponentSettings> components, decimal height, int index, int area, decimal size);
-        void ChangeColumnSize(string mediaTypeCode, IList<IComponentSettings> components, decimal height, int index, int area, decimal size);
-        void RemoveRow(string mediaTypeCode, IList<IComponentSettings> components, decimal height, int index, int area);
-        void RemoveColumn(string mediaTypeCode, IList<IComponentSettings> components, decimal height, int index, int area);
-        void AddRow(string mediaTypeCode, IList<IComponentSettings> components, decimal height, int index, int area, int placement);
-        void AddColumn(string mediaTypeCode, IList<IComponentSettings> components, decimal height, int index, int area, int placement);
-        void ChangeMargin(string mediaTypeCode, IList<IComponentSettings> components, decimal height, decimal leftInMm, decimal topInMm);
-        void ChangeMarkerLength(string mediaTypeCode, IList<IComponentSettings> components, decimal height, decimal lengthInMm);
+        void ChangeRowSize(IMediaDimension mediaDimension, IList<IComponentSettings> components, decimal height, int index, int area, decimal size);
+        void ChangeColumnSize(IMediaDimension mediaDimension, IList<IComponentSettings> components, decimal height, int index, int area, decimal size);
+        void RemoveRow(IMediaDimension mediaDimension, IList<IComponentSettings> components, decimal height, int index, int area);
+        void RemoveColumn(IMediaDimension mediaDimension, IList<IComponentSettings> components, decimal height, int index, int area);
+        void AddRow(IMediaDimension mediaDimension, IList<IComponentSettings> components, decimal height, int index, int area, int placement);
+        void AddColumn(IMediaDimension mediaDimension, IList<IComponentSettings> components, int index, int area, int placement);
+        void ChangeMargin(IMediaDimension mediaDimension, IList<IComponentSettings> components, decimal height, decimal leftInMm, decimal topInMm);
+        void ChangeMarkerLength(IMediaDimension mediaDimension, IList<IComponentSettings> components, decimal height, decimal lengthInMm);
         /// <summary>
         /// The merge starts at the given grid position and spans rowSpan rows by colSpan columns.
         /// </summary>
-        void MergeArea(string mediaTypeCode, IList<IComponentSettings> components, decimal height, GridPosition gridPosition, int rowSpan, int colSpan);
+        void MergeArea(IMediaDimension mediaDimension, IList<IComponentSettings> components, decimal height, GridPosition gridPosition, int rowSpan, int colSpan);
         /// <summary>
         /// Undoes a merge at the given grid position.
         /// </summary>
-        void SplitArea(string mediaTypeCode, IList<IComponentSettings> components, decimal height, GridPosition gridPosition);
+        void SplitArea(IMediaDimension mediaDimension, IList<IComponentSettings> components, decimal height, GridPosition gridPosition);
         /// <summary>
         /// The ChangeCellTo methods retype the cell at rowIndex and colIndex within the given area,
         /// replacing its settings in the list.
@@ -40,9 +40,5 @@ namespace Ralsalor.Printing.MkSeriesDevices.Navigator
         void ChangeCellToImage(IList<IComponentSettings> components, decimal height, int rowIndex, int colIndex, int area, ImageDescription imageDescription);
         void ChangeCellToDisabled(IList<IComponentSettings> components, decimal height, int rowIndex, int colIndex, int area);
         void ChangeCellToText(IList<IComponentSettings> components, decimal height, int rowIndex, int colIndex, int area);
-        /// <summary>
-        /// The sequence parts are passed as a list, so part order is part of the argument.
-        /// </summary>
-        void ChangeCellToVariableSequence(IList<IComponentSettings> components, decimal height, int rowIndex, int colIndex, int area, IList<IVariableSequencePart> sequence);
     }
 }

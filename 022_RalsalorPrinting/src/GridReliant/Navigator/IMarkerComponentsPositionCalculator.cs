@@ -1,8 +1,10 @@
 using System.Collections.Generic;
+using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+using Ralsalor.Common.Models;
 using Ralsalor.Core.MarkerComponents;
-using Ralsalor.Core.ViewModels;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
 
-namespace Ralsalor.Printing.MkSeriesDevices.Navigator
+namespace Ralsalor.Printing.GridReliant.Navigator
 {
     /// <summary>
     /// Turns component settings and marker texts into the grid's cell, column and row measurements.
@@ -16,8 +18,9 @@ namespace Ralsalor.Printing.MkSeriesDevices.Navigator
         IMarkerGridDimension CalculateMarkerGridDimension(
             decimal height, 
             IList<IComponentSettings> components, 
-            IList<TextModel> markerData,
+            IList<ITextViewModel> markerData,
             bool rotateBackSide,
-            decimal minAutoWidth);
+            decimal minAutoWidth,
+            IResolution resolution);
     }
 }

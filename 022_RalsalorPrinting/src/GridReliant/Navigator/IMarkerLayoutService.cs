@@ -1,15 +1,16 @@
 using System.Collections.Generic;
-using Ralsalor.Core.MarkerComponents;
+using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+using Ralsalor.Domain.Entities.AppSettings;
 
-namespace Ralsalor.Printing.MkSeriesDevices.Navigator
+namespace Ralsalor.Printing.GridReliant.Navigator
 {
     /// <summary>
-    /// A layout strategy for some media types; check IsSupported with the media type code before
+    /// A layout strategy for some media; check IsSupported with the media dimension before
     /// calling any edit.
     /// </summary>
     public interface IMarkerLayoutService
     {
-        bool IsSupported(string mediaTypeCode);
+        bool IsSupported(IMediaDimension mediaDimension);
         /// <summary>
         /// Edits modify the component list in place and return nothing, so callers should refresh
         /// their views afterwards.
@@ -19,7 +20,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Navigator
         void RemoveRow(IList<IComponentSettings> components, decimal height, int index, int area);
         void RemoveColumn(IList<IComponentSettings> components, decimal height, int index, int area);
         void AddRow(IList<IComponentSettings> components, decimal height, int index, int area, int placement);
-        void AddColumn(IList<IComponentSettings> components, decimal height, int index, int area, int placement);
+        void AddColumn(IList<IComponentSettings> components, int index, int area, int placement);
         void ChangeMargin(IList<IComponentSettings> components, decimal height, decimal leftInMm, decimal topInMm);
         void ChangeMarkerLength(IList<IComponentSettings> components, decimal height, decimal lengthInMm);
         /// <summary>

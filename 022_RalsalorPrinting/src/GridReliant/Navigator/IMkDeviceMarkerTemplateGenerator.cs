@@ -1,6 +1,6 @@
 using Ralsalor.Domain.Entities.AppSettings;
 
-namespace Ralsalor.Printing.MkSeriesDevices.Navigator
+namespace Ralsalor.Printing.GridReliant.Navigator
 {
     /// <summary>
     /// Produces a marker template as a string.

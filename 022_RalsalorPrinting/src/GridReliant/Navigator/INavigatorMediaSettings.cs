@@ -1,8 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
-using Ralsalor.Printing.MelsaRel.Navigator;
+using Ralsalor.Printing.GridReliant.Navigator;
 
-namespace Ralsalor.Printing.MelsaRel.Navigator
+namespace Ralsalor.Printing.GridReliant.Navigator
 {
 	/// <summary>
 	/// Media options that change how the layout is placed on the sheet.

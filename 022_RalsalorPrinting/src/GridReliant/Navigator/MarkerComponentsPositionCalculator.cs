@@ -4,6 +4,8 @@ using Ralsalor.Common.Services;
 using Ralsalor.Core.MarkerComponents;
 using System.Collections.Generic;
 using System.Linq;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
 
 namespace Ralsalor.Printing.GridReliant.Navigator
 {

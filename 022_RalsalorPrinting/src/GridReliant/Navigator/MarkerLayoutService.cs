@@ -27,7 +27,7 @@ namespace Ralsalor.Printing.GridReliant.Navigator
         public override void ChangeMargin(IList<IComponentSettings> components, decimal height, decimal leftInMm, decimal topInMm)
         {
             // Margins are in millimetres and are applied as given, with no range check here.
-            var frameSettings = FindFrameSettings(components);
+            var frameSettings = GetFrameSettings(components);
             frameSettings.MarginLeftInMm = leftInMm;
             frameSettings.MarginTopInMm = topInMm;
         }
@@ -36,7 +36,7 @@ namespace Ralsalor.Printing.GridReliant.Navigator
         public override void ChangeMarkerLength(IList<IComponentSettings> components, decimal height, decimal lengthInMm)
         {
             // The marker length is stored as the frame width.
-            FindFrameSettings(components).Width = lengthInMm;
+            GetFrameSettings(components).Width = lengthInMm;
         }
     }
 }

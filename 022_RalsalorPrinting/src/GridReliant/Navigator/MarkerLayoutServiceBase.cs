@@ -8,6 +8,12 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using Resources = Ralsalor.Printing.GridReliant.Properties;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
+using IDisabledSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IDisabledSettings;
+using IDoubleSideFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IDoubleSideFrameSettings;
 
 namespace Ralsalor.Printing.GridReliant.Navigator
 {
@@ -60,11 +66,11 @@ namespace Ralsalor.Printing.GridReliant.Navigator
                 var pair = sepGridComponents.SingleOrDefault(x => x.Col == e.Col && x.Row == rowIndex - 1);
                 if (pair == null) return;
 
-                // A Simple line on either side of the shared boundary wins, and both cells are set
+                // A Solid line on either side of the shared boundary wins, and both cells are set
                 // to match so that the edge looks the same from both sides.
-                var enableLines = pair.CellFeatures.Bottom.Type == FrameLineType.Simple || e.CellFeatures.Top.Type == FrameLineType.Simple;
-                pair.CellFeatures.Bottom.Type = enableLines ? FrameLineType.Simple : FrameLineType.NoFrame;
-                e.CellFeatures.Top.Type = enableLines ? FrameLineType.Simple : FrameLineType.NoFrame;
+                var enableLines = pair.CellFeatures.Bottom.Type == FrameLineType.Solid || e.CellFeatures.Top.Type == FrameLineType.Solid;
+                pair.CellFeatures.Bottom.Type = enableLines ? FrameLineType.Solid : FrameLineType.None;
+                e.CellFeatures.Top.Type = enableLines ? FrameLineType.Solid : FrameLineType.None;
             });
 
         /// <summary>
@@ -93,9 +99,9 @@ namespace Ralsalor.Printing.GridReliant.Navigator
             var comp = CreateEmptyCellByType(horSplResult, rowIndex, splittCellLocus, rowSpan, colSpan, area);
 
             // The new cell takes both vertical lines from the reference cell's side that faces it.
-            var enableLines = isLeft ? horSplResult.CellFeatures.Right.Type == FrameLineType.Simple : horSplResult.CellFeatures.Left.Type == FrameLineType.Simple;
-            comp.CellFeatures.Left.Type = enableLines ? FrameLineType.Simple : FrameLineType.NoFrame;
-            comp.CellFeatures.Right.Type = enableLines ? FrameLineType.Simple : FrameLineType.NoFrame;
+            var enableLines = isLeft ? horSplResult.CellFeatures.Right.Type == FrameLineType.Solid : horSplResult.CellFeatures.Left.Type == FrameLineType.Solid;
+            comp.CellFeatures.Left.Type = enableLines ? FrameLineType.Solid : FrameLineType.None;
+            comp.CellFeatures.Right.Type = enableLines ? FrameLineType.Solid : FrameLineType.None;
             return comp;
         }
         internal IGridComponentSettings CreateHorizontalSplittedCellSettings(int splittCellLocus, IList<IGridComponentSettings> sepGridComponents, int colIndex, int rowIndex, bool isTop, int area)
@@ -154,9 +160,9 @@ namespace Ralsalor.Printing.GridReliant.Navigator
                 var pair = sepGridComponents.SingleOrDefault(x => x.Row == e.Row && x.Col == colIndex - 1);
                 if (pair == null) return;
 
-                var enableLines = pair.CellFeatures.Right.Type == FrameLineType.Simple || e.CellFeatures.Left.Type == FrameLineType.Simple;
-                pair.CellFeatures.Right.Type = enableLines ? FrameLineType.Simple : FrameLineType.NoFrame;
-                e.CellFeatures.Left.Type = enableLines ? FrameLineType.Simple : FrameLineType.NoFrame;
+                var enableLines = pair.CellFeatures.Right.Type == FrameLineType.Solid || e.CellFeatures.Left.Type == FrameLineType.Solid;
+                pair.CellFeatures.Right.Type = enableLines ? FrameLineType.Solid : FrameLineType.None;
+                e.CellFeatures.Left.Type = enableLines ? FrameLineType.Solid : FrameLineType.None;
             });
 
         static internal IList<IGridComponentSettings> GetGridComponentsFor(IEnumerable<IComponentSettings> components, int area) =>
@@ -398,7 +404,7 @@ namespace Ralsalor.Printing.GridReliant.Navigator
             comps.Where(e => e.Row == index).ForEach(e => components.Remove(e));
             comps.Where(e => e.Row > index).ForEach(e => e.Row--);
             // After the shift, the former row index + 1 is now at index. Its top line and the
-            // bottom line of the row above are set to Simple if either of them was Simple.
+            // bottom line of the row above are set to Solid if either of them was Solid.
             ReplaceRowLines(components, index, comps);
         }
 

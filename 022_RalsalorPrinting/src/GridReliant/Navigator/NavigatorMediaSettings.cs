@@ -17,13 +17,13 @@ namespace Ralsalor.Printing.GridReliant.Navigator
         }
 
         /// <summary>
-        /// Only Mirror orientation rotates the layout, to 270 degrees; every other orientation
+        /// Only Vertical orientation rotates the layout, to 270 degrees; every other orientation
         /// gives 0.
         /// </summary>
         public NavigatorMediaSettings(bool duplicateFrontOnBackSide, MarkerOrientation orientation)
         {
             this.duplicateFrontOnBackSide = duplicateFrontOnBackSide;
-            this.layoutRotationAngle = orientation == MarkerOrientation.Mirror ? 270 : 0;
+            this.layoutRotationAngle = orientation == MarkerOrientation.Vertical ? 270 : 0;
         }
 
         public bool DuplicateFrontOnBackSide => duplicateFrontOnBackSide;

@@ -1695,5 +1695,466 @@ namespace Ralsalor.Printing.GridReliant.Properties
                 return ResourceManager.GetString(gd.bxf(13479), resourceCulture);
             }
         }
+
+        private static global::System.Resources.ResourceManager keyedResourceMan;
+
+        /// <summary>
+        /// Reads the keys below from Properties/Resources.resx, embedded under this class's own
+        /// name; the hidden base name above stays unresolved.
+        /// </summary>
+        private static global::System.Resources.ResourceManager KeyedResourceManager =>
+            keyedResourceMan ??= new global::System.Resources.ResourceManager("Ralsalor.Printing.GridReliant.Properties.Resources", typeof(Resources).Assembly);
+
+        /// <summary>
+        /// The keys below are not among the hidden keys above; each is read under its own property
+        /// name, as the resource designer does.
+        /// </summary>
+        public static string CountHeading
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(CountHeading), resourceCulture);
+            }
+        }
+
+        public static string CutOptionSettingsHeading
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(CutOptionSettingsHeading), resourceCulture);
+            }
+        }
+
+        public static string EditVariableSequence
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(EditVariableSequence), resourceCulture);
+            }
+        }
+
+        public static string FontFamilySettingsHeading
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(FontFamilySettingsHeading), resourceCulture);
+            }
+        }
+
+        public static string FontSizeSettingsHeading
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(FontSizeSettingsHeading), resourceCulture);
+            }
+        }
+
+        public static string ImgAddColumn16
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(ImgAddColumn16), resourceCulture);
+            }
+        }
+
+        public static string ImgAddRow16
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(ImgAddRow16), resourceCulture);
+            }
+        }
+
+        public static string ImgAutoFixedLength16
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(ImgAutoFixedLength16), resourceCulture);
+            }
+        }
+
+        public static string ImgAutoSize16
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(ImgAutoSize16), resourceCulture);
+            }
+        }
+
+        public static string ImgFrameBottomRow
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(ImgFrameBottomRow), resourceCulture);
+            }
+        }
+
+        public static string ImgFrameFlatLeft
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(ImgFrameFlatLeft), resourceCulture);
+            }
+        }
+
+        public static string ImgFrameFlatRight
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(ImgFrameFlatRight), resourceCulture);
+            }
+        }
+
+        public static string ImgFrameTopRow
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(ImgFrameTopRow), resourceCulture);
+            }
+        }
+
+        public static string ImgLayoutButton32
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(ImgLayoutButton32), resourceCulture);
+            }
+        }
+
+        public static string ImgLineThickness16
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(ImgLineThickness16), resourceCulture);
+            }
+        }
+
+        public static string ImgLineThicknessOff16
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(ImgLineThicknessOff16), resourceCulture);
+            }
+        }
+
+        public static string ImgMarginSides
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(ImgMarginSides), resourceCulture);
+            }
+        }
+
+        public static string ImgMarkerDelimitation
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(ImgMarkerDelimitation), resourceCulture);
+            }
+        }
+
+        public static string ImgMarkerLength16
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(ImgMarkerLength16), resourceCulture);
+            }
+        }
+
+        public static string ImgTopBottom
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(ImgTopBottom), resourceCulture);
+            }
+        }
+
+        public static string ItalicSettingsHeading
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(ItalicSettingsHeading), resourceCulture);
+            }
+        }
+
+        public static string LengthHeading
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(LengthHeading), resourceCulture);
+            }
+        }
+
+        public static string MarkerLayoutServiceBase_MergeArea
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(MarkerLayoutServiceBase_MergeArea), resourceCulture);
+            }
+        }
+
+        public static string MarkerLayoutServiceBase_MergeArea_colIndex_argument
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(MarkerLayoutServiceBase_MergeArea_colIndex_argument), resourceCulture);
+            }
+        }
+
+        public static string MarkerLayoutServiceBase_MergeArea_rowIndex_argument
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(MarkerLayoutServiceBase_MergeArea_rowIndex_argument), resourceCulture);
+            }
+        }
+
+        public static string MarkerLayoutServiceBase_ThrowIfIndexOutOfRange
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(MarkerLayoutServiceBase_ThrowIfIndexOutOfRange), resourceCulture);
+            }
+        }
+
+        public static string MarkerLayoutServiceBase_ThrowIfIndexOutOfRange_index_argument
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(MarkerLayoutServiceBase_ThrowIfIndexOutOfRange_index_argument), resourceCulture);
+            }
+        }
+
+        public static string OrientationHeading
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(OrientationHeading), resourceCulture);
+            }
+        }
+
+        public static string RibbonAlignmentCenterToolTip
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonAlignmentCenterToolTip), resourceCulture);
+            }
+        }
+
+        public static string RibbonAlignmentG
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonAlignmentG), resourceCulture);
+            }
+        }
+
+        public static string RibbonAlignmentGroupIcon
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonAlignmentGroupIcon), resourceCulture);
+            }
+        }
+
+        public static string RibbonAlignmentLeftToolTip
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonAlignmentLeftToolTip), resourceCulture);
+            }
+        }
+
+        public static string RibbonAlignmentRightToolTip
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonAlignmentRightToolTip), resourceCulture);
+            }
+        }
+
+        public static string RibbonBoldButton
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonBoldButton), resourceCulture);
+            }
+        }
+
+        public static string RibbonFontFamilyLabelIcon
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonFontFamilyLabelIcon), resourceCulture);
+            }
+        }
+
+        public static string RibbonFontGroupIcon
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonFontGroupIcon), resourceCulture);
+            }
+        }
+
+        public static string RibbonFontSizeDefault
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonFontSizeDefault), resourceCulture);
+            }
+        }
+
+        public static string RibbonFontSizeItemTemplate
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonFontSizeItemTemplate), resourceCulture);
+            }
+        }
+
+        public static string RibbonFontSizeLabel
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonFontSizeLabel), resourceCulture);
+            }
+        }
+
+        public static string RibbonFontWidthLabelIcon
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonFontWidthLabelIcon), resourceCulture);
+            }
+        }
+
+        public static string RibbonItalicButton
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonItalicButton), resourceCulture);
+            }
+        }
+
+        public static string RibbonOrientationHorizontalMirroredToolTip
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonOrientationHorizontalMirroredToolTip), resourceCulture);
+            }
+        }
+
+        public static string RibbonOrientationHorizontalToolTip
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonOrientationHorizontalToolTip), resourceCulture);
+            }
+        }
+
+        public static string RibbonOrientationVerticalMirroredToolTip
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonOrientationVerticalMirroredToolTip), resourceCulture);
+            }
+        }
+
+        public static string RibbonOrientationVerticalToolTip
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonOrientationVerticalToolTip), resourceCulture);
+            }
+        }
+
+        public static string RibbonSubscriptButton
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonSubscriptButton), resourceCulture);
+            }
+        }
+
+        public static string RibbonSuperscriptButton
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonSuperscriptButton), resourceCulture);
+            }
+        }
+
+        public static string RibbonUnderlineButton
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonUnderlineButton), resourceCulture);
+            }
+        }
+
+        public static string RibbonUnitMM
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonUnitMM), resourceCulture);
+            }
+        }
+
+        public static string RibbonVAlignBottomToolTip
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonVAlignBottomToolTip), resourceCulture);
+            }
+        }
+
+        public static string RibbonVAlignCenterToolTip
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonVAlignCenterToolTip), resourceCulture);
+            }
+        }
+
+        public static string RibbonVAlignTopToolTip
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(RibbonVAlignTopToolTip), resourceCulture);
+            }
+        }
+
+        public static string TopContainerToolTipTitle
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(TopContainerToolTipTitle), resourceCulture);
+            }
+        }
+
+        public static string UnderlineSettingsHeading
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(UnderlineSettingsHeading), resourceCulture);
+            }
+        }
+
+        public static string UnitMM
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(UnitMM), resourceCulture);
+            }
+        }
+
+        public static string VerticalAlignmentComboBoxHeaderText
+        {
+            get
+            {
+                return KeyedResourceManager.GetString(nameof(VerticalAlignmentComboBoxHeaderText), resourceCulture);
+            }
+        }
     }
 }

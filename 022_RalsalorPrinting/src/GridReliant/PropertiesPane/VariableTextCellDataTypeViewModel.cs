@@ -21,6 +21,12 @@ namespace Ralsalor.Printing.GridReliant.PropertiesPane
     using System.Collections.Generic;
     using Norbeza.Core.Components.Models.Ralsalor.Abstract;
     using Norbeza.Core.Components.Models.Ralsalor.Concrete;
+    using IComponentDataSource = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentDataSource;
+    using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+    using ComponentVariableDataSource = Norbeza.Core.Components.Models.Ralsalor.Concrete.ComponentVariableDataSource;
+    using IComponentDataSourceSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentDataSourceSettings;
+    using IComponentVariableDataSource = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentVariableDataSource;
+    using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
     /// <summary>
     /// Edits the ordered parts that make up a grid cell's variable text. AvailableParts is the

@@ -6,6 +6,9 @@ using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Rendering.Drawing;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Barcode;
+using BarcodeType = Norbeza.Core.Components.Enums.BarcodeType;
+using IBarcodeSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IBarcodeSettings;
+using IBarcode1DSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IBarcode1DSettings;
 
 namespace Ralsalor.Printing.GridReliant.Services
 {
@@ -18,7 +21,7 @@ namespace Ralsalor.Printing.GridReliant.Services
 		{
 			{ BarcodeType.Code11, () => new RadBarcode11() },
 			{ BarcodeType.Postnet, () => new RadBarcodePostnet() },
-			{ BarcodeType.Code25, () => new RadBarcode25Standard() }
+			{ BarcodeType.Code25Standard, () => new RadBarcode25Standard() }
 		};
 
 		public Barcode1DRenderer(IElementExporter elementExporter) : base(elementExporter)

@@ -5,7 +5,7 @@ namespace Ralsalor.Printing.GridReliant.Services
     using System.IO;
     using System.IO.Compression;
     using System.Linq;
-    using Core.Models;
+    using Common.Models;
     using ZXing;
     using ZXing.Common;
     using ZXing.Rendering;

@@ -2,7 +2,7 @@ namespace Ralsalor.Printing.GridReliant.Services
 {
     using System.Drawing;
     using Core.MarkerComponents;
-    using Core.Models;
+    using Common.Models;
     using ZXing;
     using ZXing.Common;
 

@@ -9,6 +9,9 @@ using Ralsalor.Core.Services;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.Views;
 using Ralsalor.Printing.GridReliant.Navigator;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IBarcodeSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IBarcodeSettings;
 
 namespace Ralsalor.Printing.GridReliant.Services
 {

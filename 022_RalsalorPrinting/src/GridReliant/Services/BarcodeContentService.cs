@@ -7,6 +7,7 @@ namespace Ralsalor.Printing.GridReliant.Services
     using Core.Services;
     using Core.ViewModels.MarkerComponents;
     using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+    using IBarcodeSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IBarcodeSettings;
 
     public class BarcodeContentService : IBarcodeContentService
     {

@@ -8,7 +8,7 @@ namespace Ralsalor.Printing.GridReliant.Services
     using Common.Models;
     using Common.Models.Barcodes;
     using Common.Services;
-    using Core.MarkerComponents;
+    using IComponentViewModel = Core.MarkerComponents.IComponentViewModel;
     using Norbeza.Core.Components.Enums;
 
     public class BarcodeSizeCalculatorFacade : IBarcodeSizeCalculatorFacade

@@ -18,6 +18,10 @@ namespace Ralsalor.Printing.GridReliant.Services
     using Ralsalor.Domain.Entities;
     using Ralsalor.Domain.Entities.AppSettings;
     using Ralsalor.Printing.GridReliant.Navigator;
+    using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+    using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+    using IDoubleSideFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IDoubleSideFrameSettings;
+    using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
     public class CellInsertService : ICellInsertService
     {

@@ -3,12 +3,11 @@ namespace Ralsalor.Printing.GridReliant.Services
     using System.Windows;
     using System.Windows.Media;
     using Common.Models;
-    using Core.MarkerComponents.Data;
     using Norbeza.Core.Components.Enums;
 
     /// <summary>
-    /// Draws frame lines for FrameLine.Dotted as plain single segments. Thickness and neighbour
-    /// thickness are ignored here.
+    /// Draws the layout lines, the grid boundaries without a frame line (FrameLine.Gap), as plain
+    /// single segments. Thickness and neighbour thickness are ignored here.
     /// </summary>
     public class DottedFrameGeometryWriter : FrameGeometryWriterBase
     {
@@ -24,7 +23,7 @@ namespace Ralsalor.Printing.GridReliant.Services
 
         protected override FrameLine SupportedFrameLineType
         {
-            get { return FrameLine.Dotted; }
+            get { return FrameLine.Gap; }
         }
         protected override void DrawVerticalLine(StreamGeometryContext ctx, int x, int y, int dy, double thickness,
             double topNeighborThickness, double bottomNeighborThickness)

@@ -3,6 +3,10 @@ using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Common.Models;
 using Ralsalor.Core.MarkerComponents;
 using System;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
+using Orientation = Norbeza.Core.Components.Enums.Orientation;
+using Alignment = Norbeza.Core.Components.Enums.Alignment;
+using VAlignment = Norbeza.Core.Components.Enums.VAlignment;
 
 namespace Ralsalor.Printing.GridReliant.Services
 {
@@ -19,7 +23,7 @@ namespace Ralsalor.Printing.GridReliant.Services
             // orientations.
             var resolution = component.MarkerViewModel.Width;
 
-            if (orientation == Orientation.AntiClockwise || orientation == Orientation.None)
+            if (orientation == Orientation.HorizontalMirrored || orientation == Orientation.Horizontal)
             {
                 // Divides by scale. For example, a width of 120 with a cell width of 100 at scale
                 // 2 gives 50.
@@ -48,7 +52,7 @@ namespace Ralsalor.Printing.GridReliant.Services
             // The cast throws if the settings do not implement IGridComponentSettings.
             var componentSettings = (IGridComponentSettings)component.Settings;
 
-            if (orientation == Orientation.AntiClockwise || orientation == Orientation.None)
+            if (orientation == Orientation.HorizontalMirrored || orientation == Orientation.Horizontal)
             {
                 // Components wider than the cell use the cell-aware overload to centre the edit
                 // area on the cell.

@@ -23,7 +23,7 @@ namespace Ralsalor.Printing.GridReliant.Services
 		static FrameGeometryWriterBase()
 		{
 			// Thickness 0 means this stands in for "no neighbour" at the grid's outer edges.
-			TransparentFrameLine = new FrameLineModel(FrameLine.Transparent, 0);
+			TransparentFrameLine = new FrameLineModel(FrameLine.None, 0);
 		}
 
 		public abstract bool IsSupported(FrameLine frameLineToPrint);
@@ -109,7 +109,7 @@ namespace Ralsalor.Printing.GridReliant.Services
 
 	        for (var hmIndex = 0; hmIndex < horizontalMatrix.Count; hmIndex++)
 	        {
-		        var hm = horizontalMatrix[hmIndex].Reverse().ToList();
+		        var hm = Enumerable.Reverse(horizontalMatrix[hmIndex]).ToList();
 		        // The column sizes are reversed together with the line arrays so that each segment
 		        // keeps its own width.
 		        var reversedColDims = colDims.Reverse().ToList();
@@ -127,7 +127,7 @@ namespace Ralsalor.Printing.GridReliant.Services
 		        var topNeighborhoodHorizontalLines = GetTopNeighborhoodHorizontalLinesFor(horizontalMatrix, ref rowIndex);
 
 				// Rysuje linię w pionie
-				var vm = verticalMatrix[vmIndex].Reverse().ToList();
+				var vm = Enumerable.Reverse(verticalMatrix[vmIndex]).ToList();
 		        var reversedRowDim = rowDims.Reverse().ToList();
 		        DrawVerticalLine(vm, reversedRowDim, startX, marginTopInPixels, ctx, topNeighborhoodHorizontalLines);
 				

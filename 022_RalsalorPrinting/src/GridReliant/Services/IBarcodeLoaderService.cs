@@ -1,9 +1,10 @@
 using System.Collections.Generic;
 using System.Drawing;
-using Ralsalor.Core.MarkerComponents;
-using Ralsalor.Printing.MkSeriesDevices.Navigator;
+using Norbeza.Core.Components.Enums;
+using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+using Ralsalor.Printing.GridReliant.Navigator;
 
-namespace Ralsalor.Printing.MkSeriesDevices.Services
+namespace Ralsalor.Printing.GridReliant.Services
 {
     /// <summary>
     /// Stores the edited barcode settings into the cell at the given grid position.

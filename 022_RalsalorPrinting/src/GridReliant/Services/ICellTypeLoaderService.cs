@@ -1,25 +1,20 @@
 using System.Collections.Generic;
-using System.Drawing;
-using Ralsalor.Core.MarkerComponents;
-using Ralsalor.Core.Views;
-using Ralsalor.Core.ViewModels;
-using Ralsalor.Printing.MkSeriesDevices.Navigator;
+using Norbeza.Core.Components.Enums;
+using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+using Ralsalor.Printing.GridReliant.Navigator;
 
-namespace Ralsalor.Printing.MkSeriesDevices.Services
+namespace Ralsalor.Printing.GridReliant.Services
 {
     /// <summary>
-    /// Entry point for filling a cell with an image, a barcode or a sequence.
+    /// Entry point for filling a cell with an image or a barcode.
     /// </summary>
     public interface ICellTypeLoaderService
     {
         /// <summary>
-        /// Returns the image bytes paired with their resulting size, bounded by maxWidth and
-        /// maxHeight.
+        /// Returns the image bounded by maxWidth and maxHeight; the printer id selects
+        /// printer-specific settings.
         /// </summary>
-        KeyValuePair<byte[], Size> LoadImageFromFile(
-            int maxWidth,
-            int maxHeight,
-            Orientation orientation);
+        ImageDescription LoadImageFromFile(int maxWidth, int maxHeight, Orientation orientation, int printerId, IImageSettings currentSettings);
 
         /// <summary>
         /// Has the same signature as IBarcodeLoaderService.SetBarcodeParameters.
@@ -27,20 +22,9 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
         void LoadBarcodeParameters(
             IList<IComponentSettings> componentSettings,
             decimal mediaHeight,
-            Size maxSizes,
+            System.Drawing.Size maxSizes,
             Orientation orientation,
             GridPosition gridPosition,
             IBarcodeSettings currentSettings);
-
-        /// <summary>
-        /// Has the same signature as IVariableSequenceComposerService.SetSequence.
-        /// </summary>
-        void LoadSequence(
-            IMarkerListWithSettings markerListWithSettings,
-            IList<IComponentSettings> components,
-            ILayoutGridButtonViewModel selectedCell,
-            decimal mediaHeight,
-            int area,
-            IVariableSequenceSettings settings);
     }
 }

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using Ralsalor.Core.MarkerComponents;
+using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+using Ralsalor.Common.Models;
 using Ralsalor.Core.ViewModels;
-using Ralsalor.Printing.MkSeriesDevices.Navigator;
 
-namespace Ralsalor.Printing.MkSeriesDevices.Services
+namespace Ralsalor.Printing.GridReliant.Services
 {
     /// <summary>
     /// Builds the dynamic grid rows, columns and margins from the computed grid dimensions.
@@ -24,6 +24,6 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
         IDynamicGridColumn[] CalculateGridColumns(IList<decimal> cols, IMarkerGridDimension markerGridDimension,
             IList<IComponentSettings> settings, Action<int, decimal> columnWidthModifiedAction);
 
-        Thickness CalculateGridMargins(IFrameSettings newFrame);
+        Thickness CalculateGridMargins(IFrameSettings newFrame, IResolution resolution);
     }
 }

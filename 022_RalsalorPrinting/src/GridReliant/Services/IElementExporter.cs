@@ -1,13 +1,14 @@
 using System.Drawing;
 using System.Windows;
+using Ralsalor.Common.Models;
 
-namespace Ralsalor.Printing.MkSeriesDevices.Services
+namespace Ralsalor.Printing.GridReliant.Services
 {
     /// <summary>
     /// Renders a WPF element to a bitmap.
     /// </summary>
     public interface IElementExporter
     {
-        Bitmap ExportToPng(FrameworkElement code);
+        Bitmap ExportToPng(FrameworkElement code, IResolution resolution);
     }
 }

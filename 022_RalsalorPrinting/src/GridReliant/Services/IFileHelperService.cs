@@ -1,6 +1,6 @@
 using Ralsalor.Core.Interaction;
 
-namespace Ralsalor.Printing.MelsaRel.Services
+namespace Ralsalor.Printing.GridReliant.Services
 {
 	/// <summary>
 	/// Reads file information from a path.

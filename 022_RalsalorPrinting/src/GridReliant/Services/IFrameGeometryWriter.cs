@@ -4,11 +4,10 @@ using System.Windows.Media;
 using Norbeza.Core.Components.Enums;
 using Ralsalor.Common;
 using Ralsalor.Common.Models;
-using Ralsalor.Core.MarkerComponents.Frame;
 using Ralsalor.Core.Models;
-using Ralsalor.Printing.MelsaRel.Navigator;
+using Ralsalor.Printing.GridReliant.Navigator;
 
-namespace Ralsalor.Printing.MelsaRel.Services
+namespace Ralsalor.Printing.GridReliant.Services
 {
 	/// <summary>
 	/// Writes one kind of frame line into a stream geometry.
@@ -21,8 +20,8 @@ namespace Ralsalor.Printing.MelsaRel.Services
 		bool IsSupported(FrameLine frameLineToPrint);
 		/// <summary>
 		/// The two matrices hold frame lines by row and by column of the grid; rotatedBackSide is
-		/// set when the back side is printed rotated.
+		/// set when the back side is printed rotated; the front side leaves it out.
 		/// </summary>
-		void WriteFor(StreamGeometryContext ctx, IMarkerGridDimension gridDimension, IList<IFrameLineModel[]> horizontalMatrix, IList<IFrameLineModel[]> verticalMatrix, MarginDescription marginDescription, bool rotatedBackSide);
+		void WriteFor(StreamGeometryContext ctx, IMarkerGridDimension gridDimension, IList<IFrameLineModel[]> horizontalMatrix, IList<IFrameLineModel[]> verticalMatrix, MarginDescription marginDescription, bool rotatedBackSide = false);
 	}
 }

@@ -3,11 +3,9 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Windows.Media.Imaging;
 using Ralsalor.Common.Models;
-using Ralsalor.Core.Extensions;
-using Ralsalor.Domain.Models;
 using Ralsalor.Rendering.Drawing;
 
-namespace Ralsalor.Printing.MelsaRel.Services
+namespace Ralsalor.Printing.GridReliant.Services
 {
 	/// <summary>
 	/// Converts raw image data between GDI+ bitmaps and WPF bitmap images.

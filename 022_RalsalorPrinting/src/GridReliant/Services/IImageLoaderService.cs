@@ -1,14 +1,12 @@
 using Norbeza.Core.Components.Enums;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Norbeza.Core.Components.Models.Ralsalor.Concrete;
-using Ralsalor.Common.ExtensionMethods;
 using Ralsalor.Core.Interaction;
 using Ralsalor.Domain.Entities.AppSettings;
-using Ralsalor.Printing.MelsaRel.Navigator;
+using Ralsalor.Printing.GridReliant.Navigator;
 using Ralsalor.Rendering.Drawing;
-using Ralsalor.Printing.MelsaRel.Extensions;
 
-namespace Ralsalor.Printing.MelsaRel.Services
+namespace Ralsalor.Printing.GridReliant.Services
 {
 	/// <summary>
 	/// Loads an image from a file so that it fits inside a grid cell.

@@ -1,12 +1,9 @@
 using Ralsalor.Common;
-using Ralsalor.Core.Converters;
-using Ralsalor.Core.Dialogs;
 using Microsoft.Win32;
 using Ralsalor.Common.Models;
-using Norbeza.Core.Components.Renderers.Code.Barcode;
 using Ralsalor.Core.Interaction;
 
-namespace Ralsalor.Printing.MelsaRel.Services
+namespace Ralsalor.Printing.GridReliant.Services
 {
 	/// <summary>
 	/// Opens an image for use in a marker.

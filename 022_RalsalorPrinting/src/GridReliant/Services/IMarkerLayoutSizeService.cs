@@ -1,16 +1,14 @@
 using Norbeza.Core.Components.Models;
 using Norbeza.Core.Components.Models.Ralsalor;
 using Norbeza.Core.Components.Models.Ralsalor.Concrete;
-using Ralsalor.Common.Constants;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Models;
 using Ralsalor.Core.Services;
 using Ralsalor.Domain.Entities;
 using Ralsalor.Domain.Entities.AppSettings;
-using Ralsalor.Printing.MelsaRel.Extensions;
 using System.Windows;
 
-namespace Ralsalor.Printing.MelsaRel.Services
+namespace Ralsalor.Printing.GridReliant.Services
 {
 	public interface IMarkerLayoutSizeService
 	{

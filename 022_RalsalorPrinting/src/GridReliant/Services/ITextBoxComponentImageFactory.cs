@@ -1,14 +1,12 @@
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Norbeza.Core.Components.Models.Ralsalor.Concrete;
-using Norbeza.Core.Components.Renderers.Code.Barcode;
 using Ralsalor.Common.Graphics;
 using Ralsalor.Common.Models;
-using Ralsalor.Common.Models.Local;
 using Ralsalor.Core.Models;
 using Ralsalor.Domain.Entities;
 using System.Windows.Media.Imaging;
 
-namespace Ralsalor.Printing.MelsaRel.Services
+namespace Ralsalor.Printing.GridReliant.Services
 {
 	/// <summary>
 	/// Renders a text box component to a bitmap.

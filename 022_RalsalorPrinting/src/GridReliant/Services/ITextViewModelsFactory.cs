@@ -5,13 +5,10 @@ using Ralsalor.Common.Graphics;
 using Ralsalor.Common.Models;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Domain.Entities;
-using Ralsalor.Domain.Models;
-using Ralsalor.Printing.MelsaRel.Extensions;
 using System.Collections.Generic;
-using Ralsalor.Common.Constants;
-using Ralsalor.Printing.MelsaRel.PropertiesPane;
+using Ralsalor.Printing.GridReliant.PropertiesPane;
 
-namespace Ralsalor.Printing.MelsaRel.Services
+namespace Ralsalor.Printing.GridReliant.Services
 {
 	public interface ITextViewModelsFactory
 	{

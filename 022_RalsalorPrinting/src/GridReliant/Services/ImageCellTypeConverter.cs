@@ -9,6 +9,11 @@ using Ralsalor.Core.Views;
 using Ralsalor.Printing.GridReliant.Navigator;
 using PrtResources = Ralsalor.Printing.GridReliant.Properties.Resources;
 using Resources = Ralsalor.Core.Properties.Resources;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IComponentDataSourceSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentDataSourceSettings;
+using IComponentVariableDataSource = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentVariableDataSource;
+using IImageSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IImageSettings;
 
 namespace Ralsalor.Printing.GridReliant.Services
 {

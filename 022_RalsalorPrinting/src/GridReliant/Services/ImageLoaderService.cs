@@ -1,85 +1,44 @@
-namespace Ralsalor.Printing.MkSeriesDevices.Services
+namespace Ralsalor.Printing.GridReliant.Services
 {
     using System;
-    using System.Collections.Generic;
     using System.Drawing;
-    using System.Windows;
+    using System.Drawing.Imaging;
+    using System.Runtime.InteropServices;
+    using Norbeza.Core.Components.Enums;
+    using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+    using Ralsalor.Common.Services;
     using Ralsalor.Core.Interaction;
-    using Ralsalor.Core.MarkerComponents;
-    using Ralsalor.Printing.MkSeriesDevices.View;
-    using Ralsalor.Printing.MkSeriesDevices.ViewModel;
-    using Ralsalor.Printing.MkSeriesDevices.Properties;
-    using Size = System.Drawing.Size;
+    using Ralsalor.Printing.GridReliant.Navigator;
+    using Ralsalor.Printing.GridReliant.View;
+    using Ralsalor.Printing.GridReliant.ViewModel;
 
     /// <summary>
-    /// Runs the image import: pick a file, check its size, load it, edit it in a modal dialog, then
-    /// return compressed 1-bit data with its size. Every cancel or failure ends in
+    /// Runs the image import: the edit dialog picks the file and prepares the image, then the
+    /// result comes back as compressed pixel rows with its size and settings. Every cancel ends in
     /// OperationCanceledException.
     /// </summary>
     [CLSCompliant(false)]
     public class ImageLoaderService : IImageLoaderService
     {
         private readonly IInteractionViewModel _interactionViewModel;
-        private readonly IFileHelperService _fileHelperService;
-        private readonly IImageConverter _imageConverter;
+        private readonly IImageCompressor _imageCompressor;
 
         private readonly Func<IEditImageDialogView> _createEditImageDialog;
         private readonly Func<IEditImageDialogViewModel> _createEditImageDialogViewModel;
 
-        public ImageLoaderService(IInteractionViewModel interactionViewModel, IFileHelperService fileHelperService,
-            IImageConverter imageConverter,
+        public ImageLoaderService(IInteractionViewModel interactionViewModel, IImageCompressor imageCompressor,
             Func<IEditImageDialogView> createEditImageDialog, Func<IEditImageDialogViewModel> createEditImageDialogViewModel)
         {
             _interactionViewModel = interactionViewModel;
-            _fileHelperService = fileHelperService;
-            _imageConverter = imageConverter;
+            _imageCompressor = imageCompressor;
             _createEditImageDialog = createEditImageDialog;
             _createEditImageDialogViewModel = createEditImageDialogViewModel;
         }
 
-        public KeyValuePair<byte[], Size> LoadImageFromFile(int maxWidth, int maxHeight, Orientation orientation)
+        public ImageDescription LoadImageFromFile(int maxWidth, int maxHeight, Orientation orientation, int printerId, IImageSettings currentSettings)
         {
-            var selectFileNotificaiton = new SelectFileNotification
-            {
-                Filter = Resources.ImageFileFilter
-            };
-            _interactionViewModel.SelectFileInteractionRequest.Raise(selectFileNotificaiton);
-            // A null result counts as cancel.
-            if(!(selectFileNotificaiton.Result ?? false)) { throw new OperationCanceledException(); }
-
-            Bitmap bitmap;
-            // Files over 2,000,000 bytes are refused after an error message, before any decoding.
-            if(_fileHelperService.GetFileSizeFromFilePath(selectFileNotificaiton.FileName) > 2000000)
-            {
-                _interactionViewModel.ConfirmationRequest.Raise(new CancelableConfirmation
-                {
-                    Icon = MessageBoxImage.Error,
-                    Buttons = MessageBoxButton.OK,
-                    Title = Resources.EditLayoutImageTooBigTitle,
-                    Content = Resources.EditLayoutImageTooBigContent
-                });
-                throw new OperationCanceledException();
-            }
-            try
-            {
-                // GDI+ throws on unreadable or unsupported files. The user sees an error, and the
-                // cause is kept as the inner exception.
-                bitmap = _imageConverter.GetBitmapFromFile(selectFileNotificaiton.FileName);
-            }
-            catch(Exception e)
-            {
-                _interactionViewModel.ConfirmationRequest.Raise(new CancelableConfirmation
-                {
-                    Icon = MessageBoxImage.Error,
-                    Buttons = MessageBoxButton.OK,
-                    Title = Resources.EditLayoutImageCorruptedTitle,
-                    Content = Resources.EditLayoutImageCorruptedContent
-                });
-                throw new OperationCanceledException("LoadImageFromFile", e);
-            }
-
             var editImageDialogViewModel = _createEditImageDialogViewModel.Invoke();
-            editImageDialogViewModel.Init(bitmap, maxWidth, maxHeight, orientation);
+            editImageDialogViewModel.Initialize(maxWidth, maxHeight, orientation, printerId, currentSettings);
 
             var editImageDialog = _createEditImageDialog.Invoke();
             editImageDialog.ViewModel = editImageDialogViewModel;
@@ -87,14 +46,30 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
             {
                 Title = editImageDialogViewModel.Title
             };
-            _interactionViewModel.OpenModalDialogInteractionRequest.Raise(editImageNotification);
+            _interactionViewModel.ShowModalDialog(editImageNotification, e => { });
 
-            if(!editImageNotification.Confirmed) { throw new OperationCanceledException(); }
+            var image = editImageDialogViewModel.OutputImage;
+            if (!editImageNotification.Confirmed || image == null) { throw new OperationCanceledException(); }
 
             // The size returned is that of the bitmap the dialog generated, which may differ from
             // the file's own size.
-            return new KeyValuePair<byte[], Size>(_imageConverter.BitmapToColorBits(editImageDialogViewModel.GeneratedBlackAndWhiteBitmap),
-                new Size(editImageDialogViewModel.GeneratedBlackAndWhiteBitmap.Width, editImageDialogViewModel.GeneratedBlackAndWhiteBitmap.Height));
+            return new ImageDescription(image.Width, image.Height, ToColorBits(image),
+                editImageDialogViewModel.PreserveColorImage, editImageDialogViewModel.AutoSize,
+                editImageDialogViewModel.SourcePath, editImageDialogViewModel.BlackSamplingLevel);
+        }
+
+        /// <summary>
+        /// Stores the pixel rows as the bitmap holds them, padded to the stride, in its own format
+        /// (1 bpp for black and white, 32 bpp for colour), compressed. This is the layout the image
+        /// converter reads back.
+        /// </summary>
+        private byte[] ToColorBits(Bitmap bitmap)
+        {
+            var bitmapData = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.ReadOnly, bitmap.PixelFormat);
+            var data = new byte[bitmapData.Stride * bitmap.Height];
+            Marshal.Copy(bitmapData.Scan0, data, 0, data.Length);
+            bitmap.UnlockBits(bitmapData);
+            return _imageCompressor.Compress(data);
         }
     }
 }

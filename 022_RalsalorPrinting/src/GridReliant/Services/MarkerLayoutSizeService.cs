@@ -6,12 +6,12 @@ namespace Ralsalor.Printing.GridReliant.Services
     public class MarkerLayoutSizeService : IMarkerLayoutSizeService
     {
         /// <summary>
-        /// Any orientation other than Portrait swaps media width and height. For example, 100x30
+        /// Any orientation other than Horizontal swaps media width and height. For example, 100x30
         /// media gives a width of 30 in landscape.
         /// </summary>
         public int GetWidth(IMediaDimension dimension, MarkerOrientation orientation)
         {
-            if (orientation != MarkerOrientation.Portrait)
+            if (orientation != MarkerOrientation.Horizontal)
             {
                 return dimension.MediaHeight;
             }
@@ -21,7 +21,7 @@ namespace Ralsalor.Printing.GridReliant.Services
 
         public int GetHeight(IMediaDimension dimension, MarkerOrientation orientation)
         {
-            if (orientation != MarkerOrientation.Portrait)
+            if (orientation != MarkerOrientation.Horizontal)
             {
                 return dimension.MediaWidth;
             }

@@ -35,8 +35,8 @@ namespace Ralsalor.Printing.GridReliant.Services
                 }
                 else
                 {
-                    // Only OutlineBox turns bounding boxes on. Every other option turns them off.
-                    _useBoundingBox = e == RenderingOption.OutlineBox;
+                    // Only Extent (the bounding box) turns bounding boxes on. Every other option turns them off.
+                    _useBoundingBox = e == RenderingOption.Extent;
                 }
             }
         }

@@ -18,7 +18,7 @@ namespace Ralsalor.Printing.GridReliant.Services
         }
 
         #region Overrides of FrameGeometryWriterBase
-        protected override FrameLine SupportedFrameLineType { get; } = FrameLine.Line;
+        protected override FrameLine SupportedFrameLineType { get; } = FrameLine.Solid;
 
         /// <summary>
         /// Builds a closed filled rectangle centred on x. It is extended by the neighbour

@@ -12,6 +12,11 @@ using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Core.Views;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Printing.GridReliant.ViewModel;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IVariableSequencePart = Norbeza.Core.Components.Models.Ralsalor.Abstract.IVariableSequencePart;
+using IComponentDataSourceSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentDataSourceSettings;
+using IComponentVariableDataSource = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentVariableDataSource;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
 namespace Ralsalor.Printing.GridReliant.Services
 {

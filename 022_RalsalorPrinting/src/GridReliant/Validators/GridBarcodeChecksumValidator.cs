@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
-using Norbeza.Core.Components.Infrastructure.Reflection;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
-using Norbeza.Core.Components.Models.Ralsalor.Barcodes;
 using Ralsalor.Common.Models.Barcodes;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using System.Linq;
+using IBarcodeSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IBarcodeSettings;
 
 namespace Ralsalor.Printing.GridReliant.Validators
 {

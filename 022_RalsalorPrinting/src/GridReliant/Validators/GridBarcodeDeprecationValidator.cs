@@ -1,11 +1,10 @@
 using System.Collections.Generic;
-using Norbeza.Core.Components.Models.Ralsalor.Barcodes;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using System.Linq;
-using Norbeza.Core.Components.Infrastructure.Reflection;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+using IBarcodeSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IBarcodeSettings;
 
 namespace Ralsalor.Printing.GridReliant.Validators
 {

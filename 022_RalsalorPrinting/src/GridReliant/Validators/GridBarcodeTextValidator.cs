@@ -1,12 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
-using Norbeza.Core.Components.Infrastructure.Reflection;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Common.Models.Barcodes;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Printing.GridReliant.Services;
+using IBarcodeSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IBarcodeSettings;
 
 namespace Ralsalor.Printing.GridReliant.Validators
 {
@@ -61,7 +61,7 @@ namespace Ralsalor.Printing.GridReliant.Validators
             if (vm.IsHidden)
             {
                 // skip validation for hidden component
-                return new BarcodeValidationResult(isValid: true);
+                return new BarcodeValidationResult(success: true);
             }
             var barcodeSettings = (IBarcodeSettings)vm.Settings;
 
@@ -74,13 +74,13 @@ namespace Ralsalor.Printing.GridReliant.Validators
         private static bool InvalidApplicationIdentifierFound(IGs1BarcodeValidationResult result)
         {
             return (!string.IsNullOrEmpty(result.ApplicationIdentifier) &&
-                    result.ErrorType == BarcodeErrorType.UnsupportedApplicationIdentifier);
+                    result.ErrorType == BarcodeErrorType.ContentFault);
         }
 
         private static bool InvalidApplicationIdentifierLengthFound(IGs1BarcodeValidationResult result)
         {
             return (!string.IsNullOrEmpty(result.ApplicationIdentifier) &&
-                    result.ErrorType == BarcodeErrorType.InvalidApplicationIdentifierLength);
+                    result.ErrorType == BarcodeErrorType.Length);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Norbeza.Core.Components.Infrastructure.Reflection;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Common.Models;
 using Ralsalor.Common.Services;
@@ -7,6 +6,8 @@ using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using System.Linq;
+using IBarcode1DSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IBarcode1DSettings;
+using IBarcodeSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IBarcodeSettings;
 
 namespace Ralsalor.Printing.GridReliant.Validators
 {

@@ -1,11 +1,11 @@
 using System.Collections.Generic;
-using Norbeza.Core.Components.Infrastructure.Reflection;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Common.Models;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using System.Linq;
+using IImageSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IImageSettings;
 
 namespace Ralsalor.Printing.GridReliant.Validators
 {

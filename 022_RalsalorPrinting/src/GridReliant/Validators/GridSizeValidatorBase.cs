@@ -1,9 +1,9 @@
 using Norbeza.Core.Components.Enums;
-using Norbeza.Core.Components.Infrastructure.Reflection;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Common.Models;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.MarkerComponents.Validation;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
 namespace Ralsalor.Printing.GridReliant.Validators
 {

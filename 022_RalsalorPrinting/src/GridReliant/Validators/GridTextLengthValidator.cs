@@ -7,6 +7,7 @@ using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Domain.Entities.AppSettings;
+using ITextBoxSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.ITextBoxSettings;
 
 namespace Ralsalor.Printing.GridReliant.Validators
 {

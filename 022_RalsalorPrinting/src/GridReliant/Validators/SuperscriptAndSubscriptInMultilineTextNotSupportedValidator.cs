@@ -21,7 +21,7 @@ namespace Ralsalor.Printing.GridReliant.Validators
                     // Any inline count other than one is flagged, even several runs that all keep
                     // the inherited baseline. Multiline means containing Environment.NewLine, so a
                     // lone line feed does not count.
-                    return !x.IsHidden && text.Contains(System.Environment.NewLine) && (x.Model.InlineContent.Count != 1 || x.Model.InlineContent[0].BaselineAlignment != BaselineAlignment.Inherit);
+                    return !x.IsHidden && text.Contains(System.Environment.NewLine) && (x.Model.InlineContent.Count != 1 || x.Model.InlineContent[0].BaselineAlignment != BaselineAlignment.Baseline);
                 })
                 .FirstOrDefault();
             // At most one error is reported, however many text boxes match.

@@ -6,6 +6,8 @@ using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.ViewModels.MarkerComponents;
+using ITextBoxSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.ITextBoxSettings;
+using Underline = Norbeza.Core.Components.Enums.Underline;
 
 namespace Ralsalor.Printing.GridReliant.Validators
 {
@@ -35,7 +37,7 @@ namespace Ralsalor.Printing.GridReliant.Validators
             
             return !textBoxComponentViewModel.IsHidden
                 && settings != null
-                && settings.Underline == Underline.Single
+                && settings.Underline == Underline.On
                 && characters.Any(SymbolHelper.IsElectricSymbol);
         }
 

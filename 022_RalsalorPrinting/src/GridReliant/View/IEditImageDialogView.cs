@@ -1,13 +1,11 @@
 using Ralsalor.Core.Interaction;
-using Ralsalor.Printing.MkSeriesDevices.ViewModel;
 
-namespace Ralsalor.Printing.MkSeriesDevices.View
+namespace Ralsalor.Printing.GridReliant.View
 {
     /// <summary>
-    /// Modal view for editing an image, bound to its view model.
+    /// Modal view for editing an image, holding its view model as an IModalDialogViewModel.
     /// </summary>
     public interface IEditImageDialogView : IModalDialogView
     {
-        IEditImageDialogViewModel ViewModel { get; set; }
     }
 }

@@ -25,21 +25,21 @@ namespace Ralsalor.Printing.GridReliant.ViewModel {
 		/// BarcodeItemViewModel, not here.
 		/// </summary>
 		private static readonly IList<BarcodeItemViewModel> _barcodes = new List<BarcodeItemViewModel> {
-			new BarcodeItemViewModel(BarcodeType.EAN13, false),
-			new BarcodeItemViewModel(BarcodeType.UPC_A, false),
-			new BarcodeItemViewModel(BarcodeType.UPC_E, false),
+			new BarcodeItemViewModel(BarcodeType.Ean13, false),
+			new BarcodeItemViewModel(BarcodeType.CodeUpca, false),
+			new BarcodeItemViewModel(BarcodeType.CodeUpce, false),
 			new BarcodeItemViewModel(BarcodeType.ISBN10, false),
 			new BarcodeItemViewModel(BarcodeType.ISBN13, false),
-			new BarcodeItemViewModel(BarcodeType.Codabar, true),
+			new BarcodeItemViewModel(BarcodeType.Codebar, true),
 			new BarcodeItemViewModel(BarcodeType.Code39, true),
-			new BarcodeItemViewModel(BarcodeType.Code39_Extended, false),
+			new BarcodeItemViewModel(BarcodeType.Code39Extended, false),
 			new BarcodeItemViewModel(BarcodeType.Code128, false),
 			new BarcodeItemViewModel(BarcodeType.Code128A, false),
 			new BarcodeItemViewModel(BarcodeType.Code128B, false),
 			new BarcodeItemViewModel(BarcodeType.Code128C, false),
 			new BarcodeItemViewModel(BarcodeType.Code93, false),
-			new BarcodeItemViewModel(BarcodeType.Code93_Extended, false),
-			new BarcodeItemViewModel(BarcodeType.MSI, false),
+			new BarcodeItemViewModel(BarcodeType.Code93Extended, false),
+			new BarcodeItemViewModel(BarcodeType.CodeMsi, false),
 			new BarcodeItemViewModel(BarcodeType.Plessey, false)
 		};
 
@@ -202,19 +202,19 @@ namespace Ralsalor.Printing.GridReliant.ViewModel {
 		}
 
 		private static readonly IDictionary<BarcodeType, string> _barcodeDescriptions = new Dictionary<BarcodeType, string> {
-			{ BarcodeType.EAN13, "EAN13*" },
-			{ BarcodeType.UPC_A, "E A N – 8 * " },
-			{ BarcodeType.UPC_E, "9*00 61 052 82 13*7" },
+			{ BarcodeType.Ean13, "EAN13*" },
+			{ BarcodeType.CodeUpca, "E A N – 8 * " },
+			{ BarcodeType.CodeUpce, "9*00 61 052 82 13*7" },
 			{ BarcodeType.ISBN10, "E A N – 8 * " },
 			{ BarcodeType.ISBN13, "EAN13*" },
-			{ BarcodeType.Codabar, "9*00 61 052 82 13*7" },
+			{ BarcodeType.Codebar, "9*00 61 052 82 13*7" },
 			{ BarcodeType.Code39, "E A N – 8 * " },
 			{ BarcodeType.Code128C, "9*00 61 052 82 13*7" },
 			{ BarcodeType.Code93, "E A N – 8 * " },
 			{ BarcodeType.Code128, "MSI*" },
-			{ BarcodeType.Code39_Extended, "C93*" },
-			{ BarcodeType.Code93_Extended, "C93*" },
-			{ BarcodeType.MSI, "MSI*" },
+			{ BarcodeType.Code39Extended, "C93*" },
+			{ BarcodeType.Code93Extended, "C93*" },
+			{ BarcodeType.CodeMsi, "MSI*" },
 			{ BarcodeType.Code128A, "C128A*" },
 			{ BarcodeType.Code128B, "C128B*" },
 			{ BarcodeType.Plessey, "PLESSEY**" }

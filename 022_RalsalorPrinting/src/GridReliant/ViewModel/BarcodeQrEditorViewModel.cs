@@ -171,7 +171,7 @@ namespace Ralsalor.Printing.GridReliant.ViewModel
             Size = Math.Min(maxHeightMm, max);
         }
 
-        public ErrorCorrectionLevel ErrorCorrectionLevelTelerik => ErrorCorrectionLevel;
+        public ErrorCorrectionLevel ErrorCorrectionLevelTelerik => (ErrorCorrectionLevel)ErrorCorrectionLevel;
 
         public override IBarcodeSettings CreatePreviewSettings()
         {

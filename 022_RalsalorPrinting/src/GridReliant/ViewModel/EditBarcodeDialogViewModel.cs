@@ -4,11 +4,9 @@ using System.Drawing;
 using System.Linq;
 using Norbeza.Core.Components.Enums;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
-using Norbeza.Core.Components.Models.Ralsalor.Device;
 using Ralsalor.Common.Models;
 using Ralsalor.Core.Helpers;
 using Ralsalor.Core.Services;
-using Ralsalor.Printing.GridReliant.Interaction;
 using Ralsalor.Printing.GridReliant.Navigator;
 using Ralsalor.Printing.GridReliant.Services;
 using Prism.Commands;
@@ -182,7 +180,7 @@ namespace Ralsalor.Printing.GridReliant.ViewModel
             // For 90 and 270 degrees the barcode is laid across the cell, so width and height
             // trade places before the editors are sized. Width 0 in an auto-length cell is taken
             // over as-is.
-            if (orientation == Orientation.RotatedBy90 || orientation == Orientation.RotatedBy270)
+            if (orientation == Orientation.VerticalMirrored || orientation == Orientation.Vertical)
             {
                 maxSizes.Height = maxSizes.Width;
                 maxSizes.Width = CellHeight;

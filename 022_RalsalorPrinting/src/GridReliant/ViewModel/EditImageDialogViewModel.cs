@@ -7,7 +7,6 @@ using Ralsalor.Core;
 using Ralsalor.Core.Events;
 using Ralsalor.Core.Services;
 using Ralsalor.Core.Wrappers;
-using Ralsalor.Printing.GridReliant.Interaction;
 using Ralsalor.Printing.GridReliant.Properties;
 using Ralsalor.Printing.GridReliant.Services;
 using Prism.Commands;
@@ -294,8 +293,8 @@ namespace Ralsalor.Printing.GridReliant.ViewModel
             // Keeping colour is only offered on laser printers.
             CanPreserveColorImage = printerId == PrintersCodes.Laser;
             orientation = imageOrientation;
-            if (imageOrientation == Orientation.RotatedBy90 ||
-                imageOrientation == Orientation.RotatedBy270)
+            if (imageOrientation == Orientation.VerticalMirrored ||
+                imageOrientation == Orientation.Vertical)
             {
                 IsVerticallyRotated = true;
                 // For 90 and 270 degrees the limits are swapped so that the image fits the rotated

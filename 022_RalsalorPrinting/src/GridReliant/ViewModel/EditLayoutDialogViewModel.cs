@@ -19,11 +19,15 @@ using Domain.Entities.AppSettings;
 using Core.Services;
 using Core.MarkerComponents;
 using Core.Views;
-using Core.HistoryHandlerStructures;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Mvvm;
 using static Properties.Resources;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
+using IDoubleSideFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IDoubleSideFrameSettings;
+using IImageSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IImageSettings;
 
 [System.CLSCompliant(false)]
 public class EditLayoutDialogViewModel : BindableBase, IEditLayoutDialogViewModel, Core.Interaction.IModalDialogViewModel

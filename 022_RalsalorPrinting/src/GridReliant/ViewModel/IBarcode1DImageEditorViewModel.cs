@@ -1,9 +1,9 @@
 using Norbeza.Core.Components.Models;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Core.Interaction;
-using Ralsalor.Printing.MelsaRel.Navigator;
+using Ralsalor.Printing.GridReliant.Navigator;
 
-namespace Ralsalor.Printing.MelsaRel.ViewModel
+namespace Ralsalor.Printing.GridReliant.ViewModel
 {
 	public interface IBarcode1DImageEditorViewModel : IBarcode1DEditorViewModel
 	{

@@ -2,9 +2,9 @@ using Norbeza.Core.Components.Enums;
 using Norbeza.Core.Components.Models;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Core.Interaction;
-using Ralsalor.Printing.MelsaRel.Navigator;
+using Ralsalor.Printing.GridReliant.Navigator;
 
-namespace Ralsalor.Printing.MelsaRel.ViewModel
+namespace Ralsalor.Printing.GridReliant.ViewModel
 {
 	public interface IBarcodeQrEditorViewModel : IBarcodeTypeViewModel
 	{

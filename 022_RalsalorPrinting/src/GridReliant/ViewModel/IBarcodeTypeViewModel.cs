@@ -2,7 +2,7 @@ using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using System.Collections.Generic;
 using System.Windows.Media.Imaging;
 
-namespace Ralsalor.Printing.MelsaRel.ViewModel
+namespace Ralsalor.Printing.GridReliant.ViewModel
 {
 	public interface IBarcodeTypeViewModel
 	{

@@ -2,11 +2,11 @@ using Norbeza.Core.Components.Enums;
 using Norbeza.Core.Components.Models;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Core.Interaction;
-using Ralsalor.Printing.MelsaRel.Navigator;
+using Ralsalor.Printing.GridReliant.Navigator;
 using System.Collections.Generic;
 using System.Drawing;
 
-namespace Ralsalor.Printing.MelsaRel.ViewModel
+namespace Ralsalor.Printing.GridReliant.ViewModel
 {
 	public interface IEditBarcodeDialogViewModel : IModalDialogViewModel
 	{

@@ -3,7 +3,7 @@ using Ralsalor.Core.Interaction;
 using Norbeza.Core.Components.Enums;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 
-namespace Ralsalor.Printing.MelsaRel.ViewModel
+namespace Ralsalor.Printing.GridReliant.ViewModel
 {
 	public interface IEditImageDialogViewModel : IModalDialogViewModel
 	{

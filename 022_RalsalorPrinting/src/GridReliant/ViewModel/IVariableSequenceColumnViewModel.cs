@@ -1,7 +1,7 @@
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.Views.Behavior;
 
-namespace Ralsalor.Printing.MelsaRel.ViewModel
+namespace Ralsalor.Printing.GridReliant.ViewModel
 {
 	public interface IVariableSequenceColumnViewModel : ISequenceColumnViewModel, IColumnViewModel
 	{

@@ -1,16 +1,16 @@
 using Norbeza.Core.Components.Enums;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
-using Norbeza.Core.Components.Models.Variables;
 using Ralsalor.Common.Models;
 using Ralsalor.Core.Controller;
 using Ralsalor.Core.ViewModels;
-using Ralsalor.Printing.MelsaRel.PropertiesPane;
+using Ralsalor.Printing.GridReliant.PropertiesPane;
 using Ralsalor.Core.Views;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using IVariableSequencePart = Norbeza.Core.Components.Models.Ralsalor.Abstract.IVariableSequencePart;
 
-namespace Ralsalor.Printing.MelsaRel.ViewModel
+namespace Ralsalor.Printing.GridReliant.ViewModel
 {
 	/// <summary>
 	/// One part of a variable sequence, either typed text or a variable reference.

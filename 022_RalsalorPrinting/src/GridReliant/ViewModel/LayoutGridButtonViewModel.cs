@@ -4,6 +4,7 @@ namespace Ralsalor.Printing.GridReliant.ViewModel
     using System.Linq;
     using Core.ViewModels;
     using Domain.Entities;
+    using AppSettings = Ralsalor.Domain.Entities.AppSettings;
     using Prism.Mvvm;
     using Ralsalor.Printing.GridReliant.Services.CellContentGenerators;
     using System.Windows;

@@ -61,7 +61,7 @@ namespace Ralsalor.Printing.GridReliant.ViewModel
             this.BoundingBox = textInformation.BoundingBox;
             // Millimetres times dots per millimetre, e.g. 3 mm at 12 dots/mm gives a 36 dot font
             // size.
-            this.FontSize = FontStyle.FontSizeInMm * FontStyle.Resolution.DotsPerMillimeter;
+            this.FontSize = FontStyle.FontSizeInMm * (double)FontStyle.Resolution.DotsPerMillimeter;
             var fontMetrics = textInformation.FontMetrics;
             // The leading values are scaled by the font size in dots, so FontSize must be set
             // first.
@@ -81,7 +81,7 @@ namespace Ralsalor.Printing.GridReliant.ViewModel
             
             // Only titles and footnotes, tested by flag bits so combined types also match, add
             // half the external leading above the text.
-            if ((Type & TextTypes.Title) == TextTypes.Title || (Type & TextTypes.Footnote) == TextTypes.Footnote)
+            if ((Type & TextTypes.Superscript) == TextTypes.Superscript || (Type & TextTypes.Subscript) == TextTypes.Subscript)
             {
                 topOffset += FontExternalLeading / 2;
             }

@@ -30,7 +30,7 @@ namespace Ralsalor.Printing.GridReliant.ViewModel
                 // A null navigator leaves Maximum unchanged. The height is divided by 30 and
                 // rounded to the nearest quarter, e.g. height 100 gives 13.33, then 53.33 rounded
                 // to 53, then 13.25.
-                Maximum = Math.Round(e.DocumentMedia.MediaDimension.MediaHeight * 4 / 30) / 4;
+                Maximum = Math.Round(e.DocumentMedia.MediaDimension.MediaHeight * 4.0 / 30) / 4;
             }
         }
 
@@ -38,7 +38,7 @@ namespace Ralsalor.Printing.GridReliant.ViewModel
         {
             // Same quarter-step rounding as above, applied to the new media. Unlike the navigator
             // handler, there is no null check here.
-            Maximum = Math.Round(e.Media.MediaDimension.MediaHeight * 4 / 30) / 4;
+            Maximum = Math.Round(e.Media.MediaDimension.MediaHeight * 4.0 / 30) / 4;
         }
     }
 }

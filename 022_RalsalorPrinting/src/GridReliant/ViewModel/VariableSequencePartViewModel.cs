@@ -13,7 +13,6 @@ using Ralsalor.Core.Controller;
 using Ralsalor.Core.Helpers;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Services;
-using Ralsalor.Core.Services.Helpers;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.Views;
 using Ralsalor.Domain.Entities;
@@ -23,6 +22,10 @@ using Ralsalor.Printing.GridReliant.Properties;
 using CoreResources = Ralsalor.Core.Properties.Resources;
 using BaselineAlignment = Norbeza.Core.Components.Enums.BaselineAlignment;
 using VariableType = Norbeza.Core.Components.Enums.VariableType;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IVariableSequencePart = Norbeza.Core.Components.Models.Ralsalor.Abstract.IVariableSequencePart;
+using IDoubleSideFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IDoubleSideFrameSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
 namespace Ralsalor.Printing.GridReliant.ViewModel
 {
@@ -216,7 +219,7 @@ namespace Ralsalor.Printing.GridReliant.ViewModel
             SideChangedCommand = new StructDelegateCommand<int>(RefreshPreview, DoubleSideEnabled);
             SelectedCellId = selectedCellId;
             
-            if (Part.PartType == VariableType.Reference)
+            if (Part.PartType == VariableType.ReferenceField)
             {
                 SequenceSelectorMarkerViewModel = _selectorMarkerViewModelGenerator.GenerateSelectorMarkerViewModel(
                     _navigatorViewModel,
@@ -284,13 +287,13 @@ namespace Ralsalor.Printing.GridReliant.ViewModel
                 case VariableType.MarkerSetName: return Resources.VariableSequencePartMarkerSetNameTitle;
                 case VariableType.ProjectName: return Resources.VariableSequencePartProjectNameTitle;
                 case VariableType.MarkerNumber: return Resources.VariableSequencePartMarkerNumberTitle;
-                case VariableType.Day: return Resources.VariableSequencePartDayTitle;
-                case VariableType.Month: return Resources.VariableSequencePartMonthTitle;
-                case VariableType.Year: return Resources.VariableSequencePartYearTitle;
+                case VariableType.DateDay: return Resources.VariableSequencePartDayTitle;
+                case VariableType.DateMonth: return Resources.VariableSequencePartMonthTitle;
+                case VariableType.DateYear: return Resources.VariableSequencePartYearTitle;
                 case VariableType.Time: return Resources.VariableSequencePartTimeTitle;
-                case VariableType.Reference: return Resources.VariableSequencePartFieldTitle;
+                case VariableType.ReferenceField: return Resources.VariableSequencePartFieldTitle;
                 case VariableType.Text: return Resources.VariableSequencePartTextTitle;
-                case VariableType.WeekOfYear: return Resources.VariableSequencePartWeekOfYearTitle;
+                case VariableType.DateWeekOfYear: return Resources.VariableSequencePartWeekOfYearTitle;
                 // Unknown types get an empty title rather than an exception.
                 default:
                     return string.Empty;
@@ -299,7 +302,7 @@ namespace Ralsalor.Printing.GridReliant.ViewModel
 
         public bool CanTypeText => Part.PartType == VariableType.Text;
         public bool CanFormat => Formats?.Count > 0;
-        public bool IsReferenceVariable => Part.PartType == VariableType.Reference;
+        public bool IsReferenceVariable => Part.PartType == VariableType.ReferenceField;
 
         public bool IsValid
         {

@@ -1,7 +1,7 @@
 using Ralsalor.Core.DataImport;
 using System.Collections.Generic;
 
-namespace Ralsalor.Printing.MelsaRel.DataImport.Validators
+namespace Ralsalor.Printing.GridReliant.DataImport.Validators
 {
 	public interface IDataImportSettingsValidator
 	{
@@ -14,10 +14,10 @@ namespace Ralsalor.Printing.MelsaRel.DataImport.Validators
 		/// Returns messages instead of throwing, so every problem in the rows can be reported at
 		/// once.
 		/// </summary>
-		IList<string> GetErrors(IList<IDataRow> rows, IMelsaRelSettingsContext settingsContext);
+		IList<string> GetErrors(IList<IDataRow> rows, IGridReliantSettingsContext settingsContext);
 		/// <summary>
 		/// Checks the imported rows against the settings shown in the settings area view model.
 		/// </summary>
-		void Validate(IMelsaRelSettingsAreaViewModel settingsAreaViewModel, IList<IDataRow> rows);
+		void Validate(IGridReliantSettingsAreaViewModel settingsAreaViewModel, IList<IDataRow> rows);
 	}
 }

@@ -11,6 +11,10 @@ using Ralsalor.Core.Services;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Printing.GridReliant.Services;
 using Ralsalor.Printing.GridReliant.Validators;
+using BarcodeType = Norbeza.Core.Components.Enums.BarcodeType;
+using IBarcodeSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IBarcodeSettings;
+using IBarcode1DSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IBarcode1DSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
 namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices {
     /// <summary>
@@ -26,6 +30,41 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices {
         private readonly IBarcodeContentService _barcodeContentService;
         private readonly IBarcodeDataBuilder _barcodeDataBuilder;
         private readonly BarcodeType[] _supportedBarcodeTypes;
+
+        /// <summary>
+        /// The 1D types drawn as images by the common barcode renderers.
+        /// </summary>
+        private static readonly BarcodeType[] _defaultSupportedBarcodeTypes = new BarcodeType[] {
+            BarcodeType.Code128,
+            BarcodeType.Code128A,
+            BarcodeType.Code128B,
+            BarcodeType.Code128C,
+            BarcodeType.Gs1Code128,
+            BarcodeType.Code39,
+            BarcodeType.Code39Extended,
+            BarcodeType.Code93,
+            BarcodeType.Code93Extended,
+            BarcodeType.Code25Interleaved,
+            BarcodeType.CodeMsi,
+            BarcodeType.Codebar,
+            BarcodeType.Ean13,
+            BarcodeType.Ean8,
+            BarcodeType.CodeUpca,
+            BarcodeType.CodeUpce
+        };
+
+        public Barcode1DComponentPreRefreshService(IBarcodeSizeCalculatorFacade barcodeSizeCalculatorFacade,
+            ICellDimensionBuilder cellDimensionBuilder,
+            IEnumerable<IBarcodeComponentAutoSizeCalculator> barcodeComponentAutoSizeCalculators,
+            IBarcodeContentService barcodeContentService,
+            IBarcodeDataBuilder barcodeDataBuilder) : base(barcodeSizeCalculatorFacade) {
+            _barcodeSizeCalculatorFacade = barcodeSizeCalculatorFacade;
+            _cellDimensionBuilder = cellDimensionBuilder;
+            _barcodeComponentAutoSizeCalculators = barcodeComponentAutoSizeCalculators;
+            _barcodeContentService = barcodeContentService;
+            _barcodeDataBuilder = barcodeDataBuilder;
+            _supportedBarcodeTypes = _defaultSupportedBarcodeTypes;
+        }
 
         public bool IsSupported(IComponentViewModel viewModel) {
             if(viewModel is IBarcodeImageViewModel && viewModel.Settings is IBarcodeSettings barcodeSettings)
@@ -118,7 +157,7 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices {
             int contentWidth, int contentHeight) {
             // Scales content size by the calculator's ratio and truncates, for example 200 × 0.75
             // gives 150 and 61 × 0.75 = 45.75 gives 45.
-            float ratio = _barcodeComponentAutoSizeCalculators.Single(x => x.IsSupported(barcodeSettings))
+            double ratio = _barcodeComponentAutoSizeCalculators.Single(x => x.IsSupported(barcodeSettings))
                 .CalculateRatio(cellDimension, barcodeSettings.BarcodeWidth, barcodeSettings.BarcodeHeight, barcodeSettings.Orientation);
 
             // The third value is always zero here.

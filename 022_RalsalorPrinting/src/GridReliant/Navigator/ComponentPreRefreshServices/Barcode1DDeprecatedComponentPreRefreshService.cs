@@ -10,6 +10,9 @@ using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Services;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Printing.GridReliant.Services;
+using BarcodeType = Norbeza.Core.Components.Enums.BarcodeType;
+using IBarcodeSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IBarcodeSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
 namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices {
     /// <summary>
@@ -23,6 +26,24 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices {
         private readonly ICellDimensionBuilder _cellDimensionBuilder;
         private readonly IBarcodeContentService _barcodeContentService;
         private readonly BarcodeType[] _supportedBarcodeTypes;
+
+        /// <summary>
+        /// The older 1D types that only the Telerik barcode controls draw.
+        /// </summary>
+        private static readonly BarcodeType[] _defaultSupportedBarcodeTypes = new BarcodeType[] {
+            BarcodeType.Code11,
+            BarcodeType.Postnet,
+            BarcodeType.Code25Standard
+        };
+
+        public Barcode1DDeprecatedComponentPreRefreshService(IBarcodeSizeCalculatorFacade barcodeSizeCalculatorFacade,
+            ICellDimensionBuilder cellDimensionBuilder,
+            IBarcodeContentService barcodeContentService) : base(barcodeSizeCalculatorFacade) {
+            _barcodeSizeCalculatorFacade = barcodeSizeCalculatorFacade;
+            _cellDimensionBuilder = cellDimensionBuilder;
+            _barcodeContentService = barcodeContentService;
+            _supportedBarcodeTypes = _defaultSupportedBarcodeTypes;
+        }
 
         public bool IsSupported(IComponentViewModel viewModel) {
             // Only view models implementing IBarcode1DViewModel whose settings are barcode

@@ -9,7 +9,7 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices {
     /// </summary>
     public class Barcode2DComponentPreRefreshService : Barcode2DComponentPreRefreshServiceBase {
         private static readonly BarcodeType[] _defaultSupportedBarcodeTypes = new BarcodeType[] {
-            BarcodeType.QRCode,
+            BarcodeType.QrCode,
             BarcodeType.DataMatrix
         };
 

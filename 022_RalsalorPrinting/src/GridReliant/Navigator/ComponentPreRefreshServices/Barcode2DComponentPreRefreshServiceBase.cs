@@ -11,6 +11,9 @@ using Ralsalor.Core.Services;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Printing.GridReliant.Services;
 using Ralsalor.Printing.GridReliant.Validators;
+using BarcodeType = Norbeza.Core.Components.Enums.BarcodeType;
+using IBarcodeSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IBarcodeSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
 namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices {
     /// <summary>

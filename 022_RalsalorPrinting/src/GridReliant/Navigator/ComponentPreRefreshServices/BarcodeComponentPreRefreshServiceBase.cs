@@ -4,11 +4,11 @@ using Ralsalor.Common.Graphics;
 using Ralsalor.Common.Models;
 using Ralsalor.Common.Services;
 using Ralsalor.Core.MarkerComponents;
-using Ralsalor.Core.Services.BarcodeRendering;
-using Ralsalor.Core.Services.MarkerComponents;
-using Ralsalor.Core.Services.MarkerComponents.BarcodeData;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Printing.GridReliant.Services;
+using IBarcodeSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IBarcodeSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
+using Orientation = Norbeza.Core.Components.Enums.Orientation;
 
 namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
 {
@@ -119,7 +119,7 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
         {
             return
                 settings.Orientation == Orientation.Horizontal
-                || settings.Orientation == Orientation.HorizontalFlipped;
+                || settings.Orientation == Orientation.HorizontalMirrored;
         }
     }
 }

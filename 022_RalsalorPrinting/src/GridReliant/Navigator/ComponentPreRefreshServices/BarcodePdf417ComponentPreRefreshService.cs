@@ -4,11 +4,11 @@ using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Common.Models;
 using Ralsalor.Common.Services;
 using Ralsalor.Core.MarkerComponents;
-using Ralsalor.Core.Services.BarcodeRendering;
-using Ralsalor.Core.Services.MarkerComponents;
-using Ralsalor.Core.Services.MarkerComponents.BarcodeData;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Printing.GridReliant.Services;
+using BarcodeType = Norbeza.Core.Components.Enums.BarcodeType;
+using IBarcodeSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IBarcodeSettings;
+using IPdf417Settings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IPdf417Settings;
 
 namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
 {

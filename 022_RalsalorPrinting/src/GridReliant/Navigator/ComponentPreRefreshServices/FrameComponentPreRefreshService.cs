@@ -15,6 +15,11 @@ using Ralsalor.Printing.GridReliant.Services;
 using static Ralsalor.Core.PrintersCodes;
 using Point = System.Windows.Point;
 using Size = System.Drawing.Size;
+using CutOption = Norbeza.Core.Components.Enums.CutOption;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IDoubleSideFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IDoubleSideFrameSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
 namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
 {
@@ -128,10 +133,10 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
             var buildFrameGeometryFront = new StreamGeometry { FillRule = FillRule.Nonzero };
             using (var context = buildFrameGeometryFront.Open())
             {
-                // Single throws if zero or several writers support LineFrame, so the ?. after it
+                // Single throws if zero or several writers support Solid, so the ?. after it
                 // never sees null.
                 var frameGeometryWriter =
-                    _frameGeometryWriters.Single(x => x.IsSupported(FrameLine.LineFrame));
+                    _frameGeometryWriters.Single(x => x.IsSupported(FrameLine.Solid));
 
                 frameGeometryWriter?.WriteFor(
                     context,
@@ -139,15 +144,15 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
                     horizontalLineModels,
                     verticalLineModels,
                     new MarginDescription(frameSettings.MarginTopInMm, frameSettings.MarginLeftInMm));
-                // CutJoint gives solid edges on both sides, and CutJointPerforated gives dashed
+                // Cut gives solid edges on both sides, and Perforate gives dashed
                 // edges. The same edges are drawn again on the back geometry so both views show
                 // them.
-                if (frameSettings.CutOption == CutOption.CutJoint)
+                if (frameSettings.CutOption == CutOption.Cut)
                 {
                     WriteBorderFans(new Size(markerViewModel.Width, markerViewModel.Height), context);
                 }
 
-                if (frameSettings.CutOption == CutOption.CutJointPerforated)
+                if (frameSettings.CutOption == CutOption.Perforate)
                 {
                     WriteBordersPerforated(new Size(markerViewModel.Width, markerViewModel.Height), context);
                 }
@@ -170,7 +175,7 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
                     var rotatedBack = !(markerMediaDimension is ILadderMediaDimension or IWmLadderMediaDimension) &&
                                       markerRotatedViewModel;
                     var frameGeometryWriter =
-                        _frameGeometryWriters.Single(x => x.IsSupported(FrameLine.LineFrame));
+                        _frameGeometryWriters.Single(x => x.IsSupported(FrameLine.Solid));
                     frameGeometryWriter?.WriteFor(
                         context,
                         backGridDimension,
@@ -180,12 +185,12 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
                         rotatedBack);
                 }
 
-                if (frameSettings.CutOption == CutOption.CutJoint)
+                if (frameSettings.CutOption == CutOption.Cut)
                 {
                     WriteBorderFans(new Size(markerViewModel.Width, markerViewModel.Height), context);
                 }
 
-                if (frameSettings.CutOption == CutOption.CutJointPerforated)
+                if (frameSettings.CutOption == CutOption.Perforate)
                 {
                     WriteBordersPerforated(new Size(markerViewModel.Width, markerViewModel.Height), context);
                 }
@@ -198,7 +203,7 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
             using (var context = layoutGeometry.Open())
             {
                 var frameGeometryWriter =
-                    _frameGeometryWriters.Single(x => x.IsSupported(FrameLine.LineLayout));
+                    _frameGeometryWriters.Single(x => x.IsSupported(FrameLine.Gap));
                 frameGeometryWriter?.WriteFor(
                     context,
                     markerGridDimension,
@@ -216,7 +221,7 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
                 {
                     var backGridDimension = doubleSideMarkerGridDimension.BackSide;
                     var frameGeometryWriter =
-                        _frameGeometryWriters.Single(x => x.IsSupported(FrameLine.LineLayout));
+                        _frameGeometryWriters.Single(x => x.IsSupported(FrameLine.Gap));
                     frameGeometryWriter?.WriteFor(
                         context,
                         backGridDimension,
@@ -304,9 +309,9 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
         {
             return cutOption switch
             {
-                CutOption.NoCuts => "",
-                CutOption.GuidelineDotted => "3,2",
-                CutOption.GuidelineFans or CutOption.CutJointPerforated => "1,2,1,2,1,2,1,5",
+                CutOption.None => "",
+                CutOption.DashedLine => "3,2",
+                CutOption.SolidLine or CutOption.Perforate => "1,2,1,2,1,2,1,5",
                 _ => ""
             };
         }
@@ -363,9 +368,9 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
             using (var context = geometry.Open())
             {
                 // The 'is A or B' pattern binds to cutOption only, so this is continousMedia &&
-                // (Dotted || Fans). The line sits 2 px inside the right edge so its stroke is not
-                // clipped.
-                if (continousMedia && cutOption is CutOption.GuidelineDotted or CutOption.GuidelineFans)
+                // (DashedLine || SolidLine). The line sits 2 px inside the right edge so its stroke is
+                // not clipped.
+                if (continousMedia && cutOption is CutOption.DashedLine or CutOption.SolidLine)
                 {
                     context.BeginFigure(new Point(sheetSizeInPx.Width - 2, 0), false, false);
                     context.LineTo(new Point(sheetSizeInPx.Width - 2, sheetSizeInPx.Height), true, true);

@@ -1,6 +1,6 @@
 using Ralsalor.Core.MarkerComponents;
 
-namespace Ralsalor.Printing.MelsaRel.Navigator.ComponentPreRefreshServices
+namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
 {
 	/// <summary>
 	/// Runs preparation on a component view model before it is refreshed.

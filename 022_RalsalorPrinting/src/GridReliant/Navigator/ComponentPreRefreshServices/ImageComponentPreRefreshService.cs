@@ -5,8 +5,11 @@ using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Common.Models;
 using Ralsalor.Common.Services;
 using Ralsalor.Core.Services;
+using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Printing.GridReliant.Services;
+using IImageSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IImageSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
 namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
 {

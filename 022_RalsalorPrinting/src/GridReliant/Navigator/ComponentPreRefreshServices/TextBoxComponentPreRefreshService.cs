@@ -9,11 +9,22 @@ using Ralsalor.Core.Services;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Printing.GridReliant.Factories;
 using Ralsalor.Printing.GridReliant.Services;
+using Bold = Norbeza.Core.Components.Enums.Bold;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
+using ITextBoxSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.ITextBoxSettings;
+using Italic = Norbeza.Core.Components.Enums.Italic;
+using Orientation = Norbeza.Core.Components.Enums.Orientation;
+using Underline = Norbeza.Core.Components.Enums.Underline;
 
 namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
 {
     public partial class TextBoxComponentPreRefreshService : TextBoxComponentPreRefreshServiceBase, IComponentPreRefreshService
     {
+        /// <summary>
+        /// The text decoration name the text box view binds for underlined text.
+        /// </summary>
+        private const string UnderlineChar = "Underline";
+
         private readonly IImageSizeCalculator _imageSizeCalculator;
         private readonly IFontStyleFactory _fontStyleFactory;
         private readonly IComponentDataSourceReader[] _componentDataSourceReaders;
@@ -88,11 +99,11 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
             }
 
             textBoxComponent.FontFamily = textBoxSettings.FontFamily;
-            textBoxComponent.Underline = textBoxSettings.Underline == Underline.Single ? UnderlineChar : string.Empty;
-            textBoxComponent.FontWeight = textBoxSettings.Bold == Bold.Bold ? System.Windows.FontWeights.Bold : System.Windows.FontWeights.Regular;
-            textBoxComponent.FontStyle = textBoxSettings.Italic == Italic.Italic ? System.Windows.FontStyles.Italic : System.Windows.FontStyles.Normal;
+            textBoxComponent.Underline = textBoxSettings.Underline == Underline.On ? UnderlineChar : string.Empty;
+            textBoxComponent.FontWeight = textBoxSettings.Bold == Bold.On ? System.Windows.FontWeights.Bold : System.Windows.FontWeights.Regular;
+            textBoxComponent.FontStyle = textBoxSettings.Italic == Italic.On ? System.Windows.FontStyles.Italic : System.Windows.FontStyles.Normal;
 
-            // Throws KeyNotFoundException for a font width outside Regular, VeryNarrow and Narrow.
+            // Throws KeyNotFoundException for a font width outside Standard, SemiNarrow and Narrow.
             var scale = FontScaleMap[textBoxSettings.FontWidth];
             textBoxComponent.FontScaleX = scale;
 

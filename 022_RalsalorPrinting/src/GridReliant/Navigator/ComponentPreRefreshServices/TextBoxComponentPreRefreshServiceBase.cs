@@ -6,6 +6,8 @@ using Ralsalor.Core.Models;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Printing.GridReliant.Services;
+using FontWidth = Norbeza.Core.Components.Enums.FontWidth;
+using Orientation = Norbeza.Core.Components.Enums.Orientation;
 
 namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
 {
@@ -24,7 +26,7 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
         /// Horizontal font scale for each font width; Narrow halves the text width.
         /// </summary>
         protected readonly IDictionary<FontWidth, decimal> FontScaleMap =
-            new Dictionary<FontWidth, decimal> { { FontWidth.Regular, 1M }, { FontWidth.VeryNarrow, 0.75M }, { FontWidth.Narrow, 0.5M } };
+            new Dictionary<FontWidth, decimal> { { FontWidth.Standard, 1M }, { FontWidth.SemiNarrow, 0.75M }, { FontWidth.Narrow, 0.5M } };
 
         protected TextBoxComponentPreRefreshServiceBase(IEditComponentEditAreaCalculator editComponentEditAreaCalculator)
         {

@@ -1,10 +1,14 @@
+using Ralsalor.Core.Models;
 using Ralsalor.Domain.Entities.AppSettings;
 
-namespace Ralsalor.Printing.MkSeriesDevices.Navigator.TemplateBuilders
+namespace Ralsalor.Printing.GridReliant.Navigator.TemplateBuilders
 {
     public interface ITemplateBuilder
     {
         bool IsSupported(IMedia media);
-        string BuildTemplate(int rows, int cols, int backRows, int backColumns, IMedia media, int deviceId, bool doubleSide);
+        /// <summary>
+        /// The media changers leave autoSizeFont out; it is then off.
+        /// </summary>
+        string BuildTemplate(IMedia media, int deviceId, LayoutGridModel gridLayout, bool autoSizeFont = false);
     }
 }

@@ -1,5 +1,8 @@
 using System.Collections.Generic;
 using Norbeza.Infrastructure.Serializers;
+using System.Linq;
+using Ralsalor.Core.Attached;
+using Ralsalor.Core.Helpers;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Models;
 using Ralsalor.Domain.Entities.AppSettings;
@@ -25,6 +28,21 @@ namespace Ralsalor.Printing.GridReliant.Navigator.TemplateBuilders
         public bool IsSupported(IMedia media)
         {
             return media.MediaDimension is IPptMediaDimension;
+        }
+
+        public string BuildTemplate(IMedia media, int deviceId, LayoutGridModel gridLayout, bool autoSizeFont)
+        {
+            var mediaTemplate = mediaTemplateRepository.GetDefaultTemplate(media.MediaDimension.Id, deviceId);
+            var settings = serializer.Deserialize<IList<Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings>>(mediaTemplate.Template);
+            RecalculateGrid(settings, gridLayout.Rows, gridLayout.Columns, gridLayout.BackRows, gridLayout.BackColumns);
+
+            // The override below drops generated cells that fall outside the chosen grid.
+            var frontGridSettings = settings.Front().ToList();
+            settings.AddRange(GenerateMissingSettings(frontGridSettings, gridLayout.Rows, gridLayout.Columns));
+
+            UpdateAutoSizeFont(autoSizeFont, settings);
+
+            return serializer.Serialize(settings);
         }
 
         protected override List<Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings> GenerateMissingSettings(IList<Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings> components, int rows, int columns)

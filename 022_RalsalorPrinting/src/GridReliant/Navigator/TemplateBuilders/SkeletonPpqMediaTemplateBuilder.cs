@@ -10,6 +10,8 @@ using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Models;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Domain.Interfaces.AppSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
 
 namespace Ralsalor.Printing.GridReliant.Navigator.TemplateBuilders
 {

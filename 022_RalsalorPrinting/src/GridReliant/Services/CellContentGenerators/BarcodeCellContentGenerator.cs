@@ -5,6 +5,9 @@ using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Services;
 using Telerik.Windows.Controls.Barcode;
+using IBarcodeSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IBarcodeSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
+using IBarcode1DSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IBarcode1DSettings;
 
 namespace Ralsalor.Printing.GridReliant.Services.CellContentGenerators
 {

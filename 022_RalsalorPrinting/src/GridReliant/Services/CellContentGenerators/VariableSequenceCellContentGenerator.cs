@@ -1,8 +1,8 @@
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using Ralsalor.Core.Components.MarkerComponents;
 using Ralsalor.Core.MarkerComponents;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 using Ralsalor.Printing.GridReliant.Properties;
 using Path = System.Windows.Shapes.Path;
 

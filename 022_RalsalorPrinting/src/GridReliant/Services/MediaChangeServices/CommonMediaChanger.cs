@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
-using Norbeza.Core.Components.Models.Ralsalor.Media;
 using Norbeza.Infrastructure.Serializers;
 using Ralsalor.Core.Attached;
 using Ralsalor.Core.Controller;
 using Ralsalor.Core.Helpers;
 using Ralsalor.Core.Services.MediaChangeServices;
-using Ralsalor.Core.Services.MediaTemplateBuilderServices;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Printing.GridReliant.Navigator.TemplateBuilders;
 

@@ -4,6 +4,10 @@ using Ralsalor.Core.MarkerComponents;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
+using IDoubleSideFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IDoubleSideFrameSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
 
 namespace Ralsalor.Printing.GridReliant.Services.MediaChangeServices
 {

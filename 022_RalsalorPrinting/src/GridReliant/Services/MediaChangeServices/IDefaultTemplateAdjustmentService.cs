@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using Norbeza.Core.Components.Models.Ralsalor;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
-using Ralsalor.Printing.MelsaRel.Navigator;
+using Ralsalor.Printing.GridReliant.Navigator;
 
-namespace Ralsalor.Printing.MelsaRel.Services.MediaChangeServices
+namespace Ralsalor.Printing.GridReliant.Services.MediaChangeServices
 {
 	/// <summary>
 	/// Moves component settings from one template onto another when the media changes.

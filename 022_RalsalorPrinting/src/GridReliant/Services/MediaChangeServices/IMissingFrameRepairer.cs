@@ -1,6 +1,6 @@
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 
-namespace Ralsalor.Printing.MelsaRel.Services.MediaChangeServices
+namespace Ralsalor.Printing.GridReliant.Services.MediaChangeServices
 {
 	/// <summary>
 	/// Fills in frame settings that are missing after a media change.

@@ -16,7 +16,7 @@ namespace Ralsalor.Printing.GridReliant.Services.MediaChangeServices
             {
                 for (var j = 0; j < settingsMatrix.GetLength(1); j++)
                 {
-                    // Runs one pass only; a repaired edge is always set to Thin, never None, so
+                    // Runs one pass only; a repaired edge is always set to Solid, never None, so
                     // the pass needs no repeat.
                     RepairLeft(settingsMatrix, i, j);
                     RepairRight(settingsMatrix, i, j);
@@ -34,8 +34,8 @@ namespace Ralsalor.Printing.GridReliant.Services.MediaChangeServices
             // Column 0 has no left neighbour, so the edge stays as it is.
             if (y <= 0) return;
 
-            // The neighbour always gets a Thin edge, whatever line type this cell uses.
-            e[x, y - 1].CellFeatures.Right.Type = FrameLineType.Thin;
+            // The neighbour always gets a Solid edge, whatever line type this cell uses.
+            e[x, y - 1].CellFeatures.Right.Type = FrameLineType.Solid;
         }
 
         private static void RepairRight(IGridComponentSettings[,] e, int x, int y)
@@ -44,7 +44,7 @@ namespace Ralsalor.Printing.GridReliant.Services.MediaChangeServices
             // The last column has no right neighbour.
             if (y >= e.GetLength(1) - 1) return;
 
-            e[x, y + 1].CellFeatures.Left.Type = FrameLineType.Thin;
+            e[x, y + 1].CellFeatures.Left.Type = FrameLineType.Solid;
         }
 
         private static void RepairTop(IGridComponentSettings[,] e, int x, int y)
@@ -53,7 +53,7 @@ namespace Ralsalor.Printing.GridReliant.Services.MediaChangeServices
             // The first dimension counts rows, so row 0 has no cell above it.
             if (x <= 0) return;
 
-            e[x - 1, y].CellFeatures.Bottom.Type = FrameLineType.Thin;
+            e[x - 1, y].CellFeatures.Bottom.Type = FrameLineType.Solid;
         }
 
         private static void RepairBottom(IGridComponentSettings[,] e, int x, int y)
@@ -61,7 +61,7 @@ namespace Ralsalor.Printing.GridReliant.Services.MediaChangeServices
             if (e[x, y].CellFeatures.Bottom.Type == FrameLineType.None) return;
             if (x >= e.GetLength(0) - 1) return;
 
-            e[x + 1, y].CellFeatures.Top.Type = FrameLineType.Thin;
+            e[x + 1, y].CellFeatures.Top.Type = FrameLineType.Solid;
         }
     }
 }
