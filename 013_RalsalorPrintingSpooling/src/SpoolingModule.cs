@@ -3,6 +3,7 @@ using Prism.Modularity;
 using Ralsalor.Core;
 using Ralsalor.Core.Factories;
 using Ralsalor.Printing.GridReliant.Factories;
+using Ralsalor.Printing.Models;
 using Ralsalor.Printing.Spooling.Factories;
 using Ralsalor.Printing.Spooling.Services;
 

@@ -66,7 +66,8 @@ namespace Ralsalor.Printing.Connector
 
         /// <summary>
         /// Runs the commands in order and returns the reply of each command that reads one. A
-        /// command whose pre-action or reply check fails ends the exchange with a null result.
+        /// command whose pre-action or reply check fails ends the exchange: the replies so far,
+        /// its own included, are returned, so the caller sees what the device answered.
         /// </summary>
         public Task<IList<byte[]>> SendAndReadMulti(IList<IPrinterConnectorCommand> commands)
         {
@@ -102,14 +103,15 @@ namespace Ralsalor.Printing.Connector
                 var replies = new List<byte[]>();
                 foreach (var command in commands)
                 {
-                    if (!command.Run(SendAndReadInternal, SendInternal))
-                    {
-                        return null;
-                    }
-
+                    var succeeded = command.Run(SendAndReadInternal, SendInternal);
                     if (command.NeedResult)
                     {
                         replies.Add(command.ReadBuffer);
+                    }
+
+                    if (!succeeded)
+                    {
+                        break;
                     }
 
                     if (command.PostCommandDelay > 0)

@@ -16,6 +16,9 @@ namespace Ralsalor.Core.Printing
         // The names Ralsalor.NavigatorPane reads.
         CannotChange = Unavailable,
         PrinterChange = Available,
-        Transform = TransformRequired
+        Transform = TransformRequired,
+        // The names the engraving devices' navigator connector (Ralsalor.Printing.EngravingDevices) returns.
+        PartialChange = Available,
+        NoChange = Unavailable
     }
 }

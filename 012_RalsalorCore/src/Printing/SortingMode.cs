@@ -9,6 +9,8 @@ namespace Ralsalor.Core.Printing
         Uncollated = 1,
         // The T-series names (Ralsalor.Printing.TSeriesDevices) of printing whole sets in turn.
         StackedImages = Collated,
-        Series = Collated
+        Series = Collated,
+        // The engraving devices' name (Ralsalor.Printing.EngravingDevices) of repeating the whole list per copy.
+        InOrder = Collated
     }
 }

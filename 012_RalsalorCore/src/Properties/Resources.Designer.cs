@@ -195,11 +195,29 @@ namespace Ralsalor.Core.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Connection to the printer failed: {0} {1}.
+        /// </summary>
+        public static string ConnectionExceptionFormat {
+            get {
+                return ResourceManager.GetString("ConnectionExceptionFormat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Fixed value:.
         /// </summary>
         public static string DataSourceFixedValueLabel {
             get {
                 return ResourceManager.GetString("DataSourceFixedValueLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Device not defined.
+        /// </summary>
+        public static string ErrorDeviceNotDefined {
+            get {
+                return ResourceManager.GetString("ErrorDeviceNotDefined", resourceCulture);
             }
         }
         

@@ -3,6 +3,7 @@ using System.Printing.Interop;
 using System.Windows.Documents.Serialization;
 using System.Windows.Xps;
 using System.Windows.Xps.Serialization;
+using Ralsalor.Printing.GridReliant.Model;
 using Ralsalor.Printing.Models;
 
 namespace Ralsalor.Printing.Spooling.Models;

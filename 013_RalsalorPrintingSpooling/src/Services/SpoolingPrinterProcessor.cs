@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Ralsalor.Core;
 using Ralsalor.Core.Printing;
-using Ralsalor.Core.Settings;
 using Ralsalor.ErrorReporter;
 using Ralsalor.Printing.Services;
 using Ralsalor.Printing.Spooling.Models;

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Ralsalor.Printing.GridReliant.Services
+namespace Ralsalor.Printing.Spooling.Services
 {
 	[CLSCompliant(false)]
 	public class PrintServerWrapper : IPrintServerWrapper
