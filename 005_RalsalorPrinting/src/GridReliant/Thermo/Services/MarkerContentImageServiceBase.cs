@@ -67,11 +67,11 @@ namespace Ralsalor.Printing.GridReliant.Thermo.Services
             if (rotateBackSide)
             {
                 graphics.RotateTransform(180);
-                graphics.DrawImage(backImage, new Point(-imageWidth, -height));
+                graphics.DrawImage(backImage, new System.Drawing.Point(-imageWidth, -height));
             }
             else
             {
-                graphics.DrawImage(backImage, new Point(0, 0));
+                graphics.DrawImage(backImage, new System.Drawing.Point(0, 0));
             }
         }
 
@@ -89,11 +89,11 @@ namespace Ralsalor.Printing.GridReliant.Thermo.Services
             // canvas size.
             var width = gridDimension.ColumnsDimension.Sum() + (int)(offset.Left + offset.Right);
             var height = gridDimension.RowsDimension.Sum() + (int)(offset.Top + offset.Bottom);
-            var image = _graphicsFactory.CreateCanvas(width, height, printerResolution.DotsPerInch);
+            var image = _graphicsFactory.CreateCanvas(width, height, (float)printerResolution.DotsPerInch);
             using (var graphics = _graphicsFactory.CreateGraphics(image))
             {
                 graphics.SetQuickRendering();
-                graphics.TranslateTransform(offset.Left, offset.Top);
+                graphics.TranslateTransform((double)offset.Left, (double)offset.Top);
                 foreach (var componentSettingArea in componentSettingsForArea)
                 {
                     // Components that span zero columns or zero rows take up no cells, so they are
@@ -124,7 +124,7 @@ namespace Ralsalor.Printing.GridReliant.Thermo.Services
         public static Bitmap InitImage(int height, int width, IResolution resolution)
         {
             var image = new Bitmap(width, height, PixelFormat.Format32bppArgb);
-            image.SetResolution(resolution.DotsPerInch, resolution.DotsPerInch);
+            image.SetResolution((float)resolution.DotsPerInch, (float)resolution.DotsPerInch);
             return image;
         }
     }

@@ -46,7 +46,7 @@ namespace Ralsalor.Printing.GridReliant.Thermo.Services
 
             // Without sorting the whole set repeats: A B A B. With sorting each label is repeated
             // in place: A A B B.
-            if (sortingMode == SortingMode.NoSorting)
+            if (sortingMode == SortingMode.Uncollated)
             {
                 for (var index = 0; index < copies; index++)
                 {

@@ -159,8 +159,9 @@ namespace Ralsalor.Printing.GridReliant.Thermo.Services
             // The label's own template is used when it has one, otherwise the document template.
             // Single() throws unless the template contains exactly one frame setting.
             var frameSettings = _serializer.Deserialize<IList<IComponentSettings>>(marker.MarkerTemplate?.Content ?? markerTemplate.Content).OfType<IFrameSettings>().Single();
-            // Regular cuts, inline cuts and triangle marks do not cause padding after a label.
-            return frameSettings.CutOption != CutOption.Regular && frameSettings.CutOption != CutOption.LabelInlineCut && frameSettings.CutOption != CutOption.TriangleMark;
+            // No cut and printed solid or dashed lines do not cause padding after a label; only
+            // Cut and Perforate, which go through the media, do.
+            return frameSettings.CutOption != CutOption.None && frameSettings.CutOption != CutOption.SolidLine && frameSettings.CutOption != CutOption.DashedLine;
         }
     }
 }
