@@ -41,7 +41,7 @@ namespace Ralsalor.Printing.EngravingDevices
         {
             // Merges the module's style dictionary into the application resources at registration
             // time, so views resolved from this module can find their styles.
-            _mergeDictionaryRegistry.AddDictionaryResource(new Uri("Ralsalor.Printing.EngravingDevices;component/Styles/MarkingBarDevices.xaml"));
+            _mergeDictionaryRegistry.AddDictionaryResource(new Uri("/Ralsalor.Printing.EngravingDevices;component/Styles/MarkingBarDevices.xaml", UriKind.Relative));
             
             // Singleton, so every consumer shares one notification service and sees the same
             // notifications.

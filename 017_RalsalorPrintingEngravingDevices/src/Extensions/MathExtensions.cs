@@ -7,6 +7,6 @@ namespace Ralsalor.Printing.EngravingDevices.Extensions
 		/// <summary>
 		/// Returns maximum if minimum exceeds maximum.
 		/// </summary>
-		public static float Clamp(float value, float minimum, float maximum) => Math.Min(maximum, Math.Max(minimum, value));
+		public static float Clamp(this float value, float minimum, float maximum) => Math.Min(maximum, Math.Max(minimum, value));
 	}
 }

@@ -1,3 +1,4 @@
+using Ralsalor.Core;
 using Ralsalor.Core.Printing;
 
 namespace Ralsalor.Printing.EngravingDevices.Model
@@ -39,7 +40,7 @@ namespace Ralsalor.Printing.EngravingDevices.Model
             get { return m_DevicePath; }
         }
 
-        internal string HardwareId
+        public string DeviceIdKey
         {
             get { return m_HardwareId; }
         }

@@ -134,11 +134,155 @@ namespace Ralsalor.Printing.EngravingDevices.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The engraver could not be authorized..
+        /// </summary>
+        public static string AuthorizationValidationFailed {
+            get {
+                return ResourceManager.GetString("AuthorizationValidationFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Automatic reconnection to the engraver could not be allowed again..
+        /// </summary>
+        public static string CannotAllowAutomaticReconnect {
+            get {
+                return ResourceManager.GetString("CannotAllowAutomaticReconnect", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The engraver could not be disconnected after a print issue..
+        /// </summary>
+        public static string CannotDisconnectOnIssue {
+            get {
+                return ResourceManager.GetString("CannotDisconnectOnIssue", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The engraver could not be invalidated after a print issue..
+        /// </summary>
+        public static string CannotInvalidateDeviceOnIssue {
+            get {
+                return ResourceManager.GetString("CannotInvalidateDeviceOnIssue", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot open port {0}..
+        /// </summary>
+        public static string CannotOpenPort {
+            get {
+                return ResourceManager.GetString("CannotOpenPort", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The engraver's information response could not be parsed..
+        /// </summary>
+        public static string CannotParseInfoResponse {
+            get {
+                return ResourceManager.GetString("CannotParseInfoResponse", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The engraver's response could not be parsed..
+        /// </summary>
+        public static string CannotParseResponse {
+            get {
+                return ResourceManager.GetString("CannotParseResponse", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot read the engraver's response..
+        /// </summary>
+        public static string CannotReadResponse {
+            get {
+                return ResourceManager.GetString("CannotReadResponse", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Automatic reconnection to the engraver could not be stopped..
+        /// </summary>
+        public static string CannotStopAutomaticReconnect {
+            get {
+                return ResourceManager.GetString("CannotStopAutomaticReconnect", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Do you want to cancel &lt;XXX&gt;?&lt;br&gt;If you cancel, printing of the current page will be canceled and host will go to the next page (if any)..
         /// </summary>
         public static string ChangePageNotificationMessageFormat {
             get {
                 return ResourceManager.GetString("ChangePageNotificationMessageFormat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to CommandsCanParseLaserProgramVersion2.
+        /// </summary>
+        public static string CommandsCanParseLaserProgramVersion2 {
+            get {
+                return ResourceManager.GetString("CommandsCanParseLaserProgramVersion2", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Commands are disabled until the devices are reinitialized..
+        /// </summary>
+        public static string CommandsDisabledUntilDevicesAreReinitialized {
+            get {
+                return ResourceManager.GetString("CommandsDisabledUntilDevicesAreReinitialized", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The connection to the engraver could not be closed..
+        /// </summary>
+        public static string ConnectionClosureFailed {
+            get {
+                return ResourceManager.GetString("ConnectionClosureFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The engraver's connector could not be released..
+        /// </summary>
+        public static string ConnectorReleaseFailed {
+            get {
+                return ResourceManager.GetString("ConnectorReleaseFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The engraver could not be detected..
+        /// </summary>
+        public static string DeviceAutodetectionFailed {
+            get {
+                return ResourceManager.GetString("DeviceAutodetectionFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The engraver's invalidation could not be announced..
+        /// </summary>
+        public static string DeviceInvalidationNotificationFailed {
+            get {
+                return ResourceManager.GetString("DeviceInvalidationNotificationFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Device status could not be read: {0} {1}.
+        /// </summary>
+        public static string DeviceStatusWarnFormat {
+            get {
+                return ResourceManager.GetString("DeviceStatusWarnFormat", resourceCulture);
             }
         }
         
@@ -220,6 +364,33 @@ namespace Ralsalor.Printing.EngravingDevices.Properties {
         public static string FalconMatrixLayoutOptionLabelContent {
             get {
                 return ResourceManager.GetString("FalconMatrixLayoutOptionLabelContent", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Getting details from .
+        /// </summary>
+        public static string GettingDetailsFrom {
+            get {
+                return ResourceManager.GetString("GettingDetailsFrom", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The engraver's information could not be validated..
+        /// </summary>
+        public static string InformationValidationFailed {
+            get {
+                return ResourceManager.GetString("InformationValidationFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The expected number of responses is invalid..
+        /// </summary>
+        public static string InvalidExpectedNumberOfResponses {
+            get {
+                return ResourceManager.GetString("InvalidExpectedNumberOfResponses", resourceCulture);
             }
         }
         
@@ -332,6 +503,24 @@ namespace Ralsalor.Printing.EngravingDevices.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The engraver's response exceeded the byte limit..
+        /// </summary>
+        public static string ResponseExceededByteLimit {
+            get {
+                return ResourceManager.GetString("ResponseExceededByteLimit", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Reading the engraver's response timed out..
+        /// </summary>
+        public static string SerialResponseReadTimeoutExceeded {
+            get {
+                return ResourceManager.GetString("SerialResponseReadTimeoutExceeded", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Sheet left offset.
         /// </summary>
         public static string SheetLeftOffsetLabel {
@@ -355,6 +544,15 @@ namespace Ralsalor.Printing.EngravingDevices.Properties {
         public static string StartPrintingFromLabel {
             get {
                 return ResourceManager.GetString("StartPrintingFromLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Too many attempts to read the engraver's response..
+        /// </summary>
+        public static string TooManyResponseReadAttempts {
+            get {
+                return ResourceManager.GetString("TooManyResponseReadAttempts", resourceCulture);
             }
         }
     }

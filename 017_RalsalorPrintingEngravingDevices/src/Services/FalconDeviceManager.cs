@@ -19,6 +19,7 @@ using Ralsalor.Domain.Interfaces.AppSettings ;
 using Ralsalor.Printing.EngravingDevices.Api ;
 using Ralsalor.Printing.EngravingDevices.Api.Builders ;
 using Ralsalor.Printing.EngravingDevices.Model ;
+using Ralsalor.Printing.EngravingDevices.Properties ;
 using Ralsalor.Printing.EngravingDevices.ViewModel ;
 using Ralsalor.Printing.Events ;
 using Ralsalor.Printing.Services ;
@@ -693,7 +694,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
                 byte[] rawData
                     = data == null ? null : data.ToArray ( ) ;
 
-                Core.Printing.PrinterInformation
+                FalconDeviceInformation
                     printerInformationResponse =
                         this.iy
                            .ParsePrinterInformationResponse ( rawData ) ;

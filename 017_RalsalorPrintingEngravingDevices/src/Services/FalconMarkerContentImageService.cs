@@ -8,6 +8,9 @@ using Ralsalor.Common.Services;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Domain.Entities;
 using Ralsalor.Printing.EngravingDevices.Model;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
 namespace Ralsalor.Printing.EngravingDevices.Services
 {
@@ -42,7 +45,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
             // The outer frame offset moves all content inward so components sit inside the frame.
             var offset = outerFrameOffsetCalculator.CalculateFor(gridComponentSettings, MarkerArea.Front, resolution);
 
-            graphics.TranslateTransform(offset.Left, offset.Top);
+            graphics.TranslateTransform((float)offset.Left, (float)offset.Top);
             graphics.SetHighResolution();
 
             foreach (var setting in gridComponentSettings)

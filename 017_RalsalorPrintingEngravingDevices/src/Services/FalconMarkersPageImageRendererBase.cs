@@ -14,6 +14,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
 
 namespace Ralsalor.Printing.EngravingDevices.Services
 {
@@ -158,7 +159,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
             IPrintMediaSettings printMediaSettings, MarkerOrientation markerOrientation, IResolution resolution)
         {
             var componentsSettings = markerViewModel.GetComponentsSettings();
-            var textComponentsSettingsBase = markerViewModel.GetComponentsModel().ToList();
+            var textComponentsSettingsBase = markerViewModel.GetComponentsModel().ToList<ITextModelBase>();
             var height = (decimal)pglDimension.MediaHeight / 10;
             var width = (decimal)pglDimension.MediaWidth / 10;
 

@@ -103,7 +103,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
                     // to the next.
                     var rollbackState = graphics.Save();
                     graphics.TranslateTransform(left, top);
-                    graphics.DrawRectangle(left: 0, top: 0, width: markerWidth, height: markerHeight);
+                    graphics.DrawRectangle(x: 0, y: 0, width: markerWidth, height: markerHeight);
                     graphics.Restore(rollbackState);
                 }
             }

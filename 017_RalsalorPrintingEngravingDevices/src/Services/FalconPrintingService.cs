@@ -104,9 +104,9 @@ namespace Ralsalor.Printing.EngravingDevices.Services
             var printMediaSettings = (FalconPrintDialogPrinterSettings)printSettings.PrinterSettings;
 
             var pageSettings = new PrintMediaSettings(
-                pageNumber: 0,
+                height: 0,
                 margin: new Printing.GridReliant.Services.Margin(0, 0),
-                printSettings: printMediaSettings);
+                printerSettings: printMediaSettings);
 
             // One chunk is one sheet of Rows × Columns markers. The last chunk may be partial.
             var markerViewModelChunkedBy = markerViewModels.ChunkBy(

@@ -10,7 +10,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
     {
         bool IsSupported(MatrixLayouts matrixLayout);
 
-        (float vertical, float horizontal) CalculateStartingPoint(IPglMediaDimension dimension, IResolution resolution);
+        (float x, float y) CalculateStartingPoint(IPglMediaDimension dimension, IResolution resolution);
 
         /// <summary>
         /// Yields one position per grid cell of the media dimension.

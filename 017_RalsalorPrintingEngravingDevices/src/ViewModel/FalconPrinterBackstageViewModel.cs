@@ -109,6 +109,12 @@ namespace Ralsalor.Printing.EngravingDevices.ViewModel
         /// <inheritdoc/>
         public bool IsBusy => false;
 
+        /// <summary>
+        /// The device selection is shown while there is a device to select.
+        /// </summary>
+        public System.Windows.Visibility SelectionControlVisibility =>
+            this.Devices.Count > 0 ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
+
         /// <inheritdoc/>
         public void Print(IMarkingDocument document, bool printFirst, IPrintSettings settings)
         {
