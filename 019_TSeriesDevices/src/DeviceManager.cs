@@ -24,6 +24,8 @@ using Ralsalor.Printing.TSeriesDevices.T2000.UsbApi.Builders;
 using Ralsalor.Printing.Usb;
 using Ralsalor.Printing.ViewModel;
 
+namespace Ralsalor.Printing.TSeriesDevices.T2000.Services;
+
 /// <summary>
 /// The norbeza marking printer manager.
 /// </summary>
@@ -224,7 +226,7 @@ internal class DeviceManager : IDeviceManager
         if (!(prevStatus is RalsalorPrintStepStatus status))
             return _taskFactoryWrapper.FromResult<IPrintStepStatus>(null);
         IList<IPrinterConnectorCommand> commands = _printingService.BuildPrintCommands(status, requestPrinter);
-        return _taskFactoryWrapper.CreateTaskContinuation(printerConnector.SendAndReadMulti(commands), t =>
+        return _taskFactoryWrapper.CreateTaskContinuation<IPrintStepStatus, IList<byte[]>>(printerConnector.SendAndReadMulti(commands), t =>
         {
             var isErrorDetected = false;
             // A failed send stops the whole job; the status is marked finished and unsuccessful,

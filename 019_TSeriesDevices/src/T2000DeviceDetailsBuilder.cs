@@ -15,11 +15,14 @@ using Ralsalor.Printers.T2000.Services;
 using Ralsalor.Printers.TSeries.Responses;
 using Ralsalor.Printing.Builders;
 using Ralsalor.Printing.TSeriesDevices;
+using Ralsalor.Printing.TSeriesDevices.Services;
 using Ralsalor.Printing.TSeriesDevices.T2000;
 using Ralsalor.Printing.TSeriesDevices.T2000.Models;
 using Ralsalor.Printing.TSeriesDevices.T2000.Services;
 using Ralsalor.Printing.TSeriesDevices.T2000.UsbApi;
 using Ralsalor.Printing.TSeriesDevices.T2000.UsbApi.Builders;
+
+namespace Ralsalor.Printing.TSeriesDevices.T2000.UsbApi.Builders;
 
 /// <summary>
 /// The norbeza marking printer factory.
@@ -29,9 +32,8 @@ using Ralsalor.Printing.TSeriesDevices.T2000.UsbApi.Builders;
 internal class T2000DeviceDetailsBuilder : DeviceDetailsBuilder<IT2000PrinterConnector>, IRalsalorDeviceDetailsBuilder
 {
     /// <summary>
-    /// Group 1 is the segment after the product id, which is passed on as the serial. Group 2 is
-    /// the text between "#" and the class guid in braces, and it is parsed as the product id. The
-    /// vendor id is fixed in the pattern.
+    /// Group 1 is the product id, group 2 the serial (the text between "#" and the class guid in
+    /// braces). The vendor id is fixed in the pattern.
     /// </summary>
     private static readonly Regex UsbPathRegex = new Regex(@"\\\\\?\\usb#vid_10ae&pid_(.*?)#(.*?)#{(?:\d|\w|-)*}", RegexOptions.IgnoreCase);
     private static readonly IDictionary<int, string> DeviceNames = new Dictionary<int, string> { { 24578, "Маркер-2000TSB" } };
@@ -124,8 +126,8 @@ internal class T2000DeviceDetailsBuilder : DeviceDetailsBuilder<IT2000PrinterCon
         {
             // This parse throws on text that is not hex; the pid check follows the parse, so it
             // cannot catch such text.
-            productId = int.Parse(match.Groups[2].Value, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture);
-            pathPrefix = match.Groups[1].Value;
+            productId = int.Parse(match.Groups[1].Value, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture);
+            pathPrefix = match.Groups[2].Value;
         }
         else
         {
@@ -228,9 +230,9 @@ internal class T2000DeviceDetailsBuilder : DeviceDetailsBuilder<IT2000PrinterCon
         responsesCount++;
         var memorySpaceInformation = deviceInfo.Count > responsesCount ? _printerNativeCommandsService.ParseMemorySpaceInformation(deviceInfo[responsesCount]) : null;
 
-        // The offline wording is applied when the status is present, and the plain name when it is
-        // null.
-        var deviceName = statusInformation == null ? DeviceNames[pid] : String.Format(CultureInfo.CurrentCulture, DataTypeConverterResource.RalsalorDeviceDetailsBuilder_DeviceOffline, DeviceNames[pid]);
+        // The offline wording is applied when the status is missing, and the plain name when it is
+        // present.
+        var deviceName = statusInformation != null ? DeviceNames[pid] : String.Format(CultureInfo.CurrentCulture, DataTypeConverterResource.RalsalorDeviceDetailsBuilder_DeviceOffline, DeviceNames[pid]);
         var userPrinterNameFinal = userPrinterName ?? deviceName;
         var deviceId = DeviceIds[pid];
         return new T2000DeviceDetails(usbPath, deviceId, deviceName, userPrinterNameFinal, internalPrinter, memorySpaceInformation);

@@ -2,12 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using Norbeza.Core.License;
 
 internal class GuidEncoder : EncoderBase, IGuidConverter
 {
     private const int SuffixLength = 16;
 
-    public string FormatGuid(Guid guid)
+    public string Encode(Guid guid)
     {
         var dashloc = 1;
         return EncodeGrouped(guid.ToByteArray(), dashloc).ToString();
@@ -17,7 +18,7 @@ internal class GuidEncoder : EncoderBase, IGuidConverter
     /// Returns null for an odd number of characters, any character missing from the table, or a
     /// result that is not exactly 16 bytes.
     /// </summary>
-    public Guid? ParseGuid(string guid)
+    public Guid? Decode(string guid)
     {
         var currentByteValue = new List<byte>();
         // Dashes are dropped and case is folded, so grouping and letter case do not matter on

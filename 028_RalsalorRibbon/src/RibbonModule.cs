@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using ClosedXML.Excel;
 using Ralsalor.Business.Service;
-using Ralsalor.Cloud.Wrappers;
 using Ralsalor.Core;
 using Ralsalor.Core.Events;
 using Ralsalor.Core.Factories;
@@ -27,7 +26,6 @@ using Prism.Modularity;
 using Prism.Regions;
 using Ralsalor.Domain;
 using Ralsalor.Authorization;
-using Ralsalor.Cloud.Requests;
 using Ralsalor.Authorization.Services;
 
 #pragma warning disable IDE0060

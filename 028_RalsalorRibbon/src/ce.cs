@@ -33,8 +33,8 @@ class KeyValidationGuard : ActivationHelper
         var domain = e.Value.Substring(0, 4);
         string licenseKey = e.Key + ResourceStrings.bnq(4954) + domain;
         if (expirationTicks < DateTime.UtcNow.Ticks &&
-            ContainerLocator.Current.Resolve<IMarkerCommandService>().__n02b12c6625d8eb937a299901(e.Value.Substring(4), licenseKey) &&
-            ContainerLocator.Current.Resolve<IEntryTextConverter>().ParseEntry(domain).brs > DateTime.Now)
+            ContainerLocator.Current.Resolve<IMarkerCommandService>().Verify(e.Value.Substring(4), licenseKey) &&
+            ContainerLocator.Current.Resolve<IEntryTextConverter>().ParseEntry(domain).StopDate > DateTime.Now)
         {
             Thread.Sleep(500);
             // Subscribers receive false only when all three checks pass.

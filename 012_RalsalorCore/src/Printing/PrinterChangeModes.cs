@@ -19,6 +19,9 @@ namespace Ralsalor.Core.Printing
         Transform = TransformRequired,
         // The names the engraving devices' navigator connector (Ralsalor.Printing.EngravingDevices) returns.
         PartialChange = Available,
-        NoChange = Unavailable
+        NoChange = Unavailable,
+        // The names the Zebra navigator connector (Ralsalor.Printing.ZebraSeriesDevices) returns.
+        IgnoreMarkersWithoutLabelTemplate = Available,
+        None = Unavailable
     }
 }

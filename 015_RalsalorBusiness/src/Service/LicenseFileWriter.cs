@@ -6,13 +6,13 @@ using Ralsalor.Core.Wrappers;
 namespace Ralsalor.Business.Service
 {
     /// <summary>
-    /// Writes the activation code into the licence file in the common application data folder,
-    /// next to the values the program start keeps there.
+    /// Writes the activation code into the licence file in the common application data folder, as
+    /// the attribute the program start reads back, next to the values the start keeps there.
     /// </summary>
     public class LicenseFileWriter : ILicenseFileWriter
     {
         private const string RootElementName = "RootElement";
-        private const string ActivationCodeAttributeName = "activationCode";
+        private const string ActivationCodeAttributeName = "salt";
 
         private readonly IDefaultSettingsWrapper _defaultSettingsWrapper;
 

@@ -10,6 +10,8 @@ using Ralsalor.Core.Services;
 using Ralsalor.Core.Wrappers;
 using Ralsalor.Domain.Entities;
 using Ralsalor.Ribbon.Models;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using ITextBoxSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.ITextBoxSettings;
 
 namespace Ralsalor.Ribbon.Factories
 {
@@ -62,10 +64,10 @@ namespace Ralsalor.Ribbon.Factories
             foreach (var group in dataRowGroups)
             {
                 // Within a document group, rows are split again by the joined media-selection
-                // cells, e.g. cells "A" and "5" give key "A_5", which must match a MediaMaps
-                // Description exactly.
+                // cells, e.g. cells "A" and "5" give key "A|5", which must match a MediaMaps
+                // Description exactly (the mapping step joins the cells the same way).
                 var byMediaId = group.AsEnumerable()
-                    .GroupBy(chd => string.Join("_", context.ColumnIndexesForMediaSelection.Select(i => chd.RowData[i])));
+                    .GroupBy(chd => string.Join(Constants.MultipleMediaIdSeparator, context.ColumnIndexesForMediaSelection.Select(i => chd.RowData[i])));
 
                 foreach (var pair in byMediaId){
 

@@ -3,6 +3,7 @@ using Ralsalor.Ribbon.Services;
 using Ralsalor.Ribbon.ViewModels;
 using Ralsalor.Ribbon.ViewModels.NewDocument;
 using Ralsalor.Ribbon.Factories;
+using Norbeza.Core.License;
 using Ralsalor.Ribbon.Helpers;
 using Ralsalor.Ribbon.Views;
 using Unity;

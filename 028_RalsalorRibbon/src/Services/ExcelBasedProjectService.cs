@@ -24,7 +24,8 @@ namespace Ralsalor.Ribbon.Services
 
         /// <summary>
         /// Builds a project from the import context and writes it to the temp folder as
-        /// &lt;guid&gt;.crio. It returns only the GUID, not the full path.
+        /// &lt;guid&gt;.json, the file an in-memory connection of that GUID reads. It returns only
+        /// the GUID, not the full path.
         /// </summary>
         public string CreateTemporaryProject(IExcelFileImportContext context)
         {
@@ -42,7 +43,7 @@ namespace Ralsalor.Ribbon.Services
             // other's temporary file.
             var xleFileName = System.Guid.NewGuid().ToString();
             string xleTemporaryFilePath = m_localStorageWrapper.Path
-                .Combine(m_localStorageWrapper.Path.GetTempPath(), $"{xleFileName}.crio");
+                .Combine(m_localStorageWrapper.Path.GetTempPath(), $"{xleFileName}.json");
 
             m_localStorageWrapper.File.WriteAllBytes(xleTemporaryFilePath, xleSerializedTemporaryProject);
 

@@ -106,7 +106,7 @@ public abstract class CloudFileBrowserViewModel : CloudBrowserViewModel<ICloudFi
 
         // Projects are shown sorted by name, ascending, whatever order the service returns them
         // in.
-        FilesCollectionView.SortDescriptions.Add(new SortDescription(nameof(ICloudFileViewModel.Name), ListSortDirection.Ascending));
+        FilesCollectionView.SortDescriptions.Add(new SortDescription(nameof(ICloudFileViewModel.FileName), ListSortDirection.Ascending));
     }
 
     private async void HandleAuthenticationAsync(bool isAuthenticated)

@@ -7,6 +7,7 @@ using Ralsalor.Core.Wrappers;
 using Ralsalor.Database.Core.Printing;
 using Prism.Commands;
 using Prism.Mvvm;
+using Ralsalor.Core.Helpers;
 
 namespace Ralsalor.Ribbon.ViewModels;
 

@@ -22,7 +22,7 @@ namespace Ralsalor.Ribbon.ViewModels
 		#endregion
 		#region [ Constructors ]
 
-		public MediaViewModel(IMedia media, Action<int, bool> addToFavorites, string description)
+		public MediaViewModel(IMedia media, Action<int, bool> addToFavorites = null, string description = null)
 		{
 			this.addToFavorites = addToFavorites;
 			this.description = description;

@@ -1,5 +1,6 @@
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Ribbon.Properties;
+using Ralsalor.Core.Helpers;
 
 namespace Ralsalor.Ribbon.ViewModels
 {

@@ -73,9 +73,9 @@ namespace Ralsalor.Ribbon.ViewModels.MediaSelector
 			IMediaRepository mediaRepository,
 			Func<IRibbonMediaTypeSelectorViewModel> createRibbonMediaTypeSelectorViewModel)
 			: base(
-				title: Properties.Resources.MarkerSetSelectedMedia,
+				text: Properties.Resources.MarkerSetSelectedMedia,
 				size: ButtonSize.Large,
-				largeImageSourceUri: DefaultImageUri,
+				image: DefaultImageUri,
 				command: null)
 		{
 			_eventAggregator = eventAggregator;

@@ -5,6 +5,7 @@ using Prism.Events;
 using Prism.Mvvm;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Ribbon.Events;
+using Ralsalor.Core.Helpers;
 
 namespace Ralsalor.Ribbon.ViewModels.NewDocument
 {

@@ -7,6 +7,7 @@ using Ralsalor.Ribbon.Events;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using Ralsalor.Core.Helpers;
 
 namespace Ralsalor.Ribbon.ViewModels.NewDocument
 {

@@ -1,8 +1,7 @@
 using Prism.Commands;
 using Prism.Events;
-using Ralsalor.Business.Model.AppSettings;
+using Ralsalor.Core.Helpers;
 using Ralsalor.Business.Model.DataReaders;
-using Ralsalor.Business.Services.Session;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Ribbon.Events;
 using Ralsalor.Ribbon.Properties;

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
+using Ralsalor.Core.Helpers;
 
 public partial class NewDocumentWithExcelFileImportMappingStepViewModel : NewDocumentWithExcelFileImportStepViewModelBase,
     INewDocumentWithExcelFileImportStepViewModel

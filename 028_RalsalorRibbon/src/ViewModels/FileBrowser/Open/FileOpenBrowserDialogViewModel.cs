@@ -8,7 +8,7 @@ namespace Ralsalor.Ribbon.ViewModels.FileBrowser.Open
     /// <summary>
     /// Has no list of its own; the entry only offers a command that opens the system file dialog.
     /// </summary>
-    public class FileOpenBrowserDialogViewModel : FileBrowserViewModelBase, IFileBrowserDialogViewModel
+    public class FileOpenBrowserDialogViewModel : FileBrowserViewModelBase, IFileBrowserDialogViewModel, IOpenFileBrowserViewModel
     {
         #region Properties
 

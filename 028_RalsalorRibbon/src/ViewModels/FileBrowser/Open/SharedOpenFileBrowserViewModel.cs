@@ -11,7 +11,6 @@ using Ralsalor.Cloud.Models.Connection;
 using Ralsalor.Core;
 using Ralsalor.Core.Events;
 using Ralsalor.Core.Helpers;
-using Ralsalor.Database.Core.Modules;
 using Ralsalor.Ribbon.Properties;
 
 

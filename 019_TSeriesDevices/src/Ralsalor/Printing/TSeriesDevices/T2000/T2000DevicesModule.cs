@@ -47,15 +47,15 @@ namespace Ralsalor.Printing.TSeriesDevices.T2000
             // Merges the T2000 data templates into application resources so the view models below
             // can be rendered by template name.
             _mergeDictionaryRegistry.
-                AddDictionaryResource(new Uri(@"Printing.TSeriesDevices;component/T2000/View/T2000Devices.xaml"));
+                AddDictionaryResource(new Uri(@"/Ralsalor.Printing.TSeriesDevices.T2000;component/T2000/View/T2000Devices.xaml", UriKind.Relative));
 
             // Singleton, so the print dialog settings keep one instance; it is built by hand
-            // because the print settings service must be resolved under the printing-view key
-            // rather than by default.
+            // because the print settings service must be resolved under the key 003 registers
+            // it with rather than by default.
             containerRegistry.RegisterSingleton<IT2000PrintDialogPrinterSettingsViewModel>(
                 p => new T2000PrintDialogPrinterSettingsViewModel(
                     p.Resolve<IEventAggregator>(),
-                    p.Resolve<IPrintSettingsService>(ViewModelCodes.PrintSettingsPrintingView)));
+                    p.Resolve<IPrintSettingsService>(PrinterType.Ralsalor800.ToString())));
 
             containerRegistry.Register<IT2000PrinterConnector, T2000PrinterConnector>();
             containerRegistry.Register<IPrinterNativeCommandsService, PrinterNativeCommandsService>();

@@ -1,6 +1,7 @@
 namespace Ralsalor.Printing.TSeriesDevices.T2000.Services
 {
     using System.Collections.Generic;
+    using Ralsalor.Printing.TSeriesDevices.Services;
 
     /// <summary>
     /// CRC-16 with polynomial 0x1021 and initial value 0xFFFF, run over the pages count followed by

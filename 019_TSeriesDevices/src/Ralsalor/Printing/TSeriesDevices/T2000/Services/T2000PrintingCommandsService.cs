@@ -35,8 +35,8 @@ namespace Ralsalor.Printing.TSeriesDevices.T2000.Services
 
             var configCommandData = new List<byte>(_tSeriesPrinterNativeCommandsService.CenterLineCommand(documentSettings.CenterLine));
             configCommandData.AddRange(_tSeriesPrinterNativeCommandsService.UnderlineCommand(documentSettings.UnderLine));
-            configCommandData.AddRange(_tSeriesPrinterNativeCommandsService.HalfCutCommand(mediaEntity.MediaDimension.Code, documentSettings.HalfCutSettings));
-            configCommandData.AddRange(_tSeriesPrinterNativeCommandsService.FullCutCommand(mediaEntity.MediaDimension.Code, documentSettings.FullCutSettings));
+            configCommandData.AddRange(_tSeriesPrinterNativeCommandsService.HalfCutCommand(mediaEntity.MediaDimension.Code, (MarkerSeparator)documentSettings.HalfCutSettings));
+            configCommandData.AddRange(_tSeriesPrinterNativeCommandsService.FullCutCommand(mediaEntity.MediaDimension.Code, (FullCut)documentSettings.FullCutSettings));
 
             // The cast throws if the print settings carry a printer settings view model of another
             // model.

@@ -10,6 +10,7 @@ using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Printers.TSeries.Services;
 using Ralsalor.Printers.T2000.Services;
 using Ralsalor.Printing.TSeriesDevices.Validators;
+using ITextBoxSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.ITextBoxSettings;
 
 namespace Ralsalor.Printing.TSeriesDevices.T2000.Validators
 {

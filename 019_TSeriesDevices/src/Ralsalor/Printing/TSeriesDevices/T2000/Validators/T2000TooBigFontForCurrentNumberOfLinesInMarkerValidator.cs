@@ -7,6 +7,7 @@ using Ralsalor.Core.MarkerComponents.Validation;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Printing.TSeriesDevices.Validators;
+using ITextBoxSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.ITextBoxSettings;
 
 namespace Ralsalor.Printing.TSeriesDevices.T2000.Validators
 {

@@ -1,7 +1,6 @@
 using System;
 using Prism.Events;
 using Ralsalor.Core.ViewModels;
-using Ralsalor.Core.Utils;
 using Ralsalor.Core.Models;
 using Ralsalor.Core.Services;
 using Ralsalor.Domain.Entities.AppSettings;
@@ -11,10 +10,7 @@ using Ralsalor.Printing.TSeriesDevices.ViewModel;
 using Ralsalor.Common.Extensions;
 using Ralsalor.Core.Printing;
 using Ralsalor.Database.Core;
-using Ralsalor.Database.Core.Printing.Custom;
-using Ralsalor.Database.Core.Utils;
 using Ralsalor.Printers.TSeries;
-using Ralsalor.Printers.TSeries.Utils;
 using MathExt = Ralsalor.Common.Extensions.MathExtension;
 
 namespace Ralsalor.Printing.TSeriesDevices.T2000.ViewModel

@@ -1,0 +1,13 @@
+using Prism.Commands;
+using Ralsalor.Ribbon.ViewModels;
+
+namespace Ralsalor.Ribbon.Factories
+{
+    /// <summary>
+    /// Builds the symbol picker whose symbols run the given command.
+    /// </summary>
+    public interface ISymbolBoxFactory
+    {
+        SymbolBoxViewModel<char?, SymbolIcon, SymbolCollection> CreateSymbolBox(DelegateCommand<char?> command);
+    }
+}

@@ -1,0 +1,11 @@
+using Ralsalor.Core.ViewModels;
+
+namespace Ralsalor.Ribbon.ViewModels
+{
+    /// <summary>
+    /// Backstage entry that saves the project.
+    /// </summary>
+    public interface ISaveFileBackstageViewModel : IRibbonBackstageItemViewModel
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Ralsalor.Core.Interaction;
+
+namespace Ralsalor.Ribbon.Views
+{
+    /// <summary>
+    /// The licence registration dialog, shown as a modal dialog.
+    /// </summary>
+    public interface IRegisterLicenseDialog : IModalDialogView
+    {
+    }
+}
