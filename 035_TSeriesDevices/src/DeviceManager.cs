@@ -23,6 +23,8 @@ using Ralsalor.Printing.TSeriesDevices.T1000.UsbApi.Builders;
 using Ralsalor.Printing.Usb;
 using Ralsalor.Printing.ViewModel;
 
+namespace Ralsalor.Printing.TSeriesDevices.T1000.Services;
+
 /// <summary>
 /// Lists the attached label printers of the T800 and T1000 family, reads their details and status,
 /// and drives a print job as a series of batches where each call to DoPrint sends one step.

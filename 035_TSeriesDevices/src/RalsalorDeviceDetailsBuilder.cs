@@ -22,6 +22,8 @@ using Ralsalor.Printing.TSeriesDevices.T1000.Services;
 using Ralsalor.Printing.TSeriesDevices.T1000.UsbApi;
 using Ralsalor.Printing.TSeriesDevices.T1000.UsbApi.Builders;
 
+namespace Ralsalor.Printing.TSeriesDevices.T1000.UsbApi.Builders;
+
 /// <summary>
 /// Builds device details for T800 and T800/T1000 printers over USB. It caches one connector per
 /// device path and reports unsupported firmware to the printer server.

@@ -5,6 +5,8 @@ using Ralsalor.Printing.Models;
 using Ralsalor.Printing.TSeriesDevices.Services;
 using Ralsalor.Printing.TSeriesDevices.T1000.Services;
 
+namespace Ralsalor.Printing.TSeriesDevices.T1000.Services;
+
 /// <inheritdoc />
 internal class T1000PrinterConnectorCommandBuilder : PrinterConnectorCommandBuilderBase, IT1000PrinterConnectorCommandBuilder
 {
@@ -50,7 +52,7 @@ internal class T1000PrinterConnectorCommandBuilder : PrinterConnectorCommandBuil
         var systemInfo = this.printerNativeCommandsService.ParseSystemInformation(commandResponse);
         // Only a response reporting the Taiwan country code together with device code 26 counts as
         // a match.
-        return systemInfo.CountryCode == (int)CustomCountryCodes.Taiwan && systemInfo.DeviceCode == 26;
+        return systemInfo.CountryCode == CustomCountryCodes.Taiwan && systemInfo.DeviceCode == 26;
     }
 
     #endregion

@@ -6,6 +6,8 @@ using Ralsalor.Printing.TSeriesDevices.Services;
 using Ralsalor.Printing.TSeriesDevices.T1000.Services;
 using Ralsalor.Printing.TSeriesDevices.ViewModel;
 
+namespace Ralsalor.Printing.TSeriesDevices.T1000.Services;
+
 /// <summary>
 /// Defines services for handling Printer specific
 /// print commands.
@@ -63,8 +65,8 @@ internal class T1000PrintingCommandsService : PrintingCommandsServiceBase, IT100
         var commandBundle = new List<byte>(this.printerNativeCommandsService.CenterLineCommand(documentSettings.CenterLine));
         commandBundle.AddRange(this.printerNativeCommandsService.UnderlineCommand(documentSettings.UnderLine));
         commandBundle.AddRange(
-            this.printerNativeCommandsService.HalfCutCommand(documentSettings.HalfCutSettings));
-        commandBundle.AddRange(this.printerNativeCommandsService.FullCutCommand(documentSettings.FullCutSettings));
+            this.printerNativeCommandsService.HalfCutCommand((Norbeza.Core.Components.Enums.MarkerSeparator)documentSettings.HalfCutSettings));
+        commandBundle.AddRange(this.printerNativeCommandsService.FullCutCommand((Norbeza.Core.Components.Enums.FullCut)documentSettings.FullCutSettings));
 
         // PrinterSettings must be an IPrintDialogPrinterSettingsViewModel. If the cast yields
         // null, the dereference below throws.

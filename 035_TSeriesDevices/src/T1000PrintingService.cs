@@ -6,6 +6,8 @@ using Ralsalor.Printing.TSeriesDevices.Services;
 using Ralsalor.Printing.TSeriesDevices.T1000.Services;
 using Ralsalor.Printing.TSeriesDevices.T1000.ViewModel;
 
+namespace Ralsalor.Printing.TSeriesDevices.T1000.Services;
+
 /// <inheritdoc />
 internal class T1000PrintingService : TSeriesPrintingServiceBase, IT1000PrintingService
 {

@@ -39,11 +39,8 @@ namespace Ralsalor.Tests.P019
         static T2000DeviceTests()
         {
             // WPF registers the pack scheme when it loads; 003's module names its templates by a
-            // pack URI.
-            if (!UriParser.IsKnownScheme("pack"))
-            {
-                UriParser.Register(new GenericUriParser(GenericUriParserOptions.GenericAuthority), "pack", -1);
-            }
+            // pack URI. The packaging helper registers it as WPF does.
+            _ = System.IO.Packaging.PackUriHelper.UriSchemePack;
         }
 
         private readonly StandInUsbBus _bus = new StandInUsbBus();

@@ -43,13 +43,13 @@ namespace Ralsalor.Printing.TSeriesDevices.T1000
         {
             // The template dictionary is merged before any view model is registered, so T1000 data
             // templates resolve by name when the print dialog renders.
-            _mergeDictionaryRegistry.AddDictionaryResource(new Uri(@"T1000/Templates/T1000Templates.xaml", UriKind.Relative));
+            _mergeDictionaryRegistry.AddDictionaryResource(new Uri(@"/Ralsalor.Printing.TSeriesDevices.T1000;component/T1000/Templates/T1000Templates.xaml", UriKind.Relative));
 
             // Singleton so the print dialog keeps one settings instance; the named
-            // IPrintSettingsService resolution picks the settings registered under this view
-            // model's name.
+            // IPrintSettingsService resolution picks the settings service the T-series module
+            // registers under its printer type name.
             containerRegistry.RegisterSingleton<IT1000PrintDialogPrinterSettingsViewModel>(provider =>
-                new T1000PrintDialogPrinterSettingsViewModel(provider.Resolve<IEventAggregator>(), provider.Resolve<IPrintSettingsService>(nameof(T1000PrintDialogPrinterSettingsViewModel))));
+                new T1000PrintDialogPrinterSettingsViewModel(provider.Resolve<IEventAggregator>(), provider.Resolve<IPrintSettingsService>(PrinterType.Ralsalor800.ToString())));
 
             containerRegistry.Register<IT1000PrinterConnector, T1000PrinterConnector>();
             containerRegistry.Register<IPrinterNativeCommandsService, PrinterNativeCommandsService>();

@@ -1,7 +1,6 @@
 using Ralsalor.Core.Events;
 using Ralsalor.Core.Models;
 using Ralsalor.Core.Printing;
-using Ralsalor.Core.Resources;
 using Ralsalor.Core.Wrappers;
 using Ralsalor.Printers.TSeries.Enums;
 using Ralsalor.Printing.TSeriesDevices.Properties;

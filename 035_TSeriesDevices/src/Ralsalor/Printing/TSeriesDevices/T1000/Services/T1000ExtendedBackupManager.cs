@@ -1,7 +1,6 @@
 using Ralsalor.Core;
 using Ralsalor.Core.Models;
 using Ralsalor.Core.Printing;
-using Ralsalor.Core.Resources;
 using Ralsalor.Core.Wrappers;
 using Ralsalor.Printers.T1000.Services;
 using Ralsalor.Printers.TSeries.Enums;

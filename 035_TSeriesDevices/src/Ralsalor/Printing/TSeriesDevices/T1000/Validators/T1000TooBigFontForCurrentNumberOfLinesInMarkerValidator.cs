@@ -9,6 +9,7 @@ using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.ViewModels.MarkerComponents;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Printing.TSeriesDevices.Validators;
+using ITextBoxSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.ITextBoxSettings;
 
 namespace Ralsalor.Printing.TSeriesDevices.T1000.Validators
 {

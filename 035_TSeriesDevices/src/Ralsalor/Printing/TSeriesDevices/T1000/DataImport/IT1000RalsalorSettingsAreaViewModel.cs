@@ -1,0 +1,11 @@
+using Ralsalor.Printing.TSeriesDevices.DataImport;
+
+namespace Ralsalor.Printing.TSeriesDevices.T1000.DataImport
+{
+    /// <summary>
+    /// Import settings area of the T800/T1000 models.
+    /// </summary>
+    public interface IT1000RalsalorSettingsAreaViewModel : IRalsalorSettingsAreaViewModel
+    {
+    }
+}
