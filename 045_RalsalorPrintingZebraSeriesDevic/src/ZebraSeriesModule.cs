@@ -48,9 +48,9 @@ namespace Ralsalor.Printing.ZebraSeriesDevices
             // Both connectors share one interface and differ only by registration name, so
             // consumers must resolve them by name.
             containerRegistry.Register<IZebraPrinterConnector, ZebraUsbPrinterConnector>(
-                nameof(ZebraUsbPrinterConnector));
+                PrinterConnectorTypes.Usb);
             containerRegistry.Register<IZebraPrinterConnector, ZebraNetworkPrinterConnector>(
-                nameof(ZebraNetworkPrinterConnector));
+                PrinterConnectorTypes.Network);
 
             containerRegistry.Register<IEditorRibbonTabFactory, ZebraSeriesEditorRibbonTabFactory>(
                 nameof(ZebraSeriesEditorRibbonTabFactory));

@@ -1,4 +1,3 @@
-using Ralsalor.Printing.GridReliant.Thermo.Utilities;
 using Ralsalor.Core.Wrappers;
 using Ralsalor.Core.Printing;
 using Ralsalor.Printing.Connector;

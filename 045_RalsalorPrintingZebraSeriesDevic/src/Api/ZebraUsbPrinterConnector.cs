@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Linq;
 using Ralsalor.Printing.Usb;
 using Ralsalor.Printing.Usb.Connector;
-using Ralsalor.Printing.GridReliant.Thermo.Utilities;
 using Ralsalor.Core.Printing;
 using Ralsalor.Core.Wrappers;
 

@@ -7,7 +7,7 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Model
     /// <summary>
     /// Represents print media settings.
     /// </summary>
-    public interface IZebraSeriesPrintMediaSettings : IPrintMediaSettings, IMediaSettings
+    public interface IZebraSeriesPrintMediaSettings : IPrintMediaSettings, Ralsalor.Common.Models.IMediaSettings
     {
         /// <summary>
         /// Gets side clearing margin in printing process.

@@ -15,6 +15,7 @@ using Ralsalor.Printing.GridReliant.Thermo.ViewModels;
 using Ralsalor.Printing.Services;
 using Ralsalor.Printing.ViewModel;
 using Ralsalor.Printing.ZebraSeriesDevices.Services;
+using IPrintSettingsService = Ralsalor.Printing.Services.IPrintSettingsService;
 
 namespace Ralsalor.Printing.ZebraSeriesDevices.Model {
 	/// <summary>

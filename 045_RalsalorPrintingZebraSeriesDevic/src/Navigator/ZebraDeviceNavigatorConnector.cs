@@ -5,6 +5,7 @@ using System.Linq;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Core;
 using Ralsalor.Core.Factories;
+using Ralsalor.Core.Models;
 using Ralsalor.Core.Printing;
 using Ralsalor.Core.Ribbon;
 using Ralsalor.Core.Services;
@@ -18,6 +19,7 @@ using Ralsalor.Printing.GridReliant.Services;
 using Ralsalor.Printing.GridReliant.ViewModel;
 using Ralsalor.Printing.ZebraSeriesDevices.Properties;
 using Ralsalor.Printing.ZebraSeriesDevices.Services.MediaCommandService;
+using MarkerOrientation = Ralsalor.Core.MarkerComponents.MarkerOrientation;
 
 namespace Ralsalor.Printing.ZebraSeriesDevices.Navigator {
 	/// <summary>
@@ -79,12 +81,13 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Navigator {
 
 		/// <summary>
 		/// Single throws unless exactly one builder supports the media, so builders must not
-		/// overlap. The front rows and cols are passed twice, so backRows, backColumns and
-		/// doubleSide have no effect here.
+		/// overlap. The front rows and columns are passed twice, so the grid's back rows, back
+		/// columns and double side, and autoSizeFont, have no effect here.
 		/// </summary>
-		public override string DefaultDocumentTemplate(int mediaId, int deviceId, int rows, int cols, int backRows, int backColumns, bool doubleSide) {
+		public override string DefaultDocumentTemplate(int mediaId, int deviceId, LayoutGridModel layoutGrid, bool autoSizeFont) {
 			var media = _mediaRepository.GetById(mediaId);
-			return _templateBuilders.Single(x => x.IsSupported(media)).BuildTemplate(rows, cols, rows, cols, media, deviceId, false);
+			var frontGrid = new LayoutGridModel(layoutGrid.Rows, layoutGrid.Columns, layoutGrid.Rows, layoutGrid.Columns, false);
+			return _templateBuilders.Single(x => x.IsSupported(media)).BuildTemplate(media, deviceId, frontGrid, false);
 		}
 
 		/// <summary>

@@ -12,6 +12,7 @@ using Ralsalor.Printing.GridReliant.Thermo.Services;
 using System.Collections.Generic;
 using Ralsalor.Core;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
 
 namespace Ralsalor.Printing.ZebraSeriesDevices.Services
 {

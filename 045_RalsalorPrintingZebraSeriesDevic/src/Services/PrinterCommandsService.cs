@@ -6,12 +6,15 @@ using Ralsalor.Domain.Entities;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Printing.GridReliant.Services;
 using Ralsalor.Printing.GridReliant.Thermo.Services;
+using Ralsalor.Printing.ZebraSeriesDevices.Properties;
 using Ralsalor.Printing.ZebraSeriesDevices.Model;
 using Ralsalor.Printing.ZebraSeriesDevices.Services.MediaCommandService;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
 namespace Ralsalor.Printing.ZebraSeriesDevices.Services
 {
     /// <summary>
@@ -85,7 +88,7 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services
             int labelHomeY = (int)(settings.LabelHomeY * resolution);
 
             // Cutting per label forces print mode C, overriding the mode chosen in settings.
-            if (documentFrame.CutOption == Norbeza.Core.Components.Enums.CutOption.Label)
+            if (documentFrame.CutOption == Norbeza.Core.Components.Enums.CutOption.Cut)
             {
                 printMode = PrintMode.C;
             }
@@ -107,8 +110,8 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services
         private IEnumerable<byte> OuterFrameLineCommands(IFrameSettings documentFrame, IMediaType mediaType, int height,
             int width, int resolution)
         {
-            // Non-continuous media gets no frame lines, and cut options other than ByLength and
-            // PerBox add nothing either.
+            // Non-continuous media gets no frame lines, and cut options other than solid and
+            // dashed lines add nothing either.
             if (!mediaType.IsContinous)
             {
                 return new byte[] { };
@@ -116,9 +119,9 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services
 
             switch (documentFrame.CutOption)
             {
-                case Norbeza.Core.Components.Enums.CutOption.ByLength:
+                case Norbeza.Core.Components.Enums.CutOption.SolidLine:
                     return ByLengthCutOption(width, height);
-                case Norbeza.Core.Components.Enums.CutOption.PerBox:
+                case Norbeza.Core.Components.Enums.CutOption.DashedLine:
                     return PerBoxCutOption(width, height, resolution);
             }
 
@@ -196,7 +199,7 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services
             byte[] zplImageArray = _zebraImageComposer.CryptImage(blackAndWhite);
             
             // The total byte count is passed twice, once as the data size and once as the graphic
-            // field size, since the image is sent uncompressed.
+            // field size: for ASCII hex data both count the bytes of the bitmap, not the compressed text.
             return _printerNativeCommandsService.ImageCommand(settings.Position.Left, settings.Position.Top,totalBytes, totalBytes, bytesPerRow, zplImageArray);
         }
     }

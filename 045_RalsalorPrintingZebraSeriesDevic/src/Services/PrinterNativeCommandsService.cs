@@ -5,7 +5,6 @@ using System.Linq;
 using Ralsalor.Printing.ZebraSeriesDevices.Model;
 using Ralsalor.Printing.ZebraSeriesDevices.Responses;
 using JetBrains.Annotations;
-using Norbeza.Core.Diagnostics.CodeContracts;
 
 namespace Ralsalor.Printing.ZebraSeriesDevices.Services
 {
@@ -405,9 +404,8 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services
         [NotNull]
         public byte[] ImageCommand(int x, int y, int width, int height, int lineSize, byte[] image)
         {
-            // Builds the header with no trailing separator after lineSize, so the image bytes must
-            // start with whatever separator the printer expects between lineSize and the data.
-            var command = string.Format("^FX^FO{0},{1}^GF{2},{3},{4}", new object[] { x, y, width, height, lineSize }).Select(value => (byte)value).ToList();
+            // The header names ASCII hex data (A) and ends with the separator before the data.
+            var command = string.Format("^FX^FO{0},{1}^GFA,{2},{3},{4},", new object[] { x, y, width, height, lineSize }).Select(value => (byte)value).ToList();
 
             // The image bytes are copied verbatim. width, height and lineSize have to describe
             // this exact array, because nothing here checks that they agree.

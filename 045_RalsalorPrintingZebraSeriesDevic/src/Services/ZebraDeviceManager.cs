@@ -19,6 +19,8 @@ using Ralsalor.Printing.Models;
 using Ralsalor.Printing.Spooling.Services;
 using Ralsalor.Printing.Usb;
 using Ralsalor.Printing.Usb.Extensions;
+using Ralsalor.Printing.ViewModel;
+using Ralsalor.Printing.ZebraSeriesDevices.Properties;
 using Ralsalor.Printing.ZebraSeriesDevices.Api;
 using Ralsalor.Printing.ZebraSeriesDevices.Api.Builders;
 using Ralsalor.Printing.ZebraSeriesDevices.Model;
@@ -391,6 +393,11 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services
             return _taskFactoryWrapper.CreateTaskContinuation<IPrintStepStatus, IList<byte[]>>(
                 printerConnector.SendAndReadMulti(printingComands),
                 x => GetStatus(x, statusInProgress, ref thermoStatus));
+        }
+
+        public IDeviceViewModel CreateDeviceViewModel(IDeviceDetails deviceDetails)
+        {
+            return new DeviceViewModel(deviceDetails);
         }
 
         public int GetMaxBufferSize(IPrinterConnector connector, int deviceCode)

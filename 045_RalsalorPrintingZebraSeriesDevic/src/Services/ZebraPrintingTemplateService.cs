@@ -10,10 +10,14 @@ using Ralsalor.Core.Printing;
 using Ralsalor.Printing.GridReliant.Extensions;
 using Ralsalor.Printing.GridReliant.Navigator;
 using Ralsalor.Printing.GridReliant.Thermo.Services;
+using Ralsalor.Printing.ZebraSeriesDevices.Properties;
 using Ralsalor.Printing.ZebraSeriesDevices.Model;
 using Ralsalor.Printing.ZebraSeriesDevices.Services.MediaCommandService;
 using Ralsalor.Printing.GridReliant.Services;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using ITextBoxSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.ITextBoxSettings;
 namespace Ralsalor.Printing.ZebraSeriesDevices.Services
 {
     public class ZebraPrintingTemplateService : IZebraPrintingTemplateService
@@ -57,7 +61,7 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services
             IMediaDimension mediaDimension = media.MediaDimension;
             // Grid is a tenth of the media side chosen by orientation: height for portrait, width
             // otherwise. Example: height 500 in portrait gives grid 50.
-            decimal grid = markingDocument.DocumentSettings.MarkerOrientation == MarkerOrientation.Portrait
+            decimal grid = (MarkerOrientation)markingDocument.DocumentSettings.MarkerOrientation == MarkerOrientation.Portrait
                 ? (decimal)media.MediaDimension.MediaHeight / 10
                 : (decimal)media.MediaDimension.MediaWidth / 10;
             var markerGridDimension = markerComponentsPositionCalculator.CalculateMarkerGridDimension(grid, components, textViewModels, false, printerSettings.AutoSize, resolution);

@@ -16,5 +16,14 @@ namespace Ralsalor.Printing.GridReliant.Extensions
                 .GroupBy(indexed => indexed.Index / sliceSize)
                 .Select(group => group.Select(indexed => indexed.Value).ToList());
         }
+
+        /// <summary>
+        /// Reverses the items inside each list, keeping the order of the lists; e.g. [1, 2], [3]
+        /// gives [2, 1], [3].
+        /// </summary>
+        public static IEnumerable<IList<T>> ReverseChildren<T>(this IEnumerable<IList<T>> source)
+        {
+            return source.Select(child => (IList<T>)child.Reverse().ToList());
+        }
     }
 }

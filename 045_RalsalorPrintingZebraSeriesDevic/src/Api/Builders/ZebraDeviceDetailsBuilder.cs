@@ -127,7 +127,7 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Api.Builders
             Task<HostInfo> hostInfoTask = GetHostInfo(printerConnector, cacheKey);
 
             // Continue with new task.
-            return _taskFactoryWrapper.CreateTaskContinuation(hostInfoTask, t =>
+            return _taskFactoryWrapper.CreateTaskContinuation<IDeviceDetails, HostInfo>(hostInfoTask, t =>
             {
                 // DEBUG only.
                 if (!t.IsFaulted && t.Result != null)

@@ -71,7 +71,7 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services.MediaPrintCommandService
             var mediaHeightPx = (int) (plnDimension.MediaHeight * resolution.DotsPerMillimeter / 10);
             var mediaWidthPx = plnDimension.MediaWidth * resolution.DotsPerMillimeter / 10;
             // LabelOffsetX is the gap between columns. It is scaled without the divide by 10.
-            var spacingColumnsPx = plnDimension.LabelOffsetX * resolution.DotsPerMillimeter;
+            var spacingColumnsPx = (decimal) plnDimension.LabelOffsetX * resolution.DotsPerMillimeter;
 
             var rotatedMarginTopPx = marginTopPx;
 
@@ -79,7 +79,7 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services.MediaPrintCommandService
             // column.
             if (plnDimension.IsCableLabel)
             {
-                rotatedMarginTopPx += (plnDimension.LabelOffsetY + plnDimension.LabelMarginY) * resolution.DotsPerMillimeter;
+                rotatedMarginTopPx += (decimal) (plnDimension.LabelOffsetY + plnDimension.LabelMarginY) * resolution.DotsPerMillimeter;
             }
 
             for (var i = 0; i < marker.NumberOfCopies; i++)
