@@ -1,8 +1,8 @@
 namespace Ralsalor.Printing.Models
 {
     /// <summary>
-    /// The A4 page size and printable-area origin of a print queue; the sizes are null when the
-    /// queue has no A4.
+    /// The A4 (else card) page size and printable-area origin of a print queue; the sizes are null
+    /// when the queue has neither.
     /// </summary>
     public interface IRalsalorPrintCapabilities
     {
@@ -15,5 +15,10 @@ namespace Ralsalor.Printing.Models
         double? OriginWidth { get; }
 
         bool SupportsA4 { get; }
+
+        /// <summary>
+        /// Whether the queue offers the credit card size (card printers).
+        /// </summary>
+        bool SupportsCards { get; }
     }
 }

@@ -16,16 +16,22 @@ namespace Ralsalor.Printing.GridReliant.Model
 
 		private readonly bool _supportsA4;
 
+		private readonly bool _supportsCards;
+
 		public RalsalorPrintCapabilities(PrintCapabilities capabilities)
 		{
-			// Only the ISO A4 entry counts. Null capabilities or no A4 entry leaves SupportsA4
-			// false and every size and origin null.
-			PageMediaSize pageMediaSize = (capabilities != null) ? capabilities.PageMediaSizeCapability.FirstOrDefault((PageMediaSize p) => p.PageMediaSizeName == PageMediaSizeName.ISOA4) : null;
+			// Only the ISO A4 and the credit card entries count. Null capabilities or neither entry
+			// leaves both flags false and every size and origin null.
+			PageMediaSize a4MediaSize = (capabilities != null) ? capabilities.PageMediaSizeCapability.FirstOrDefault((PageMediaSize p) => p.PageMediaSizeName == PageMediaSizeName.ISOA4) : null;
+			PageMediaSize cardMediaSize = (capabilities != null) ? capabilities.PageMediaSizeCapability.FirstOrDefault((PageMediaSize p) => p.PageMediaSizeName == PageMediaSizeName.CreditCard) : null;
+			_supportsCards = !(cardMediaSize is null);
+			// The A4 entry wins when the queue has both.
+			PageMediaSize pageMediaSize = a4MediaSize ?? cardMediaSize;
 			PageImageableArea pageImageableArea = capabilities?.PageImageableArea;
 			if (!(pageMediaSize is null))
 			{
-				_supportsA4 = true;
-				// These are the width and height the driver reports for its A4 entry.
+				_supportsA4 = !(a4MediaSize is null);
+				// These are the width and height the driver reports for its A4 (or card) entry.
 				_orientedPageMediaHeight = pageMediaSize.Height;
 				_orientedPageMediaWidth = pageMediaSize.Width;
 				// The imageable area may be absent, so the origins can be null even when A4 is
@@ -44,5 +50,7 @@ namespace Ralsalor.Printing.GridReliant.Model
 		public double? OriginWidth => _originWidth;
 
 		public bool SupportsA4 => _supportsA4;
+
+		public bool SupportsCards => _supportsCards;
 	}
 }
