@@ -16,7 +16,6 @@ using Ralsalor.Printing.LaserPrinters.Navigator;
 using Ralsalor.Printing.LaserPrinters.Print;
 using Ralsalor.Printing.LaserPrinters.Services;
 using Ralsalor.Printing.LaserPrinters.ViewModel;
-using Ralsalor.Printing.Printing;
 using Ralsalor.Printing.Services;
 using Ralsalor.Printing.Spooling.Factories;
 using Ralsalor.Printing.Spooling.Services;

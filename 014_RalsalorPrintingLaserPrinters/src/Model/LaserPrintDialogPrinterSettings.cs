@@ -1,5 +1,4 @@
 using Prism.Events;
-using Ralsalor.Database.Core.Attributes;
 using Ralsalor.Database.Core.Printing;
 using Ralsalor.Domain.Entities;
 using Ralsalor.Domain.Entities.AppSettings;

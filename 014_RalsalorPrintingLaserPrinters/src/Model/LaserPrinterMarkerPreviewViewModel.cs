@@ -2,13 +2,14 @@ using Ralsalor.Core.Controller;
 using Ralsalor.Core.TemplateSelectors;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.Views;
+using Ralsalor.Printing.Spooling.ViewModels;
 
 namespace Ralsalor.Printing.LaserPrinters.Model
 {
     /// <summary>
     /// Preview item for one marker copy, carrying its grid cell on the sheet.
     /// </summary>
-    public class LaserPrinterMarkerPreviewViewModel : ILaserPrinterMarkerPreviewViewModel
+    public class LaserPrinterMarkerPreviewViewModel : IMarkerInGridPreviewViewModel
     {
         private readonly IMarkerController _markerController;
         private readonly string _dataTemplateName;

@@ -6,7 +6,6 @@ using Ralsalor.Core.Services;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Domain.Interfaces.AppSettings;
 using Ralsalor.Printing.GridReliant.Navigator;
-using Ralsalor.Printing.GridReliant.MarkerLayout;
 using Ralsalor.Printing.GridReliant.Navigator.TemplateBuilders;
 using Ralsalor.Printing.GridReliant.Services;
 using Ralsalor.Printing.Spooling.Navigator;

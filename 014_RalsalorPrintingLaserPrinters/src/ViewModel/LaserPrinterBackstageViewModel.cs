@@ -1,6 +1,5 @@
 using Prism.Commands;
 using Prism.Events;
-using Ralsalor.Common.Helpers;
 using Ralsalor.Core;
 using Ralsalor.Core.Events;
 using Ralsalor.Core.Printing;
@@ -11,7 +10,6 @@ using Ralsalor.Database.Core.Services;
 using Ralsalor.Domain.Entities;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Printing.LaserPrinters.Services;
-using Ralsalor.Printing.Printing;
 using Ralsalor.Printing.Spooling.Services;
 using Ralsalor.Printing.Spooling.ViewModels;
 using Ralsalor.Printing.ViewModel;
