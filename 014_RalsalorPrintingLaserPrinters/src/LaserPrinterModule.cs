@@ -73,6 +73,7 @@ namespace Ralsalor.Printing.LaserPrinters
       containerRegistry.Register<IGridDescriptionFactory, AcmGridDescriptionFactory>(DeviceTypes.Acm);
       containerRegistry.Register<IGridDescriptionFactory, PllGridDescriptionFactory>(DeviceTypes.Pll);
       containerRegistry.Register<IGridDescriptionFactory, PfGridDescriptionFactory>(DeviceTypes.Pf);
+      containerRegistry.Register<IGridDescriptionFactory, PaperSheetGridDescriptionFactory>(nameof(PaperSheetGridDescriptionFactory));
       containerRegistry.Register<ILaserPrintingService, LaserPrintingService>();
       containerRegistry.Register<IFixedDocumentService, PaperSheetFixedDocumentService>(DeviceTypes.Pf);
       containerRegistry.Register<IPageContentService, CommonPageContentService>(DeviceTypes.Pf);
