@@ -76,13 +76,14 @@ namespace Ralsalor.Printing.EpsonDevices
                     p.Resolve<IEpsonPrintingService>(),
                     p.Resolve<IPrintSummaryViewModel>(nameof(EpsonPrintSummaryViewModel))));
             containerRegistry.Register<IPrintPreviewZoomViewModel, EpsonPrintPreviewZoomViewModel>(nameof(EpsonPrintPreviewZoomViewModel));
-            containerRegistry.Register<IPrintSettingsService, PrintSettingsService>(nameof(PrintSettingsService));
-            // Built by hand so the settings service passed in is the one registered under the
-            // PrintSettingsService name.
+            // Registered under the full type name: the engraving module registers its own
+            // PrintSettingsService under the short name later and would replace this one.
+            containerRegistry.Register<IPrintSettingsService, PrintSettingsService>(typeof(PrintSettingsService).FullName);
+            // Built by hand so the settings service passed in is the one registered above.
             containerRegistry.Register<IEpsonPrintDialogPrinterSettings>(p =>
                 new EpsonPrintDialogPrinterSettings(
                     p.Resolve<IEventAggregator>(),
-                    p.Resolve<IPrintSettingsService>(nameof(PrintSettingsService))));
+                    p.Resolve<IPrintSettingsService>(typeof(PrintSettingsService).FullName)));
             containerRegistry.Register<IEpsonPrintPreviewImageRenderer, EpsonPrintPreviewImageRenderer>();
             containerRegistry.Register<IMarkerListComposer, MarkersMatrixToPrintComposer>(nameof(MarkersMatrixToPrintComposer));
             containerRegistry.Register<IEpsonPrintSettingsService, EpsonPrintSettingsService>();

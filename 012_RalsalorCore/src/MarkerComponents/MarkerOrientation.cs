@@ -15,6 +15,9 @@ namespace Ralsalor.Core.MarkerComponents
         // The names the spooler printers' page layout (Ralsalor.Printing.Spooling, LaserPrinters)
         // uses: a marker placed as is, and one turned by 270 degrees.
         Portrait = Horizontal,
-        PortraitVertical = Vertical
+        PortraitVertical = Vertical,
+        // The names the Epson page renderer (Ralsalor.Printing.EpsonDevices) uses.
+        Rotate0 = Horizontal,
+        Rotate270 = Vertical
     }
 }

@@ -22,6 +22,8 @@ namespace Ralsalor.Core.Printing
         NoChange = Unavailable,
         // The names the Zebra navigator connector (Ralsalor.Printing.ZebraSeriesDevices) returns.
         IgnoreMarkersWithoutLabelTemplate = Available,
-        None = Unavailable
+        None = Unavailable,
+        // The name the Epson navigator connector (Ralsalor.Printing.EpsonDevices) returns.
+        ChangeToMarker = Available
     }
 }

@@ -11,6 +11,8 @@ namespace Ralsalor.Core.Printing
         StackedImages = Collated,
         Series = Collated,
         // The engraving devices' name (Ralsalor.Printing.EngravingDevices) of repeating the whole list per copy.
-        InOrder = Collated
+        InOrder = Collated,
+        // The Epson composer's name (Ralsalor.Printing.EpsonDevices) of repeating the whole list per copy.
+        File = Collated
     }
 }

@@ -5,7 +5,7 @@ namespace Ralsalor.Printing.EpsonDevices.Models
     /// <summary>
     /// Dialog settings for marker grids, adding the start row and the fill direction.
     /// </summary>
-    public interface IEpsonPrintDialogPrinterSettings : IMarkerMatrixPrintDialogPrinterSettings, IEpsonStorablePrinterSettings
+    public partial interface IEpsonPrintDialogPrinterSettings : IMarkerMatrixPrintDialogPrinterSettings, IEpsonStorablePrinterSettings
     {
         int PrintStartRow { get; set; }
 

@@ -6,7 +6,7 @@ namespace Ralsalor.Printing.EpsonDevices.Models
     /// <summary>
     /// Combines the matrix print dialog settings with settings that can be stored for this printer.
     /// </summary>
-    public interface IEpsonPrintDialogPrinterSettings : IMarkerMatrixPrintDialogPrinterSettings, IEpsonStorablePrinterSettings
+    public partial interface IEpsonPrintDialogPrinterSettings : IMarkerMatrixPrintDialogPrinterSettings, IEpsonStorablePrinterSettings
     {
     }
 }

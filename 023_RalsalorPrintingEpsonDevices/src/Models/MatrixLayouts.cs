@@ -7,6 +7,12 @@ namespace Ralsalor.Printing.EpsonDevices.Models
     {
         FillColumn = 0,
 
-        FillRow = 1
+        FillRow = 1,
+
+        // The names the print dialog settings set: a row across both columns is filled row by
+        // row, a row of one column is filled column by column.
+        RowOfTwoColumn = FillRow,
+
+        RowOfOneColumn = FillColumn
     }
 }

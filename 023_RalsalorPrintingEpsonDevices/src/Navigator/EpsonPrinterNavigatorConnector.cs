@@ -4,7 +4,7 @@ using Ralsalor.Common;
 using Ralsalor.Core;
 using Ralsalor.Core.Factories;
 using Ralsalor.Core.Models;
-using Ralsalor.Core.Models.Ralsalor;
+using Norbeza.Core.Components.Models.Ralsalor;
 using Ralsalor.Core.Printing;
 using Ralsalor.Core.Ribbon;
 using Ralsalor.Core.Services;

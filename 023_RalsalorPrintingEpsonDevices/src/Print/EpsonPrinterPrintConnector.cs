@@ -1,6 +1,6 @@
 using Ralsalor.Core;
 using Ralsalor.Core.Controller;
-using Ralsalor.Core.Models.Ralsalor;
+using Norbeza.Core.Components.Models.Ralsalor;
 using Ralsalor.Core.Printing;
 using Ralsalor.Domain.Entities;
 using Ralsalor.Domain.Entities.AppSettings;

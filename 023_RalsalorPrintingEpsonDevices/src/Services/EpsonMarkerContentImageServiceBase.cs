@@ -7,6 +7,9 @@ namespace Ralsalor.Printing.EpsonDevices.Services
     using Domain.Entities;
     using Core.MarkerComponents;
     using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+    using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+    using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+    using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
     using PMModels = Models;
     using PMCommonModels = Common.Models;
     using System.Collections.Generic;
@@ -64,7 +67,7 @@ namespace Ralsalor.Printing.EpsonDevices.Services
                 resolution);
             // This offset stays in effect for the frame below as well, because only the per-grid
             // drawing is wrapped in Save and Restore.
-            graphics.TranslateTransform(offset.Left, offset.Top);
+            graphics.TranslateTransform((float)offset.Left, (float)offset.Top);
             graphics.SetAntiAliasRendering();
             foreach (var gridSetting in gridComponentSettings)
             {

@@ -12,6 +12,8 @@ using Ralsalor.Domain.Entities;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Printing.EpsonDevices.Models;
 using Ralsalor.Printing.Services;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
 
 namespace Ralsalor.Printing.EpsonDevices.Services
 {
@@ -183,7 +185,7 @@ namespace Ralsalor.Printing.EpsonDevices.Services
             IResolution resolution)
         {
             IList<IComponentSettings> componentSettingsList = markerViewModel.GetComponentsSettings();
-            var components = markerViewModel.GetComponentsModel().ToList();
+            var components = markerViewModel.GetComponentsModel().ToList<ITextModelBase>();
 
             // The media size is stored in tenths of a millimetre.
             decimal height = dimension.MediaHeight / 10m;

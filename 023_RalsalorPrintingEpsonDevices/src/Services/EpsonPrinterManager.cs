@@ -7,6 +7,7 @@ namespace Ralsalor.Printing.EpsonDevices.Services
     using Core.Printing;
     using Domain;
     using Domain.Entities;
+    using Domain.Entities.AppSettings;
     using Domain.Interfaces.AppSettings;
     using Models;
     using Spooling.Services;

@@ -10,7 +10,6 @@ namespace Ralsalor.Printing.EpsonDevices.Services
     using Spooling.Services;
     using static Core.PrintingDevicePrinterSettingsBase;
     using ViewModel;
-    using IPrintingService = Printing.Services.IPrintingService;
 
     #endregion
 

@@ -12,7 +12,7 @@ namespace Ralsalor.Printing.EpsonDevices.Services
     {
         bool IsSupported(MatrixLayouts matrixLayout);
 
-        (float X, float Y) CalculateStartingPoint(IMatrixStripMediaDimension dimension, IResolution resolution);
+        (float pointX, float pointY) CalculateStartingPoint(IMatrixStripMediaDimension dimension, IResolution resolution);
 
         /// <summary>
         /// Returns the column, row and sector of each cell.

@@ -9,6 +9,7 @@ using System.Drawing.Drawing2D;
 using System.IO;
 using System.Drawing.Text;
 using Font = System.Drawing.Font;
+using FontStyle = System.Drawing.FontStyle;
 using Point = System.Drawing.Point;
 using PointF = System.Drawing.PointF;
 using SizeF = System.Drawing.SizeF;
@@ -37,7 +38,7 @@ namespace Ralsalor.Printing.EpsonDevices.Services
         {
             // Bitmap pixels are device dots, so one dot scaled by this factor gives millimetres in
             // the PDF page; at 12 dots per mm the factor is about 0.0833.
-            conversionFactor = 1.0 / resolution.DotsPerMillimeter;
+            conversionFactor = 1.0 / (double)resolution.DotsPerMillimeter;
 
             // One-pixel bitmap used only as a measuring surface; its resolution must match the
             // printer so measured sizes are in printer dots.
@@ -53,7 +54,7 @@ namespace Ralsalor.Printing.EpsonDevices.Services
             var drawingFontFamily = ChoseFontFamily(textPart.Type, fontStyle);
             // Font size is in pixels (dots), so millimetres are converted with the resolution
             // factor; 3 mm at 12 dots per mm gives 36 px.
-            float fontSize = (float)(fontStyle.FontSizeInMm * fontStyle.Resolution.MillimetersToDpiFactor);
+            float fontSize = (float)(fontStyle.FontSizeInMm * (double)fontStyle.Resolution.MillimetersToDpiFactor);
             Font drawingFont = new Font(drawingFontFamily, fontSize, drawingFontStyle, GraphicsUnit.Pixel);
 
             var format = DetermineStringFormat(optimize, forceTypographic);
@@ -72,7 +73,7 @@ namespace Ralsalor.Printing.EpsonDevices.Services
         {
             FontStyle drawingFontStyle = CreateFontStyle(fontStyle);
             var drawingFontFamily = ChoseFontFamily(textPart.Type, fontStyle);
-            float fontSize = (float)(fontStyle.FontSizeInMm * fontStyle.Resolution.MillimetersToDpiFactor);
+            float fontSize = (float)(fontStyle.FontSizeInMm * (double)fontStyle.Resolution.MillimetersToDpiFactor);
             var format = DetermineStringFormat(optimize, forceTypographic);
 
             path.Reset();
@@ -98,7 +99,7 @@ namespace Ralsalor.Printing.EpsonDevices.Services
             var fontStyle = textInformation.FontStyle;
             FontStyle drawingFontStyle = CreateFontStyle(fontStyle);
             var drawingFontFamily = ChoseFontFamily(textInformation.Type, fontStyle);
-            float fontSize = (float)(fontStyle.FontSizeInMm * fontStyle.Resolution.MillimetersToDpiFactor);
+            float fontSize = (float)(fontStyle.FontSizeInMm * (double)fontStyle.Resolution.MillimetersToDpiFactor);
             Font drawingFont = new Font(drawingFontFamily, fontSize, drawingFontStyle, GraphicsUnit.Pixel);
 
             var format = DetermineStringFormat(optimize, forceTypographic);
@@ -147,7 +148,7 @@ namespace Ralsalor.Printing.EpsonDevices.Services
             var fontStyle = textInformation.FontStyle;
             FontStyle drawingFontStyle = CreateFontStyle(fontStyle);
             var drawingFontFamily = ChoseFontFamily(textInformation.Type, fontStyle);
-            float fontSize = (float)(fontStyle.FontSizeInMm * fontStyle.Resolution.MillimetersToDpiFactor);
+            float fontSize = (float)(fontStyle.FontSizeInMm * (double)fontStyle.Resolution.MillimetersToDpiFactor);
             var format = DetermineStringFormat(optimize, forceTypographic);
 
             PointF offset = PointF.Empty;
@@ -237,7 +238,7 @@ namespace Ralsalor.Printing.EpsonDevices.Services
         {
             // Any text that has the symbol flag, even among other flags, uses the symbol font; all
             // other text builds a family from its style name, which must exist on the system.
-            return type.HasFlag(TextTypes.RalsalorSymbol) ? ralsalorFontFamily : new FontFamily(fontStyle.FamilyName);
+            return type.HasFlag(TextTypes.Symbol) ? ralsalorFontFamily : new FontFamily(fontStyle.FamilyName);
         }
 
         private static Graphics ToConfiguredGraphics(Bitmap bitmap)

@@ -1,6 +1,7 @@
 using Prism.Mvvm;
 using Prism.Events;
 using Ralsalor.Printing.Events;
+using Ralsalor.Printing.ViewModel;
 
 using Ralsalor.Core.Printing;
 using Ralsalor.Core.ViewModels;

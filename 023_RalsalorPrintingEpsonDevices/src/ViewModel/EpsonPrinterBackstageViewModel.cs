@@ -1,6 +1,7 @@
 using Prism.Commands;
 using Prism.Events;
 using Ralsalor.Core;
+using Ralsalor.Core.Printing;
 using Ralsalor.Core.Wrappers;
 using Ralsalor.Domain.Entities;
 using Ralsalor.Domain.Entities.AppSettings;

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Ralsalor.Core.Printing;
 using Ralsalor.Core.Events;
+using Ralsalor.Core.ViewModels;
 using System.Windows.Media.Imaging;
 using Ralsalor.Core.Wrappers;
 using Ralsalor.Printing.EpsonDevices.Services;

@@ -70,7 +70,7 @@ namespace Ralsalor.Printing.EpsonDevices.ViewModel
             this.epsonHotFolderService.SetDirectory(this.CurrentHotFolder);
             // The dialog closes as executed only after the directory has been saved.
             this.eventAggregator.GetEvent<CloseModalDialogEvent>()
-                .Publish(new ModalDialogInfo(this.Id, executed: true));
+                .Publish(new ModalDialogInfo(this.Id, result: true));
         }
 
         private void SelectHotFolder()
