@@ -27,6 +27,7 @@ using Ralsalor.Printing.Services;
 using Prism.Events;
 using Prism.Ioc;
 using Prism.Modularity;
+using IPrintSettingsService = Ralsalor.Printing.Services.IPrintSettingsService;
 
 namespace Ralsalor.Printing.MkSeriesDevices
 {
@@ -54,12 +55,14 @@ namespace Ralsalor.Printing.MkSeriesDevices
             // Loads the view resources into the application's merged dictionaries before any
             // service is registered, so views resolved from these registrations can find their
             // styles and templates.
-            _mergeDictionaryRegistry.AddDictionaryResource(new Uri(@"MkSeriesDevices;Component/Navigator/Views/Skeleton.xaml", UriKind.Relative));
+            _mergeDictionaryRegistry.AddDictionaryResource(new Uri("/Ralsalor.Printing.MkSeriesDevices;component/Navigator/Views/Skeleton.xaml", UriKind.Relative));
             // Registered under the module name so this device manager can sit beside other series'
             // managers and be picked by name rather than replacing a default registration.
             containerRegistry.Register<Core.Services.IDeviceManager, Services.MkDeviceManager>($"{nameof(MkDeviceModule)}");
             containerRegistry.Register<IMkSeriesPrintingService, MkSeriesPrintingService>();
             containerRegistry.Register<IMkDeviceDetailsBuilder, MkDeviceDetailsBuilder>();
+            // The device manager finds network printers behind the CAB/THERMOMARK print queues.
+            containerRegistry.Register<IPrintServerWrapper, PrintServerWrapper>();
             containerRegistry.Register<IPrinterNativeCommandsService, PrinterNativeCommandsService>();
             // Connectors are keyed by driver kind; the network and USB keys must match the driver
             // values used when a connector is resolved by name.

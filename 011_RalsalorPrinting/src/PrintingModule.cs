@@ -100,6 +100,8 @@ namespace Ralsalor.Printing
             containerRegistry.Register<Services.IPrintCommandService, Services.PrintCommandService>();
             containerRegistry.Register<IRelevancyValidator, RelevancyValidator>();
             containerRegistry.Register<Factories.ITcpClientWrapperFactory, Factories.TcpClientWrapperFactory>();
+            containerRegistry.RegisterSingleton<Usb.INativeFileAccessWrapper, Usb.NativeFileAccessWrapper>();
+            containerRegistry.RegisterSingleton<Usb.IDeviceSearcher, Usb.DeviceSearcher>();
 
             containerRegistry.RegisterSingleton<Services.IPrintService, Services.PrintService>();
             containerRegistry.Register<Services.IPrintRangeService, Services.PrintRangeService>();

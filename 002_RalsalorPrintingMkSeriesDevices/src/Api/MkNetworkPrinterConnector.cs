@@ -1,5 +1,6 @@
 namespace Ralsalor.Printing.MkSeriesDevices.Api
 {
+	using Core.Printing;
 	using Core.Wrappers;
 	using Printing;
 	using Printing.Connector;

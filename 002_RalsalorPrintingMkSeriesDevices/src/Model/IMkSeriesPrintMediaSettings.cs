@@ -1,5 +1,6 @@
 using Ralsalor.Common.Models;
 using Ralsalor.Printing.GridReliant.Thermo.Model;
+using IMediaSettings = Ralsalor.Common.Models.IMediaSettings;
 
 namespace Ralsalor.Printing.MkSeriesDevices.Model
 {

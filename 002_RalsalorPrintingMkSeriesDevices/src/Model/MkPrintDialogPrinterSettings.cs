@@ -10,7 +10,6 @@ namespace Ralsalor.Printing.MkSeriesDevices.Model
 
 	using Core;
 	using Core.Models;
-	using Printing.Images;
 	using Prism.Commands;
 	using Prism.Events;
 	using Prism.Mvvm;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Common.Extensions;
+using Ralsalor.Core.Annotations;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Ralsalor.Core;
 using Ralsalor.Core.Controller;
@@ -169,7 +169,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Navigator
 
             // A 270-degree marker orientation subtracts 90 degrees from the media's own preview
             // angle; every other orientation adds nothing.
-            var printerOrientation = markerViewModel.MarkerOrientation == MarkerOrientation.Orientation270 ? -90 : 0;
+            var printerOrientation = markerViewModel.MarkerOrientation == Ralsalor.Core.MarkerComponents.MarkerOrientation.Vertical ? -90 : 0;
             markerViewModel.PreviewRotateAngle = service.GetPreviewRotateAngle(mediaDimension) + printerOrientation;
             markerViewModel.PreviewLabelMargin = service.GetPreviewLabelMargin(mediaDimension, markerViewModel.Scale);
         }
@@ -180,7 +180,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Navigator
             // between the single- and double-sided models, or to any other printer, allows no
             // change.
             return IsSupported(targetPrinter) && sourcePrinter == targetPrinter
-                ? PrinterChangeModes.Full
+                ? PrinterChangeModes.Available
                 : PrinterChangeModes.None;
         }
 

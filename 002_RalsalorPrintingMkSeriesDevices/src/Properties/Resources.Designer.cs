@@ -674,5 +674,32 @@ namespace Ralsalor.Printing.MkSeriesDevices.Properties {
                 return ResourceManager.GetString("RibbonCutOptionSolidLine", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Editor.
+        /// </summary>
+        public static string EditorRibbonTab {
+            get {
+                return ResourceManager.GetString("EditorRibbonTab", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unexpected printer state: {0}.
+        /// </summary>
+        public static string ErrorUnexpectedState {
+            get {
+                return ResourceManager.GetString("ErrorUnexpectedState", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to MkDeviceListView.
+        /// </summary>
+        public static string TemplateNameDeviceListView {
+            get {
+                return ResourceManager.GetString("TemplateNameDeviceListView", resourceCulture);
+            }
+        }
     }
 }

@@ -35,8 +35,8 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services {
             decimal markerDisplacementX = (((decimal)(cmMediaDim.HorizontalDisplacement) / 10) * ((decimal)(0.5)));
             decimal length = contentStartHorizontalDelta + pointDescription.LeftOffset + ((decimal)(cmMediaDim.VerticalDisplacement) / 10);
             // Mirrored models shift in the opposite direction, so the X displacement changes sign.
-            if (((options & DeviceOptions.MirroredModel) 
-                        == DeviceOptions.MirroredModel)) {
+            if (((options & DeviceOptions.InvertedHorizontalDisplacement) 
+                        == DeviceOptions.InvertedHorizontalDisplacement)) {
                 markerDisplacementX = (markerDisplacementX * (((decimal)(-1))));
             }
             MarkerDisplacement markerDisplacement = new MarkerDisplacement(markerDisplacementX, length);
@@ -74,7 +74,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services {
             // Sorted jobs are counted as one pool of markers, so rows are shared across copies.
             // Unsorted jobs round up the rows for each copy. For example, 4 markers, 3 per row and
             // 2 copies give 3 rows when sorted and 4 rows when unsorted.
-            if ((sortingMode != SortingMode.None)) {
+            if ((sortingMode != SortingMode.Uncollated)) {
                 return (((decimal)(Math.Ceiling(((numberOfCopies * ((decimal)(copies))) 
                                                 / ((decimal)(cmMediaDim.MarkersPerRow))))) 
                             * cmWidth) 

@@ -46,8 +46,8 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services {
             int lengthDec = ((int)((mediaDimension.MediaHeight / 10)));
             decimal markerDisplacementX = (((decimal)(cmMediaDim.HorizontalDisplacement) / 10) * ((decimal)(0.5)));
             decimal length = contentStartHorizontalDelta + pointDescription.LeftOffset + ((decimal)(cmMediaDim.VerticalDisplacement) / 10);
-            if (((options & DeviceOptions.MirroredModel) 
-                        == DeviceOptions.MirroredModel)) {
+            if (((options & DeviceOptions.InvertedHorizontalDisplacement) 
+                        == DeviceOptions.InvertedHorizontalDisplacement)) {
                 markerDisplacementX = (markerDisplacementX * (((decimal)(-1))));
             }
             MarkerDisplacement markerDisplacement = new MarkerDisplacement(markerDisplacementX, length);

@@ -8,13 +8,11 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
 
     using Common;
 
-    using Core.Components.Datatypes;
     using Core.Printing;
 
     using Ralsalor.Printing.Services;
     using Helpers;
 
-    using Rendering.Models;
 
     public class DekMediaCommandService : MediaCommandServiceBase, IMediaCommandService
     {

@@ -124,7 +124,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
             var materialWidth = mediaDimension.MediaHeight / LengthMillimeterToCentimeterScalarConverter;
 
             var markersLength = markers.Sum(x => x.NumberOfCopies);
-            if (sortingMode != SortingMode.Continuous)
+            if (sortingMode != SortingMode.Uncollated)
             {
                 // The rounding rules here are the same as in the column service: pooled copies for
                 // non-continuous sorting and per-set rounding multiplied by copies for continuous

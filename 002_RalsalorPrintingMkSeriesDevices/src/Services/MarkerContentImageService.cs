@@ -16,6 +16,9 @@ using Ralsalor.Printing.GridReliant.Thermo.Services;
 using Ralsalor.Printing.GridReliant.Services;
 using Ralsalor.Printing.MkSeriesDevices.Model;
 using Ralsalor.Core.MarkerComponents;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IDoubleSideFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IDoubleSideFrameSettings;
 
 namespace Ralsalor.Printing.MkSeriesDevices.Services
 {

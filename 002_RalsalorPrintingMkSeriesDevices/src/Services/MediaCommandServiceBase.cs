@@ -14,6 +14,11 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
     {
         protected int DotsPerMillimeter = 12;
 
+        /// <summary>
+        /// Media sizes are stored in tenths of a millimetre; dividing by this gives millimetres.
+        /// </summary>
+        protected const decimal LengthMillimeterToCentimeterScalarConverter = 10m;
+
         private readonly string previewTemplateName = "SingleTicket";
 
         public virtual string PreviewTemplateName => previewTemplateName;

@@ -16,7 +16,7 @@ using Ralsalor.Core.Printing;
 
 namespace Ralsalor.Printing.MkSeriesDevices.Services
 {
-    internal class MkPrintingTemplateDuplicatedService : IMkPrintingTemplateService
+    internal class MkPrintingTemplateService : IMkPrintingTemplateService
     {
         private readonly IPrinterCommandsService _printerCommandsService;
         private readonly ISerializer _serializer;
@@ -24,7 +24,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
         private readonly IMediaCommandService[] _mediaCommandServices;
         private readonly ITextViewModelsFactory _textViewModelsFactory;
 
-        public MkPrintingTemplateDuplicatedService(
+        public MkPrintingTemplateService(
             IPrinterCommandsService printerCommandsService,
             ISerializer serializer,
             IMarkerComponentsPositionCalculator markerComponentsPositionCalculator,
@@ -59,7 +59,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
             // millimetres; for example, a MediaHeight of 250 gives a label length of 25.0 mm. The
             // length runs along the height when the marker is portrait and along the width
             // otherwise.
-            var labelLengthForAsyncPrinters = markingDocument.DocumentSettings.MarkerOrientation == MarkerOrientations.Portrait
+            var labelLengthForAsyncPrinters = markingDocument.DocumentSettings.MarkerOrientation == (int)Ralsalor.Core.MarkerComponents.MarkerOrientation.Portrait
                 ? (decimal)media.MediaDimension.MediaHeight / 10
                 : (decimal)media.MediaDimension.MediaWidth / 10;
             var printerDpi = printerSettings.Resolution;

@@ -117,7 +117,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
             // sorting rounds one set first and repeats it, so partially filled rows are paid for
             // once per copy. E.g. 5 markers, 2 columns, 3 copies: ceil(15/2) = 8 rows versus
             // ceil(5/2) * 3 = 9 rows.
-            if (sortingMode != SortingMode.Continuous)
+            if (sortingMode != SortingMode.Uncollated)
             {
                 // Divides by the converter again after materialWidth was already converted, so the
                 // row height scale goes through two conversions.

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Ralsalor.Core;
 using Ralsalor.Printing.MkSeriesDevices.Model;
 using Ralsalor.Core.Printing;
+using Ralsalor.Core.Controller;
 using Ralsalor.Domain.Entities;
 using Ralsalor.Core.MarkerComponents;
 using System.Linq;

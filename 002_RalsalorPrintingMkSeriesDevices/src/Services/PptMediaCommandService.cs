@@ -67,7 +67,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
 
             // When the DMLP option flag is set, the horizontal displacement is mirrored. Any other
             // flags in options do not affect it.
-            if ((options & DeviceOptions.DMLP) == DeviceOptions.DMLP)
+            if ((options & DeviceOptions.InvertedHorizontalDisplacement) == DeviceOptions.InvertedHorizontalDisplacement)
             {
                 horizontalDisplacement *= -1;
             }

@@ -57,7 +57,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
             decimal markerLen = GetWidth(mediaDimension, doubleSide);
             // The marker width is the scaled media width plus OffsetY. For example, width 60 and
             // OffsetY 1 give 7.
-            decimal markerWidth = (mediaDimension.MediaWidth * 0.1m) + ppx.OffsetY;
+            decimal markerWidth = (mediaDimension.MediaWidth * 0.1m) + (decimal)ppx.OffsetY;
             // Only the caller's delta is used as the offset. The markerLength argument and
             // pointDescription are not used.
             decimal sOffset = contentStartHorizontalDelta;
@@ -102,7 +102,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
             decimal horizontalDelta = verticalAddress - pointDescription.Top + pointDescription.TopOffset;
             // Along the vertical axis, Left is measured forward from the start and shifted by the
             // media's OffsetY.
-            decimal verticalDelta = pointDescription.Left + spacing + pointDescription.LeftOffset + mediaDimension.OffsetY;
+            decimal verticalDelta = pointDescription.Left + spacing + pointDescription.LeftOffset + (decimal)mediaDimension.OffsetY;
 
             if (doubleSide && markerArea == MarkerArea.Back)
             {
@@ -124,7 +124,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
             decimal horizontalDelta = pointDescription.Top + pointDescription.TopOffset;
             // Here Left is measured back from the scaled media width, the mirror of the normal
             // placement.
-            decimal verticalDelta = horizontalAddress - pointDescription.Left + pointDescription.LeftOffset + mediaDimension.OffsetY + spacing;
+            decimal verticalDelta = horizontalAddress - pointDescription.Left + pointDescription.LeftOffset + (decimal)mediaDimension.OffsetY + spacing;
 
             if (doubleSide && markerArea == MarkerArea.Back)
             {

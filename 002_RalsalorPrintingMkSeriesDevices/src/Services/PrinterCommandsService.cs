@@ -17,6 +17,11 @@ using Ralsalor.Printing.GridReliant.Thermo.Services;
 using Ralsalor.Printing.MkSeriesDevices.Model;
 using Ralsalor.Printing.MkSeriesDevices.Services.MediaPrintCommandServices;
 using Ralsalor.Rendering.Drawing;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
+using CutOption = Norbeza.Core.Components.Enums.CutOption;
+using IDoubleSideFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IDoubleSideFrameSettings;
 
 namespace Ralsalor.Printing.MkSeriesDevices.Services
 {
@@ -61,14 +66,13 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
             commandData.AddRange(
                 _printerNativeCommandsService.PrintSpeedCommand(printerSettings.PrintSpeed, printerSettings.HeatValue,
                     options));
-            if (options.HasFlag(DeviceOptions.Flip))
+            if (options.HasFlag(DeviceOptions.FlipLabel))
             {
                 commandData.AddRange(_printerNativeCommandsService.FlipLabelCommand());
             }
 
-            // Cut depth is sent only when the frame asks for a cut through the marker, not for cut
-            // or perforation lines.
-            if (documentFrame.CutOption == CutOption.CutMarker)
+            // Cut depth is sent only when the frame asks for a cut through the marker.
+            if (documentFrame.CutOption == CutOption.Cut)
             {
                 commandData.AddRange(_printerNativeCommandsService.CutDepthCommand(printerSettings.CutDepth));
             }
@@ -147,7 +151,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
             decimal y;
             // In portrait the axes swap, so the left margin becomes y and the top margin becomes
             // x.
-            if (markingDocument.DocumentSettings.MarkerOrientation == MarkerOrientation.Portrait)
+            if ((MarkerOrientation)markingDocument.DocumentSettings.MarkerOrientation == MarkerOrientation.Portrait)
             {
                 y = marginLeft;
                 x = marginTop;

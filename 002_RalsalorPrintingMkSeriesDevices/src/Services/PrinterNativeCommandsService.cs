@@ -15,7 +15,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
     /// Encodes single commands as raw bytes in the printer protocol and parses status and firmware
     /// replies.
     /// </summary>
-    internal class PrinterNativeCommandsService : IPrinterNativeCommandsService
+    internal partial class PrinterNativeCommandsService : IPrinterNativeCommandsService
     {
         private static readonly Regex VersionRegex = new Regex(@"ERASER v(?<version>\d+\.\d+\.\d+)(?:, PATCH (?<pversion>\d+))?");
 
@@ -187,14 +187,14 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
             InsertEncodedInt(speed, data, 2);
             InsertEncodedInt(heat, data, data.Count - 2);
 
-            if (!deviceOptions.HasFlag(DeviceOptions.Lpd) && !deviceOptions.HasFlag(DeviceOptions.Pch))
+            if (!deviceOptions.HasFlag(DeviceOptions.EnableLowerPrintHead) && !deviceOptions.HasFlag(DeviceOptions.DisableLowerPrintHead))
             {
                 return data.ToArray();
             }
 
             // With Lpd or Pch set, ",S1" is added before the line end when Lpd is set, otherwise
             // ",S0". Inserting at the same index in reverse order gives comma, S, digit.
-            var isCut = deviceOptions.HasFlag(DeviceOptions.Lpd) ? (byte)0x31 : (byte)0x30; // 0 || 1
+            var isCut = deviceOptions.HasFlag(DeviceOptions.EnableLowerPrintHead) ? (byte)0x31 : (byte)0x30; // 0 || 1
             var index = data.Count - 2;
             data.Insert(index, isCut);
             data.Insert(index, 0x53); // S

@@ -46,7 +46,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
             var offset = contentStartHorizontalDelta
                 + pointDescription.Top
                 + (wmLadder.MarkerBlockVoid * 0.1m)
-                + wmLadder.Offset;
+                + (decimal)wmLadder.Offset;
 
             // The sensor comes from the base class for this dimension, not from a fixed string.
             var sensor = DetermineSensor(mediaDimension);

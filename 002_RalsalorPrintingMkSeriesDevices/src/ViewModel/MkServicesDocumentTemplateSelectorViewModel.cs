@@ -2,7 +2,6 @@ using Ralsalor.Core.Ribbon;
 using Ralsalor.Core.TemplateSelectors;
 using System.Windows;
 using Ralsalor.Core.Constants;
-using Ralsalor.Core.ExtensionMethods;
 using Ralsalor.Core.Helpers;
 using Ralsalor.Printing.GridReliant.Services;
 

@@ -5,6 +5,8 @@ using Ralsalor.Core.Controller;
 using Ralsalor.Core.MarkerComponents;
 using Ralsalor.Core.Services.MediaChangeServices;
 using Ralsalor.Domain.Entities.AppSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IDoubleSideFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IDoubleSideFrameSettings;
 
 namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangePrimers
 {

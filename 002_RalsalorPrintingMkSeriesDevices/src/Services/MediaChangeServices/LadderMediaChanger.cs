@@ -13,6 +13,10 @@ using Ralsalor.Printing.GridReliant.Services.MediaChangeServices;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Norbeza.Infrastructure.Serializers;
 using MarkerArea = Ralsalor.Core.MarkerComponents.MarkerArea;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IDoubleSideFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IDoubleSideFrameSettings;
 
 namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices
 {

@@ -16,6 +16,9 @@ using Ralsalor.Core.Views;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Printing.GridReliant.Services.MediaChangeServices;
 using Ralsalor.Printing.GridReliant.Navigator.TemplateBuilders;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
 
 namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices
 {

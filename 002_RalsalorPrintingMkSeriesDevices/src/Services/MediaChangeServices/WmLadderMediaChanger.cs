@@ -14,6 +14,10 @@ using Ralsalor.Core.Services.MediaChangeServices;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Printing.GridReliant.Navigator.TemplateBuilders;
 using Ralsalor.Printing.GridReliant.Services.MediaChangeServices;
+using IComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IComponentSettings;
+using IGridComponentSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IGridComponentSettings;
+using IFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IFrameSettings;
+using IDoubleSideFrameSettings = Norbeza.Core.Components.Models.Ralsalor.Abstract.IDoubleSideFrameSettings;
 
 /// <summary>
 /// Represents a media changer that changes the media from a source media to a ladder media composed of 2 media.

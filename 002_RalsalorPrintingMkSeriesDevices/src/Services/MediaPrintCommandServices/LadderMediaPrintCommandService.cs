@@ -1,8 +1,6 @@
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Printing.MkSeriesDevices.Commands.MediaPrintCommands;
 using Ralsalor.Printing.MkSeriesDevices.Builders;
-using Ralsalor.Printing.GridReliant.Commands.MediaPrintCommands;
-using Ralsalor.Core.Utils;
 using Ralsalor.Printing.GridReliant.Thermo.Services;
 using Ralsalor.Core.Services;
 

@@ -1,3 +1,4 @@
+using Ralsalor.Core.Models;
 using Ralsalor.Domain.Entities.AppSettings;
 
 namespace Ralsalor.Printing.GridReliant.Navigator
@@ -7,7 +8,7 @@ namespace Ralsalor.Printing.GridReliant.Navigator
     /// </summary>
     public interface IMkDeviceMarkerTemplateGenerator
     {
-        string CreateDefaultTemplate(int rows, int cols, int mediaId, int deviceId, bool doubleSide);
+        string CreateDefaultTemplate(int mediaId, int deviceId, LayoutGridModel layoutGrid, bool autoSizeFont);
         /// <summary>
         /// Import takes separate front and back row counts, plus the full media object instead of a
         /// media id.
