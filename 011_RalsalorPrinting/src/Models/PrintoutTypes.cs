@@ -20,6 +20,11 @@ namespace Ralsalor.Printing.Models
         /// </summary>
         Matrix,
 
-        Epson
+        Epson,
+
+        /// <summary>
+        /// Label sheets from the Windows print queue (laser printers).
+        /// </summary>
+        Sheet
     }
 }

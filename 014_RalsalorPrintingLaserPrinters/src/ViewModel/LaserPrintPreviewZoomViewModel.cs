@@ -37,7 +37,7 @@ namespace Ralsalor.Printing.LaserPrinters.ViewModel
 
         public string DataTemplateName => "LaserPrintPreviewZoomTemplate";
 
-        public bool IsSupported(PrintoutTypes printSize) => printSize == PrintoutTypes.Detailed;
+        public bool IsSupported(PrintoutTypes printSize) => printSize == PrintoutTypes.Sheet;
 
         /// <summary>
         /// Other media keep the current page size.

@@ -74,7 +74,7 @@ namespace Ralsalor.Printing.LaserPrinters.ViewModel
             _dispatcherWrapper = dispatcherWrapper;
             _printerHardwareMarginService = printerHardwareMarginService;
             _markerControllersPreview = new ObservableCollection<IMarkerPreviewViewModel>();
-            _zoomViewModel = printPreviewService.CreateZoomViewModel(PrintoutTypes.Detailed);
+            _zoomViewModel = printPreviewService.CreateZoomViewModel(PrintoutTypes.Sheet);
             _navigation = printPreviewService.CreateNavigation(Update);
 
             eventAggregator.GetEvent<LockBackstageEvent>()?.Subscribe(OnLockedState);
