@@ -93,13 +93,13 @@ namespace Ralsalor.Printing.ZebraSeriesDevices
 
             containerRegistry.RegisterSingleton<ITemplateBuilder, SegmentedMediaTemplateBuilder>(nameof(SegmentedMediaTemplateBuilder));
 
-            containerRegistry.Register<IPrintSettingsService, PrintSettingsService>(nameof(PrintSettingsService));
+            containerRegistry.Register<IPrintSettingsService, PrintSettingsService>(typeof(PrintSettingsService).FullName);
 
             // Built by hand because the print settings service must be the named
             // PrintSettingsService registration; as a singleton, every Func-based resolve returns
             // the same settings object.
             containerRegistry.RegisterSingleton<IZebraPrintDialogPrinterSettings>(x => new ZebraPrintDialogPrinterSettings(
-                x.Resolve<IPrintSettingsService>(nameof(PrintSettingsService)),
+                x.Resolve<IPrintSettingsService>(typeof(PrintSettingsService).FullName),
                 x.Resolve<Prism.Events.IEventAggregator>(),
                 x.Resolve<IMarkerShiftTooltipFactory>()));
 
