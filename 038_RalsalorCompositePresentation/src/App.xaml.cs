@@ -167,6 +167,16 @@ namespace Ralsalor.CompositePresentation
 
         protected override Window CreateShell()
         {
+            // The splash screen runs on its own thread while the shell and the modules start; it is
+            // closed on CloseSplashScreenEvent.
+            _eventAggregator = Container.Resolve<IEventAggregator>();
+            _eventAggregator.GetEvent<CloseSplashScreenEvent>().Subscribe(CloseSplashScreen);
+            var ralsalorVersionService = Container.Resolve<IRalsalorVersionService>();
+            _splashScreenThread = new Thread(() => ShowSplashScreen(_eventAggregator, ralsalorVersionService));
+            _splashScreenThread.SetApartmentState(ApartmentState.STA);
+            _splashScreenThread.IsBackground = true;
+            _splashScreenThread.Start();
+
             return Container.Resolve<ShellView>();
         }
 
@@ -217,6 +227,7 @@ namespace Ralsalor.CompositePresentation
             base.ConfigureRegionAdapterMappings(regionAdapterMappings);
 
             var factory = Container.Resolve<IRegionBehaviorFactory>();
+            factory.AddIfMissing(nameof(RegionNavigationLogger), typeof(IRegionNavigationLogger));
             regionAdapterMappings.RegisterMapping(typeof(RadDocking), Container.Resolve<DockingRegionAdapter>());
             regionAdapterMappings.RegisterMapping(typeof(RadRibbonBackstage), Container.Resolve<BackstageRegionAdapter>());
         }
@@ -247,7 +258,7 @@ namespace Ralsalor.CompositePresentation
 
             if(Current?.Properties[Domain.CommonConstants.AssignArgument] != null)
             {
-                Container.Resolve<IRunArgumentsHandler>().Handle(Current.Properties[Domain.CommonConstants.AssignArgument].ToString()).ConfigureAwait(false);
+                Container.Resolve<IRunArgumentsHandler>().Handle(Current.Properties[Domain.CommonConstants.AssignArgument].ToString());
             }
         }
 

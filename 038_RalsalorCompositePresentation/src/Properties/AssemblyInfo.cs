@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The tests reach the update checker, which is internal.
+[assembly: InternalsVisibleTo("Ralsalor.Tests")]
