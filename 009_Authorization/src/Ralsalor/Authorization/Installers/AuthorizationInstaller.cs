@@ -25,7 +25,7 @@ namespace Ralsalor.Authorization.Installers
 	    /// Resource dictionary merged into the application resources when the extension is
 	    /// initialized.
 	    /// </summary>
-	    private readonly Uri _dictionaryUri = new Uri("Ralsalor;component/Authorization/AuthorizationDictionary.xaml");
+	    private readonly Uri _dictionaryUri = new Uri("/Ralsalor.Authorization;component/Authorization/AuthorizationDictionary.xaml", UriKind.Relative);
 
 		public AuthorizationInstaller(IMergeDictionaryRegistry mergeDictionaryRegistry)
         {
