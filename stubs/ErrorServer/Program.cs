@@ -1,7 +1,9 @@
 // Stand-in for the error-report server: listens on 127.0.0.1:<port> (first argument), takes the
 // form that 021's ErrorProcessor posts (Basic credentials, form-encoded fields), checks the
 // credential and prints each report's fields and appends them to error-reports.txt.
-// Usage: ErrorServer <port> [user] [password]
+// With "-" in place of the credential it takes forms without one: so it also stands in for the
+// bouncer (015 Bouncer) and the printer-report server (019/035 rejected-device reports).
+// Usage: ErrorServer <port> [user password | -]
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,7 +18,7 @@ namespace ErrorServer
         {
             if (args.Length < 1 || !int.TryParse(args[0], out var port))
             {
-                Console.Error.WriteLine("Usage: ErrorServer <port> [user] [password]");
+                Console.Error.WriteLine("Usage: ErrorServer <port> [user password | -]");
                 return 1;
             }
 
@@ -24,7 +26,8 @@ namespace ErrorServer
             var user = args.Length > 1 ? args[1] : "ErrorReport";
             var password = args.Length > 2 ? args[2] : "<error-server-password>";
 
-            using (var listener = new HttpListener { AuthenticationSchemes = AuthenticationSchemes.Basic })
+            var anonymous = user == "-";
+            using (var listener = new HttpListener { AuthenticationSchemes = anonymous ? AuthenticationSchemes.Anonymous : AuthenticationSchemes.Basic })
             {
                 listener.Prefixes.Add($"http://127.0.0.1:{port}/");
                 listener.Start();
@@ -33,7 +36,7 @@ namespace ErrorServer
                 while (true)
                 {
                     var context = listener.GetContext();
-                    Handle(context, user, password);
+                    Handle(context, anonymous ? null : user, password);
                 }
             }
         }
@@ -42,7 +45,7 @@ namespace ErrorServer
         {
             var response = context.Response;
             var identity = context.User?.Identity as HttpListenerBasicIdentity;
-            if (identity == null || identity.Name != user || identity.Password != password)
+            if (user != null && (identity == null || identity.Name != user || identity.Password != password))
             {
                 response.StatusCode = (int) HttpStatusCode.Unauthorized;
                 response.AddHeader("WWW-Authenticate", "Basic realm=\"ErrorReport\"");
