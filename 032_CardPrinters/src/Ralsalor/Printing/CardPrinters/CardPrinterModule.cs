@@ -43,7 +43,7 @@ namespace Ralsalor.Printing.CardPrinters
     {
       // Merges the card printer resource dictionary into application resources so its templates
       // can be found by name.
-      this.mergeDictionaryRegistry.AddDictionaryResource(new Uri("pack://application:,,,/Ralsalor.Printing.CardPrinters/Resources/SpoolerLocals.CardPrinters.xaml", UriKind.Absolute));
+      this.mergeDictionaryRegistry.AddDictionaryResource(new Uri("pack://application:,,,/Ralsalor.Printing.CardPrinters;component/Resources/SpoolerLocals.CardPrinters.xaml", UriKind.Absolute));
       // Most registrations are named, so they sit beside other printer modules' implementations of
       // the same interface and must be resolved by that exact name.
       containerRegistry.Register<IPrintConnector, CardPrinterPrintConnector>("PrintConnector");
