@@ -5,7 +5,7 @@ using System.Linq;
 
 using Norbeza.Core.Components.Enums;
 
-using Ralsalor.Printers.Core;
+using Ralsalor.Core.Printing;
 using Ralsalor.Printers.TSeries.Enums;
 using Ralsalor.Printers.TSeries.Responses;
 

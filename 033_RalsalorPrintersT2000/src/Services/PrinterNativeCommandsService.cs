@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using Norbeza.Core.Components.Enums;
-using Ralsalor.Printers.Core;
+using Ralsalor.Core.Printing;
 using Ralsalor.Printers.T2000.Responses;
 using Ralsalor.Printers.TSeries.Enums;
 using Ralsalor.Printers.TSeries.Responses;

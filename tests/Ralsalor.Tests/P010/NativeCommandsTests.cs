@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Norbeza.Core.Components.Enums;
-using Ralsalor.Printers.Core;
+using Ralsalor.Core.Printing;
 using Ralsalor.Printers.TSeries;
 using Ralsalor.Printers.TSeries.Enums;
 using Ralsalor.Printers.TSeries.Responses;

@@ -1,5 +1,5 @@
 using System;
-using Ralsalor.Printers.Core;
+using Ralsalor.Core.Printing;
 using Ralsalor.Printers.T1000.Services;
 using Ralsalor.Printers.TSeries.Enums;
 using Ralsalor.Printers.TSeries.Services;

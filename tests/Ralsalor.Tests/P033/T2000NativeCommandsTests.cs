@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Norbeza.Core.Components.Enums;
-using Ralsalor.Printers.Core;
+using Ralsalor.Core.Printing;
 using Ralsalor.Printers.T2000.Services;
 using Ralsalor.Printers.TSeries.Enums;
 using Ralsalor.Printers.TSeries.Services;

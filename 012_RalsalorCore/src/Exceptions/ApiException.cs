@@ -1,14 +1,10 @@
+using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 
 namespace Ralsalor.Core.Printing
 {
-    using System;
-
-    /// <summary>
-    /// A failed call to a printer's interface; IsCanceled marks one the user cancelled.
-    /// </summary>
     [Serializable]
     public class ApiException : Exception
     {
@@ -33,21 +29,22 @@ namespace Ralsalor.Core.Printing
         {
         }
 
-        /// <summary>
-        /// Reads the last Win32 error, so call it right after the failing native call.
-        /// </summary>
         public static ApiException Win32(string message)
         {
+            // GetLastWin32Error must be read right after the failing native call, before other
+            // interop calls overwrite it.
             return Win32(message, Marshal.GetLastWin32Error());
         }
 
         public static ApiException Win32(string message, int errorCode)
         {
+            // The Win32Exception inner exception keeps the system's text for the error code.
             return new ApiException(message, new Win32Exception(errorCode));
         }
 
         public static ApiException Canceled(string message)
         {
+            // IsCanceled is set only here, so other constructors give false.
             return new ApiException(message) { IsCanceled = true };
         }
     }
