@@ -44,6 +44,7 @@ using Ralsalor.Printing.Spooling;
 using Ralsalor.Printing.TSeriesDevices;
 using Ralsalor.Printing.TSeriesDevices.T1000;
 using Ralsalor.Printing.TSeriesDevices.T2000;
+using Ralsalor.Printing.ZebraSeriesDevices;
 using Ralsalor.ProjectExplorerPane;
 using Ralsalor.PropertiesPane;
 using Telerik.Windows.Controls;
@@ -206,6 +207,7 @@ namespace Ralsalor.CompositePresentation
             moduleCatalog.AddModule(new ModuleInfo(CardPrinterConstants.ModuleName, typeof(CardPrinterModule).AssemblyQualifiedName));
             moduleCatalog.AddModule(new ModuleInfo(EpsonConstants.ModuleName, typeof(EpsonModule).AssemblyQualifiedName));
             moduleCatalog.AddModule(new ModuleInfo(EngravingDevicesConstants.ModuleName, typeof(EngravingDevicesModule).AssemblyQualifiedName));
+            moduleCatalog.AddModule(new ModuleInfo(typeof(ZebraSeriesModule).Name, typeof(ZebraSeriesModule).AssemblyQualifiedName));
 
 
             moduleCatalog.AddModule(new ModuleInfo(NavigatorPaneViewConstants.ModuleName, typeof(NavigatorPaneModule).AssemblyQualifiedName));
