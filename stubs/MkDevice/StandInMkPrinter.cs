@@ -15,7 +15,7 @@ using System.Text;
 
 namespace MkDevice
 {
-    public class StandInMkPrinter
+    public class StandInMkPrinter : TSeriesDevice.IStandInUsbPrinter
     {
         public const byte NoError = 45;
         private const byte Esc = 0x1B;

@@ -1,6 +1,7 @@
 // Stand-in for the USB side of Windows (kernel32 device files and the SetupAPI device list) with
-// stand-in T-series printers plugged in: implements INativeFileAccessWrapper and IDeviceSearcher
-// of Ralsalor.Printing.Usb, so the USB connectors and device managers run here unchanged.
+// stand-in printers plugged in (T-series here, Mk in stubs/MkDevice): implements
+// INativeFileAccessWrapper and IDeviceSearcher of Ralsalor.Printing.Usb, so the USB connectors and
+// device managers run here unchanged.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,14 +10,28 @@ using Ralsalor.Printing.Usb;
 
 namespace TSeriesDevice
 {
+    /// <summary>
+    /// A stand-in printer that can be plugged into the stand-in USB bus.
+    /// </summary>
+    public interface IStandInUsbPrinter
+    {
+        string VendorId { get; }
+        string ProductId { get; }
+        string Serial { get; }
+        string DevicePath { get; }
+        string PrintQueueName { get; }
+        void Write(byte[] data);
+        int Read(byte[] buffer, int count);
+    }
+
     public class StandInUsbBus : INativeFileAccessWrapper, IDeviceSearcher
     {
         private readonly object _locker = new object();
-        private readonly List<StandInTSeriesPrinter> _printers = new List<StandInTSeriesPrinter>();
-        private readonly Dictionary<IntPtr, StandInTSeriesPrinter> _openFiles = new Dictionary<IntPtr, StandInTSeriesPrinter>();
+        private readonly List<IStandInUsbPrinter> _printers = new List<IStandInUsbPrinter>();
+        private readonly Dictionary<IntPtr, IStandInUsbPrinter> _openFiles = new Dictionary<IntPtr, IStandInUsbPrinter>();
         private int _nextHandle = 0x100;
 
-        public void Plug(StandInTSeriesPrinter printer)
+        public void Plug(IStandInUsbPrinter printer)
         {
             lock (_locker)
             {
@@ -27,7 +42,7 @@ namespace TSeriesDevice
         /// <summary>
         /// Files open on the printer fail from now on, as on a real unplug.
         /// </summary>
-        public void Unplug(StandInTSeriesPrinter printer)
+        public void Unplug(IStandInUsbPrinter printer)
         {
             lock (_locker)
             {
@@ -121,7 +136,7 @@ namespace TSeriesDevice
             return null;
         }
 
-        private StandInTSeriesPrinter Find(IntPtr handle)
+        private IStandInUsbPrinter Find(IntPtr handle)
         {
             lock (_locker)
             {

@@ -23,6 +23,7 @@ using Ralsalor.Printing.MkSeriesDevices.Properties;
 using Ralsalor.Printing.MkSeriesDevices.Responses;
 using Ralsalor.Printing.MkSeriesDevices.Services;
 using Ralsalor.Printing.Services;
+using TSeriesDevice;
 using Xunit;
 
 namespace Ralsalor.Tests.P002
@@ -45,7 +46,7 @@ namespace Ralsalor.Tests.P002
         public async Task PrintsTwoMarkersWithCopies_TheStreamAndImagesArriveAndTheStatusIsReadBack(bool network)
         {
             var printer = new StandInMkPrinter("MK01");
-            var bus = new StandInMkUsbBus();
+            var bus = new StandInUsbBus();
             bus.Plug(printer);
             using (var tcp = new StandInMkNetworkPrinter(printer))
             {
@@ -102,7 +103,7 @@ namespace Ralsalor.Tests.P002
         public async Task APrinterErrorEndsTheJobFailed()
         {
             var printer = new StandInMkPrinter("MK02") { Error = (byte)ErrorType.PrintheadOpen };
-            var bus = new StandInMkUsbBus();
+            var bus = new StandInUsbBus();
             bus.Plug(printer);
             var manager = CreateManager(bus, out var detailsBuilder);
             var details = await detailsBuilder.GetDeviceDetails(printer.DevicePath, -1, null);
@@ -117,7 +118,7 @@ namespace Ralsalor.Tests.P002
             Assert.DoesNotContain("ESC f", printer.Commands);
         }
 
-        private MkDeviceManager CreateManager(StandInMkUsbBus bus, out IMkDeviceDetailsBuilder detailsBuilder)
+        private MkDeviceManager CreateManager(StandInUsbBus bus, out IMkDeviceDetailsBuilder detailsBuilder)
         {
             var connectorCommands = new MkPrinterConnectorCommandBuilder(Native);
             IMkPrinterConnector CreateConnector(string driver) => driver == MkConstants.Driver.Usb
