@@ -70,7 +70,7 @@ namespace Ralsalor.Tests.P038
                 };
                 Context.Registering += (sender, e) =>
                 {
-                    if (doubles.TryGetValue(e.TypeFrom ?? e.TypeTo, out var stand) && e.TypeTo != stand?.GetType())
+                    if (e.TypeFrom != null && doubles.TryGetValue(e.TypeFrom, out var stand))
                         Container.RegisterInstance(e.TypeFrom, stand);
                 };
             }
