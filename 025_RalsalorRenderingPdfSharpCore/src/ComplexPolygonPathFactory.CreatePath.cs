@@ -1,3 +1,4 @@
+using System.Linq;
 using Ralsalor.Common.Graphics;
 using SixLabors.ImageSharp.Drawing;
 
@@ -6,11 +7,11 @@ namespace Ralsalor.Rendering.PdfSharpCore
     public partial class ComplexPolygonPathFactory
     {
         /// <summary>
-        /// Each sub-path of a complex polygon is one closed outline.
+        /// Each sub-path of a complex polygon is one closed outline, a figure of the same path.
         /// </summary>
         private IGraphicsPathWrapper CreatePath(IPath path)
         {
-            return PolygonPathBuilder.Build((Polygon) path, _segmentRenderers);
+            return PolygonPathBuilder.Build(((ComplexPolygon) path).Paths.Cast<Polygon>(), _segmentRenderers);
         }
     }
 }

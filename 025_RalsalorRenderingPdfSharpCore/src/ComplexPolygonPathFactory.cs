@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using Ralsalor.Common.Graphics;
 using Ralsalor.Rendering.PdfSharpCore.Abstract;
 using SixLabors.ImageSharp.Drawing;
@@ -21,17 +20,11 @@ namespace Ralsalor.Rendering.PdfSharpCore
         }
 
         /// <summary>
-        /// Output is lazy; each sub-path is converted only when the caller enumerates the result.
+        /// All sub-paths go into one path with one fill, so the holes of a glyph stay open.
         /// </summary>
         public IEnumerable<IGraphicsPathWrapper> Create(IPath path)
         {
-            // Sub-paths are yielded largest bounding area first, so outer outlines come before the
-            // holes and inner shapes they enclose.
-            var combined = ((ComplexPolygon) path).Paths.OrderByDescending(p => p.Bounds.Width * p.Bounds.Height);
-            foreach (var subPath in combined)
-            {
-                yield return CreatePath(subPath);
-            }
+            yield return CreatePath(path);
         }
     }
 }

@@ -15,34 +15,38 @@ namespace Ralsalor.Rendering.PdfSharpCore
         /// </summary>
         public IEnumerable<IGraphicsPathWrapper> Create(IPath path)
         {
-            yield return PolygonPathBuilder.Build((Polygon) path, _segmentRenderers);
+            yield return PolygonPathBuilder.Build(new[] { (Polygon) path }, _segmentRenderers);
         }
     }
 
     /// <summary>
-    /// Turns one closed outline into a filled path, segment by segment.
+    /// Turns closed outlines into the figures of one filled path, segment by segment.
     /// </summary>
     internal static class PolygonPathBuilder
     {
-        public static IGraphicsPathWrapper Build(Polygon polygon, IEnumerable<ISegmentRenderer> segmentRenderers)
+        public static IGraphicsPathWrapper Build(IEnumerable<Polygon> polygons, IEnumerable<ISegmentRenderer> segmentRenderers)
         {
             var graphicsPath = new XGraphicsPathWrapper();
-            graphicsPath.StartFigure();
-            if (polygon.LineSegments.Count > 0)
+            foreach (var polygon in polygons)
             {
-                // Each segment starts where the one before it ended; the first starts at its own
-                // first point.
-                var startPoint = polygon.LineSegments[0].Flatten().Span[0].ToXPoint();
-                foreach (var segment in polygon.LineSegments)
+                graphicsPath.StartFigure();
+                if (polygon.LineSegments.Count > 0)
                 {
-                    segmentRenderers.FirstOrDefault(renderer => renderer.IsSupported(segment))
-                        ?.Render(graphicsPath, startPoint, segment);
-                    startPoint = segment.EndPoint.ToXPoint();
+                    // Each segment starts where the one before it ended; the first starts at its
+                    // own first point.
+                    var startPoint = polygon.LineSegments[0].Flatten().Span[0].ToXPoint();
+                    foreach (var segment in polygon.LineSegments)
+                    {
+                        segmentRenderers.FirstOrDefault(renderer => renderer.IsSupported(segment))
+                            ?.Render(graphicsPath, startPoint, segment);
+                        startPoint = segment.EndPoint.ToXPoint();
+                    }
                 }
+
+                // The closing edge back to the first point is implied by the polygon.
+                graphicsPath.CloseFigure();
             }
 
-            // The closing edge back to the first point is implied by the polygon.
-            graphicsPath.CloseFigure();
             graphicsPath.Fill();
             return graphicsPath;
         }

@@ -29,13 +29,13 @@ namespace Ralsalor.DataImport.Service
         private readonly Regex hexSequenceRegex = new Regex(@"\A60393(\d\d\d)(0|2)(\d)(\d)(\d)(1|2)(0|2)(0|1)(\d\d)");
 
         /// <summary>
-        /// Keys are three characters long, while fontTypeRegex group 2 captures a single digit.
+        /// Keyed by the single digit that fontTypeRegex group 2 captures.
         /// </summary>
         private readonly IDictionary<string, Alignment> alignment = new Dictionary<string, Alignment>()
         {
-            { "000", Alignment.Left },
-            { "002", Alignment.Right },
-            { "003", Alignment.Center },
+            { "1", Alignment.Left },
+            { "2", Alignment.Right },
+            { "3", Alignment.Center },
         };
 
         public string ProcessText(string sequenceText, IList<ISequencePart> parts)
@@ -84,8 +84,8 @@ namespace Ralsalor.DataImport.Service
 
             var alignment = this.alignment[match.Groups[2].Value];
             bool isBold = !string.IsNullOrEmpty(match.Groups[3].Value);
-            bool isItalic = !string.IsNullOrEmpty(match.Groups[5].Value);
-            bool isUnderline = !string.IsNullOrEmpty(match.Groups[4].Value);
+            bool isItalic = !string.IsNullOrEmpty(match.Groups[4].Value);
+            bool isUnderline = !string.IsNullOrEmpty(match.Groups[5].Value);
             return new Tuple<string, FontFormatInfo>(nextSequence, new FontFormatInfo(fontName, fontSize, isBold, isItalic, isUnderline, alignment));
         }
 

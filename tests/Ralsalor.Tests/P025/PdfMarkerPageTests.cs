@@ -6,6 +6,7 @@ using Norbeza.Core.Components.Enums;
 using Norbeza.Core.Components.Models.Ralsalor.Abstract;
 using Norbeza.Core.Components.Models.Ralsalor.Concrete;
 using Norbeza.Infrastructure.Serializers;
+using PdfSharpCore.Drawing;
 using PdfSharpCore.Pdf;
 using PdfSharpCore.Pdf.Content;
 using PdfSharpCore.Pdf.Content.Objects;
@@ -86,6 +87,31 @@ namespace Ralsalor.Tests.P025
             Assert.All(glyphFills, i => Assert.Equal("h", operators[i - 1]));
             Assert.Equal(1, operators.Count(o => o == "f*"));
             Assert.Equal(7, operators.Count(o => o == "S"));
+        }
+
+        [Fact]
+        public void GlyphsWithCounters_FillAllTheirOutlinesAsOnePath()
+        {
+            var document = new PdfDocument();
+            var page = document.AddPage();
+            var text = new TextInformation
+            {
+                Text = "O8B",
+                FontStyle = new Common.Models.FontStyle("DejaVu Sans", 5, new FontAdorner(false, false, false), FontWidth.Standard, Resolution)
+            };
+            using (var graphics = XGraphics.FromPdfPage(page))
+            {
+                CreateContainer().Resolve<ITextGraphicsWrapper>().DrawString(graphics, XBrushes.Black, text, new GraphicsRect(0, 0, 100, 100), false, false);
+            }
+
+            var stream = new MemoryStream();
+            document.Save(stream, false);
+            var operators = ContentReader.ReadContent(PdfReader.Open(stream, PdfDocumentOpenMode.Import).Pages[0])
+                .OfType<COperator>().Select(o => o.OpCode.Name).ToList();
+            // One non-zero fill per glyph over all its outlines (O two, 8 and B three each), so the
+            // inner outlines, wound against the outer one, stay open.
+            Assert.Equal(3, operators.Count(o => o == "f"));
+            Assert.Equal(8, operators.Count(o => o == "h"));
         }
 
         private static IContainerExtension CreateContainer()
