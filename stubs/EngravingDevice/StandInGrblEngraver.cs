@@ -1,9 +1,10 @@
 // Stand-in for a Falcon laser engraver with GRBL firmware at the end of a serial port (the
 // engraving devices' ISerialPortWrapper over System.IO.Ports.SerialPort). As GRBL does, it takes
 // '?' as a real-time status query and '!' as a real-time feed hold (no reply), and answers every
-// other line it receives with "ok"; "$I" first gets the build information lines. The status line
-// is written in the form the engraving devices' response factories and parser read:
-// "<I,00,X,Y,Z>" (state, code, work position). Replies are raised at once on the writing thread.
+// other line it receives with "ok"; "$I" first gets the build information lines. Status and build
+// information are written in the forms FalconResponseParser documents: "<Idle|WPos:X,Y,Z|FS:F,S>"
+// and its LF-terminated identity lines (VER, OPT, software versions, PROCESS SET-ID, PROCESSDETAILS).
+// Replies are raised at once on the writing thread, so the engraver is always Idle.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -104,7 +105,7 @@ namespace EngravingDevice
                     if (c == '?')
                     {
                         StatusQueries++;
-                        reply.Append("<I,00,0.000,0.000,0.000>\r\n");
+                        reply.Append("<Idle|WPos:0.000,0.000,0.000|FS:0,0>\r\n");
                     }
                     else if (c == '!')
                     {
@@ -134,7 +135,8 @@ namespace EngravingDevice
             if (line == "$I")
             {
                 return string.Format(CultureInfo.InvariantCulture,
-                    "[VER:1.1h.20190825:]\r\n[OPT:V,15,128]\r\nPROCESS SET-ID: {0}\r\nok\r\n", DeviceId);
+                    "\nVER:1.0 FAL08 20251201:\nOPT:V,15,128\nsoftware versions:\nVC 3.0\nGRBL 1.1f\n" +
+                    "PROCESS   SET-ID: {0}\nPROCESSDETAILS hwID: {1}\nok\r\n", DeviceId, PortName);
             }
 
             return "ok\r\n";

@@ -2,18 +2,22 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using EngravingDevice;
 using Microsoft.Extensions.Logging.Abstractions;
 using Prism.Events;
 using Ralsalor.Core;
+using Ralsalor.Core.Enums;
+using Ralsalor.Core.Interaction;
 using Ralsalor.Core.Printing;
 using Ralsalor.Core.Services;
 using Ralsalor.Core.Wrappers;
+using Ralsalor.Database.Core.Printing;
+using Ralsalor.Database.Core.Services;
 using Ralsalor.Domain.Entities;
 using Ralsalor.Printing.EngravingDevices.Api;
+using Ralsalor.Printing.EngravingDevices.Api.Builders;
 using Ralsalor.Printing.EngravingDevices.Factories;
 using Ralsalor.Printing.EngravingDevices.Factories.Responses;
 using Ralsalor.Printing.EngravingDevices.Model;
@@ -23,6 +27,7 @@ using Ralsalor.Printing.EngravingDevices.Wrappers;
 using Ralsalor.Printing.Events;
 using Ralsalor.Printing.Servers;
 using Ralsalor.Printing.Services;
+using Ralsalor.Printing.Usb;
 using Xunit;
 
 namespace Ralsalor.Tests.P017
@@ -47,26 +52,64 @@ namespace Ralsalor.Tests.P017
         }
 
         /// <summary>
-        /// The device authority's answer as DeviceAuthorizationService (009) gives it for a DENY.
+        /// The device authority: DENY, as DeviceAuthorizationService (009) gives the stand-in
+        /// authority's answer; a test enters behind the gate by setting Allows.
         /// </summary>
-        private sealed class RefusingAuthority : IDeviceAuthorizationService
+        private sealed class Authority : IDeviceAuthorizationService
         {
+            public bool Allows { get; set; }
+
             public List<string> Requests { get; } = new List<string>();
 
             public Task<bool> IsAuthorizedAsync(string family, string model, string deviceId, CancellationToken cancellationToken)
             {
-                Requests.Add(string.Join("/", family, model, deviceId));
-                return Task.FromResult(false);
+                lock (Requests) Requests.Add(string.Join("/", family, model, deviceId));
+                return Task.FromResult(Allows);
             }
+        }
+
+        /// <summary>
+        /// Windows' side of discovery: the USB devices SetupAPI lists (serial = port name here), the
+        /// registry's serial-port entries and each device's PortName; no printer is disabled.
+        /// </summary>
+        private sealed class Windows : IDeviceSearcher, IRegistryReader, IDisabledPrintersSettingsManager
+        {
+            private readonly StandInGrblEngraver[] _engravers;
+            public Windows(StandInGrblEngraver[] engravers) => _engravers = engravers;
+            private static string PathOf(StandInGrblEngraver e) => @"USB\VID_1A86&PID_7523\" + e.PortName;
+            public IList<DeviceSearchResult> SearchDevices(DeviceTypes deviceType) =>
+                _engravers.Select(e => new DeviceSearchResult(@"\\?\usb#vid_1a86&pid_7523#" + e.PortName, 1, "1a86", "7523", e.PortName)).ToList();
+            public void RefreshAvailablePrintQueues() { }
+            public string GetPrintQueueNameFor(string vendorId, string productId, string serial) => null;
+            public string GetEngraverNameFor(string vendorId, string productId, string serial) => null;
+            public string MachineGuid => throw new NotSupportedException();
+            public string GetRegistryValue(string location, string name, string defaultValue) =>
+                _engravers.FirstOrDefault(e => location == @"SYSTEM\CurrentControlSet\Enum\" + PathOf(e) + @"\Device Parameters" && name == "PortName")?.PortName ?? defaultValue;
+            public Dictionary<string, string> GetRegistryDeviceContainers() => throw new NotSupportedException();
+            public Dictionary<string, string> GetRegistryDeviceClasses() => throw new NotSupportedException();
+            public Dictionary<string, string> GetRegistryDeviceSerialPort() => _engravers.ToDictionary(e => "Falcon (" + e.PortName + ")", PathOf);
+            public void Save(IEnumerable<IPrinterInfo> infos) { }
+            public IEnumerable<IPrinterInfo> GetDisabledPrinters() => new IPrinterInfo[0];
+        }
+
+        private sealed class Logger : ILoggerFacade
+        {
+            public void Exception(string message, Exception exception) { }
+            public void Exception(string message) { }
+            public void Warn(string message, Exception exception) { }
+            public void Warn(string message) { }
+            public void Debug(string message, Exception exception) { }
+            public void Debug(string message) { }
+            public void Info(string message, Exception exception) { }
+            public void Info(string message) { }
         }
 
         private readonly EventAggregator _events = new EventAggregator();
         private readonly Tasks _tasks = new Tasks();
-        private readonly RefusingAuthority _authority = new RefusingAuthority();
-        private readonly StandInGrblEngraver _engraver = new StandInGrblEngraver("COM7", "1234");
+        private readonly Authority _authority = new Authority();
+        private readonly StandInGrblEngraver[] _engravers = { new StandInGrblEngraver("COM7", "1234"), new StandInGrblEngraver("COM8", "5678") };
         private readonly FalconNativeCommandService _native = new FalconNativeCommandService(new FalconResponseParser());
         private readonly FalconConnector _connector;
-        private readonly FalconPrintingService _printing;
         private readonly FalconDeviceManager _manager;
 
         public EngravingDeviceTests()
@@ -77,30 +120,37 @@ namespace Ralsalor.Tests.P017
                 new DoorStateResponseFactory(), new SuccessResponseFactory(), new EmptyResponseFactory(), new SystemMessageResponseFactory(),
                 new AdditionalErrorInformationResponseFactory(), new DeviceIdentityResponseFactory()
             };
-            var ports = new SerialPortAdapterFactory(port => port == _engraver.PortName ? _engraver : null, NullLogger<SerialPortAdapter>.Instance, responses);
-            _connector = new FalconConnector(new PrinterConnectorTaskManagerService(), _tasks, ports, _events);
+            var ports = new SerialPortAdapterFactory(port => _engravers.Single(e => e.PortName == port), NullLogger<SerialPortAdapter>.Instance, responses);
+            Func<FalconConnector> connect = () => new FalconConnector(new PrinterConnectorTaskManagerService(), _tasks, ports, _events);
+            _connector = connect();
             _connector.SetConnectionData("COM7");
             var commands = new FalconConnectorCommandBuilder(_native);
-            _printing = new FalconPrintingService(new IFalconMarkersPageImageRenderer[] { new FalconMarkersPagePrintoutImageRenderer(null, null, null, null, null) },
+            var printing = new FalconPrintingService(new IFalconMarkersPageImageRenderer[] { new FalconMarkersPagePrintoutImageRenderer(null, null, null, null, null) },
                 _native, null, null, null, _events, new MovementGenerator(new BitmapToPixelSpanConverter()), commands);
-            _manager = new FalconDeviceManager(null, null, _native, null, null, null, _printing, _tasks, null, commands, null, _authority, _events);
+            var windows = new Windows(_engravers);
+            var details = new FalconDetailsBuilder(connect, new Logger(), windows, commands, _tasks, new FalconResponseParser(), _authority, _events);
+            _manager = new FalconDeviceManager(windows, details, _native, windows, null, null, printing, _tasks, new Logger(), commands, windows, _authority, _events);
         }
 
         /// <summary>
-        /// One sheet's batch as the printing service builds it for a page with nothing to engrave:
+        /// One batch per sheet as the printing service builds it for a page with nothing to engrave:
         /// unlock, homing, settings, power 60 and speed 10000, then the trailer.
         /// </summary>
-        private FalconPrintStepStatus PrintJob()
+        private FalconPrintStepStatus PrintJob(params int[] pages)
         {
-            var batch = new FalconPrintBatch { PageNumber = 0, BatchNumber = 0 };
-            foreach (var command in new[] { _native.AlarmLockKillCommand(), _native.HomingCycleCommand(), _native.SetInitialGrblSettingsCommand(),
-                _native.SetPowerLevel(60), _native.SetSpeed(10000), _native.SetPowerLevel(0), _native.SetEndingGrblSettingsCommand() })
+            var result = new FalconPrintCommandResult();
+            foreach (var page in pages)
             {
-                batch.Commands.AddRange(command);
+                var batch = new FalconPrintBatch { PageNumber = page, BatchNumber = page };
+                foreach (var command in new[] { _native.AlarmLockKillCommand(), _native.HomingCycleCommand(), _native.SetInitialGrblSettingsCommand(),
+                    _native.SetPowerLevel(60), _native.SetSpeed(10000), _native.SetPowerLevel(0), _native.SetEndingGrblSettingsCommand() })
+                {
+                    batch.Commands.AddRange(command);
+                }
+
+                result.Batches.Add(batch);
             }
 
-            var result = new FalconPrintCommandResult();
-            result.Batches.Add(batch);
             return new FalconPrintStepStatus(result) { BatchNumber = -1 };
         }
 
@@ -111,7 +161,7 @@ namespace Ralsalor.Tests.P017
             var processor = new FalconPrinterProcessor(null, new PrintService(_events, _tasks, new IDeviceManager[] { _manager }), null,
                 new FalconPrinterProcessorNotificationService(_events));
             var task = new PrintDocumentTask(new PrintDocumentRequest(new MarkingDocument { DeviceId = PrintersCodes.Falcon }, device, null));
-            task.Response.Status = PrintJob();
+            task.Response.Status = PrintJob(0);
             var invalidated = new List<int>();
             _events.GetEvent<DeviceInvalidatedEvent>().Subscribe(invalidated.Add, true);
             Assert.True(_connector.Connect());
@@ -123,31 +173,59 @@ namespace Ralsalor.Tests.P017
             Assert.True(task.IsDone && status.Finished && !status.IsSucceeded);
             Assert.Equal(new[] { "GL/GL/1234" }, _authority.Requests);
             Assert.Equal(new[] { device.UniqId }, invalidated);
-            Assert.False(_engraver.IsOpen);
-            Assert.Empty(_engraver.Lines);
+            Assert.False(_engravers[0].IsOpen);
+            Assert.Empty(_engravers[0].Lines);
 
             // Nor can anything be sent later: reconnecting stays prevented.
             var error = Assert.Throws<AggregateException>(() => _connector.SendAndRead(_native.PrinterStatusQuery(), 1).Wait()).InnerException;
             Assert.IsType<ApiException>(error);
-            Assert.Equal(0, _engraver.StatusQueries);
+            Assert.Equal(0, _engravers[0].StatusQueries);
         }
 
         [Fact]
-        public async Task StatusAndAPrintBatchGoOverTheSerialLineAndEachLineIsAnsweredOk()
+        public async Task TwoEngraversOnTheirPortsAreAskedForTheirIdsAndRefusedAtTheAuthorizationGate()
         {
-            var status = (FalconDeviceStatus)await _manager.GetPrinterStatus(_connector);
-            Assert.False(status.IsPrinting || status.IsError);
+            var invalidated = new List<int>();
+            _events.GetEvent<DeviceInvalidatedEvent>().Subscribe(invalidated.Add, true);
 
-            // A print step's exchange below the gate: status query, then the batch, read to its last ok.
-            var job = PrintJob();
-            job.BatchNumber = 0;
-            var batch = job.GetCurrentBatch();
-            var replies = await _connector.SendAndReadMulti(_printing.BuildCommands(job));
+            var found = await Task.WhenAll(_manager.FindDevices().Tasks);
 
-            Assert.StartsWith("<I,00", Encoding.ASCII.GetString(replies[0]));
-            Assert.Equal(batch.ExpectedReadCount, Regex.Matches(Encoding.ASCII.GetString(replies[1]), "^ok", RegexOptions.Multiline).Count);
-            Assert.Equal(Encoding.ASCII.GetString(batch.Commands.ToArray()).TrimEnd('\n').Split('\n'), _engraver.Lines);
-            Assert.Equal(2, _engraver.StatusQueries);
+            // Each id read from its "$I" reply reaches the authority; the refusal drops both devices.
+            Assert.Equal(new IDeviceDetails[2], found);
+            Assert.Equal(new[] { "GL/GL/1234", "GL/GL/5678" }, _authority.Requests.OrderBy(x => x));
+            Assert.Equal(2, invalidated.Distinct().Count());
+            Assert.All(_engravers, e => Assert.Equal(new[] { "$I" }, e.Lines));
+            Assert.All(_engravers, e => Assert.False(e.IsOpen));
+        }
+
+        [Fact]
+        public async Task ATwoPageJobBehindTheGateWaitsForItsPageChangeAndCompletes()
+        {
+            _authority.Allows = true;
+            var details = (await Task.WhenAll(_manager.FindDevices().Tasks)).Cast<FalconDeviceDetails>().Single(d => d.DeviceIdKey == "1234");
+            var device = new FalconDeviceViewModel(details);
+            var processor = new FalconPrinterProcessor(null, new PrintService(_events, _tasks, new IDeviceManager[] { _manager }), null,
+                new FalconPrinterProcessorNotificationService(_events));
+            var task = new PrintDocumentTask(new PrintDocumentRequest(new MarkingDocument { DeviceId = PrintersCodes.Falcon }, device, null));
+            var job = PrintJob(0, 1);
+            task.Response.Status = job;
+            // The operator loads the next sheet as soon as asked.
+            var pageChanges = new List<int>();
+            _events.GetEvent<PageChangeRequiredEvent>().Subscribe(a => { pageChanges.Add(a.CurrentPageNumber); a.IsDone = true; }, true);
+
+            for (var i = 0; i < 5 && !task.IsDone; i++)
+            {
+                processor.ProcessPrint(device, new List<IPrintDocumentTask> { task }, 1000);
+            }
+
+            var status = (FalconPrintStepStatus)task.Response.Status;
+            Assert.True(status.Finished && status.IsSucceeded);
+            Assert.Equal(GrblStates.Idle, ((FalconDeviceStatus)status.Status).GrblState);
+            Assert.Equal(new[] { 1 }, pageChanges);
+            // Discovery reads the id twice; each sheet follows its own id check, one line per command.
+            var sheet = Encoding.ASCII.GetString(job.CommandResult.Batches[0].Commands.ToArray()).TrimEnd('\n').Split('\n');
+            Assert.Equal(new[] { "$I", "$I", "$I" }.Concat(sheet).Concat(new[] { "$I" }).Concat(sheet), _engravers[0].Lines);
+            Assert.Equal(2, _engravers[0].StatusQueries);
         }
     }
 }

@@ -8,9 +8,10 @@ namespace Ralsalor.Printing.EngravingDevices.Factories.Responses
 		public SerialResponseKinds Priority => SerialResponseKinds.DeviceStatus;
 
 		/// <summary>
-		/// Ordinal-by-culture prefix match on "&lt;I,00"; a null message throws.
+		/// A GRBL status report as the parser reads it, "&lt;Idle|WPos:...&gt;": an opening bracket
+		/// and the '|' after the state; a null message throws.
 		/// </summary>
-		public bool Matches(string message) => message.StartsWith(@"<I,00");
+		public bool Matches(string message) => message.StartsWith(@"<") && message.Contains("|");
 
 		public ISerialResponse Create(string message) => new SerialResponse(Priority, message);
 	}

@@ -16,6 +16,17 @@ namespace Ralsalor.Printing.EngravingDevices.Factories.Responses
 			RegexOptions.CultureInvariant | RegexOptions.Compiled
 		);
 
+		/// <summary>
+		/// The lines of the "$I" reply that FalconResponseParser reads: version, options, software
+		/// versions (each also in angle brackets) and the PROCESS SET-ID line. "PROCESSDETAILS" lines
+		/// are not claimed, so they never reach the parser's PROCESS check.
+		/// </summary>
+		private static readonly Regex SystemInformationLineRegex = new Regex
+		(
+			@"^(<?(VER:|OPT:|software versions:)|PROCESS\b)",
+			RegexOptions.CultureInvariant | RegexOptions.Compiled
+		);
+
 		public SerialResponseKinds Priority => SerialResponseKinds.DeviceIdentity;
 
 		/// <summary>
@@ -24,16 +35,16 @@ namespace Ralsalor.Printing.EngravingDevices.Factories.Responses
 		/// </summary>
 		public bool Matches(string message) => 
 			!(message is null) 
-			&& message.StartsWith("$I=",System.StringComparison.Ordinal);
+			&& (message.StartsWith("$I=",System.StringComparison.Ordinal) || SystemInformationLineRegex.IsMatch(message));
 		
 		/// <summary>
-		/// A line that doesn't match the regex still yields an identity response, but its text is
-		/// replaced by a warning message.
+		/// A "$I=" line that doesn't match the regex still yields an identity response, but its text
+		/// is replaced by a warning message.
 		/// </summary>
 		public ISerialResponse Create(string message) => new SerialResponse
 		(
 			Priority,
-			FalconIdentityResponseRegex.IsMatch(message) 
+			FalconIdentityResponseRegex.IsMatch(message) || SystemInformationLineRegex.IsMatch(message)
 				? message 
 				: "Received corrupted response. Check your firmware version!"
 		);
