@@ -30,7 +30,7 @@ namespace Ralsalor.NavigatorPane.Validators
 
 		protected override string RegexPattern
 		{
-			get { return @"^[\x20000-\x2FFFF\x30000-\x3FFFF]$"; }
+			get { return @"^[^\t\n\r]$"; }
 		}
 
 		protected override string MessageEmpty

@@ -63,6 +63,18 @@ namespace Ralsalor.Tests.P037
         }
 
         [Fact]
+        public void PaddingTurnedOnWithTheDefaultZero_Validates()
+        {
+            var number = Part(SequenceType.Decimal);
+            number.StartValue = "1";
+            number.EndValue = "5";
+            number.IsPaddingEnabled = true;
+
+            Assert.Equal("0", number.PaddingChar);
+            Assert.True(number.IsValid);
+        }
+
+        [Fact]
         public void VariableSequenceParts_AreEvaluatedForTheMarker()
         {
             var evaluator = new VariableSequenceExpressionEvaluator(new Serializer(new SerializationMappings()));

@@ -43,9 +43,7 @@ namespace Ralsalor.Printing.GridReliant.Properties
                 if ((resourceMan == null))
                 {
                     // The base name comes from gd.bxf(7058) and is resolved against this class's
-                    // own assembly. If that name matches no embedded resource, the failure does
-                    // not happen here. It happens later, when GetString throws
-                    // MissingManifestResourceException.
+                    // own assembly, where Resources.resx is embedded under that number.
                     var temp = new global::System.Resources.ResourceManager(gd.bxf(7058), typeof(Resources).Assembly);
                     // The manager is built in a local first and then stored, so the field only
                     // ever moves from null to a fully built instance.
@@ -1696,14 +1694,10 @@ namespace Ralsalor.Printing.GridReliant.Properties
             }
         }
 
-        private static global::System.Resources.ResourceManager keyedResourceMan;
-
         /// <summary>
-        /// Reads the keys below from Properties/Resources.resx, embedded under this class's own
-        /// name; the hidden base name above stays unresolved.
+        /// Reads the keys below from the same Properties/Resources.resx as the hidden keys above.
         /// </summary>
-        private static global::System.Resources.ResourceManager KeyedResourceManager =>
-            keyedResourceMan ??= new global::System.Resources.ResourceManager("Ralsalor.Printing.GridReliant.Properties.Resources", typeof(Resources).Assembly);
+        private static global::System.Resources.ResourceManager KeyedResourceManager => ResourceManager;
 
         /// <summary>
         /// The keys below are not among the hidden keys above; each is read under its own property
