@@ -27,5 +27,10 @@ namespace Ralsalor.Core.Views
             get => (ICommand)GetValue(LicenseCommandProperty);
             set => SetValue(LicenseCommandProperty, value);
         }
+
+        private void OnClose(object sender, RoutedEventArgs e)
+        {
+            IsOpen = false;
+        }
     }
 }

@@ -2,6 +2,7 @@ namespace Ralsalor.Business.Installers
 {
     using System.Threading.Tasks;
     using Common.Models;
+    using Command;
     using Service;
     using Service.Connections;
     using Service.DataReaders;
@@ -48,6 +49,8 @@ namespace Ralsalor.Business.Installers
             // Text editing in the marker components: the change records for undo and redo.
             this.Container.RegisterType<ITextChangedService, TextChangedService>()
                           .RegisterType<IFixedTextCommandService, FixedTextCommandService>()
+                          .RegisterType<ISetFixedTextCommand, SetFixedTextCommand>()
+                          .RegisterType<IChangeTemplateLayout, ChangeTemplateLayout>()
                           .RegisterType<ITextChangedArgumentsBuilder, TextChangedArgumentsBuilder>()
                           .RegisterType<ITextAddService, TextAddService>()
                           .RegisterType<ITextRemoveService, TextRemoveService>()
