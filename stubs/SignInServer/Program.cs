@@ -1,11 +1,13 @@
 // Stand-in for the sign-in / domain-configuration / device-authority servers: listens on
 // 127.0.0.1:<port> (first argument) and answers
 //   GET  /Api/GetDomainsConfiguration?countryName=  with a domain configuration whose addresses
-//        all point at this machine (no OIDC sign-in is served: the client requires an HTTPS issuer);
+//        all point at this machine: cloudApiUrl is the cloud server's address (second argument,
+//        host:port as the client takes it, e.g. 127.0.0.1:8476 for CloudServer 8476 <folder> https),
+//        the others this server (no OIDC sign-in is served: the client requires an HTTPS issuer);
 //   POST /Api/DeviceAuthorization/Token (family, model, device_id, installation_id, nonce) with a
 //        decision token that is ALWAYS "DENY", signed with a throwaway key made at start. The
 //        client accepts only tokens signed with its embedded key, so it refuses this one as well.
-// Usage: SignInServer <port>
+// Usage: SignInServer <port> <cloud address>
 using System;
 using System.Collections.Specialized;
 using System.IO;
@@ -20,9 +22,9 @@ namespace SignInServer
     {
         public static int Main(string[] args)
         {
-            if (args.Length < 1 || !int.TryParse(args[0], out var port))
+            if (args.Length < 2 || !int.TryParse(args[0], out var port))
             {
-                Console.Error.WriteLine("Usage: SignInServer <port>");
+                Console.Error.WriteLine("Usage: SignInServer <port> <cloud address>");
                 return 1;
             }
 
@@ -38,7 +40,7 @@ namespace SignInServer
                     var context = listener.GetContext();
                     try
                     {
-                        Handle(context, port, signingKey);
+                        Handle(context, port, args[1], signingKey);
                     }
                     catch (Exception e)
                     {
@@ -50,7 +52,7 @@ namespace SignInServer
             }
         }
 
-        private static void Handle(HttpListenerContext context, int port, RSA signingKey)
+        private static void Handle(HttpListenerContext context, int port, string cloudAddress, RSA signingKey)
         {
             var request = context.Request;
             var path = request.Url.AbsolutePath.TrimEnd('/');
@@ -60,7 +62,7 @@ namespace SignInServer
             {
                 var host = $"127.0.0.1:{port}";
                 Write(context.Response, "application/json",
-                    $"{{\"authorityUrl\":\"{host}\",\"appUrl\":\"{host}\",\"cloudApiUrl\":\"{host}\",\"accountAppUrl\":\"{host}\",\"wwwUrl\":\"{host}\"}}");
+                    $"{{\"authorityUrl\":\"{host}\",\"appUrl\":\"{host}\",\"cloudApiUrl\":\"{cloudAddress}\",\"accountAppUrl\":\"{host}\",\"wwwUrl\":\"{host}\"}}");
                 return;
             }
 

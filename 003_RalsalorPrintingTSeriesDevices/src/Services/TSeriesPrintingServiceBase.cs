@@ -221,9 +221,9 @@ public abstract class TSeriesPrintingServiceBase : ITSeriesPrintingService
         // Storage is only tracked for device code 26 when memory is expected.
         var hasStorage = ralsalorPrintStepStatus.ExpectedStorage > 0 && requestPrinter.DeviceCode == 26;
 
-        // Before the first step, memory space is queried on its own while it is still unknown, and
-        // no batch is sent.
-        if (!ralsalorPrintStepStatus.IsStarted && hasStorage && requestPrinter.DeviceDetails is IRalsalorDeviceDetails ralsalorDevice && ralsalorDevice.MemorySpace is null)
+        // Before the first step of a job saved to the printer, memory space is queried on its own
+        // (the free space found with the device may be stale), and no batch is sent.
+        if (!ralsalorPrintStepStatus.IsStarted && hasStorage)
         {
             return new List<IPrinterConnectorCommand>
             {

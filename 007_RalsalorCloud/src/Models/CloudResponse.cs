@@ -11,7 +11,7 @@ namespace Ralsalor.Cloud.Models
         /// <summary>
         ///     Контент ответа.
         /// </summary>
-        [JsonProperty(PropertyName = "content")]
+        [JsonProperty(PropertyName = "content", NullValueHandling = NullValueHandling.Ignore)]
         public T Content { get; set; }
 
         /// <summary>

@@ -123,10 +123,10 @@ namespace Ralsalor.Tests.P035
         public async Task SavesTheMarkersInPrinterMemory_TooLittleFreeMemoryRefusesTheJob()
         {
             var (printer, container, manager) = PlugIn("TW");
-            var found = await manager.FindDevices().Tasks.Single();
-            // Details read while the printer was busy hold no memory information, so the job asks
-            // the printer for it first and checks it against the expected size.
-            var device = manager.CreateDeviceViewModel(new T1000DeviceDetails(printer.DevicePath, PrintersCodes.T1000, "T1000", "T1000", (IT1000PrinterConnector)found.Connector, null));
+            // The details found hold the free memory at discovery; the job asks the printer for it
+            // again first and checks it against the expected size.
+            var device = manager.CreateDeviceViewModel(await manager.FindDevices().Tasks.Single());
+            var free = printer.StorageFree;
             var native = container.Resolve<IPrinterNativeCommandsService>();
             var commands = container.Resolve<IT1000PrintingCommandsService>();
             var batch = native.DeleteAllCommand.Concat(commands.CreateLinesDataCommandSet(2, "A1", "A2")).Concat(native.NewPageCommand)
@@ -144,7 +144,8 @@ namespace Ralsalor.Tests.P035
                 return status;
             }
 
-            Assert.True((await Save()).IsSucceeded);
+            var saved = (RalsalorPrintStepStatus)await Save();
+            Assert.True(saved.IsSucceeded && saved.InitialStorageFree == free);
             Assert.Equal(new[] { "1/MARKERS1" }, printer.SavedFiles.Keys);
             Assert.Equal(2, printer.SavedFiles["1/MARKERS1"].Count);
 
