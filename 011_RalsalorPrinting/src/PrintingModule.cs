@@ -6,6 +6,7 @@ using Ralsalor.Core.Events;
 using Ralsalor.Core.Factories;
 using Ralsalor.Core.Helpers;
 using Ralsalor.Core.Printing;
+using Ralsalor.Core.Registry;
 using Ralsalor.Core.Services;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Database.Core.Services;
@@ -34,6 +35,11 @@ namespace Ralsalor.Printing
         private readonly IEventAggregator _eventAggregator;
 
         /// <summary>
+        /// Merges the print page's templates into the application resources
+        /// </summary>
+        private readonly IMergeDictionaryRegistry _mergeDictionaryRegistry;
+
+        /// <summary>
         /// An instance of Provider
         /// </summary>
         private IContainerProvider _containerProvider;
@@ -50,9 +56,11 @@ namespace Ralsalor.Printing
         /// Constructs PrintingModule class
         /// </summary>
         /// <param name="eventAggregator">A default event aggregator from prism</param>
-        public PrintingModule(IEventAggregator eventAggregator)
+        /// <param name="mergeDictionaryRegistry">Merges the module's templates into the application resources</param>
+        public PrintingModule(IEventAggregator eventAggregator, IMergeDictionaryRegistry mergeDictionaryRegistry)
         {
             _eventAggregator = eventAggregator;
+            _mergeDictionaryRegistry = mergeDictionaryRegistry;
             // The subscription keeps a strong reference to this module, so the handler stays alive
             // until it unsubscribes itself. The token is kept for that one unsubscribe.
             _modulesInitializedSubscriptionToken = eventAggregator.GetEvent<ModulesInitializedEvent>()
@@ -91,6 +99,8 @@ namespace Ralsalor.Printing
         /// <param name="containerRegistry">A container registry from prism</param>
         public void RegisterTypes(IContainerRegistry containerRegistry)
         {
+            _mergeDictionaryRegistry.AddDictionaryResource(new Uri("/Ralsalor.Printing;component/View/PrintBackstageTemplates.xaml", UriKind.Relative));
+
             containerRegistry.RegisterSingleton<Services.IPrinterProcessorNotificationService, Services.PrinterProcessorNotificationService>();
             containerRegistry.Register<Services.IPrintPreviewService, Services.PrintPreviewService>();
             containerRegistry.Register<IAdditionalBackstageItem, Ralsalor.Printing.Factories.PrintingGroupFactory>(PrintingConstants.FactoryTagMainPieces);

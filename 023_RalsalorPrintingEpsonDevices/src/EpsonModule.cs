@@ -40,8 +40,8 @@ namespace Ralsalor.Printing.EpsonDevices
                 throw new ArgumentException($"Epson module {nameof(IEpsonRenderingContext)} is not registered");
             }
 
-            // Merges this assembly's icon resources into the application so views from this module
-            // can find them by key.
+            // Merges this assembly's templates into the application so the print page finds them by
+            // the keys the Epson view models name.
             _mergeDictionaryRegistry.AddDictionaryResource(new Uri("/Ralsalor.Printing.EpsonDevices;component/Resources/Icons.xaml", UriKind.Relative));
 
             containerRegistry.RegisterSingleton<INavigatorConnector, EpsonPrinterNavigatorConnector>(nameof(EpsonPrinterNavigatorConnector));

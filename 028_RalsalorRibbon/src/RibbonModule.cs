@@ -6,6 +6,7 @@ using Ralsalor.Business.Service;
 using Ralsalor.Core;
 using Ralsalor.Core.Events;
 using Ralsalor.Core.Factories;
+using Ralsalor.Core.Registry;
 using Ralsalor.Core.Services;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Core.Wrappers;
@@ -45,6 +46,7 @@ namespace Ralsalor.Ribbon
         private readonly IEventAggregator eventAggregator;
         private readonly IDeviceRepository deviceRepository;
         private readonly IApplicationSettingsWrapper applicationSettingsWrapper;
+        private readonly IMergeDictionaryRegistry mergeDictionaryRegistry;
         private IContainerRegistry containerRegistry;
         private IContainerProvider containerProvider;
         private SubscriptionToken portexStatusChangedToken;
@@ -54,9 +56,11 @@ namespace Ralsalor.Ribbon
             IPhysicalReader physicalReader,
             IEventAggregator eventAggregator,
             IDeviceRepository deviceRepository,
-            IApplicationSettingsWrapper applicationSettingsWrapper)
+            IApplicationSettingsWrapper applicationSettingsWrapper,
+            IMergeDictionaryRegistry mergeDictionaryRegistry)
         {
             this.regionManager = regionManager;
+            this.mergeDictionaryRegistry = mergeDictionaryRegistry;
             this.eventAggregator = eventAggregator;
             this.deviceRepository = deviceRepository;
             this.applicationSettingsWrapper = applicationSettingsWrapper;
@@ -110,6 +114,9 @@ namespace Ralsalor.Ribbon
         public void RegisterTypes(IContainerRegistry containerRegistry)
         {
             this.containerRegistry = containerRegistry;
+
+            // The backstage pages' and file browsers' views, found by their view model's type.
+            mergeDictionaryRegistry.AddDictionaryResource(new Uri("/Ralsalor.Ribbon;component/src/Views/BackstageTemplates.xaml", UriKind.Relative));
 
             containerRegistry.Register<IMarkerCommandService, MarkerCommandService>();
             containerRegistry.Register<IEqualityChecker, PatternMatchValidator>();
@@ -211,7 +218,7 @@ namespace Ralsalor.Ribbon
                 var licenseSerialKeyService = containerProvider.Resolve<IEqualityChecker>();
                 // The key must match one of two strings derived from the machine identity captured
                 // in the constructor.
-                var isExpectedSerialKey = licenseSerialKeyService.AreEqual(key, string.Format("{0:X2}{1:X2}", physicalHash, hardwareId, guid)) || licenseSerialKeyService.AreEqual(key, string.Format("{0:X2}", hardwareId, guid));
+                var isExpectedSerialKey = licenseSerialKeyService.AreEqual(key, string.Format("{0:X2}{1:X}", physicalHash, hardwareId, guid)) || licenseSerialKeyService.AreEqual(key, string.Format("{0:X}", hardwareId, guid));
                 // Trial requires the key's date to be strictly before now (UTC) as well as a
                 // matching key. A future date gives false even with a valid key.
                 isTrial = serialKeyDateTicks < DateTime.UtcNow.Ticks && isExpectedSerialKey;

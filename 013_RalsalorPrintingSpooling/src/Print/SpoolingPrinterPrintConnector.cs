@@ -5,7 +5,7 @@ using Ralsalor.Core.Controller;
 using Ralsalor.Core.Printing;
 using Ralsalor.Domain.Entities;
 using Ralsalor.Domain.Entities.AppSettings;
-using Ralsalor.Printing.Spooling.ViewModels;
+using Ralsalor.Printing.LaserPrinters.Model;
 
 namespace Ralsalor.Printing.Spooling.Print;
 
@@ -28,7 +28,7 @@ public abstract class SpoolingPrinterPrintConnector
             throw new NotSupportedException();
         }
 
-        return new MarkerInGridPreviewViewModel(controllers.Single(), PreviewTemplateName);
+        return new LaserPrinterMarkerPreviewViewModel(controllers.Single(), PreviewTemplateName);
     }
 
     /// <summary>

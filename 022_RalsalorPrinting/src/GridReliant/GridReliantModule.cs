@@ -54,6 +54,7 @@ namespace Ralsalor.Printing.GridReliant
             // This is a WPF pack URI, so the leading assembly name must match this assembly or the
             // merged styles for the component controls are not found.
             _mergeDictionaryRegistry.AddDictionaryResource(new Uri("/Ralsalor.Printing.GridReliant;component/Content/Style/ComponentControls.xaml", UriKind.Relative));
+            _mergeDictionaryRegistry.AddDictionaryResource(new Uri("/Ralsalor.Printing.GridReliant;component/src/GridReliant/View/NewDocumentTemplates.xaml", UriKind.Relative));
             // A singleton registration shares one instance for the container's lifetime, while a
             // plain Register call gives a new instance on every resolve.
             containerRegistry.RegisterSingleton<IRenderingInfoService, RenderingInfoService>();

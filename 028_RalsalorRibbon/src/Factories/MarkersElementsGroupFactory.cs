@@ -60,12 +60,12 @@ namespace Ralsalor.Ribbon.Factories
         }
 
         /// <summary>
-        /// Every printer gets the same elements; the symbols and the sequence dialog act on the
-        /// focused component of the printer's document.
+        /// The symbols are the printer's own sets; they and the sequence dialog act on the focused
+        /// component of the printer's document.
         /// </summary>
         public RibbonGroupViewModel CreateMarkerElementsGroupFor(int printerId)
         {
-            var symbolBox = _symbolBoxFactory.CreateSymbolBox(_markerPartService.AddSymbol);
+            var symbolBox = _symbolBoxFactory.CreateSymbolBox(printerId, _markerPartService.AddSymbol);
             var symbols = new RibbonDropDownButtonViewModel<SymbolBoxViewModel<char?, SymbolIcon, SymbolCollection>, char?>(
                 Resources.RibbonSymbolsDropDown, ButtonSize.Large, SymbolCode.Symbols, _markerPartService.AddSymbol, symbolBox);
             var sequence = new RibbonButtonViewModel(Resources.RibbonSequenceDropDown, ButtonSize.Large, SymbolCode.Sequence,

@@ -1,38 +1,37 @@
 using System.Collections.Generic;
 using System.Linq;
 using Prism.Commands;
-using Ralsalor.Ribbon.Properties;
+using Ralsalor.Core.Factories;
 using Ralsalor.Ribbon.ViewModels;
 
 namespace Ralsalor.Ribbon.Factories
 {
     /// <summary>
-    /// Four named symbol sets: currency and other signs, European letters, Cyrillic letters and
-    /// electrical signs. Each picker gets its own symbol items.
+    /// The symbol sets of the printer, one per named list of the character collection factory
+    /// that supports it (IUnicodeCharacterCollectionFactory, registered by the printer modules).
+    /// Each picker gets its own symbol items.
     /// </summary>
     public class SymbolBoxFactory : ISymbolBoxFactory
     {
-        private const string CurrencyAndOther = "€£$¥¢©®™°±×÷µ§¶•½¼¾²³";
-        private const string European = "ÄÖÜäöüßÀÁÂÇÈÉÊËÌÍÎÏÑÒÓÔÙÚÛàáâçèéêëìíîïñòóôùúûĄĆĘŁŃŚŹŻąćęłńśźż";
-        private const string Cyrillic = "АБВГДЕЁЖЗИЙКЛМНОПРСТУФХЦЧШЩЪЫЬЭЮЯабвгдеёжзийклмнопрстуфхцчшщъыьэюя";
-        private const string Electrical = "ΩΔΦπ∞≈≠≤≥√∑⏚⎓∿⚡↑↓←→↔";
+        private readonly IUnicodeCharacterCollectionFactory[] _unicodeCharacterCollectionFactories;
 
-        public SymbolBoxViewModel<char?, SymbolIcon, SymbolCollection> CreateSymbolBox(DelegateCommand<char?> command)
+        public SymbolBoxFactory(IUnicodeCharacterCollectionFactory[] unicodeCharacterCollectionFactories)
         {
-            var sets = new Dictionary<string, SymbolCollection>
-            {
-                [Resources.SymbolBoxCurrencyAndOtherGroup] = CreateCollection(CurrencyAndOther),
-                [Resources.SymbolBoxEuropeanGroup] = CreateCollection(European),
-                [Resources.SymbolBoxCyrillicGroup] = CreateCollection(Cyrillic),
-                [Resources.SymbolBoxElectricalGroup] = CreateCollection(Electrical)
-            };
+            _unicodeCharacterCollectionFactories = unicodeCharacterCollectionFactories;
+        }
+
+        public SymbolBoxViewModel<char?, SymbolIcon, SymbolCollection> CreateSymbolBox(int printerId, DelegateCommand<char?> command)
+        {
+            var sets = _unicodeCharacterCollectionFactories.First(factory => factory.IsSupported(printerId))
+                .CreateUnicodeCharacterCollection()
+                .ToDictionary(set => set.Key, set => CreateCollection(set.Value));
 
             var symbolBox = new SymbolBoxViewModel<char?, SymbolIcon, SymbolCollection>(command, sets);
             symbolBox.SelectedSymbolSet = sets.First();
             return symbolBox;
         }
 
-        private static SymbolCollection CreateCollection(string symbols)
+        private static SymbolCollection CreateCollection(IEnumerable<char> symbols)
         {
             var collection = new SymbolCollection();
             collection.AddRange(symbols.Select(e => new SymbolIcon(e)));

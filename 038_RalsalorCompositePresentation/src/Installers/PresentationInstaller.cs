@@ -11,6 +11,7 @@ using Ralsalor.Core.Registry;
 using Ralsalor.Core.Services;
 using Ralsalor.Core.Wrappers;
 using Ralsalor.ErrorReporter;
+using Ralsalor.Printing.EpsonDevices;
 using Ralsalor.Ribbon.Factories;
 using Ralsalor.Ribbon.Services;
 using Ralsalor.Ribbon.ViewModels;
@@ -60,6 +61,8 @@ namespace Ralsalor.CompositePresentation.Installers
             // resolving before the app exists gives a wrapper that cannot invoke.
             Container.RegisterType<IDispatcherWrapper, DispatcherWrapper>();
             Container.RegisterSingleton<IDuplicateDocumentService, DuplicateDocumentService>();            
+            // EpsonModule refuses to register without it and fills its private container on start.
+            Container.RegisterSingleton<IEpsonRenderingContext, EpsonRenderingContext>();
             // Registering against object makes a plain Resolve<object>() return a new SHA1
             // provider each time.
             Container.RegisterType<object, SHA1CryptoServiceProvider>();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Prism.Commands;
@@ -7,6 +8,7 @@ using Prism.Mvvm;
 using Ralsalor.Business.Views;
 using Ralsalor.Core;
 using Ralsalor.Core.Events;
+using Ralsalor.Core.Factories;
 using Ralsalor.Core.Interaction;
 using Ralsalor.Core.Services;
 using Ralsalor.Core.ViewModels;
@@ -17,7 +19,8 @@ namespace Ralsalor.CompositePresentation
 {
     /// <summary>
     /// State of the main window: the ribbon (backstage, quick access toolbar, contextual groups),
-    /// the lock while long work runs, the open projects and the closing of the window.
+    /// the lock while long work runs, the open projects, the global key bindings and the closing of
+    /// the window.
     /// </summary>
     public class ShellViewModel : BindableBase, IShellViewModel
     {
@@ -30,10 +33,12 @@ namespace Ralsalor.CompositePresentation
         private IRibbonBackstageItemViewModel _selectedItem;
         private ObservableCollection<IRibbonContextualGroupViewModel> _contextualGroups = new ObservableCollection<IRibbonContextualGroupViewModel>();
         private ObservableCollection<IProject> _openedProject = new ObservableCollection<IProject>();
+        private IList<ICommandBindingViewModel> _inputBindings;
         private Action _forceCloseAction;
 
         public ShellViewModel(IEventAggregator eventAggregator, IInteractionViewModel interactions, IRibbonBackstageViewModel backstage,
-            IRibbonQuickAccessToolBarViewModel quickAccessToolBar, IUnsavedChangesService unsavedChangesService)
+            IRibbonQuickAccessToolBarViewModel quickAccessToolBar, IUnsavedChangesService unsavedChangesService,
+            Func<IGlobalKeyBindingFactory[]> keyBindingFactories)
         {
             _eventAggregator = eventAggregator;
             _unsavedChangesService = unsavedChangesService;
@@ -48,6 +53,8 @@ namespace Ralsalor.CompositePresentation
             eventAggregator.GetEvent<OpenLicenseInfoEvent>().Subscribe(isOpened => IsLicenseInfoOpened = isOpened, true);
             eventAggregator.GetEvent<ContextualGroupCreatedEvent>().Subscribe(group => ContextualGroups.Add(group), true);
             eventAggregator.GetEvent<ShowPrintersPanelEvent>().Subscribe(_ => eventAggregator.GetEvent<ActivateSpecificPaneEvent>().Publish(ActivablePanesIdentifiers.PrintersPane), true);
+            // The shell is made before the modules register their key binding factories (e.g. Ctrl+P).
+            eventAggregator.GetEvent<ModulesInitializedEvent>().Subscribe(_ => InputBindings = keyBindingFactories().SelectMany(factory => factory.CreateCommandBindingViewModel()).ToList(), true);
             eventAggregator.GetEvent<CriticalFailureEvent>().Subscribe(_ => Interactions.ShowWarningDialog(Properties.Resources.CriticalFailureTitle, Properties.Resources.CriticalFailureContent), true);
         }
 
@@ -106,6 +113,16 @@ namespace Ralsalor.CompositePresentation
         {
             get => _openedProject;
             set => SetProperty(ref _openedProject, value);
+        }
+
+        /// <summary>
+        /// The window's key bindings (InputBindingsHelper.InputBindingsSource); a new list replaces
+        /// them all.
+        /// </summary>
+        public IList<ICommandBindingViewModel> InputBindings
+        {
+            get => _inputBindings;
+            set => SetProperty(ref _inputBindings, value);
         }
 
         public void SetForceCloseAction(Action action)

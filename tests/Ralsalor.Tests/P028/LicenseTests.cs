@@ -49,7 +49,7 @@ namespace Ralsalor.Tests.P028
             container.RegisterInstance<long>(DateTime.UtcNow.Ticks);
             container.RegisterInstance<IApplicationSettingsWrapper>(settings);
 
-            var module = new RibbonModule(regions, new Registry(), new DiskHash(), events, null, settings);
+            var module = new RibbonModule(regions, new Registry(), new DiskHash(), events, null, settings, null);
             // RegisterTypes registers the WPF views too, which Mono cannot load; the module gets
             // the registry it keeps from RegisterTypes, and the tabs come from a plain factory.
             typeof(RibbonModule).GetField("containerRegistry", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(module, extension);
@@ -60,6 +60,30 @@ namespace Ralsalor.Tests.P028
             Assert.False(container.Resolve<bool>());
             Assert.Equal(DateTime.MinValue, container.Resolve<DateTime>());
             Assert.Equal(2, regions.Ribbon.Views.Count);
+        }
+
+        [Fact]
+        public void WithAnActivationCodeStored_TheKeyIsCheckedAndTheProgramStillRunsUnlicensed()
+        {
+            var container = new UnityContainer();
+            var extension = new UnityContainerExtension(container);
+            var settings = new AppSettings("http://127.0.0.1:1");
+            // license.xml's salt and the start time as the start registers them; the key check as
+            // RibbonModule.RegisterTypes registers it (its types are internal).
+            container.RegisterInstance(new string('7', 348).ToCharArray());
+            container.RegisterInstance<long>(DateTime.UtcNow.Ticks);
+            container.RegisterInstance<IApplicationSettingsWrapper>(settings);
+            var ribbon = typeof(RibbonModule).Assembly;
+            container.RegisterType(ribbon.GetType("IEqualityChecker"), ribbon.GetType("PatternMatchValidator"));
+            container.RegisterType(ribbon.GetType("IMarkerCommandService"), ribbon.GetType("MarkerCommandService"));
+            container.RegisterType<IRsaPublicService, RsaPublicService>();
+            container.RegisterInstance<IInitialRibbonTabsFactory>(new Tabs());
+            container.RegisterInstance<IClipboardServiceWrapper>(null);
+            var module = new RibbonModule(new RibbonRegions(), new Registry(), new DiskHash(), new EventAggregator(), null, settings, null);
+            typeof(RibbonModule).GetField("containerRegistry", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(module, extension);
+            module.OnInitialized(extension);
+
+            Assert.False(container.Resolve<bool>());
         }
 
         [Fact]
