@@ -11,6 +11,9 @@ namespace Ralsalor.Printing.GridReliant.Services
     /// <summary>Provides Ralsalor Font families.</summary>
     public class RalsalorFontFamilyProvider : IRalsalorFontFamilyProvider
     {
+        // Kept for the program's life: the families it hands out are freed with it once it is
+        // finalized.
+        private static readonly PrivateFontCollection PrivateFonts = new PrivateFontCollection();
         private FontFamily _ralsalorSymbolFont;
 
         /// <summary>Gets the Ralsalor symbol font family.</summary>
@@ -45,11 +48,10 @@ namespace Ralsalor.Printing.GridReliant.Services
             try
             {
                 var data = Marshal.UnsafeAddrOfPinnedArrayElement(fontData, 0);
-                var pfc = new PrivateFontCollection();
-                pfc.AddMemoryFont(data, fontData.Length);
+                PrivateFonts.AddMemoryFont(data, fontData.Length);
                 // The font resource is expected to contain at least one family, and the first one
                 // is used.
-                return pfc.Families[0];
+                return PrivateFonts.Families[0];
             }
             finally
             {
