@@ -1,14 +1,11 @@
 using System.Windows;
 using System.Windows.Controls;
-using Ralsalor.Core.TemplateSelectors;
-
-namespace Ralsalor.Printing.View
+namespace Ralsalor.Core.TemplateSelectors
 {
     /// <summary>
-    /// Picks the data template a print page part (printer, settings, preview, zoom, navigation,
-    /// summary, marker preview) names through DataTemplateName from the application resources, where
-    /// each printer family's module merges its templates; parts whose template is not found (a
-    /// T-series printer or marker preview names none) use DefaultTemplate.
+    /// Picks the data template an item (a print page part, a navigator component, a cell data type)
+    /// names through DataTemplateName from the resources around it, where the modules merge their
+    /// templates; items whose template is not found (or that name none) use DefaultTemplate.
     /// </summary>
     public class DataTemplateNameSelector : DataTemplateSelector
     {
