@@ -38,6 +38,7 @@ namespace Ralsalor.Business.Controller
         private readonly ITaskFactoryWrapper _taskFactoryWrapper;
         private readonly IFileServiceFacade _fileServiceFacade;
         private readonly IProjectsAccessService _projectsAccessService;
+        private readonly IFaultSqliteFileExtensionRepairService _faultSqliteFileExtensionRepairService;
         private readonly ILogger<SolutionController> _logger;
 
         /// <summary>
@@ -53,7 +54,8 @@ namespace Ralsalor.Business.Controller
                                   IDispatcherWrapper dispatcherWrapper,
                                   ITaskFactoryWrapper taskFactoryWrapper,
                                   IFileServiceFacade fileServiceFacade,
-                                  IProjectsAccessService projectsAccessService)
+                                  IProjectsAccessService projectsAccessService,
+                                  IFaultSqliteFileExtensionRepairService faultSqliteFileExtensionRepairService)
         {
             _logger = logger;
             _eventAggregator = eventAggregator;
@@ -62,6 +64,7 @@ namespace Ralsalor.Business.Controller
             _taskFactoryWrapper = taskFactoryWrapper;
             _fileServiceFacade = fileServiceFacade;
             _projectsAccessService = projectsAccessService;
+            _faultSqliteFileExtensionRepairService = faultSqliteFileExtensionRepairService;
 
             // Passing true keeps a strong reference to this handler in Prism, so the controller
             // stays subscribed without being held anywhere else.
@@ -116,6 +119,13 @@ namespace Ralsalor.Business.Controller
             // The database must be switched before it is opened and before migration info is read,
             // because all later calls act on the switched connection.
             _projectsAccessService.SwitchDatabase(e);
+
+            // A project saved under the faulty extension moves to the right one before it is
+            // locked; an unsupported one opens as it is.
+            if (_faultSqliteFileExtensionRepairService.Validate(e) == SqliteConnectionDataValidatorResult.FileExtensionChangeRequired)
+            {
+                _faultSqliteFileExtensionRepairService.Repair(e);
+            }
 
             bool isSolutionReadOnly = _projectsAccessService.OpenProjectAndCheckReadonlyStatus(e);
 
@@ -214,6 +224,11 @@ namespace Ralsalor.Business.Controller
 
                 _eventAggregator.GetEvent<MarkingDocumentAddedEvent>().Publish(markingDocument);
                 _eventAggregator.GetEvent<ReadOnlySolutionEvent>().Publish(data.IsReadOnly);
+
+                if (connection.Type == ConnectionType.Sqlite)
+                {
+                    _faultSqliteFileExtensionRepairService.AddRecentFile(connection.FilePath);
+                }
             }
 
             // Closing the backstage.

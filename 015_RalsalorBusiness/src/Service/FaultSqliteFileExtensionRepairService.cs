@@ -120,11 +120,17 @@ namespace Ralsalor.Business.Service
             
             fileWrapper.Delete(oldFilePath);
             
+            AddRecentFile(correctedFilePath, oldFilePath);
+        }
+
+        public void AddRecentFile(string filePath, string replacedFilePath = null)
+        {
+            var recentFile = new RecentFile(filePath);
             var recentFiles = recentFilesSettingsManager.GetRecentFiles().ToList();
-            // Both paths are removed first so that the corrected path appears exactly once, at the
-            // top of the list.
-            recentFiles.RemoveAll(e => e.FullName == oldFilePath || e.FullName == correctedFilePath);
-            recentFiles.Insert(0, new RecentFile(correctedFilePath));
+            // Both paths are removed first (the path as the list writes it) so that the path appears
+            // exactly once, at the top of the list.
+            recentFiles.RemoveAll(e => e.FullName == replacedFilePath || e.FullName == recentFile.FullName);
+            recentFiles.Insert(0, recentFile);
             
             recentFilesSettingsManager.Save(recentFiles);
         }

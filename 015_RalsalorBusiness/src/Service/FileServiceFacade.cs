@@ -32,6 +32,10 @@ namespace Ralsalor.Business.Service
 
         public Stream Create(string path, int bufferSize, FileOptions options) => _fileWrapper.Create(path, bufferSize, options);
 
-        public void Copy(string sourceFileName, string destinationFileName) => _fileWrapper.Copy(sourceFileName, destinationFileName, false);
+        /// <summary>
+        /// Replaces an earlier file of the destination name, such as the backup of a conversion
+        /// made before.
+        /// </summary>
+        public void Copy(string sourceFileName, string destinationFileName) => _fileWrapper.Copy(sourceFileName, destinationFileName, true);
     }
 }

@@ -10,5 +10,9 @@ namespace Ralsalor.Business.Service
     {
         SqliteConnectionDataValidatorResult Validate(IConnectionData connectionData);
         void Repair(IConnectionData connectionData);
+        /// <summary>
+        /// Puts the path at the top of the recent files, once; the replaced path leaves the list.
+        /// </summary>
+        void AddRecentFile(string filePath, string replacedFilePath = null);
     }
 }

@@ -8,6 +8,7 @@ using Ralsalor.Business.Events;
 using Ralsalor.Business.Helpers;
 using Ralsalor.Business.Model.Connection;
 using Ralsalor.Business.Properties;
+using Ralsalor.Business.Service.Connections;
 using Ralsalor.Business.Wrappers;
 using Ralsalor.Core.Events;
 using Ralsalor.Core.Interaction;
@@ -20,8 +21,8 @@ namespace Ralsalor.Business.Service
     /// <summary>
     /// Saves the document of the current navigator (the one announced last by
     /// NavigatorViewModelCreatedEvent) through the project database facade, which picks the
-    /// connector of the open connection. Save As writes the whole project into a new project file
-    /// and opens that file.
+    /// connector of the open connection. Save As writes a fresh copy of the whole project into a new
+    /// project file and opens that file.
     /// </summary>
     [CLSCompliant(false)]
     public class SaveDocumentService : ISaveDocumentService
@@ -30,15 +31,22 @@ namespace Ralsalor.Business.Service
         private readonly IProjectDatabaseFacade _projectDatabaseFacade;
         private readonly IInteractionViewModel _interactionViewModel;
         private readonly IEnvironmentWrapper _environmentWrapper;
+        private readonly IDuplicateDocumentService _duplicateDocumentService;
+        private readonly IProjectsAccessService _projectsAccessService;
+        private readonly IConnectionDataStorage _connectionDataStorage;
         private INavigatorViewModelCore _navigatorViewModel;
 
         public SaveDocumentService(IEventAggregator eventAggregator, IProjectDatabaseFacade projectDatabaseFacade,
-            IInteractionViewModel interactionViewModel, IEnvironmentWrapper environmentWrapper)
+            IInteractionViewModel interactionViewModel, IEnvironmentWrapper environmentWrapper, IDuplicateDocumentService duplicateDocumentService,
+            IProjectsAccessService projectsAccessService, IConnectionDataStorage connectionDataStorage)
         {
             _eventAggregator = eventAggregator;
             _projectDatabaseFacade = projectDatabaseFacade;
             _interactionViewModel = interactionViewModel;
             _environmentWrapper = environmentWrapper;
+            _duplicateDocumentService = duplicateDocumentService;
+            _projectsAccessService = projectsAccessService;
+            _connectionDataStorage = connectionDataStorage;
 
             SaveCommand = new DelegateCommand(async () => await SaveMarkingDocument());
             SaveAsCommand = new DelegateCommand<string>(ShowSaveAsDialog);
@@ -99,8 +107,10 @@ namespace Ralsalor.Business.Service
         }
 
         /// <summary>
-        /// Creates the project file (an existing one is replaced), writes the open project with the
-        /// current state of its document into it, then opens the new file.
+        /// Creates the project file (an existing one is replaced), writes a copy of the open project
+        /// with the current state of its document into it, then opens the new file. The loaded
+        /// entities carry the ids of the open store, so each document is copied as a duplicate is.
+        /// When the write fails, the session goes back to the open project and the save error shows.
         /// </summary>
         public void SaveAsFile(string fileName)
         {
@@ -111,10 +121,23 @@ namespace Ralsalor.Business.Service
             }
 
             UpdateDocumentToCurrentState(document);
-            AddLog(document, LogAction.Saved);
+            var project = new Project { Name = document.Project.Name };
+            foreach (var source in document.Project.Documents)
+            {
+                _duplicateDocumentService.DuplicateDocumentEntity(source, project, true);
+            }
 
             var connectionData = new SqliteConnectionData(fileName);
-            _projectDatabaseFacade.CreateNewProject(connectionData, document.Project).GetAwaiter().GetResult();
+            try
+            {
+                _projectDatabaseFacade.CreateNewProject(connectionData, project).GetAwaiter().GetResult();
+            }
+            catch (Exception)
+            {
+                _projectsAccessService.SwitchDatabase(_connectionDataStorage.ConnectionData);
+                ShowSaveError();
+                return;
+            }
 
             _eventAggregator.GetEvent<SavedMarkingDocumentEvent>().Publish(document);
             _eventAggregator.GetEvent<UnsavedChangesEvent>().Publish(false);

@@ -82,7 +82,7 @@ namespace Ralsalor.Ribbon.ViewModels
             // listed. Later filters and favourite marking all work on this one list.
             AllMediaList = _mediaRepository.GetBySupportedPrinterIds(PrintersCodes.SupportedPrinters())
                                            .Where(x => x.SupportedApp.HasFlag(SupportedApp.RalsalorRibbon))
-                                           .Select(x => new MediaViewModel(x))
+                                           .Select(x => new MediaViewModel(x, _favoriteProfileSettingsManager.Save))
                                            .OrderBy(x => x.MediaCode).ToList();
 
             MediaFamilies = AllMediaList.Select(x => x.Media.Family).Distinct()

@@ -1,14 +1,26 @@
 using System;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Logging.Abstractions;
 using Norbeza.Database.Core;
+using Prism.Events;
+using Ralsalor.Business.Controller;
+using Ralsalor.Business.Events;
 using Ralsalor.Business.Model;
 using Ralsalor.Business.Model.Connection;
+using Ralsalor.Business.Model.FileExportImport;
 using Ralsalor.Business.Service;
 using Ralsalor.Business.Service.Connections;
+using Ralsalor.Business.Views;
 using Ralsalor.Core;
+using Ralsalor.Core.Interaction;
+using Ralsalor.Core.Registry;
 using Ralsalor.Core.Services;
+using Ralsalor.Core.ViewModels;
 using Ralsalor.Database;
 using Ralsalor.Database.Core.Services;
 using Ralsalor.Domain.Entities;
@@ -27,6 +39,49 @@ namespace Ralsalor.Tests.P015
         private readonly DatabaseFixture _fixture = new DatabaseFixture();
 
         public void Dispose() => _fixture.Dispose();
+
+        private sealed class Shell : IShellViewModel
+        {
+            public bool IsEnabled { get; set; }
+            public string BusyContent { get; set; }
+            public bool IsBackstageOpen { get; set; }
+            public bool IsLicenseInfoOpened { get; set; }
+            public IRibbonBackstageItemViewModel SelectedItem { get; set; }
+            public IInteractionViewModel Interactions => null;
+            public ObservableCollection<IRibbonContextualGroupViewModel> ContextualGroups { get; set; }
+            public ObservableCollection<IProject> OpenedProject { get; set; }
+            public void SetForceCloseAction(Action action) { }
+        }
+
+        /// <summary>
+        /// With the SolutionController that 038's start resolves, which shows an opened project in
+        /// the shell; the dispatcher and logger serve only its messages.
+        /// </summary>
+        private IUnityContainer OpeningContainer(Shell shell)
+        {
+            var container = BusinessContainer.Create(_fixture, withSettings: true);
+            container.RegisterInstance<IShellViewModel>(shell);
+            container.RegisterInstance<IDispatcherWrapper>(null);
+            container.RegisterInstance<ILoggerFacade>(null);
+            container.RegisterType(typeof(ILogger<>), typeof(NullLogger<>));
+            container.Resolve<SolutionController>();
+            return container;
+        }
+
+        /// <summary>
+        /// As the open page does, on a thread with a context (the dispatcher's in the program):
+        /// ProjectOpenedEvent, then the shell closes the backstage.
+        /// </summary>
+        private static async Task Open(IUnityContainer container, Shell shell, IConnectionData connection)
+        {
+            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+            shell.IsBackstageOpen = true;
+            container.Resolve<IEventAggregator>().GetEvent<ProjectOpenedEvent>().Publish(connection);
+            for (int i = 0; i < 100 && shell.IsBackstageOpen; i++)
+            {
+                await Task.Delay(50);
+            }
+        }
 
         private static MarkingDocument Document(Project project, int deviceId, int mediaId) => new MarkingDocument
         {
@@ -127,24 +182,50 @@ namespace Ralsalor.Tests.P015
             string path = await CreateProject("a.plabc", "4.1.70", deviceId, mediaId);
             string unsupported = await CreateProject("b.plabc", "4.1.70", 99, mediaId);
 
-            using (var container = BusinessContainer.Create(_fixture, withSettings: true))
+            var shell = new Shell();
+            using (var container = OpeningContainer(shell))
             {
-                var sessionManager = container.Resolve<ISwitchableDatabaseSessionManager>();
-                var service = container.Resolve<IFaultSqliteFileExtensionRepairService>();
-                var connection = new SqliteConnectionData(unsupported);
-                sessionManager.SwitchDatabase(unsupported);
-                Assert.Equal(SqliteConnectionDataValidatorResult.Unsupported, service.Validate(connection));
+                // An unsupported one opens as it is.
+                await Open(container, shell, new SqliteConnectionData(unsupported));
+                Assert.True(File.Exists(unsupported) && shell.OpenedProject.Any());
 
-                connection = new SqliteConnectionData(path);
-                sessionManager.SwitchDatabase(path);
-                Assert.Equal(SqliteConnectionDataValidatorResult.FileExtensionChangeRequired, service.Validate(connection));
-                service.Repair(connection);
-
+                var connection = new SqliteConnectionData(path);
+                await Open(container, shell, connection);
                 Assert.Equal(Path.ChangeExtension(path, ".pmark"), connection.FilePath);
                 Assert.False(File.Exists(path));
-                Assert.Equal("P", container.Resolve<IProjectRepository>().GetAllFetch().Single().Name);
+                Assert.Equal("P", shell.OpenedProject.Single().Name);
                 Assert.Equal("a.pmark", container.Resolve<IRecentFilesSettingsManager>().GetRecentFiles().First().Name);
+                connection.Lock.Dispose();
             }
+        }
+
+        [Fact]
+        public async Task OpenedProjectFiles_GoToTheTopOfTheRecentFiles_Once()
+        {
+            string a = await CreateProject("a.pmark"), b = await CreateProject("b.pmark");
+            var shell = new Shell();
+            using (var container = OpeningContainer(shell))
+            {
+                foreach (var path in new[] { b, a, b })
+                {
+                    await Open(container, shell, new SqliteConnectionData(path));
+                }
+                Assert.Equal(new[] { "b.pmark", "a.pmark" }, container.Resolve<IRecentFilesSettingsManager>().GetRecentFiles().Select(file => file.Name));
+                container.Resolve<IConnectionDataStorage>().ConnectionData.Lock.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ConversionBackup_ReplacesTheBackupOfAnEarlierConversion()
+        {
+            string path = Path.Combine(_fixture.Folder, "a.pmark"), backup = path + Consts.MigrationBackupFileFormat;
+            File.WriteAllText(path, "now");
+            File.WriteAllText(backup, "earlier");
+            using (var container = BusinessContainer.Create(_fixture))
+            {
+                container.Resolve<IFileServiceFacade>().Copy(path, backup);
+            }
+            Assert.Equal("now", File.ReadAllText(backup));
         }
     }
 }

@@ -250,7 +250,7 @@ namespace Ralsalor.Ribbon.ViewModels.NewDocument
             // Products are wrapped and ordered by code once. The view's own sort is applied on top
             // of this.
             AllMediaList = medias
-                  .Select(e => new MediaViewModel(e))
+                  .Select(e => new MediaViewModel(e, _favoriteProfilesManager.Save))
                   .OrderBy(i => i.MediaCode)
                   .ToList<IMediaViewModel>();
             // Distinct here relies on the equality of the family objects, and the same holds for
