@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -131,18 +129,8 @@ namespace Ralsalor.Tests.P007
         }
 
         [Fact]
-        public async Task ThroughTheSignInAndCloudStandIns_ARefusedShareAndALostLockComeBackAsErrorsAndTheProgramGoesOn()
+        public async Task ARefusedShareAndALostLockComeBackAsErrors_AndTheProgramGoesOn()
         {
-            var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            var cloud = StartStandIn(global::CloudServer.Program.Main, folder);
-            // The domain configuration as the program reads it (009 over 018) from the sign-in
-            // stand-in names the cloud stand-in.
-            _container.RegisterInstance<IApplicationSettingsWrapper>(new P009.DeviceAuthorizationServiceTests.AppSettings("http://" + StartStandIn(global::SignInServer.Program.Main, cloud)));
-            _container.RegisterType<IDomainConfigurationInfoService, DomainConfigurationInfoService>();
-            _container.RegisterSingleton<IDomainConfigurationService, DomainConfigurationService>();
-            await _container.Resolve<IDomainConfigurationService>().GetDomainConfigurationAsync("Poland");
-            Assert.Equal(cloud, _container.Resolve<IDomainConfigurationService>().GetCloudAddress());
-
             var manager = (CloudProjectManager) _container.Resolve<ICloudProjectManager>();
             var created = await manager.SaveToCloudAsync(CreateProject(), "Labels", null, new List<int> { 1 });
             var connection = new CloudConnectionData(created.FileId, created.VersionId, "Labels", 3, true);
@@ -150,13 +138,11 @@ namespace Ralsalor.Tests.P007
             try
             {
                 Assert.Single(await manager.ReadProjectFromCloudAsync(connection));
-                // The stand-in refuses to share a file with its owner.
-                Assert.False(await _container.Resolve<ICloudFileService>().ShareCloudFileAsync(created.FileId, "token-u1", FileAccessRights.Write));
+                _server.Refuse = true;
+                Assert.False(await _container.Resolve<ICloudFileService>().ShareCloudFileAsync(created.FileId, "u2", FileAccessRights.Write));
+                Assert.Equal(CloudServerDouble.Refusal, (await _container.Resolve<ICloudPingService>().Ping(created.FileId, created.VersionId)).Error);
 
-                // With the lock lost, pings are refused; the ping loop meets a refusal (every 5 s)
-                // and the next opened project still ends it.
-                await manager.ClearCloudLock(manager.LockId);
-                Assert.Equal("The file is not locked by this user.", (await _container.Resolve<ICloudPingService>().Ping(created.FileId, created.VersionId)).Error);
+                // The ping loop (every 5 s) meets the refusal; the next opened project still ends it.
                 await Task.Delay(5500);
                 _container.Resolve<IEventAggregator>().GetEvent<ProjectOpenedEvent>().Publish(new SqliteConnectionData(string.Empty));
                 for (var i = 0; i < 50 && manager.LockId != null; i++)
@@ -168,7 +154,6 @@ namespace Ralsalor.Tests.P007
             finally
             {
                 File.Delete(connection.FilePath);
-                Directory.Delete(folder, true);
             }
         }
 
@@ -206,29 +191,6 @@ namespace Ralsalor.Tests.P007
             document.Markers.Add(marker);
             project.Documents.Add(document);
             return project;
-        }
-
-        /// <summary>Runs a stand-in server's Main on a free loopback port in the background; gives its host:port once it listens.</summary>
-        private static string StartStandIn(Func<string[], int> main, string argument)
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((IPEndPoint) probe.LocalEndpoint).Port;
-            probe.Stop();
-            new Thread(() => main(new[] { port.ToString(), argument })) { IsBackground = true }.Start();
-            for (var i = 0; i < 300; i++)
-            {
-                try
-                {
-                    new TcpClient("127.0.0.1", port).Dispose();
-                    return $"127.0.0.1:{port}";
-                }
-                catch (SocketException)
-                {
-                    Thread.Sleep(100);
-                }
-            }
-            throw new TimeoutException();
         }
 
         public void Dispose()

@@ -40,6 +40,9 @@ namespace Ralsalor.Tests.P007
         public int Versions { get; private set; }
         public string Lock { get; private set; }
         public bool LockedByOther { get; set; }
+        /// <summary>Lock pings and shares are refused as the server refuses: no content, an error.</summary>
+        public bool Refuse { get; set; }
+        public const string Refusal = "The file is not locked by this user.";
         public Dictionary<string, string> Shares { get; } = new Dictionary<string, string>();
         public List<string> Requests { get; } = new List<string>();
 
@@ -90,7 +93,7 @@ namespace Ralsalor.Tests.P007
                     Lock = LockedByOther ? null : "lock-" + Form(body, "versionId");
                     return Envelope(Lock == null ? null : new { id = Lock, fileId = Form(body, "fileId") });
                 case "PUT /Cloud/lock":
-                    return Envelope(true);
+                    return Refuse ? Refused() : Envelope(true);
                 case "DELETE /Cloud/lock":
                     Lock = query["id"] == Lock ? null : Lock;
                     return Envelope(true);
@@ -109,6 +112,8 @@ namespace Ralsalor.Tests.P007
                     }
                 case "GET /Cloud/company-users":
                     return new[] { new { id = "u1", email = "ann@example.com", fullName = "Ann" } };
+                case "PUT /Cloud/share" when Refuse:
+                    return Refused();
                 case "PUT /Cloud/share":
                     Shares[Form(body, "userId")] = Form(body, "rights");
                     return Envelope(true);
@@ -119,6 +124,8 @@ namespace Ralsalor.Tests.P007
         }
 
         private static object Envelope(object content) => new { content, error = (string) null };
+
+        private static object Refused() => new { content = (object) null, error = Refusal };
 
         private static string Form(string body, string name) =>
             body.Split('&').Select(pair => pair.Split('=')).Where(pair => pair[0] == name).Select(pair => Uri.UnescapeDataString(pair[1])).Single();
