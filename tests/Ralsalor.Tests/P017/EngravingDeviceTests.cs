@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using EngravingDevice;
 using Microsoft.Extensions.Logging.Abstractions;
 using Prism.Events;
+using Ralsalor.CompositePresentation;
 using Ralsalor.Core;
 using Ralsalor.Core.Enums;
 using Ralsalor.Core.Interaction;
@@ -92,18 +93,6 @@ namespace Ralsalor.Tests.P017
             public IEnumerable<IPrinterInfo> GetDisabledPrinters() => new IPrinterInfo[0];
         }
 
-        private sealed class Logger : ILoggerFacade
-        {
-            public void Exception(string message, Exception exception) { }
-            public void Exception(string message) { }
-            public void Warn(string message, Exception exception) { }
-            public void Warn(string message) { }
-            public void Debug(string message, Exception exception) { }
-            public void Debug(string message) { }
-            public void Info(string message, Exception exception) { }
-            public void Info(string message) { }
-        }
-
         private readonly EventAggregator _events = new EventAggregator();
         private readonly Tasks _tasks = new Tasks();
         private readonly Authority _authority = new Authority();
@@ -128,8 +117,8 @@ namespace Ralsalor.Tests.P017
             var printing = new FalconPrintingService(new IFalconMarkersPageImageRenderer[] { new FalconMarkersPagePrintoutImageRenderer(null, null, null, null, null) },
                 _native, null, null, null, _events, new MovementGenerator(new BitmapToPixelSpanConverter()), commands);
             var windows = new Windows(_engravers);
-            var details = new FalconDetailsBuilder(connect, new Logger(), windows, commands, _tasks, new FalconResponseParser(), _authority, _events);
-            _manager = new FalconDeviceManager(windows, details, _native, windows, null, null, printing, _tasks, new Logger(), commands, windows, _authority, _events);
+            var details = new FalconDetailsBuilder(connect, new Log4NetLogger(), windows, commands, _tasks, new FalconResponseParser(), _authority, _events);
+            _manager = new FalconDeviceManager(windows, details, _native, windows, null, null, printing, _tasks, new Log4NetLogger(), commands, windows, _authority, _events);
         }
 
         /// <summary>
@@ -163,7 +152,8 @@ namespace Ralsalor.Tests.P017
             var task = new PrintDocumentTask(new PrintDocumentRequest(new MarkingDocument { DeviceId = PrintersCodes.Falcon }, device, null));
             task.Response.Status = PrintJob(0);
             var invalidated = new List<int>();
-            _events.GetEvent<DeviceInvalidatedEvent>().Subscribe(invalidated.Add, true);
+            // Both devices are built side by side, so both may publish at once.
+            _events.GetEvent<DeviceInvalidatedEvent>().Subscribe(id => { lock (invalidated) invalidated.Add(id); }, true);
             Assert.True(_connector.Connect());
 
             Assert.False(processor.ProcessPrint(device, new List<IPrintDocumentTask> { task }, 1000));
@@ -186,7 +176,8 @@ namespace Ralsalor.Tests.P017
         public async Task TwoEngraversOnTheirPortsAreAskedForTheirIdsAndRefusedAtTheAuthorizationGate()
         {
             var invalidated = new List<int>();
-            _events.GetEvent<DeviceInvalidatedEvent>().Subscribe(invalidated.Add, true);
+            // Both devices are built side by side, so both may publish at once.
+            _events.GetEvent<DeviceInvalidatedEvent>().Subscribe(id => { lock (invalidated) invalidated.Add(id); }, true);
 
             var found = await Task.WhenAll(_manager.FindDevices().Tasks);
 
