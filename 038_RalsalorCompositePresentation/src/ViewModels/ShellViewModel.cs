@@ -46,6 +46,11 @@ namespace Ralsalor.CompositePresentation
             Backstage = backstage;
             QuickAccessToolBar = quickAccessToolBar;
             SelectBackstageItemCommand = new DelegateCommand<IRibbonBackstageItemViewModel>(OnBackstageItemSelected);
+            OpenLicenseDetailsCommand = new DelegateCommand(() =>
+            {
+                IsLicenseInfoOpened = false;
+                OnOpenSpecificBackstageItem(BackstageItemsPriority.ItemLicense);
+            });
 
             eventAggregator.GetEvent<LockGuiEvent>().Subscribe(OnLockGui, true);
             eventAggregator.GetEvent<CloseBackstageEvent>().Subscribe(_ => IsBackstageOpen = false, true);
@@ -135,6 +140,11 @@ namespace Ralsalor.CompositePresentation
         /// one to show, and closes the backstage when the page asks for it.
         /// </summary>
         public DelegateCommand<IRibbonBackstageItemViewModel> SelectBackstageItemCommand { get; }
+
+        /// <summary>
+        /// The licence information popup's link: the popup closes and the licence page opens.
+        /// </summary>
+        public DelegateCommand OpenLicenseDetailsCommand { get; }
 
         /// <summary>
         /// Asked when the window is to close: it stays open while a save still runs or when the
