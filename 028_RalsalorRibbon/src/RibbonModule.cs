@@ -115,8 +115,9 @@ namespace Ralsalor.Ribbon
         {
             this.containerRegistry = containerRegistry;
 
-            // The backstage pages' and file browsers' views, found by their view model's type.
+            // The backstage pages' and file browsers' views, and the New page's, found by their view model's type.
             mergeDictionaryRegistry.AddDictionaryResource(new Uri("/Ralsalor.Ribbon;component/src/Views/BackstageTemplates.xaml", UriKind.Relative));
+            mergeDictionaryRegistry.AddDictionaryResource(new Uri("/Ralsalor.Ribbon;component/src/Views/NewDocumentBackstageTemplates.xaml", UriKind.Relative));
 
             containerRegistry.Register<IMarkerCommandService, MarkerCommandService>();
             containerRegistry.Register<IEqualityChecker, PatternMatchValidator>();

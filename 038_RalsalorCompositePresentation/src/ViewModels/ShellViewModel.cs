@@ -14,6 +14,7 @@ using Ralsalor.Core.Services;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Domain.Entities;
 using Ralsalor.Ribbon.ViewModels;
+using Ralsalor.Ribbon.ViewModels.NewDocument;
 
 namespace Ralsalor.CompositePresentation
 {
@@ -82,7 +83,9 @@ namespace Ralsalor.CompositePresentation
         }
 
         /// <summary>
-        /// Each opening and closing of the backstage is published (BackstageOpenedEvent).
+        /// Each opening and closing of the backstage is published (BackstageOpenedEvent). Opened
+        /// with no page asked for (the backstage button, the ribbon's add-document button), it
+        /// shows the New page; closed, it forgets its page.
         /// </summary>
         public bool IsBackstageOpen
         {
@@ -91,6 +94,7 @@ namespace Ralsalor.CompositePresentation
             {
                 if (SetProperty(ref _isBackstageOpen, value))
                 {
+                    SelectedItem = value ? SelectedItem ?? Backstage.Items.OfType<INewDocumentBackstageViewModel>().FirstOrDefault() : null;
                     _eventAggregator.GetEvent<BackstageOpenedEvent>().Publish(value);
                 }
             }
@@ -169,7 +173,8 @@ namespace Ralsalor.CompositePresentation
                 item.Command.Execute();
             }
 
-            if (item.IsSelectable)
+            // The New page is shown, though its item is not marked selectable.
+            if (item.IsSelectable || item is INewDocumentBackstageViewModel)
             {
                 SelectedItem = item;
             }

@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Windows.Input;
+using Prism.Commands;
 using Prism.Events;
 using Prism.Ioc;
 using Prism.Unity;
@@ -7,13 +8,17 @@ using Ralsalor.Business.Service;
 using Ralsalor.Common.Services;
 using Ralsalor.CompositePresentation;
 using Ralsalor.CompositePresentation.Installers;
+using Ralsalor.Core;
 using Ralsalor.Core.Events;
+using Ralsalor.Core.Factories;
 using Ralsalor.Core.Interaction;
 using Ralsalor.Core.Services;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Printing;
 using Ralsalor.Printing.EpsonDevices;
+using Ralsalor.ProjectExplorerPane.Service;
 using Ralsalor.Ribbon.ViewModels;
+using Ralsalor.Ribbon.ViewModels.NewDocument;
 using Unity;
 using Xunit;
 
@@ -64,6 +69,39 @@ namespace Ralsalor.Tests.P038
             Assert.Equal((Key.P, ModifierKeys.Control), (binding.Key, binding.Modifiers));
             binding.Command.Execute();
             Assert.True(shell.IsBackstageOpen);
+        }
+
+        [Fact]
+        public void TheAddDocumentButtonOpensTheBackstageOnTheNewPage_APageAskedForIsShownInstead()
+        {
+            var events = new EventAggregator();
+            var backstage = new Backstage();
+            var newPage = new NewDocumentBackstageViewModel(null, new INewDocumentOptionViewModel[0]);
+            var openPage = new OpenPage();
+            backstage.Items.Add(newPage);
+            backstage.Items.Add(openPage);
+            var shell = new ShellViewModel(events, null, backstage, null, null, () => new IGlobalKeyBindingFactory[0]);
+
+            new CreateDocumentService(events, shell, null, null).OpenBackstageCommand.Execute();
+            Assert.Same(newPage, shell.SelectedItem);
+            // A click on another page, then on New, which its item marks as not selectable.
+            shell.SelectBackstageItemCommand.Execute(openPage);
+            shell.SelectBackstageItemCommand.Execute(newPage);
+            Assert.Same(newPage, shell.SelectedItem);
+
+            shell.IsBackstageOpen = false;
+            events.GetEvent<OpenSpecificBackstageItemEvent>().Publish(BackstageItemsPriority.ItemOpen);
+            Assert.Same(openPage, shell.SelectedItem);
+        }
+
+        private sealed class OpenPage : IRibbonBackstageItemViewModel
+        {
+            public byte Priority => BackstageItemsPriority.ItemOpen;
+            public bool CloseOnClick => false;
+            public DelegateCommand Command => null;
+            public string Header => null;
+            public bool IsSelectable => true;
+            public bool IsGroupSeparator => false;
         }
 
         private sealed class RenderingInfo : IRenderingInfoService
