@@ -132,10 +132,13 @@ namespace Ralsalor.Tests.P035
             var batch = native.DeleteAllCommand.Concat(commands.CreateLinesDataCommandSet(2, "A1", "A2")).Concat(native.NewPageCommand)
                 .Concat(native.SaveOnPrinter(1, "MARKERS1", 0)).ToList();
 
-            // Two markers of "A1" and "A2" take 12 bytes of the stand-in's memory.
+            // The printing service counts the marker, sent once with its two copies, as 2 + 2 lines
+            // + 4 characters (CalculateBundleLength) and expects 4 bytes of storage to each
+            // (GetProgressFactor); its settings view model (WPF Visibility) does not load here.
+            const int expectedStorage = (2 + 2 + 4) * 4;
             async Task<IPrintStepStatus> Save()
             {
-                IPrintStepStatus status = new RalsalorPrintStepStatus(new PrintCommandResult(new[] { new PrinterCommandsSet(batch) }, 12)) { BatchNumber = -1 };
+                IPrintStepStatus status = new RalsalorPrintStepStatus(new PrintCommandResult(new[] { new PrinterCommandsSet(batch) }, expectedStorage)) { BatchNumber = -1 };
                 for (var steps = 0; !status.Finished && steps < 20; steps++)
                 {
                     status = await manager.DoPrint(device.Connector, status, device);
@@ -146,10 +149,11 @@ namespace Ralsalor.Tests.P035
 
             var saved = (RalsalorPrintStepStatus)await Save();
             Assert.True(saved.IsSucceeded && saved.InitialStorageFree == free);
+            Assert.Equal(free - expectedStorage, printer.StorageFree);
             Assert.Equal(new[] { "1/MARKERS1" }, printer.SavedFiles.Keys);
             Assert.Equal(2, printer.SavedFiles["1/MARKERS1"].Count);
 
-            printer.StorageFree = 11;
+            printer.StorageFree = expectedStorage - 4;
             var refused = await Save();
             Assert.True(refused.Finished && !refused.IsSucceeded);
             Assert.Single(printer.Received, x => x[1] == (byte)'D');
