@@ -153,7 +153,7 @@ namespace Ralsalor.Printing.MkSeriesDevices
             containerRegistry.Register<IMediaChanger, SkeletonPpqMediaChanger>($"{MediaType.Skeleton}");
             containerRegistry.Register<IMediaChangePrimer, CommonMediaChangePrimer>($"{MediaType.Continuous} {MediaType.EplEpf}");
             containerRegistry.Register<IMediaChangePrimer, LadderMediaChangePrimer>($"{MediaType.Ladder}");
-            containerRegistry.Register<IMediaChangePrimer, LadderMediaChangePrimer>($"{MediaType.WmLadder}");
+            containerRegistry.Register<IMediaChangePrimer, WmLadderMediaChangePrimer>($"{MediaType.WmLadder}");
             containerRegistry.Register<IMediaChangePrimer, PctMediaChangePrimer>($"{MediaType.PCT}");
             containerRegistry.Register<IMediaChangePrimer, SegmentedMediaChangePrimer>($"{MediaType.Segmented}");
             containerRegistry.Register<IMediaChangePrimer, SkeletonPpqMediaChangePrimer>($"{MediaType.Skeleton}");
