@@ -120,13 +120,6 @@ namespace Ralsalor.Business.Controller
             // because all later calls act on the switched connection.
             _projectsAccessService.SwitchDatabase(e);
 
-            // A project saved under the faulty extension moves to the right one before it is
-            // locked; an unsupported one opens as it is.
-            if (_faultSqliteFileExtensionRepairService.Validate(e) == SqliteConnectionDataValidatorResult.FileExtensionChangeRequired)
-            {
-                _faultSqliteFileExtensionRepairService.Repair(e);
-            }
-
             bool isSolutionReadOnly = _projectsAccessService.OpenProjectAndCheckReadonlyStatus(e);
 
             // An empty or blank path skips migration and yields a default ProjectData.
@@ -139,11 +132,7 @@ namespace Ralsalor.Business.Controller
             {
                 IMigrationInfo migrationInfo = _projectsAccessService.GetMigrationInfo();
 
-                if (!migrationInfo.IsMigrationNeeded)
-                {
-                    result = await _projectsAccessService.GetProjectData(isSolutionReadOnly);
-                }
-                else
+                if (migrationInfo.IsMigrationNeeded)
                 {
                     if (isSolutionReadOnly)
                     {
@@ -193,8 +182,19 @@ namespace Ralsalor.Business.Controller
                     // Runs for every file that needs migration. The backup only happens when
                     // confirmation was needed.
                     _projectsAccessService.MigrateToLatestSchema();
-                    result = await _projectsAccessService.GetProjectData(isSolutionReadOnly);
                 }
+
+                // A project saved under the faulty extension moves to the right one once it can be
+                // read, that is after its conversion; an unsupported one opens as it is. Its lock
+                // is released before the move and taken again on the moved file.
+                if (_faultSqliteFileExtensionRepairService.Validate(e) == SqliteConnectionDataValidatorResult.FileExtensionChangeRequired)
+                {
+                    _projectsAccessService.OpenProjectAndCheckReadonlyStatus(new SqliteConnectionData(string.Empty));
+                    _faultSqliteFileExtensionRepairService.Repair(e);
+                    isSolutionReadOnly = _projectsAccessService.OpenProjectAndCheckReadonlyStatus(e);
+                }
+
+                result = await _projectsAccessService.GetProjectData(isSolutionReadOnly);
             }
 
             return result;

@@ -27,6 +27,7 @@ using Ralsalor.Domain.Entities;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Domain.Interfaces;
 using Ralsalor.Database.Core.Files;
+using Ralsalor.Database.Repairers;
 using Ralsalor.Tests.P026;
 using Unity;
 using Xunit;
@@ -89,7 +90,7 @@ namespace Ralsalor.Tests.P015
             DocumentSettings = new DocumentSettings(), MarkerTemplate = new MarkerTemplate { Content = "[]" }
         };
 
-        private async Task<string> CreateProject(string fileName, string version = null, int deviceId = 1, int mediaId = 1)
+        private async Task<string> CreateProject(string fileName, string version = null, int deviceId = 1, int mediaId = 1, bool older = false)
         {
             string path = Path.Combine(_fixture.Folder, fileName);
             using (var container = BusinessContainer.Create(_fixture))
@@ -109,6 +110,16 @@ namespace Ralsalor.Tests.P015
                 {
                     project.Version = version;
                     container.Resolve<ISwitchableDatabaseSessionManager>().RunTransactional(session => session.Update(project));
+                }
+
+                // A file from before the MarkerData.MetaData column, whose conversion asks nothing.
+                if (older)
+                {
+                    container.Resolve<ISwitchableDatabaseSessionManager>().RunTransactional(session =>
+                    {
+                        session.CreateSQLQuery("ALTER TABLE MarkerData DROP COLUMN MetaData").ExecuteUpdate();
+                        session.CreateSQLQuery("DELETE FROM Updates WHERE UpdateFile = :name").SetParameter("name", new MarkerDataMetaDataColumnRepairer().Name).ExecuteUpdate();
+                    });
                 }
             }
             return path;
@@ -153,7 +164,7 @@ namespace Ralsalor.Tests.P015
         }
 
         [Fact]
-        public async Task ProjectSavedAsPlabc_IsMovedToPmark_WhenItsPrinterAndMediaAreSupported()
+        public async Task ProjectSavedAsPlabc_IsMovedToPmark_AfterAnyConversion_WhenItsPrinterAndMediaAreSupported()
         {
             int deviceId = 0, mediaId = 0;
             using (var container = BusinessContainer.Create(_fixture, withSettings: true))
@@ -180,6 +191,7 @@ namespace Ralsalor.Tests.P015
             }
             Assert.Contains(deviceId, PrintersCodes.SupportedPrinters());
             string path = await CreateProject("a.plabc", "4.1.70", deviceId, mediaId);
+            string older = await CreateProject("c.plabc", "4.1.70", deviceId, mediaId, older: true);
             string unsupported = await CreateProject("b.plabc", "4.1.70", 99, mediaId);
 
             var shell = new Shell();
@@ -189,13 +201,17 @@ namespace Ralsalor.Tests.P015
                 await Open(container, shell, new SqliteConnectionData(unsupported));
                 Assert.True(File.Exists(unsupported) && shell.OpenedProject.Any());
 
-                var connection = new SqliteConnectionData(path);
-                await Open(container, shell, connection);
-                Assert.Equal(Path.ChangeExtension(path, ".pmark"), connection.FilePath);
-                Assert.False(File.Exists(path));
-                Assert.Equal("P", shell.OpenedProject.Single().Name);
-                Assert.Equal("a.pmark", container.Resolve<IRecentFilesSettingsManager>().GetRecentFiles().First().Name);
-                connection.Lock.Dispose();
+                // One of the older schema is converted before it moves; the lock moves with the file.
+                foreach (var file in new[] { older, path })
+                {
+                    var connection = new SqliteConnectionData(file);
+                    await Open(container, shell, connection);
+                    Assert.Equal(Path.ChangeExtension(file, ".pmark"), connection.FilePath);
+                    Assert.False(File.Exists(file) || File.Exists(file + ".lock"));
+                    Assert.Equal("P", shell.OpenedProject.Single().Name);
+                }
+                Assert.Equal(new[] { "a.pmark", "c.pmark", "b.plabc" }, container.Resolve<IRecentFilesSettingsManager>().GetRecentFiles().Select(file => file.Name));
+                container.Resolve<IConnectionDataStorage>().ConnectionData.Lock.Dispose();
             }
         }
 
