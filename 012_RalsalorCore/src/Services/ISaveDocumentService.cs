@@ -26,7 +26,10 @@ namespace Ralsalor.Core.Services
 
         void DiscardMarkingDocumentChanges();
 
-        void SaveAsFile(string fileName);
+        /// <summary>
+        /// Returns false when the project file could not be written, so callers report no Save As.
+        /// </summary>
+        bool SaveAsFile(string fileName);
 
         void ShowSaveError();
 

@@ -110,14 +110,16 @@ namespace Ralsalor.Business.Service
         /// Creates the project file (an existing one is replaced), writes a copy of the open project
         /// with the current state of its document into it, then opens the new file. The loaded
         /// entities carry the ids of the open store, so each document is copied as a duplicate is.
-        /// When the write fails, the session goes back to the open project and the save error shows.
+        /// When the write fails, the session goes back to the open project, the backstage closes and
+        /// the save error shows (as the cloud Save As reports it), and the result is false. With no
+        /// document open there is nothing to save, which counts as success.
         /// </summary>
-        public void SaveAsFile(string fileName)
+        public bool SaveAsFile(string fileName)
         {
             var document = _navigatorViewModel?.OpenedDocument;
             if (document == null)
             {
-                return;
+                return true;
             }
 
             UpdateDocumentToCurrentState(document);
@@ -135,13 +137,15 @@ namespace Ralsalor.Business.Service
             catch (Exception)
             {
                 _projectsAccessService.SwitchDatabase(_connectionDataStorage.ConnectionData);
+                _eventAggregator.GetEvent<CloseBackstageEvent>().Publish(true);
                 ShowSaveError();
-                return;
+                return false;
             }
 
             _eventAggregator.GetEvent<SavedMarkingDocumentEvent>().Publish(document);
             _eventAggregator.GetEvent<UnsavedChangesEvent>().Publish(false);
             _eventAggregator.GetEvent<ProjectOpenedEvent>().Publish(connectionData);
+            return true;
         }
 
         public void ShowSaveError()
@@ -212,8 +216,10 @@ namespace Ralsalor.Business.Service
                 return;
             }
 
-            SaveAsFile(notification.FileName);
-            _eventAggregator.GetEvent<ProjectSavedAsEvent>().Publish(true);
+            if (SaveAsFile(notification.FileName))
+            {
+                _eventAggregator.GetEvent<ProjectSavedAsEvent>().Publish(true);
+            }
         }
 
         private void AddLog(IMarkingDocument document, LogAction logAction)

@@ -57,7 +57,7 @@ namespace Ralsalor.Tests.P028
         }
 
         [Fact]
-        public async Task SaveAsPage_SavesTheProjectAsAPmarkFileInTheBrowsedFolder()
+        public async Task SaveAsPage_SavesTheProjectAsAPmarkFileInTheBrowsedFolder_AndReportsOnlyAWrittenOneAsSaved()
         {
             var save = new SaveDocument();
             var savedAs = false;
@@ -74,6 +74,12 @@ namespace Ralsalor.Tests.P028
 
             Assert.Equal(new[] { Path.Combine(_root, "Copy.pmark") }, save.SavedAs);
             Assert.True(savedAs);
+
+            // A write that fails (the save service has shown its error) is not reported as saved.
+            savedAs = false;
+            save.Fails = true;
+            crawler.SaveAsCommand.Execute();
+            Assert.False(savedAs);
         }
 
         /// <summary>
@@ -107,13 +113,14 @@ namespace Ralsalor.Tests.P028
         private sealed class SaveDocument : ISaveDocumentService
         {
             public readonly List<string> SavedAs = new List<string>();
+            public bool Fails;
             public DelegateCommand SaveCommand => null;
             public DelegateCommand<string> SaveAsCommand => null;
             public void AddAndSaveLogToDocument(IMarkingDocument document, LogAction logAction) => throw new NotSupportedException();
             public Task<bool> SaveMarkingDocument() => throw new NotSupportedException();
             public Task<bool> SaveQuietMarkingDocument() => throw new NotSupportedException();
             public void DiscardMarkingDocumentChanges() => throw new NotSupportedException();
-            public void SaveAsFile(string fileName) => SavedAs.Add(fileName);
+            public bool SaveAsFile(string fileName) { SavedAs.Add(fileName); return !Fails; }
             public void ShowSaveError() => throw new NotSupportedException();
             public bool UpdateDocumentToCurrentState(IMarkingDocument doc) => throw new NotSupportedException();
             public bool IsLongRunningSave(bool hasUnsavedChanges) => throw new NotSupportedException();

@@ -79,9 +79,10 @@ namespace Ralsalor.Ribbon.ViewModels.FileBrowser.Save
             }
 
             var path = localStorageWrapper.Path.Combine(directory, this.FileName);
-            this.saveDocumentService.SaveAsFile(path + RalsalorFileExtension);
-
-            this.eventAggregator.GetEvent<ProjectSavedAsEvent>().Publish(true);
+            if (this.saveDocumentService.SaveAsFile(path + RalsalorFileExtension))
+            {
+                this.eventAggregator.GetEvent<ProjectSavedAsEvent>().Publish(true);
+            }
         }
 
         private bool CanExecuteSaveAsCommand()
