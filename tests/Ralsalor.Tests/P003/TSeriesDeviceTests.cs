@@ -164,14 +164,12 @@ namespace Ralsalor.Tests.P003
         public async Task PrintsTwoMarkersWithCopiesUntilThePrinterReportsDone()
         {
             var (_, printer, connector) = PlugInAT1000();
-            var mappings = new SerializationMappings();
-            mappings.Mappings["Ralsalor.NavigatorPane.ViewModels.MarkerComponents.FrameSettings"] = typeof(Norbeza.Core.Components.Models.Ralsalor.Concrete.FrameSettings);
-            mappings.Mappings["Ralsalor.NavigatorPane.ViewModels.MarkerComponents.TextBoxSettings"] = typeof(Norbeza.Core.Components.Models.Ralsalor.Concrete.TextBoxSettings);
             var commands = new PrintingCommands(Native);
             var service = new PrintingService(Native);
 
-            // The default two-line template, as the navigator stores it, and two markers: A twice, B once.
-            var template = new Serializer(mappings).Deserialize<List<IComponentSettings>>(
+            // The default two-line template, as the navigator stores it (under the navigator's older
+            // settings type names, which the program's mappings read), and two markers: A twice, B once.
+            var template = new Serializer(new SerializationMappings()).Deserialize<List<IComponentSettings>>(
                 new RalsalorNavigatorConnector(null, null).DefaultDocumentTemplate(3, PrintersCodes.T1000, new Ralsalor.Core.Models.LayoutGridModel(2, 1), false));
             var boxes = template.OfType<ITextBoxSettings>().ToList();
             var markers = new List<IMarker> { new Marker { NumberOfCopies = 2 }, new Marker { NumberOfCopies = 1 } };
