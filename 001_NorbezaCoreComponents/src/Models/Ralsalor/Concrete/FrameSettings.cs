@@ -67,6 +67,8 @@ namespace Norbeza.Core.Components.Models.Ralsalor.Concrete
             target.ColumnsNumber = ColumnsNumber;
             target.MarginLeftInMm = MarginLeftInMm;
             target.MarginTopInMm = MarginTopInMm;
+            target.CutOption = CutOption;
+            target.Locus = Locus;
         }
         
         /// <summary>
