@@ -172,8 +172,8 @@ namespace Ralsalor.Printing.MkSeriesDevices.DataImport
         private IList<SettingsContext> GetLinesSettings(IMkSettingsContext context, IList<IDataRow> rows)
         {
             // A line is kept if a dynamic column has a value in any row, or if a constant value is
-            // set. Here the column index is not bounds-checked, unlike in GetValue.
-            return context.TextBoxes.Where(x => !x.IsConstValue && rows.Any(row => row.RowData[x.ColumnIndex] != null) || !String.IsNullOrEmpty(x.ConstValue)).ToList();
+            // set. A column index past the end of a row counts as an empty cell, as in GetValue.
+            return context.TextBoxes.Where(x => !x.IsConstValue && rows.Any(row => row.RowData.Count > x.ColumnIndex && row.RowData[x.ColumnIndex] != null) || !String.IsNullOrEmpty(x.ConstValue)).ToList();
         }
 
         private static decimal CalculateDecimalValue(IDataRow row, SettingsContext quantity)
