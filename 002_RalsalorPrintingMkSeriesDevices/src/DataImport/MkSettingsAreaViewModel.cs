@@ -217,7 +217,9 @@ namespace Ralsalor.Printing.MkSeriesDevices.DataImport
 
             // This step must come before GenerateImages, because the images read DocumentMedia and
             // MarkerHeight set above.
-            RaisePropertyChanged();
+            RaisePropertyChanged(() => IsDoubleHeader);
+            // The new items are placed for the front, so the remembered side starts there too.
+            _area = MarkerArea.Front;
             GenerateImages();
             GenerateEditableComponenets();
 
