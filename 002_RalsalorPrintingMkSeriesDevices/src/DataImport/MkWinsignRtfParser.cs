@@ -71,7 +71,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.DataImport
             {
                 // The letters range is handled first. A shifted letter ends up above the numbers
                 // range, so the second test does not move it again.
-                if (sourceTextArray[i] >= ralsalorLettersStart)
+                if (sourceTextArray[i] >= ralsalorLettersStart && sourceTextArray[i] <= 0xF8FF)
                 {
                     sourceTextArray[i] = (char)(sourceTextArray[i] + 958);
                 }
