@@ -35,16 +35,16 @@ namespace Ralsalor.Printing.MkSeriesDevices.Factories
             // The vertical items share the group name "vAlignment", and the horizontal ones share
             // "Alignment". The names must stay distinct, or one group's choice would uncheck the
             // other's.
-            var topVAlignment = new RibbonRadioItemViewModel<VAlignment?>(Resources.RibbonVAlignTopButton, VAlignment.Bottom,
+            var topVAlignment = new RibbonRadioItemViewModel<VAlignment?>(Resources.RibbonVAlignTopButton, VAlignment.Top,
                 "vAlignment", ButtonSize.Small,
-                "/Ralsalor.Resources;component/Images/vAlignBottom_16.png");
+                "/Ralsalor.Resources;component/Images/vAlignTop_16.png");
 
             var centerVAlignment = new RibbonRadioItemViewModel<VAlignment?>(Resources.RibbonVAlignCenterButton, VAlignment.Normal,
                 "vAlignment", ButtonSize.Small,
                 "/Ralsalor.Resources;component/Images/vAlignCenter_16.png");
 
-            var bottomVAlignment = new RibbonRadioItemViewModel<VAlignment?>(Resources.RibbonVAlignBottomButton, VAlignment.Top,
-                "vAlignment", ButtonSize.Small, "/Ralsalor.Resources;component/Images/vAlignTop_16.png");
+            var bottomVAlignment = new RibbonRadioItemViewModel<VAlignment?>(Resources.RibbonVAlignBottomButton, VAlignment.Bottom,
+                "vAlignment", ButtonSize.Small, "/Ralsalor.Resources;component/Images/vAlignBottom_16.png");
 
 
             // Items are listed in the order they are passed, so this argument order sets the
