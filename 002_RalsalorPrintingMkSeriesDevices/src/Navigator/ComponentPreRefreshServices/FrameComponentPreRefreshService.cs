@@ -163,9 +163,9 @@ namespace Ralsalor.Printing.MkSeriesDevices.Navigator.ComponentPreRefreshService
             {
                 if (doubleSideMarker)
                 {
-                    // This dotted layout passes rotatedBackSide without the ladder check used for
-                    // the solid back lines.
-                    CreateGeometry(dblSideGridDimension.BackSide, doubleSideHorizontalLinesMatrix, doubleSideVerticalLinesMatrix, FrameLine.Dotted, ctx, marginDescription, rotatedBackSide);
+                    // This dotted layout uses the same ladder check as the solid back lines.
+                    var rotateLayout = !(markerViewModel.Media.MediaDimension is ILadderMediaDimension) && rotatedBackSide;
+                    CreateGeometry(dblSideGridDimension.BackSide, doubleSideHorizontalLinesMatrix, doubleSideVerticalLinesMatrix, FrameLine.Dotted, ctx, marginDescription, rotateLayout);
                 }
             }
             doubleLayoutGeometry.Freeze();
