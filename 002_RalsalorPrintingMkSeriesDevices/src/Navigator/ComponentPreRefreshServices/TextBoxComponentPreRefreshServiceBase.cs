@@ -50,10 +50,11 @@ namespace Ralsalor.Printing.MkSeriesDevices.Navigator.ComponentPreRefreshService
             var settings = (ITextBoxSettings)component.Settings;
             if (textOrientation == Orientation.Horizontal || textOrientation == Orientation.EntirelyHorizontal)
             {
-                component.EditWidth = component.Width > cellDimension.Width ? cellDimension.Width : component.Width;
+                var textWidth = component.Width * scaleX;
+                component.EditWidth = textWidth > cellDimension.Width ? cellDimension.Width : component.Width;
                 component.EditHeight = component.Height > cellDimension.Height ? cellDimension.Height : component.Height;
                 // When the text fits, EditLeft is 0 whatever the alignment.
-                component.EditLeft = component.Width > cellDimension.Width ? (component.Width - component.EditWidth) / 2 + CalculateOffsetForHorizontalOrientation(component, cellDimension, settings.Alignment) : 0;
+                component.EditLeft = textWidth > cellDimension.Width ? (component.Width - component.EditWidth) / 2 + CalculateOffsetForHorizontalOrientation(component, cellDimension, settings.Alignment) : 0;
                 component.EditTop = 0;
                 return;
             }
