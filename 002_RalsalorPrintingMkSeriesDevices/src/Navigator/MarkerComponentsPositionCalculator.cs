@@ -42,10 +42,10 @@ namespace Ralsalor.Printing.MkSeriesDevices.Navigator
                 // The reported grid width keeps the content width even when the columns are
                 // stretched below, e.g. 240 px with 2 mm margins gives 20 + 4 = 24 mm.
                 var frontGridWidth = ((decimal)frontMarkerWidthPx / 12) + 2 * frameSettings.MarginLeftInMm;
-                if (minAutoWidthPx > frontMarkerWidthPx)
+                if (frameSettings.Width == 0 && minAutoWidthPx > frontMarkerWidthPx)
                 {
                     // Content is narrower than the minimum, so the columns are spread over
-                    // minAutoWidth; a nonzero frame width is passed through unchanged here.
+                    // minAutoWidth; a fixed frame width keeps its columns as computed.
                     colsSize = CalculateColumnsSize(frontGridComponents, markerData, minAutoWidth, frameSettings.MarginLeftInMm, frameSettings.Columns);
                 }
                 return CalculateMarkerGridDimension(rowsSize, colsSize, frontGridComponents, frameSettings.MarginTopInMm, frameSettings.MarginLeftInMm, false, frontGridWidth);
