@@ -30,7 +30,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Navigator
         internal static void FixRowFrame(IEnumerable<IComponentSettings> components, int index,
             IList<IGridComponentSettings> cells)
         {
-            components.OfType<IGridComponentSettings>().Where(x => x.Row == index).ForEach(x =>
+            components.OfType<IGridComponentSettings>().Where(x => x.Row == index && cells.Contains(x)).ForEach(x =>
             {
                 var prev = cells.SingleOrDefault(prev => prev.Col == x.Col && prev.Row == index - 1);
                 if (prev == null) return;
@@ -137,7 +137,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Navigator
         internal static void FixColumnFrame(IEnumerable<IComponentSettings> components, int index,
             IList<IGridComponentSettings> cells)
         {
-            components.OfType<IGridComponentSettings>().Where(x => x.Col == index).ForEach(x =>
+            components.OfType<IGridComponentSettings>().Where(x => x.Col == index && cells.Contains(x)).ForEach(x =>
             {
                 var prev = cells.SingleOrDefault(prev => prev.Row == x.Row && prev.Col == index - 1);
                 if (prev == null) return;
