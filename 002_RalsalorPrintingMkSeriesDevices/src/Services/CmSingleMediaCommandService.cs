@@ -61,7 +61,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services {
                         / 10);
             // The length adjustment is a percentage of the distance from the point to the marker
             // end, not of Left. For example, height 12, Top 3 and adjustment 5 give 0.45.
-            decimal markerAdjustment = ((((heightDec + pointDescription.Top) * markerLengthAdjustment) 
+            decimal markerAdjustment = ((((heightDec - pointDescription.Top) * markerLengthAdjustment) 
                         / 100));
             decimal markerWidth = CmSingleMediaCommandService.CalculateMarkerWidth(mediaDimension, doubleSide);
             // X is measured back from the far edge of the full (possibly doubled) marker width, to
