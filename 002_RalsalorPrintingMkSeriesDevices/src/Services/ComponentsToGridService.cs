@@ -81,9 +81,8 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
 
             foreach (var row in gridSettings.Where(x => !(x.Row == index)).GroupBy(x => x.Row).Select(row => row.Select(x => x.Locus)))
             {
-                // locus.First() throws when this row has no grid components but other rows do, so
-                // an empty row with populated neighbours does not return true.
-                if (locus.Contains(row.First()) || row.Contains(locus.First()))
+                // A row with no grid components has no Locus to share, so it stays removable.
+                if (locus.Contains(row.First()) || (locus.Count > 0 && row.Contains(locus.First())))
                 {
                     hasSpan = true;
                     break;
@@ -107,9 +106,8 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
 
             foreach (var column in gridSettings.Where(x => !(x.Col == index)).GroupBy(x => x.Col).Select(column => column.Select(x => x.Locus)))
             {
-                // locus.First() throws when this column holds no grid components while other
-                // columns do.
-                if (locus.Contains(column.First()) || column.Contains(locus.First()))
+                // A column with no grid components has no Locus to share, so it stays removable.
+                if (locus.Contains(column.First()) || (locus.Count > 0 && column.Contains(locus.First())))
                 {
                     hasSpan = true;
                     break;
