@@ -17,12 +17,11 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
             {
                 code.ExportToImage(pngStream, new PngBitmapEncoder());
 
-                using (var memoryStream = new MemoryStream(pngStream.ToArray()))
-                {
-                    bitmap = new Bitmap(memoryStream);
-                    // This sets only the dpi metadata to 300; the pixel size stays as rendered.
-                    bitmap.SetResolution(300, 300);
-                }
+                // The stream stays open for the Bitmap's lifetime, as GDI+ requires.
+                var memoryStream = new MemoryStream(pngStream.ToArray());
+                bitmap = new Bitmap(memoryStream);
+                // This sets only the dpi metadata to 300; the pixel size stays as rendered.
+                bitmap.SetResolution(300, 300);
             }
             return bitmap;
         }
