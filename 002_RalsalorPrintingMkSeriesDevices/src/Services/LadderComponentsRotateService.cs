@@ -137,13 +137,20 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
                 var lastComponent = matrix[i].First(x => x.Locus == loci[currentMaxLocusIndex]);
                 var firstComponent = matrix[i].Last(x => x.Locus == loci[currentMaxLocusIndex]);
 
-                // Row is used as the index into the column array, so this throws if the block
-                // touches the first or last row of the column.
-                var previousComponent = matrix[i][lastComponent.Row - 1];
-                var nextComponent = matrix[i][firstComponent.Row + 1];
+                // Row is used as the index into the column array. A block that touches the first
+                // or last row of the column has no neighbour on that side.
+                var previousComponent = lastComponent.Row > 0 ? matrix[i][lastComponent.Row - 1] : null;
+                var nextComponent = firstComponent.Row + 1 < matrix[i].Length ? matrix[i][firstComponent.Row + 1] : null;
 
-                previousComponent.CellFeatures.Bottom.Type = lastComponent.CellFeatures.Top.Type;
-                nextComponent.CellFeatures.Top.Type = firstComponent.CellFeatures.Bottom.Type;
+                if (previousComponent != null)
+                {
+                    previousComponent.CellFeatures.Bottom.Type = lastComponent.CellFeatures.Top.Type;
+                }
+
+                if (nextComponent != null)
+                {
+                    nextComponent.CellFeatures.Top.Type = firstComponent.CellFeatures.Bottom.Type;
+                }
 
                 for (var j = 0; j < loci.Count - 1; j++)
                 {
