@@ -117,6 +117,10 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices
                 //change font size
                 controller.ViewModel.GetComponentsSettings().Back().Where(x => x.Locus == _addedLocusBackBackup[controller]).ForEach(x => x.Locus = maxBackLocusA);
             }
+            else
+            {
+                _addedLocusBackBackup.Remove(controller);
+            }
             // Runs last so positions compare against the already shifted components.
             AddMissingComponents(controller, settingsList);
         }
@@ -153,7 +157,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices
             controller.ViewModel.GetComponentsSettings().Front().ForEach(x => x.Row -= FrontRowNormalizerBackup[controller]);
             controller.ViewModel.GetComponentsSettings().Front().ForEach(x => x.Col += FrontColumnNormalizerBackup[controller]);
 
-            if (front is IDoubleSideFrameSettings)
+            if (_addedLocusBackBackup.ContainsKey(controller))
             {
                 var removeColumnBack = controller.ViewModel.GetComponentsSettings().Back().Max(x => x.Locus);
                 controller.ViewModel.GetComponentsSettings().Back().Where(x => x.Locus == removeColumnBack).ForEach(x => x.Locus = _addedLocusBackBackup[controller]);
@@ -229,7 +233,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices
                     // Rows are removed from the highest index down so earlier removals don't shift
                     // the indexes still to be removed.
                     extraLocusIndexes.Reverse();
-                    var insertLocusIndex = extraLocusIndexes.First();
+                    var insertLocusIndex = extraLocusIndexes.Min();
                     foreach (var rowIndex in extraLocusIndexes)
                     {
                         outputRows.RemoveAt(rowIndex);
