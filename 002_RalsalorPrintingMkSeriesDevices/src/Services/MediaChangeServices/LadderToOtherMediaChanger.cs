@@ -12,6 +12,8 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices {
     public class LadderToOtherMediaChanger : LadderMediaChangerBase, ILadderMediaChanger {
         private readonly Dictionary<IMarkerController, int> frontLengthDictionary;
         private readonly Dictionary<IMarkerController, int> backLengthDictionary;
+        private readonly Dictionary<IMarkerController, List<int>> frontKeptRows;
+        private readonly Dictionary<IMarkerController, List<int>> backKeptRows;
 
         private readonly Dictionary<IMarkerController, IList<IComponentViewModel>> removedComponents;
         public LadderToOtherMediaChanger(ISerializer serializer, ITemplateBuilder[] targetTemplateBuilders)
@@ -19,6 +21,8 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices {
             removedComponents = new Dictionary<IMarkerController, IList<IComponentViewModel>>();
             frontLengthDictionary = new Dictionary<IMarkerController, int>();
             backLengthDictionary = new Dictionary<IMarkerController, int>();
+            frontKeptRows = new Dictionary<IMarkerController, List<int>>();
+            backKeptRows = new Dictionary<IMarkerController, List<int>>();
         }
 
         public bool IsSupported(IMediaDimension source, IMediaDimension target) {
@@ -44,7 +48,9 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices {
                         currentDoubleSettings.BackRows);
                 // The lowest kept back row is stored so Undo can shift back components by the same
                 // offset.
-                backLengthDictionary[controller] = colLengthBackDictionary.Keys.Min();
+                backLengthDictionary[controller] =
+                    colLengthBackDictionary.Count == 0 ? 0 : colLengthBackDictionary.Keys.Min();
+                backKeptRows[controller] = colLengthBackDictionary.Keys.OrderBy(r => r).ToList();
             }
 
             //takes more nessacery width and normalize it to 100%
@@ -55,6 +61,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices {
             // Min throws if no front row was kept, so the front area must hold at least one grid
             // component at the top Locus.
             frontLengthDictionary[controller] = colLengthDictionary.Keys.Min();
+            frontKeptRows[controller] = colLengthDictionary.Keys.OrderBy(r => r).ToList();
 
             IList<IComponentSettings> newMediaSettings = GenerateComponentSettingsForMedia(
                 controller.ViewModel.GetComponentsSettings(),
@@ -79,7 +86,8 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices {
             if (currentDoubleSettings == null || currentDoubleFrameSettings == null) {
                 currentFrameSettings.CopySettingsTo(currentSettings);
             } else {
-                GetNormalizedRows(colLengthBackDictionary, currentDoubleFrameSettings.BackRows);
+                if (colLengthBackDictionary.Count > 0)
+                    GetNormalizedRows(colLengthBackDictionary, currentDoubleFrameSettings.BackRows);
 
                 currentDoubleFrameSettings.BackColumns.Clear();
                 currentDoubleSettings.BackColumns.ForEach(
@@ -108,13 +116,13 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices {
                 controller.ViewModel.ComponentsViewModel.Remove(viewModel);
             }
 
-            // Rows are shifted so the lowest kept row becomes row 0; this runs after removal so
+            // Kept rows are renumbered consecutively from row 0; this runs after removal so
             // only kept components are moved.
             controller.ViewModel.GetComponentsSettings().OfType<IGridComponentSettings>().Where(
                 x => x.Area == MarkerArea.Front)
-                .ForEach(x => x.Row -= frontLengthDictionary[controller]);
+                .ForEach(x => x.Row = frontKeptRows[controller].IndexOf(x.Row));
             controller.ViewModel.GetComponentsSettings().OfType<IGridComponentSettings>().Where(
-                x => x.Area == MarkerArea.Back).ForEach(x => x.Row -= backLengthDictionary[controller]);
+                x => x.Area == MarkerArea.Back).ForEach(x => x.Row = backKeptRows[controller].IndexOf(x.Row));
 
             //reassing components locus to front or back
             controller.ViewModel.GetComponentsSettings().OfType<IGridComponentSettings>().ForEach(
@@ -122,7 +130,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices {
         }
 
         /// <summary>
-        /// Relies on the offsets and removed components stored by Change for this controller;
+        /// Relies on the kept rows and removed components stored by Change for this controller;
         /// without a prior Change the lookups throw KeyNotFoundException.
         /// </summary>
         public void Undo(IMarkerController controller, IMedia source, IMedia target, int printerId) {
@@ -135,7 +143,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices {
                 //reassing components locus
                 controller.ViewModel.GetComponentsSettings().OfType<IGridComponentSettings>().Where(
                     x => x.Area == MarkerArea.Front)
-                    .ForEach(x => x.Row += frontLengthDictionary[controller]);
+                    .ForEach(x => x.Row = frontKeptRows[controller][x.Row]);
 
                 // Front components get Locus equal to the original RowsNumber.
                 controller.ViewModel.GetComponentsSettings().OfType<IGridComponentSettings>().Where(
@@ -147,7 +155,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices {
 
             if (currentDoubleSettings != null) {
                 controller.ViewModel.GetComponentsSettings().OfType<IGridComponentSettings>().Where(
-                x => x.Area == MarkerArea.Back).ForEach(x => x.Row += backLengthDictionary[controller]);
+                x => x.Area == MarkerArea.Back).ForEach(x => x.Row = backKeptRows[controller][x.Row]);
 
                 // Back components get Locus equal to the original back row count.
                 controller.ViewModel.GetComponentsSettings().OfType<IGridComponentSettings>().Where(
@@ -175,12 +183,13 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices {
 
         /// <summary>
         /// Keeps only rows holding components at the highest Locus, mapped to their heights in
-        /// rows. Throws on an empty component list because Max has no value; returns an empty map
+        /// rows. Returns an empty map for an empty component list or
         /// if none qualify. Example: components at Locus 2 in rows 3 and 4 give {3: rows[3], 4:
         /// rows[4]}.
         /// </summary>
         private static Dictionary<int, decimal> GetColLengthDictionaryFor(IList<IGridComponentSettings> componentsSettings, IList<decimal> rows) {
             Dictionary<int, decimal> result = new Dictionary<int, decimal>();
+            if (componentsSettings.Count == 0) return result;
             var max = componentsSettings.Max(x => x.Locus);
             var selects = componentsSettings.Where(x => x.Locus == max).Select(x => x.Row).Distinct();
 
