@@ -113,9 +113,11 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices
 
     public void Undo(IMarkerController controller, IMedia source, IMedia target, int printerId)
     {
-      // Undo throws if Change never reached the caching step for this controller, for example when
-      // there was no frame.
-      foreach (var component in disabledComponents[controller])
+      // Undo does nothing if Change never reached the caching step for this controller, for example
+      // when there was no frame.
+      IList<IComponentViewModel> cachedComponents;
+      if (!disabledComponents.TryGetValue(controller, out cachedComponents)) return;
+      foreach (var component in cachedComponents)
       {
         controller.ViewModel.ComponentsViewModel.Remove(component);
       }
