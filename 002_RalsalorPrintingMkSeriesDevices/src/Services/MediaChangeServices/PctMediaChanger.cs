@@ -328,7 +328,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices
 
             // Indexes are removed from the highest down so the remaining lower indexes stay valid.
             rowIndexesOld.Reverse();
-            var replaceStart = rowIndexesOld.First();
+            var replaceStart = rowIndexesOld.Min();
             foreach (var old in rowIndexesOld)
             {
                 rowsNewRatio.RemoveAt(old);
