@@ -231,7 +231,7 @@ public class WmLadderMediaChanger : MediaChangerBase, IMediaChanger
         controller.ViewModel.GetComponentsSettings().Front().ForEach(x => x.Col += this.FrontColumnNormalizerBackup[controller]);
         if (frameSettings is IDoubleSideFrameSettings)
         {
-            var backBackLocus = controller.ViewModel.GetComponentsSettings().Front().Max(x => x.Locus);
+            var backBackLocus = controller.ViewModel.GetComponentsSettings().Back().Max(x => x.Locus);
             controller.ViewModel.GetComponentsSettings().Back().Where(x => x.Locus == backBackLocus).ForEach(x => x.Locus = this.richColumnComponentBackLocus[controller]);
 
             controller.ViewModel.GetComponentsSettings().Back().ForEach(x => x.Row -= this.BackRowNormalizerBackup[controller]);
@@ -315,7 +315,7 @@ public class WmLadderMediaChanger : MediaChangerBase, IMediaChanger
             // Removing the highest index first keeps the lower indexes valid while rows are
             // deleted.
             areaRowIndexes.Reverse();
-            var insertIndex = areaRowIndexes.First();
+            var insertIndex = areaRowIndexes.Min();
             foreach (var rowIndex in areaRowIndexes)
             {
                 newRows.RemoveAt(rowIndex);
