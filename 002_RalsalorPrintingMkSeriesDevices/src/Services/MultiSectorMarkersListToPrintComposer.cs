@@ -76,11 +76,11 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
             var counter = 0;
             foreach (var marker in markers)
             {
-                // The first filler marks the end of the real labels. Fillers are dropped and one
+                // Fillers are padding, not real labels. Fillers are dropped and one
                 // fresh filler is added for the repeated total.
                 if (marker.Id == -1)
                 {
-                    break;
+                    continue;
                 }
                 updated.AddRange(Enumerable.Repeat(marker, documentCopies));
                 counter += marker.NumberOfCopies * documentCopies;
