@@ -128,9 +128,9 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
 
             if (doubleSide && markerArea == MarkerArea.Back)
             {
-                // On the back side, Top is measured back from the single-side length. So front and
-                // back content meet at the middle of the doubled marker.
-                horizontalDelta = GetWidth(mediaDimension, false) - pointDescription.Top + pointDescription.TopOffset;
+                // On the back side, Top is measured forward from the single-side length, so back
+                // content sits in the second half of the doubled marker.
+                horizontalDelta = GetWidth(mediaDimension, false) + pointDescription.Top + pointDescription.TopOffset;
             }
 
             return new MarkerContentData(horizontalDelta, verticalDelta, angle);
