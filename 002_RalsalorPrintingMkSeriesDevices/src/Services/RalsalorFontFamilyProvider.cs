@@ -38,12 +38,13 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
 
         private static FontFamily LoadFontFamily(byte[] buffer)
         {
-            // The buffer is pinned so the garbage collector cannot move it while AddMemoryFont
-            // reads it through a raw pointer.
+            // The font data is copied into unmanaged memory that is never freed, because GDI+
+            // keeps reading it for as long as the font is in use.
             GCHandle fontData = GCHandle.Alloc(buffer, GCHandleType.Pinned);
             try
             {
-                IntPtr bufferPtr = Marshal.UnsafeAddrOfPinnedArrayElement(buffer, 0);
+                IntPtr bufferPtr = Marshal.AllocCoTaskMem(buffer.Length);
+                Marshal.Copy(buffer, 0, bufferPtr, buffer.Length);
 
                 var pfc = new PrivateFontCollection();
                 pfc.AddMemoryFont(bufferPtr, buffer.Length);
