@@ -109,14 +109,17 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
                     // Back-side item positions are shifted up by marginHeight more than front-side
                     // ones.
                     Margin marginBack = new Margin(mediaSettings.Margin.Top + marginHeight, mediaSettings.Margin.Left);
-                    Bitmap imageBack = CreateImageForArea(MarkerArea.Back, marginBack, mediaSettings.Height,
-                        backSideMarkerGrid, componentSettings, markerData, mediaSettings.IsNegative);
-                    DrawImage(mediaSettings.Height, mediaSettings.RotateBackSide, graphics, imageBack, imageWidth);
+                    using (Bitmap imageBack = CreateImageForArea(MarkerArea.Back, marginBack, mediaSettings.Height,
+                        backSideMarkerGrid, componentSettings, markerData, mediaSettings.IsNegative))
+                    {
+                        DrawImage(mediaSettings.Height, mediaSettings.RotateBackSide, graphics, imageBack, imageWidth);
+                    }
                 }
 
                 graphics.Flush();
             }
 
+            frontImage.Dispose();
             return ScaleResult(result, mediaSettings.ScaleLength, mediaSettings.ScaleHeight);
         }
 
@@ -128,10 +131,15 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
         {
             if (scaleLength != 100m)
             {
-                return _imageConverter.ResizeAndStandarizeBitmapTo300Dpi24Bpp(
+                Bitmap scaled = _imageConverter.ResizeAndStandarizeBitmapTo300Dpi24Bpp(
                     frontImage, 
                     (int)Math.Ceiling(frontImage.Width * scaleLength / 100),
                     (int)Math.Ceiling(frontImage.Height * scaleHeight / 100));
+                if (!ReferenceEquals(scaled, frontImage))
+                {
+                    frontImage.Dispose();
+                }
+                return scaled;
             }
 
             return frontImage;
@@ -227,6 +235,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
                     int y0 = CalculateY0(fontArea, angle);
                     int x0 = CalculateX0(fontArea, angle);
                     graphics.DrawImage(textImage, new Point(x0, y0));
+                    textImage.Dispose();
                     graphics.ResetTransform();
                 }
 
@@ -278,6 +287,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
                     imageSettingse.ImageHeight, Color.Black);
 
                 graphics.DrawImage(image, new Point(0, 0));
+                image.Dispose();
                 graphics.ResetTransform();
             }
         }
@@ -309,6 +319,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
                     .Render(barcodeSettings, data, isNegative);
 
                 graphics.DrawImage(barcode, new Point(0, 0));
+                barcode.Dispose();
                 graphics.ResetTransform();
             }
         }
