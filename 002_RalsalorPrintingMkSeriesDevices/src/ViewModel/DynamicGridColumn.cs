@@ -73,7 +73,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.ViewModel
             {
                 // Comparing against the rounded value means an edit that only matches the
                 // displayed number is ignored.
-                if (WidthMm == value)
+                if (WidthMm == value || WidthMm == 0)
                 {
                     return;
                 }
