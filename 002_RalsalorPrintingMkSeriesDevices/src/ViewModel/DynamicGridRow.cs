@@ -73,7 +73,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.ViewModel
             {
                 // The early return compares against the rounded display value, not the exact
                 // height.
-                if (HeightMm == value)
+                if (HeightMm == value || HeightMm == 0)
                 {
                     return;
                 }
