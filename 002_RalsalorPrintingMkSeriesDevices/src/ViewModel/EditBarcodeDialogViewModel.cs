@@ -195,7 +195,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.ViewModel
             // cell height its width.
             if (orientation == Orientation.Clockwise || orientation == Orientation.CounterClockwise)
             {
-                maxSizes.Height = maxSizes.Width;
+                maxSizes.Height = CellWidth;
                 maxSizes.Width = CellHeight;
             }
 
