@@ -70,10 +70,11 @@ namespace Ralsalor.Printing.TSeriesDevices.DataImport
                     OrderingNumber = orderingNumber,
                 };
 
-                // A template built here has one text box per row context, while data is still
-                // written for every settings context, so a key may have no matching text box.
+                // A template built here has one text box per row context, each taking the id that
+                // its settings context holds in dataInParts.
                 if (!isSavedTemplate || constValuesCount != rowsContexts.Count)
-                    marker.MarkerTemplate = CreateMarkerTemplate(context, data, rowsContexts, dataInParts);
+                    marker.MarkerTemplate = CreateMarkerTemplate(context, data, rowsContexts,
+                        dataInParts.Where((id, j) => rowsContexts.Contains(settingsContexts[j])).ToList());
 
                 // Uses settingsContexts rather than rowsContexts so that dataInParts index and
                 // settings index stay aligned for every row.
