@@ -228,7 +228,7 @@ namespace Ralsalor.Printing.TSeriesDevices.DataImport
                 return;
             }
 
-            if (!context.IsConstValue && context.ColumnIndex < _columns.Columns.Count)
+            if (!context.IsConstValue && context.ColumnIndex >= 0 && context.ColumnIndex < _columns.Columns.Count)
             {
                 target.SelectedColumn = _columns.Columns[context.ColumnIndex] as IRadColumnViewModel;
             }
