@@ -27,8 +27,12 @@ namespace Ralsalor.Printing.TSeriesDevices.DataImport
 			var maxFontSize = (decimal) -1;
             foreach (var block in document.Sections[0].Blocks)
             {
-				// A block that is not a paragraph leaves this null, and the next lines then throw.
+				// A block that is not a paragraph leaves this null and is skipped.
 				var paragraph = block as Paragraph;
+				if (paragraph == null)
+				{
+					continue;
+				}
 				maxFontSize = GetFontSize(paragraph, maxFontSize);
 
 				var textParts = paragraph
