@@ -65,7 +65,7 @@ namespace Ralsalor.Printing.TSeriesDevices.Navigator.Calculators
 
             if (viewModel.FrameType == FrameType.FrameUnderlined)
             {
-                return viewModel.Width - viewModel.RightLeftBorderWidth;
+                return viewModel.Width - viewModel.RightLeftBorderWidth/2d;
             }
 
             // All remaining types place the right edge symmetric to the left one.
