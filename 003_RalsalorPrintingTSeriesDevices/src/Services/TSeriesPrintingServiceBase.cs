@@ -162,7 +162,8 @@ public abstract class TSeriesPrintingServiceBase : ITSeriesPrintingService
             return true;
         }
 
-        CompleteBatch(batchContainer, printerCommandsSets, markerTemplate, isNewSeries, printDialogPrinterSettingsViewModel);
+        // The bundle is already in the closed batch, so the new batch must carry the template itself.
+        CompleteBatch(batchContainer, printerCommandsSets, markerTemplate, false, printDialogPrinterSettingsViewModel);
 
         return false;
     }
