@@ -269,11 +269,13 @@ namespace Ralsalor.Printing.TSeriesDevices.ViewModel
 
                 _saveOnPrinter = value;
                 RaisePropertyChanged(nameof(SaveOnPrinter));
+                RaisePropertyChanged(nameof(SaveOnPrinterVisibility));
+                RaisePropertyChanged(nameof(PrinterSettingsVisibility));
             }
         }
 
         /// <summary>
-        /// Both visibilities depend on SaveOnPrinter but raise no change notification of their own.
+        /// Both visibilities depend on SaveOnPrinter, whose setter raises their change notifications.
         /// </summary>
         public Visibility SaveOnPrinterVisibility => SaveOnPrinter
             ? Visibility.Visible
