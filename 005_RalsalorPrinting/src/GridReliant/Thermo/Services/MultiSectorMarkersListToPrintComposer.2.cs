@@ -12,7 +12,7 @@ namespace Ralsalor.Printing.GridReliant.Thermo.Services
     public class MultiSectorMarkersListToPrintComposer : IMarkerListComposer
     {
         /// <summary>
-        /// Id given to blank padding markers; RepeatCopies treats it as the end of real markers.
+        /// Id given to blank padding markers; RepeatCopies skips them and keeps the real markers.
         /// </summary>
         private const int FillerMarkerId = -1;
 
@@ -80,9 +80,9 @@ namespace Ralsalor.Printing.GridReliant.Thermo.Services
             var totalCount = 0;
             foreach (var marker in markers)
             {
-                // Stops at the first filler, so only markers before it are repeated and later
-                // markers are dropped from this mode.
-                if(marker.Id == FillerMarkerId) break;
+                // Skips fillers, so every real marker is repeated and padding is added once at
+                // the end.
+                if(marker.Id == FillerMarkerId) continue;
                 result.AddRange(Enumerable.Repeat(marker, copies));
                 // Counts sectors rather than entries, since one marker can take several sectors
                 // through NumberOfCopies.
