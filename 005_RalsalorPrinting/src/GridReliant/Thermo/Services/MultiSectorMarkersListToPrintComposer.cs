@@ -74,7 +74,7 @@ namespace Ralsalor.Printing.GridReliant.Thermo.Services
         }
 
         /// <summary>
-        /// Stops at the first void marker, so labels placed after mid-list padding are not
+        /// Skips void markers, so mid-list padding is dropped and the labels after it are still
         /// included. Each label is repeated copies times and then the final row is padded. For
         /// example, with 3 sectors, labels of 1 and 1 copies and copies = 2 give 4 formats, so a
         /// void marker of 2 is added.
@@ -87,7 +87,7 @@ namespace Ralsalor.Printing.GridReliant.Thermo.Services
             {
                 if (marker.Id == VoidMarkerId)
                 {
-                    break;
+                    continue;
                 }
 
                 outputList.AddRange(Enumerable.Repeat(marker, copies));
