@@ -66,7 +66,7 @@ namespace Norbeza.Database.Core
                                                                  { "Sudan", "As-Sudan" },
                                                                  { "Suriname", "Suriname" }, { "Swaziland", "Swaziland" }, { "Sweden", "Sverige" }, { "Switzerland", "Schweiz" },
                                                                  { "Syria", "Suriyah" }, { "Taiwan", "T\'ai-wan" }, { "Tajikistan", "Jumhurii Tojikistan" }, { "Tanzania", "Tanzania" },
-                                                                 { "Thailand", "Muang Thai" }, { "Tolo", "Togo" }, { "Tonga", "Tonga" }, { "Trinidad and Tobago", "Trinidad and Tobago" },
+                                                                 { "Thailand", "Muang Thai" }, { "Togo", "Togo" }, { "Tonga", "Tonga" }, { "Trinidad and Tobago", "Trinidad and Tobago" },
                                                                  { "Tunisia", "Tunis" }, { "Turkey", "Turkiye" }, { "Turkmenistan", "Turkmenistan" }, { "Tuvalu", "Tuvalu" },
                                                                  { "Uganda", "Uganda" }, { "Ukraine", "Ukrayina" }, { "United Arab Emirates", "Al Imarat al Arabiyah al Muttahidah" },
                                                                  { "United Kingdom", "United Kingdom" }, { "United States", "United States" }, { "Uruguay", "Uruguay" },
