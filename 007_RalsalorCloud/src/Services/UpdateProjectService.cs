@@ -38,14 +38,13 @@ namespace Ralsalor.Cloud.Services
             // never reuse an Id from another document.
             var projectMarkers = project.Documents.SelectMany(x => x.Markers).ToList();
 
-            // When the project has no markers, nothing is numbered and any zero Ids in the new
-            // document stay 0.
-            if (projectMarkers.Count == 0)
+            // When the project has no markers, numbering of zero Ids in the new document starts
+            // from 1.
+            var maxMarkerId = 0;
+            if (projectMarkers.Count != 0)
             {
-                return;
+                maxMarkerId = projectMarkers.Max(x => x.Id);
             }
-
-            var maxMarkerId = projectMarkers.Max(x => x.Id);
             foreach (var marker in markingDocument.Markers)
             {
                 // Only markers still at 0 are numbered, in order. With a max of 5, two new markers
