@@ -114,11 +114,11 @@ namespace Ralsalor.Printing.Models
             }
             else
             {
-                // This overwrites WriteAmount, so after a run with zero it holds Buffer.Length and
-                // later runs keep that length even if Buffer changes.
-                this.WriteAmount = (this.WriteAmount == 0) ? this.Buffer.Length : this.WriteAmount;
+                // A WriteAmount of zero means the rest of Buffer from Offset, worked out on each run
+                // without changing WriteAmount.
+                int amount = (this.WriteAmount == 0) ? this.Buffer.Length - this.Offset : this.WriteAmount;
                 // The return value of sendFunc is ignored, so a short write still reports success.
-                sendFunc(this.Buffer, this.Offset, this.WriteAmount);
+                sendFunc(this.Buffer, this.Offset, amount);
             }
 
             return true;
