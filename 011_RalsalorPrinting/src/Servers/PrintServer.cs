@@ -128,10 +128,18 @@ namespace Ralsalor.Printing.Servers
             // walking the list.
             lock (Locker)
             {
-                // Throws if the request's printer has no entry, for example after the loop dropped
-                // that device.
+                // The key is found by UniqId, as when adding; nothing happens if the request's
+                // printer has no entry, for example after the loop dropped that device.
+                var deviceKey =
+                    _printQueue.Keys.FirstOrDefault(e => e.UniqId == task.Request.Printer.UniqId);
+
+                if (deviceKey == null)
+                {
+                    return;
+                }
+
                 var taskForRemove =
-                    _printQueue[task.Request.Printer].SingleOrDefault(t => t == task);
+                    _printQueue[deviceKey].SingleOrDefault(t => t == task);
 
                 if (taskForRemove == null)
                 {
@@ -139,7 +147,7 @@ namespace Ralsalor.Printing.Servers
                 }
 
                 taskForRemove.IsRemoved = true;
-                _printQueue[task.Request.Printer].Remove(taskForRemove);
+                _printQueue[deviceKey].Remove(taskForRemove);
 
                 // The status event receives a shallow copy of the map; the task lists inside are
                 // still the live ones.
