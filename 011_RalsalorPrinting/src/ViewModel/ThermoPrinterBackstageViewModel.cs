@@ -175,7 +175,7 @@ namespace Ralsalor.Printing.ViewModel
             // SelectedDevice is dereferenced without a check, so a save with nothing selected
             // throws.
             DefaultPrinterUniqueId = SelectedDevice.UniqId.ToString();
-            defaultPrinterSettingsManager.Save(mediaId, SelectedDevice.DeviceId, DefaultPrinterUniqueId);
+            defaultPrinterSettingsManager.Save(mediaId, DocumentDeviceIds[0], DefaultPrinterUniqueId);
             Devices.ForEach(d => d.IsDefault = d.UniqId.ToString() == DefaultPrinterUniqueId);
         }
     }
