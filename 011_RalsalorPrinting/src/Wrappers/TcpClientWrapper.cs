@@ -191,6 +191,11 @@ namespace Ralsalor.Printing.Wrappers
         /// The address family that is used within the current wrapper
         /// </summary>
         private readonly AddressFamily _addressFamily;
+
+        /// <summary>
+        /// The number of times <see cref="Close"/> has been called
+        /// </summary>
+        private int _closeCount;
         #endregion
 
         #region Constructors
@@ -323,6 +328,7 @@ namespace Ralsalor.Printing.Wrappers
             {
                 // Closing the in-progress client from here makes a blocking Connect on the pool
                 // thread throw. TryConnect handles that exception.
+                _closeCount++;
                 _connectionInProgressClient?.Close();
                 _connectionInProgressClient = null;
 
@@ -356,11 +362,24 @@ namespace Ralsalor.Printing.Wrappers
             }
 
             Exception connectionOperationException = null;
+            int closeCount;
+            lock (_sync)
+            {
+                closeCount = _closeCount;
+            }
 
             // Addresses are tried in order and the first success ends the loop. Of the supported
             // failures, only the last one is reported.
             foreach (IPAddress resolvedHost in resolvedHosts)
             {
+                lock (_sync)
+                {
+                    if (_closeCount != closeCount)
+                    {
+                        break;
+                    }
+                }
+
                 try
                 {
                     if (TryConnect(resolvedHost, port))
@@ -373,10 +392,15 @@ namespace Ralsalor.Printing.Wrappers
                 {
                     connectionOperationException = exception;
                 }
+                catch (Exception exception)
+                {
+                    connectionResult.SetError(exception);
+                    return;
+                }
             }
 
-            // The error can be null here only when the list was empty, because TryConnect either
-            // returns true or throws.
+            // The error can be null here only when the list was empty or Close came before the
+            // first attempt, because TryConnect either returns true or throws.
             connectionResult.SetError(connectionOperationException ?? new SocketException((int)SocketError.HostUnreachable));
         }
 
