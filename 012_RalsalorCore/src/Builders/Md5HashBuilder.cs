@@ -30,9 +30,9 @@ namespace Ralsalor.Core.Builders
         public string BuildFor(string data)
         {
             if (data == null) return string.Empty;
-            // ASCII encoding turns every non-ASCII character into '?', so strings that differ only
-            // in those characters get the same hash.
-            var bytes = Encoding.ASCII.GetBytes(data);
+            // UTF-8 encoding keeps ASCII text byte-for-byte and gives distinct bytes to other
+            // characters, so strings that differ only in those characters get different hashes.
+            var bytes = Encoding.UTF8.GetBytes(data);
             return BuildFor(bytes);
         }
     }
