@@ -118,7 +118,7 @@ namespace Ralsalor.Core.Helpers
                 }
             }
 
-            if (newItems is not null)
+            if (newItems is not null && customRichTextBox is not null)
             {
                 var offset = 0;
                 foreach (ITextBoxRunViewModel viewModel in newItems)
