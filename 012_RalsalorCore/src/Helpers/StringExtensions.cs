@@ -4,6 +4,8 @@ namespace Ralsalor.Core.Helpers
     {
         public static string ToHttps(this string value)
         {
+            if (value.StartsWith("http://"))
+                return "https://" + value.Substring("http://".Length);
             if (!value.StartsWith("https"))
                 return "https://" + value;
 
