@@ -147,14 +147,29 @@ namespace Ralsalor.Core.Interaction
         private static void CenterByDefault(object sender, RoutedEventArgs e)
         {
             var mainWnd = Application.Current.MainWindow;
-            var windowLeft = mainWnd.Left + (mainWnd.ActualWidth - _window.ActualWidth)/2 + _notification.LeftOffset;
-            var windowTop = mainWnd.Top + (mainWnd.ActualHeight - _window.ActualHeight) / 2 + _notification.TopOffset;
-            _window.Left = windowLeft < mainWnd.Left ? mainWnd.Left : windowLeft;
-            _window.Top = windowTop < mainWnd.Top ? mainWnd.Top : windowTop;
+            var mainOrigin = GetMainWindowOrigin(mainWnd);
+            var windowLeft = mainOrigin.X + (mainWnd.ActualWidth - _window.ActualWidth)/2 + _notification.LeftOffset;
+            var windowTop = mainOrigin.Y + (mainWnd.ActualHeight - _window.ActualHeight) / 2 + _notification.TopOffset;
+            _window.Left = windowLeft < mainOrigin.X ? mainOrigin.X : windowLeft;
+            _window.Top = windowTop < mainOrigin.Y ? mainOrigin.Y : windowTop;
 
             // Re-applied on every resize so the dialog stays 20 pixels shorter than the main
             // window.
             _window.MaxHeight = mainWnd.ActualHeight - 20;
+        }
+
+        private static Point GetMainWindowOrigin(Window mainWnd)
+        {
+            if (mainWnd.WindowState != WindowState.Maximized)
+            {
+                return new Point(mainWnd.Left, mainWnd.Top);
+            }
+
+            var origin = mainWnd.PointToScreen(new Point(0, 0));
+            var source = PresentationSource.FromVisual(mainWnd);
+            return source?.CompositionTarget != null
+                ? source.CompositionTarget.TransformFromDevice.Transform(origin)
+                : origin;
         }
     }
 }
