@@ -50,6 +50,7 @@ namespace Ralsalor.Core.ViewModels
 
             // Throws if numericUpDownCommand is null.
             NumericUpDownCommand.CanExecuteChanged += _eventHandler;
+            CommandEnabled = NumericUpDownCommand.CanExecute(NumericUpDownCommandParameter);
 
             if (eventAggregator != null)
                 eventAggregator.GetEvent<SettingsChangedEvent<T>>()?.Subscribe(UpdateUpDown);
