@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -18,9 +19,12 @@ namespace Ralsalor.Core.Views.Behavior
 
         /// <summary>
         /// Every property change overwrites this field, even for false or a non-DataGrid target.
-        /// Both handlers read the property and unsubscribe through it, not through the sender.
+        /// The handlers resolve their grid from the sender instead of reading this field.
         /// </summary>
         private static DataGrid _dataGrid;
+
+        private static readonly ConditionalWeakTable<ItemContainerGenerator, DataGrid> GeneratorGrids =
+            new ConditionalWeakTable<ItemContainerGenerator, DataGrid>();
 
         public static bool GetDisplayRowNumber(DependencyObject target)
         {
@@ -44,19 +48,27 @@ namespace Ralsalor.Core.Views.Behavior
                 // LoadingRow also fires when a row container is reused, so the header is rewritten
                 // for its new index.
                 _dataGrid.LoadingRow += LoadedRowHandler;
+                GeneratorGrids.Remove(_dataGrid.ItemContainerGenerator);
+                GeneratorGrids.Add(_dataGrid.ItemContainerGenerator, _dataGrid);
                 _dataGrid.ItemContainerGenerator.ItemsChanged += ItemsChangedHandler;
             }
         }
 
         private static void ItemsChangedHandler(object sender, ItemsChangedEventArgs ea)
         {
-            if (!GetDisplayRowNumber(_dataGrid))
+            DataGrid dataGrid;
+            if (!GeneratorGrids.TryGetValue((ItemContainerGenerator)sender, out dataGrid))
             {
-                _dataGrid.ItemContainerGenerator.ItemsChanged -= ItemsChangedHandler;
                 return;
             }
 
-            foreach (DataGridRow row in VisualHelpers.GetVisualChildCollection<DataGridRow>(_dataGrid))
+            if (!GetDisplayRowNumber(dataGrid))
+            {
+                dataGrid.ItemContainerGenerator.ItemsChanged -= ItemsChangedHandler;
+                return;
+            }
+
+            foreach (DataGridRow row in VisualHelpers.GetVisualChildCollection<DataGridRow>(dataGrid))
             {
                 // GetIndex is 0-based; adding 1 gives the displayed number.
                 row.Header = row.GetIndex() + 1;
@@ -65,18 +77,19 @@ namespace Ralsalor.Core.Views.Behavior
 
         private static void LoadedRowHandler(object sender, DataGridRowEventArgs ea)
         {
-            if (!GetDisplayRowNumber(_dataGrid))
+            DataGrid dataGrid = (DataGrid)sender;
+            if (!GetDisplayRowNumber(dataGrid))
             {
-                if (_dataGrid != null)
+                if (dataGrid != null)
                 {
-                    _dataGrid.LoadingRow -= LoadedRowHandler;
+                    dataGrid.LoadingRow -= LoadedRowHandler;
                 }
                 return;
             }
 
             // Pad width is the digit count of Items.Count. For example, 12 items turn row 3 into
             // "3 ".
-            int lenght = _dataGrid.Items.Count.ToString(CultureInfo.InvariantCulture).Length;
+            int lenght = dataGrid.Items.Count.ToString(CultureInfo.InvariantCulture).Length;
 
             ea.Row.Header = (ea.Row.GetIndex() + 1).ToString(CultureInfo.InvariantCulture).PadRight(lenght, ' ');
         }
