@@ -161,6 +161,7 @@ namespace Ralsalor.Core.Views
             // Only the last inline is checked. An empty run at any other position is left in
             // place.
             var smallestInline = firstBlock.Inlines.LastInline;
+            if (smallestInline == null) { return; }
 
             var smallInlineStart = smallestInline.ContentStart;
             var smallInlineEnd = smallestInline.ContentEnd;
