@@ -114,14 +114,14 @@ namespace Ralsalor.Core.Wrappers
         }
 
         /// <summary>
-        /// A null search pattern is passed on to GetFiles as is.
+        /// A null search pattern is treated as "*", so every file is listed.
         /// </summary>
         private static FileSystemElements GetFiles(DirectoryInfo directoryInfo, string searchPattern)
         {
             FileSystemElements files = new FileSystemElements();
             try
             {
-                foreach (FileInfo fileInfo in directoryInfo.GetFiles(searchPattern))
+                foreach (FileInfo fileInfo in directoryInfo.GetFiles(searchPattern ?? "*"))
                 {
                     files.Add(new FileSystemElementInfo(fileInfo));
                 }
