@@ -37,7 +37,7 @@ namespace Ralsalor.Printing.LaserPrinters.Services
             // When the media needs fitting, the grid is computed against the chosen device's
             // hardware margins; otherwise it comes straight from the media dimension.
             var gridDescription = paperSheetMediaDimension.IsFitNeeded
-                ? _printerHardwareMarginService.CalculateGridDescription(media.MediaDimension, laserPrintSettings.Device)
+                ? _printerHardwareMarginService.CalculateGridDescription(paperSheetMediaDimension, laserPrintSettings.Device)
                 : GridDescription.Create(media.MediaDimension);
             // Capacity of one sheet; zero rows or columns would leave no room to slice markers
             // into pages.
