@@ -57,7 +57,7 @@ namespace Ralsalor.Printing.LaserPrinters.Services
             var spoolerDevice = (ISpoolerDeviceViewModel)device;
             // 0.26458333333333334 is 25.4/96, turning device units into mm. A top padding already
             // beyond the unprintable band needs no change.
-            if (gridDescription.Padding.Top > spoolerDevice.PrinterOriginVertical * 0.26458333333333334)
+            if (gridDescription.Padding.Top > spoolerDevice.PrinterOriginVertical * 0.26458333333333334 * 10)
             {
                 return gridDescription;
             }
