@@ -86,18 +86,18 @@ namespace Ralsalor.Business.Repairers
         private static IEnumerable<ComponentSettings> GetComponentSettingsIds(ISessionManager sessionManager, PlacingRelation placingRelation,
             IDictionary<long, ComponentSettings> componentSettingsById)
         {
-            // The indexer throws KeyNotFoundException if the relation's settings or a linked
-            // component is not a type-20 row loaded by GetComponentSettings.
-            var componentSettings = new List<ComponentSettings>
-            {
-                componentSettingsById[placingRelation.ComponentSettingsId]
-            };
+            // The relation's settings and linked components are skipped when they are not a
+            // type-20 row loaded by GetComponentSettings.
+            var componentSettings = new List<ComponentSettings>();
+            if (componentSettingsById.TryGetValue(placingRelation.ComponentSettingsId, out var ownSettings))
+                componentSettings.Add(ownSettings);
 
             // Linked components are looked up by ProjectToolId although the query parameter is
             // named componentSettingsId.
             foreach (var componentId in GetLinkedComponentsIds(sessionManager, placingRelation.ProjectToolId))
             {
-                componentSettings.Add(componentSettingsById[componentId]);
+                if (componentSettingsById.TryGetValue(componentId, out var linkedSettings))
+                    componentSettings.Add(linkedSettings);
             }
 
             return componentSettings;
