@@ -95,10 +95,10 @@ namespace Ralsalor.Business.Repairers
             {
                 foreach (var placingRelation in toRepairPlacingRelations)
                 {
-                    // Every row of the project tool is updated, not only the T2000 row that
-                    // matched.
-                    session.CreateSQLQuery(@"UPDATE PlacingRelations SET MediaId = :mediaId WHERE ProjectToolId = :projectToolId")
+                    // Only the T2000 row of the project tool that matched is updated.
+                    session.CreateSQLQuery(@"UPDATE PlacingRelations SET MediaId = :mediaId WHERE ProjectToolId = :projectToolId AND PrinterCode = :printerCode")
                         .SetInt64("projectToolId", placingRelation.ProjectToolId)
+                        .SetInt64("printerCode", placingRelation.PrinterCode)
                         .SetInt64("mediaId", _mediaIdByMediaIdMap[placingRelation.MediaId])
                         .ExecuteUpdate();
                 }
