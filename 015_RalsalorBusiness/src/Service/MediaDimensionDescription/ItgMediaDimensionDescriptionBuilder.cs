@@ -19,7 +19,7 @@ namespace Ralsalor.Business.Service.MediaDimensionDescription
             // 32".
             return string.Format(
                 CultureInfo.CurrentUICulture,
-                "{0} x {1} ({2} опция)",
+                "{0} x {1}",
                 dimension.MediaHeight / 10.0f,
                 (dimension.MediaWidth + itgDimension.HeaderHeight) / 10.0f
             );
