@@ -12,7 +12,7 @@ namespace Ralsalor.Printing.EngravingDevices.Model
         /// other fields are not locked.
         /// </summary>
         private readonly object m_BatchNumberLocker = new object();
-        private int m_BatchNumber;
+        private int m_BatchNumber = -1;
         private readonly FalconPrintCommandResult m_CommandResult;
         private bool m_Finished;
         private bool m_IsSucceeded;
@@ -50,8 +50,8 @@ namespace Ralsalor.Printing.EngravingDevices.Model
         /// </summary>
         public bool IsStarted
         {
-            // A batch number of 0 or more counts as started. The backing field starts at 0,
-            // though, so this is true from construction on.
+            // A batch number of 0 or more counts as started. The backing field starts at -1,
+            // so this is false until a batch number is set.
             get { return BatchNumber >= 0; }
         }
 
