@@ -37,7 +37,11 @@ namespace Ralsalor.Printing.EngravingDevices.Services
                 byte[] rgbValues = new byte[bytes];
 
                 // Copy the RGB values into the array.
-                System.Runtime.InteropServices.Marshal.Copy(bmpData.Scan0, rgbValues, 0, rgbValues.Length);
+                // For a bottom-up layout the lowest address holds the last row.
+                IntPtr source = stride < 0
+                    ? IntPtr.Add(bmpData.Scan0, (bitmap.Height - 1) * stride)
+                    : bmpData.Scan0;
+                System.Runtime.InteropServices.Marshal.Copy(source, rgbValues, 0, rgbValues.Length);
 
                 for (int y = 0; y < bitmap.Height; y++)
                 {
