@@ -232,6 +232,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
                                                     // disconnect it.
                                                     if ( ( t == null ) ||
                                                          t.IsFaulted ||
+                                                         t.IsCanceled ||
                                                          ( t.Result == null ) )
                                                     {
                                                         Exception ex = t
