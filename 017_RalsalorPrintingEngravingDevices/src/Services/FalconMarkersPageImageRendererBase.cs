@@ -71,10 +71,9 @@ namespace Ralsalor.Printing.EngravingDevices.Services
         private void RenderCanvasFor(IGraphicsWrapper graphics, IMedia media, IList<IMarkerViewModel> markerViewModels,
             IPrintMediaSettings printMediaSettings, IResolution resolution)
         {
-            // This path truncates dots per millimetre to an int while the canvas size uses the
-            // float value, so a fractional resolution places labels slightly inside the canvas
-            // computed above.
-            var factor = (int)resolution.DotsPerMillimeter;
+            // This path uses the same float dots per millimetre as the canvas size, so labels
+            // line up with the canvas computed above.
+            var factor = (float)resolution.DotsPerMillimeter;
             var pglDimension = (IPglMediaDimension)media.MediaDimension;
             var falconPrintDialogPrinterSettings = (IFalconPrintDialogPrinterSettings)printMediaSettings.PrinterSettings;
             // Single throws when no layout service, or more than one, supports the chosen matrix
