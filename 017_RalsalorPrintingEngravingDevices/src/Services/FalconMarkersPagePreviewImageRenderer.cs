@@ -39,9 +39,9 @@ namespace Ralsalor.Printing.EngravingDevices.Services
         protected override void RenderMatrixShape(
             IGraphicsWrapper graphics, IPglMediaDimension dimension, IResolution resolution)
         {
-            // The product is positive only when both spacers are non-zero, so a single zero spacer
-            // falls back to the compact grid.
-            if (dimension.VerticalSpacer * dimension.HorizontalSpacer > 0)
+            // Any non-zero spacer uses the spaced grid; only when both spacers are zero does it
+            // fall back to the compact grid.
+            if (dimension.VerticalSpacer > 0 || dimension.HorizontalSpacer > 0)
                 RenderMatrixShapeWithSparcer(graphics, dimension, resolution);
             else
                 RenderMatrixShapeCompact(graphics, dimension, resolution);
