@@ -27,10 +27,10 @@ namespace Ralsalor.Printing.EngravingDevices.Services
         /// these templates.
         /// </summary>
         private static readonly string qMovement =
-          string.Format(CultureInfo.InvariantCulture, "X{{X}}" + '\n', (char)WriteNewLineByte);
+          string.Format(CultureInfo.InvariantCulture, "X{{0}}" + '\n', (char)WriteNewLineByte);
 
         private static readonly string AbsoluteMovement =
-          string.Format(CultureInfo.InvariantCulture, "G01 X{{X}}Y{{Y}}M3 S0 G01 X{{X}}" + '\n', (char)WriteNewLineByte);
+          string.Format(CultureInfo.InvariantCulture, "G01 X{{0}}Y{{1}}M3 S0 G01 X{{0}}" + '\n', (char)WriteNewLineByte);
 
         public FalconNativeCommandService(IFalconResponseParser falconResponseParser)
         {
