@@ -103,7 +103,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
             falconDeviceInformation.Options = ExtractPrefixedValue(infoTokens, OptionsMarker);
 
             // ------------ software versions ------------
-            falconDeviceInformation.SoftwareVersion = ExtractPrefixedValue(
+            falconDeviceInformation.SoftwareVersion = ExtractFollowingLines(
                 infoTokens,
                 SoftwareVersionMarker);
 
@@ -173,6 +173,26 @@ namespace Ralsalor.Printing.EngravingDevices.Services
 
             // An empty string, not null, means the marker was not found.
             return string.Empty;
+        }
+
+        private static string ExtractFollowingLines(string[] lines, string marker)
+        {
+            var index = Array.FindIndex(lines, l => l.Trim().StartsWith(marker, StringComparison.Ordinal));
+            if (index < 0)
+                return string.Empty;
+
+            var builder = new StringBuilder(ExtractPrefixedValue(lines, marker));
+            for (var i = index + 1; i < lines.Length; i++)
+            {
+                var line = lines[i].Trim();
+                if (line.Length == 0 || line.StartsWith("PROCESS", StringComparison.Ordinal))
+                    break;
+                if (builder.Length > 0)
+                    builder.Append(", ");
+                builder.Append(line);
+            }
+
+            return builder.ToString();
         }
     }
 }
