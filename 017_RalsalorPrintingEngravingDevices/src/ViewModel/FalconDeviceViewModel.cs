@@ -171,8 +171,8 @@ namespace Ralsalor.Printing.EngravingDevices.ViewModel
 
         public IDeviceViewModel ProcessAddNew(IEnumerable<IDeviceViewModel> existingPrinters)
         {
-            // Returns null when an equal instance is already listed, so the caller adds nothing.
-            return existingPrinters.Contains(this) ? null : this;
+            // Returns null when a view model for the same device is already listed, so the caller adds nothing.
+            return existingPrinters.OfType<FalconDeviceViewModel>().Any(p => p.UniqId == UniqId) ? null : this;
         }
     }
 }
