@@ -131,14 +131,14 @@ namespace Ralsalor.Printing.EngravingDevices.ViewModel
                     PrevTask.Cancelled = true;
                 }
 
-                PrevTask = new CancellableTask();
+                var task = PrevTask = new CancellableTask();
                 this.taskFactoryWrapper.StartNewTaskWithLockedBackstageAndContinueInBackstageStaThread(
                     () =>
                     {
-                        // PrevTask is read again inside the lambda, so a later Update can swap it
-                        // in before this body runs and the work then follows the newer task.
-                        CreateControllers(media, PrevTask, refresh);
-                        PreviewCreated(PrevTask);
+                        // The task created by this call is captured, so a later Update that swaps
+                        // PrevTask does not change which task this body works on.
+                        CreateControllers(media, task, refresh);
+                        PreviewCreated(task);
                         IsBusy = false;
                     },
                     BusyContent);
@@ -158,7 +158,7 @@ namespace Ralsalor.Printing.EngravingDevices.ViewModel
                 }
             }
 
-            markerControllers = PrevTask.Result.Select(p => p.ViewModel).ToList();
+            markerControllers = task.Result.Select(p => p.ViewModel).ToList();
 
             // The sheet is rendered with zero offset and zero margins, so the preview shows the
             // sheet as the printer settings lay it out.
