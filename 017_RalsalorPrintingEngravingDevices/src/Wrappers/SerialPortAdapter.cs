@@ -255,11 +255,11 @@ namespace Ralsalor.Printing.EngravingDevices.Wrappers
                     }
 
                     // After an error or alarm the pending wait is cancelled and a single 0x21
-                    // buffer is passed to Write with a count of 0.
+                    // byte is written to the device.
                     if (res.Kind == SerialResponseKinds.DeviceError || res.Kind == SerialResponseKinds.DeviceAlarm)
                     {
                         this.Cancel();
-                        this.Write(new byte[] { 0x21 }, 0, 0);
+                        this.Write(new byte[] { 0x21 }, 0, 1);
                     }
                 }
             }
