@@ -111,8 +111,8 @@ namespace Ralsalor.Printing.TSeriesDevices.T2000.Services
                 return false;
             }
 
-            // Only the low byte of the device code is compared, although Build writes four bytes.
-            if (input[17] != this.DeviceCode)
+            // All four device code bytes written by Build are compared.
+            if ((input[17] | (input[18] << 8) | (input[19] << 16) | (input[20] << 24)) != this.DeviceCode)
             {
                 return false;
             }
