@@ -186,7 +186,7 @@ namespace Ralsalor.ErrorReporter
 
         /// <summary>
         /// by is the device-class key name; each record is looked up under that class path joined
-        /// with "#" separators, ending in a trailing "#".
+        /// with path separators, ending in its "#" subkey.
         /// </summary>
         private static void BuildSpecClass(RegistryKey deviceClass, string by, RegistryKey containers, Dictionary<string, string> specClasses, Dictionary<string, string> possibleClasses)
         {
@@ -197,7 +197,7 @@ namespace Ralsalor.ErrorReporter
 
             foreach (var deviceClassRecordName in deviceClass.GetSubKeyNames())
             {
-                var devicePath = by + "#" + deviceClassRecordName + "#";
+                var devicePath = by + @"\" + deviceClassRecordName + @"\#";
                 using (var deviceNumberKey = containers.OpenSubKey(devicePath))
                 {
                     // Records without a ContainerID value are skipped rather than added with null.
