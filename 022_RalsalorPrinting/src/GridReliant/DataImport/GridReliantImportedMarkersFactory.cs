@@ -178,9 +178,9 @@ namespace Ralsalor.Printing.GridReliant.DataImport
 
         private static IList<SettingsContext> GetSettingsContexts(IGridReliantSettingsContext context, IList<IDataRow> rows)
         {
-            // A column context is kept when at least one row has a value in that column; the index
-            // must exist in every row's RowData, or indexing throws.
-            return context.TextBoxes.Where(x => !x.IsConstValue && rows.Any(c => c.RowData[x.ColumnIndex] != null) ||
+            // A column context is kept when at least one row has a value in that column; rows too
+            // short to reach the column count as having no value there.
+            return context.TextBoxes.Where(x => !x.IsConstValue && rows.Any(c => c.RowData.Count > x.ColumnIndex && c.RowData[x.ColumnIndex] != null) ||
                                                     !string.IsNullOrEmpty(x.ConstValue)).ToList();
         }
 
