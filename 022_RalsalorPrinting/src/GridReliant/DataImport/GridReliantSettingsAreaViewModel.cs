@@ -167,10 +167,7 @@ namespace Ralsalor.Printing.GridReliant.DataImport
 			// Single() throws unless the settings hold exactly one frame setting.
 			var frameSettings = settings.OfType<IFrameSettings>().Single();
 
-			if (frameSettings is IDoubleSideFrameSettings)
-			{
-				IsDoubleHeader = true;
-			}
+			IsDoubleHeader = frameSettings is IDoubleSideFrameSettings;
 
 			_settingsContext = settingsContext;
 			_settings = settings;
@@ -352,6 +349,7 @@ namespace Ralsalor.Printing.GridReliant.DataImport
 			{
 				_markerHeight = value;
 				RaisePropertyChanged(nameof(MarkerHeight));
+				RaisePropertyChanged(nameof(ViewBoxMaxHeight));
 			}
 		}
 
@@ -372,6 +370,7 @@ namespace Ralsalor.Printing.GridReliant.DataImport
 				}
 				_markerWidth = value;
 				RaisePropertyChanged(nameof(MarkerWidth));
+				RaisePropertyChanged(nameof(ViewBoxMaxWidth));
 			}
 		}
 
