@@ -35,12 +35,12 @@ namespace Ralsalor.Printing.GridReliant.DataImport.Validators
 
             // Only the values offered in the setting's options are accepted. This throws if a
             // value appears twice among the options.
-            var constOptions = setting.Value.Options.ToDictionary(e => e.Value, e => true);
+            var constOptions = setting.Value?.Options.ToDictionary(e => e.Value, e => true);
             var errors = GetErrors(rows, columnIndex, IsValid, setting.IsColumnSelected, setting.Value?.Value, setting.Heading);
 
             UpdateValidationResult(setting, errors);
 
-            bool IsValid(string e) => e != null && constOptions.ContainsKey(e);
+            bool IsValid(string e) => e != null && constOptions?.ContainsKey(e) == true;
         }
 
 
