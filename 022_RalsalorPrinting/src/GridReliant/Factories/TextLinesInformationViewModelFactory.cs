@@ -36,11 +36,11 @@ namespace Ralsalor.Printing.GridReliant.Factories
             foreach (var textLineInformationviewModel in textLinesInformationViewModel.Lines)
             {
                 // With bounding-box rendering the baseline offset is ignored; otherwise the
-                // largest offset in the line lifts it up. A line with no texts makes Max throw in
-                // that case.
+                // largest offset in the line lifts it up. A line with no texts has an offset of
+                // 0 in that case.
                 var maximum = _renderingInfoService.UseBoundingBox
                               ? 0
-                              : textLineInformationviewModel.Texts.Max(t => t.BaselineOffset);
+                              : textLineInformationviewModel.Texts.Select(t => t.BaselineOffset).DefaultIfEmpty().Max();
 
                 var alignHorizontalOffset = CalculateAlignHorizontalOffset(settings, textLinesInformationViewModel.Width, textLineInformationviewModel.Width);
 
