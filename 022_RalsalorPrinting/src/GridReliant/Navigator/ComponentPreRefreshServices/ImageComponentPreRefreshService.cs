@@ -112,9 +112,9 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
             imageViewModel.Height = imageHeightPx;
             imageViewModel.Left = location.ItemLeftPx;
             imageViewModel.Top = location.ItemTopPx;
-            // The edit width and height are assigned the other way round from Width and Height.
-            imageViewModel.EditHeight = imageWidthPx;
-            imageViewModel.EditWidth = imageHeightPx;
+            // The edit width and height are assigned the same way as Width and Height.
+            imageViewModel.EditHeight = imageHeightPx;
+            imageViewModel.EditWidth = imageWidthPx;
             imageViewModel.EditLeft = location.ItemLeftPx;
             imageViewModel.EditTop = location.ItemTopPx;
         }
