@@ -87,7 +87,7 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
             // of that instance see the new text.
             if (!AreEqual(showTextFromDataSource, textBoxComponent.ShowText))
             {
-                if (textBoxComponent.ShowText == null)
+                if (textBoxComponent.ShowText == null || showTextFromDataSource == null)
                 {
                     textBoxComponent.ShowText = showTextFromDataSource;
                 }
