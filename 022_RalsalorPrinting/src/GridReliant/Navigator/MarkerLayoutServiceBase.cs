@@ -64,7 +64,7 @@ namespace Ralsalor.Printing.GridReliant.Navigator
             .Where(e => e.Row == rowIndex).ForEach(e =>
             {
                 var pair = sepGridComponents.SingleOrDefault(x => x.Col == e.Col && x.Row == rowIndex - 1);
-                if (pair == null) return;
+                if (pair == null || pair.Area != e.Area) return;
 
                 // A Solid line on either side of the shared boundary wins, and both cells are set
                 // to match so that the edge looks the same from both sides.
@@ -158,7 +158,7 @@ namespace Ralsalor.Printing.GridReliant.Navigator
             .Where(e => e.Col == colIndex).ForEach(e =>
             {
                 var pair = sepGridComponents.SingleOrDefault(x => x.Row == e.Row && x.Col == colIndex - 1);
-                if (pair == null) return;
+                if (pair == null || pair.Area != e.Area) return;
 
                 var enableLines = pair.CellFeatures.Right.Type == FrameLineType.Solid || e.CellFeatures.Left.Type == FrameLineType.Solid;
                 pair.CellFeatures.Right.Type = enableLines ? FrameLineType.Solid : FrameLineType.None;
