@@ -100,6 +100,8 @@ namespace Ralsalor.Printing.GridReliant.PropertiesPane
             // Each edit to the sequence publishes ComponentDataSourceSettingsChangedEvent so
             // listeners can re-read IsValid and ActualText.
             NewSequenceParts.Move(index, index + 1);
+            MoveExpressionUpwardCommand.RaiseCanExecuteChanged();
+            MoveExpressionDownwardCommand.RaiseCanExecuteChanged();
             eventAggregator.GetEvent<ComponentDataSourceSettingsChangedEvent>()?.Publish(true);
         }
 
@@ -114,6 +116,8 @@ namespace Ralsalor.Printing.GridReliant.PropertiesPane
         {
             var index = NewSequenceParts.IndexOf(SelectedEditPart);
             NewSequenceParts.Move(index, index - 1);
+            MoveExpressionUpwardCommand.RaiseCanExecuteChanged();
+            MoveExpressionDownwardCommand.RaiseCanExecuteChanged();
             eventAggregator.GetEvent<ComponentDataSourceSettingsChangedEvent>()?.Publish(true);
         }
 
