@@ -70,8 +70,8 @@ namespace Ralsalor.Printing.GridReliant.Services
         }
 
         /// <summary>
-        /// True when no component on another row has a Locus found on this row. An empty row has no
-        /// Locus values, so it always returns true.
+        /// True when a component on another row has a Locus found on this row, as RemoveRow refuses
+        /// the last row of a locus. An empty row has no Locus values, so it always returns true.
         /// </summary>
         private static bool OnlyMonoRowsAndEmptyRows(int rowIndex, IEnumerable<IComponentSettings> settings)
         {
@@ -83,15 +83,15 @@ namespace Ralsalor.Printing.GridReliant.Services
 	        // Groups by Locus across the other rows and checks whether any of them reuses a Locus
 	        // from this row.
 	        var otherRows = gridSettings.Where( item => item.Row != rowIndex)
-		        .GroupBy( item => item.Locus).Select( item => item.Select(x => x.Row))
+		        .GroupBy( item => item.Locus).Select( item => item.Select(x => x.Locus))
 		        .Any(x => x.Any(rowComponentCount.Contains));
 
-	        return !otherRows;
+	        return !rowComponentCount.Any() || otherRows;
         }
 
 		/// <summary>
-		/// True when no component on another column has a Locus found on this column. An empty
-		/// column always returns true.
+		/// True when a component on another column has a Locus found on this column, as RemoveColumn
+		/// refuses the last column of a locus. An empty column always returns true.
 		/// </summary>
 		private static bool OnlyMonoColsAndEmptyColumns(int colIndex, IEnumerable<IComponentSettings> settings)
         {
@@ -101,10 +101,10 @@ namespace Ralsalor.Printing.GridReliant.Services
 				gridSettings.Where(item => item.Col == colIndex).Select(item => item.Locus).ToList();
 
 			var otherCols = gridSettings.Where(item => item.Col != colIndex)
-				.GroupBy(item => item.Locus).Select(item => item.Select(x => x.Col))
+				.GroupBy(item => item.Locus).Select(item => item.Select(x => x.Locus))
 				.Any(x => x.Any(colComponentCount.Contains));
 
-			return !otherCols;
+			return !colComponentCount.Any() || otherCols;
         }
     }
 }
