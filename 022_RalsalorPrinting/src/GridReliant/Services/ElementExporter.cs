@@ -19,7 +19,8 @@ namespace Ralsalor.Printing.GridReliant.Services
 			    ExportExtensions.ExportToImage(code, stream, new PngBitmapEncoder());
 
 				// Reads from a copy of the encoded bytes, not from the stream the encoder wrote.
-				using (var memoryStream = new MemoryStream(stream.ToArray()))
+				// Left undisposed: the bitmap reads from this stream for its whole lifetime.
+				var memoryStream = new MemoryStream(stream.ToArray());
 				{
 					var bitmap = new Bitmap(memoryStream);
 					// Tags the bitmap with the printer DPI so that physical size follows the
