@@ -88,7 +88,7 @@ namespace Ralsalor.Printing.GridReliant.Services.MediaChangeServices
             controller.ViewModel.GetComponentsSettings().Front().ForEach(e => e.Col -= FrontColumnNormalizerBackup[controller]);
             controller.ViewModel.GetComponentsSettings().Front().ForEach(e => e.Locus = 0);
 
-            if (templateFrontSettings is IDoubleSideFrameSettings)
+            if (templateFrontSettings is IDoubleSideFrameSettings && frontSettings is IDoubleSideFrameSettings)
             {
                 _backRowNormalizerBackup[controller] = info.Back.TextArea.Locus;
 
@@ -124,11 +124,12 @@ namespace Ralsalor.Printing.GridReliant.Services.MediaChangeServices
             controller.ViewModel.GetComponentsSettings().Front().ForEach(e => e.Col += FrontColumnNormalizerBackup[controller]);
             controller.ViewModel.GetComponentsSettings().Front().ForEach(e => e.Locus = _frontRowNormalizerBackup[controller]);
 
-            if (frontSettings is IDoubleSideFrameSettings)
+            if (frontSettings is IDoubleSideFrameSettings && _backRowNormalizerBackup.ContainsKey(controller))
             {
                 controller.ViewModel.GetComponentsSettings().Back().ForEach(e => e.Row += BackRowNormalizerBackup[controller]);
                 controller.ViewModel.GetComponentsSettings().Back().ForEach(e => e.Col += BackColumnNormalizerBackup[controller]);
                 controller.ViewModel.GetComponentsSettings().Back().ForEach(e => e.Locus = _backRowNormalizerBackup[controller]);
+                _backRowNormalizerBackup.Remove(controller);
             }
 
             // Removed components are added back last and the backup entry is then dropped, so a
