@@ -205,6 +205,8 @@ namespace Ralsalor.Printing.GridReliant.ViewModel
 
             height = Height * scaleFactor;
             width = Width * scaleFactor;
+            RaisePropertyChanged(nameof(Width));
+            RaisePropertyChanged(nameof(Height));
             RaiseAllProperties();
             // Resampling always starts from the loaded input, not the last resized copy, so
             // repeated scaling does not add up quality loss.
@@ -263,7 +265,7 @@ namespace Ralsalor.Printing.GridReliant.ViewModel
         {
             // The field is set directly to skip the UpdateImage callback, which would run before
             // any image is loaded.
-            blackSamplingLevel = currentSettings.BlackSamplingLevel;
+            blackSamplingLevel = currentSettings.BlackSamplingLevel == 0 ? WHITE_TRESHOLD : currentSettings.BlackSamplingLevel;
             SourcePath = currentSettings.SourcePath;
             var result = imageOpenService.OpenImageFromFile(SourcePath);
             SetInputImage(result.Image, currentSettings.ImageWidth, currentSettings.ImageHeight);
