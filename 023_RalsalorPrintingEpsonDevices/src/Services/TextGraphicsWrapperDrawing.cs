@@ -116,9 +116,9 @@ namespace Ralsalor.Printing.EpsonDevices.Services
 
             using (Graphics graphicsDrawing = ToConfiguredGraphics(drawingBitmap))
             {
-                // Text is drawn at position X inside the bitmap, and the image is also translated
-                // by X below, so the horizontal position applies twice.
-                var p = new PointF((float)position.X, (float)-diacriticsOffset);
+                // Text is drawn at the left edge of the bitmap, and the image is translated by X
+                // below, so the horizontal position applies once.
+                var p = new PointF(0f, (float)-diacriticsOffset);
                 graphicsDrawing.DrawString(textInformation.Text, drawingFont, ToDrawingBrush(brush), p, format);
             }
 
@@ -141,6 +141,8 @@ namespace Ralsalor.Printing.EpsonDevices.Services
                     graphics.DrawImage(img, 0, 0, drawingBitmap.Width, drawingBitmap.Height);
                 }
             }
+
+            drawingBitmap.Dispose();
         }
 
         public void DrawStringPath(XGraphics graphics, XBrush brush, ITextInformation textInformation, IGraphicsRect position, bool optimize, bool forceTypographic)
@@ -179,6 +181,8 @@ namespace Ralsalor.Printing.EpsonDevices.Services
                     graphics.DrawImage(img, 0, 0, drawingBitmap.Width, drawingBitmap.Height);
                 }
             }
+
+            drawingBitmap.Dispose();
         }
 
         #region Static helpers
