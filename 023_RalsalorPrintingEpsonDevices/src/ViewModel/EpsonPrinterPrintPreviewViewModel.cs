@@ -155,13 +155,14 @@ namespace Ralsalor.Printing.EpsonDevices.ViewModel
                     PrevTask.Cancelled = true;
 
                 PrevTask = new CancellableTask();
+                var task = PrevTask;
 
                 _taskFactoryWrapper.StartNewTaskWithLockedBackstageAndContinueInBackstageStaThread(() =>
                     {
-                        // The task is read again from PrevTask at run time, so if a newer Update
-                        // has already replaced it, this run works with the newer task.
-                        CreateControllers(_media, PrevTask, refresh);
-                        SetPreview(PrevTask);
+                        // The task is captured when Update runs, so a newer Update replacing
+                        // PrevTask does not change the task this run works with.
+                        CreateControllers(_media, task, refresh);
+                        SetPreview(task);
                         IsBusy = false;
                     },
                     BusyContent);
@@ -183,7 +184,7 @@ namespace Ralsalor.Printing.EpsonDevices.ViewModel
 
             // Rendering happens outside the lock, so a cancellation raised from here on does not
             // stop this render.
-            _markerControllersPreview = PrevTask.Result.Select(x => x.ViewModel).ToList();
+            _markerControllersPreview = e.Result.Select(x => x.ViewModel).ToList();
             // Zero and zero margins are passed, so the preview is rendered with no offset and only
             // the backstage printer settings apply.
             var printSettings = new PrintMediaSettings(0, new Margin(0,0), Backstage.PrinterSettings);
