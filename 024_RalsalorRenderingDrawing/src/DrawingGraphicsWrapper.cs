@@ -88,7 +88,9 @@ namespace Ralsalor.Rendering.Drawing
 
 			public void RotateAtTransform(double angle, IGraphicsPoint point)
 			{
+				DrawingGraphics.TranslateTransform((float)point.X, (float)point.Y);
 				DrawingGraphics.RotateTransform((float)angle);
+				DrawingGraphics.TranslateTransform(-(float)point.X, -(float)point.Y);
 			}
 
 			public void ScaleTransform(double scaleX, double scaleY)
@@ -139,6 +141,10 @@ namespace Ralsalor.Rendering.Drawing
 
 			public void DrawEllipse(double x, double y, double width, double height)
 			{
+				if (DrawingBrush.Color.A > 0)
+				{
+					DrawingGraphics.FillEllipse(DrawingBrush, (float)x, (float)y, (float)width, (float)height);
+				}
 				DrawingGraphics.DrawEllipse(DrawingPen, (float)x, (float)y, (float)width, (float)height);
 			}
 
@@ -156,7 +162,7 @@ namespace Ralsalor.Rendering.Drawing
 					return;
 				}
 				// Coordinates are truncated toward zero, so 3.9 draws at 3 and -0.5 draws at 0.
-				DrawingGraphics.DrawImage(bitmapImage.GetImage(), new System.Drawing.Point((int)x, (int)y));
+				DrawingGraphics.DrawImage(bitmapImage.GetImage(), new System.Drawing.Rectangle((int)x, (int)y, (int)width, (int)height));
 			}
 
 			[Obsolete]
