@@ -30,8 +30,8 @@ namespace Ralsalor.Rendering.PdfSharpCore
 
         private XGraphicsPathWrapper(XGraphicsPath path)
         {
-            // The clone does not copy the bounds, so a cloned wrapper reports X as
-            // double.MaxValue.
+            // This constructor does not copy the bounds; Clone copies them after
+            // construction.
             _path = path.Clone();
         }
 
@@ -101,7 +101,12 @@ namespace Ralsalor.Rendering.PdfSharpCore
 
         public IGraphicsPathWrapper<XGraphicsPath> Clone()
         {
-            return new XGraphicsPathWrapper(_path);
+            var clone = new XGraphicsPathWrapper(_path);
+            clone._x1 = _x1;
+            clone._y1 = _y1;
+            clone._x2 = _x2;
+            clone._y2 = _y2;
+            return clone;
         }
 
         public XGraphicsPath Build()
