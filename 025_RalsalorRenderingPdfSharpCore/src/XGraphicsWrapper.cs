@@ -289,8 +289,15 @@ namespace Ralsalor.Rendering.PdfSharpCore
         {
             using (ScaleForDrawing())
             {
-                // The ellipse is only outlined; the current brush is not used.
-                _graphics.DrawEllipse(_pen, x, y, width, height);
+                if (_brush.Color.A > 0)
+                {
+                    _graphics.DrawEllipse(_brush, x, y, width, height);
+                }
+
+                if (_pen.Color.A > 0)
+                {
+                    _graphics.DrawEllipse(_pen, x, y, width, height);
+                }
             }
         }
 
