@@ -10,7 +10,7 @@ namespace Ralsalor.Database.Mappings.AppSettings
 
         public MediaTemplateMap()
         {
-            Proxy<IMediaSegment>();
+            Proxy<IMediaTemplate>();
 
             Id(x => x.Id);
             // The three columns form one unique key, so a device may have only one template per
