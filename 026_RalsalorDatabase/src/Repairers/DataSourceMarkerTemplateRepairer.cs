@@ -20,7 +20,7 @@ namespace Ralsalor.Database.Repairers
         // Matches a VariableSequenceSettings component holding both a sequence and a version, in either order
         private readonly Regex _mainRegex;
         /// <summary>
-        /// Target version written both into templates (as 2.17) and into every MarkingDocument row.
+        /// Target version written both into templates (as 2.17) and into every older MarkingDocument row.
         /// </summary>
         private readonly Version _version = new Version("2.17");
 
@@ -75,11 +75,14 @@ namespace Ralsalor.Database.Repairers
             sessionManager.RunTransactional(session =>
             {
                 var versionString = $"{_version.Major}.{_version.Minor}";
-                // No WHERE clause: every document is stamped with 2.17, including any that were
-                // already newer.
-                session.CreateSQLQuery("UPDATE MarkingDocument SET Version=:version")
-                    .SetString("version", versionString)
-                    .ExecuteUpdate();
+                // Only documents older than 2.17 are stamped; newer ones keep their version.
+                var olderVersions = session.CreateSQLQuery("SELECT DISTINCT Version FROM MarkingDocument")
+                    .List<string>().Where(v => Version.Parse(v) < _version).ToList();
+                foreach (var olderVersion in olderVersions)
+                    session.CreateSQLQuery("UPDATE MarkingDocument SET Version=:version WHERE Version=:old")
+                        .SetString("version", versionString)
+                        .SetString("old", olderVersion)
+                        .ExecuteUpdate();
             });
         }
 
