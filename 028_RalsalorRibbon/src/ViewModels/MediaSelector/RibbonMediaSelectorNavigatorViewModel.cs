@@ -186,10 +186,10 @@ namespace Ralsalor.Ribbon.ViewModels.MediaSelector
 				_history.Clear();
 				CurrentViewModel = item;
 
-				// First throws if the document's media is not among the device's Marker media.
-				if (_previousDevice != -1)
+				// Nothing is published if the document's media is not among the device's Marker media.
+				var defaultMedia = linkedMedias.FirstOrDefault(e => e.Id == markingDocument.MediaId);
+				if (defaultMedia != null)
 				{
-					var defaultMedia = linkedMedias.First(e => e.Id == markingDocument.MediaId);
 					_eventAggregator.GetEvent<SelectedMediaEvent>().Publish(defaultMedia);
 				}
 			}
