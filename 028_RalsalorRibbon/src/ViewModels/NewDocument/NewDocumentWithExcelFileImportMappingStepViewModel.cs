@@ -173,10 +173,10 @@ public partial class NewDocumentWithExcelFileImportMappingStepViewModel : NewDoc
             if (namedValueWithId is null)
                 break;
 
-            // Stops at the first descriptor whose available list lacks the value, so every
-            // descriptor after it keeps its earlier selection.
+            // Skips a descriptor whose available list lacks the value, so that descriptor keeps
+            // its earlier selection.
             if (!collectionSelector(excelMediaDescriptorViewModel).Contains(namedValueWithId.Value))
-                break;
+                continue;
 
             valueSetter(excelMediaDescriptorViewModel, namedValueWithId);
         }
