@@ -153,11 +153,12 @@ namespace Ralsalor.Ribbon.ViewModels.NewDocument
             CurrentStep = CurrentStep.Previous;
             CurrentStep.Value.IsActive = true;
 
-            // On the first step only Next is shown. Command state is refreshed only in the else
-            // branch.
+            // On the first step only Next is shown. Command state is refreshed in both
+            // branches.
             if (CurrentStep.Previous == null)
             {
                 SetRibbonsNavigationButtonsVisibility(false, true, false);
+                RefreshCommands();
             }
             else
             {
@@ -208,11 +209,12 @@ namespace Ralsalor.Ribbon.ViewModels.NewDocument
             CurrentStep = CurrentStep.Next;
             CurrentStep.Value.IsActive = true;
 
-            // On the last step Next is swapped for Finish. Command state is refreshed only in the
-            // else branch.
+            // On the last step Next is swapped for Finish. Command state is refreshed in both
+            // branches.
             if (CurrentStep.Next == null)
             {
                 SetRibbonsNavigationButtonsVisibility(true, false, true);
+                RefreshCommands();
             }
             else
             {
