@@ -123,6 +123,7 @@ namespace Ralsalor.Ribbon.ViewModels.NewDocument
             {
                 _isBusy = value;
                 RaisePropertyChanged(nameof(IsBusy));
+                CreateNewDocumentCommand?.RaiseCanExecuteChanged();
             }
         }
 
@@ -309,6 +310,7 @@ namespace Ralsalor.Ribbon.ViewModels.NewDocument
         private void SelectProduct()
         {
             CreateNewDocumentCommand?.RaiseCanExecuteChanged();
+            var previousDeviceId = SelectedDeviceId;
             // A device chosen in the filter takes precedence. Otherwise a product with exactly one
             // device selects it. If neither applies, the previous device selection stays.
             if (SelectedFilterDeviceId is not null)
@@ -318,6 +320,11 @@ namespace Ralsalor.Ribbon.ViewModels.NewDocument
             else if (_selectedProduct?.MediaDevices?.Count == 1)
             {
                 SelectedDeviceId = _selectedProduct?.MediaDevices?.FirstOrDefault()?.Id;
+            }
+            // The template depends on the product too, so rebuild it when the device stayed the same.
+            if (previousDeviceId == SelectedDeviceId)
+            {
+                UpdateTemplateSettings(SelectedDeviceId);
             }
             // DocumentName and SelectedDeviceId are raised again because the validation indexer
             // returns no error while no product is selected. Once one is chosen, those errors must
