@@ -136,8 +136,7 @@ namespace Ralsalor.Ribbon.ViewModels
 
         /// <summary>
         /// Must stay consistent with the validation indexer and with the setters that raise
-        /// CanExecuteChanged. IsBusy does not raise it, so the button state updates only on the
-        /// next name, media or device change.
+        /// CanExecuteChanged. IsBusy raises it as well, so the button state follows the busy flag.
         /// </summary>
         private bool CanCreateNewDocument()
         {
@@ -240,6 +239,7 @@ namespace Ralsalor.Ribbon.ViewModels
             {
                 _isBusy = value;
                 RaisePropertyChanged(nameof(IsBusy));
+                CreateNewDocumentCommand?.RaiseCanExecuteChanged();
             }
         }
 
@@ -337,6 +337,9 @@ namespace Ralsalor.Ribbon.ViewModels
                     SelectedDeviceId = _selectedMedia.MediaDevices.FirstOrDefault()?.Id;
                 }
 
+                // The template settings depend on the media too, so rebuild them for the new media.
+                SetDocumentTemplateData(_selectedDeviceId);
+
                 // Forces the validation to run again, because the indexer returns no errors while
                 // no media is selected.
                 RaisePropertyChanged(nameof(DocumentName));
@@ -357,8 +360,8 @@ namespace Ralsalor.Ribbon.ViewModels
                 _selectedDeviceId = value;
                 RaisePropertyChanged(nameof(SelectedDeviceId));
 
-                // The template settings depend on the device and the current media. Changing only
-                // the media does not rebuild them unless the device id also changes.
+                // The template settings depend on the device and the current media. The media
+                // setter rebuilds them as well when only the media changes.
                 SetDocumentTemplateData(_selectedDeviceId);
 
                 CreateNewDocumentCommand?.RaiseCanExecuteChanged();
