@@ -79,6 +79,7 @@ namespace Ralsalor.Ribbon.ViewModels
             RemoveTemporaryUserCommand = new DelegateCommand<INorbezaAccountViewModel>(RemoveUserFromCollection);
             ShareCommand = new DelegateCommand(ShareWithSelectedUsersAsync);
             ManageCommand = new DelegateCommand(ManageSharedUsers, CanManageAccess);
+            SharedAccounts.CollectionChanged += (sender, args) => ManageCommand.RaiseCanExecuteChanged();
             BackCommand = new DelegateCommand(Rollback);
         }
 
@@ -113,8 +114,8 @@ namespace Ralsalor.Ribbon.ViewModels
         }
 
         /// <summary>
-        /// Only evaluated when RaiseCanExecuteChanged is raised, which the shown code never does
-        /// after SharedAccounts changes.
+        /// Only evaluated when RaiseCanExecuteChanged is raised, which happens whenever
+        /// SharedAccounts changes.
         /// </summary>
         private bool CanManageAccess()
         {
@@ -168,16 +169,16 @@ namespace Ralsalor.Ribbon.ViewModels
 
         /// <summary>
         /// Shares one account at a time in list order with the single rights choice in
-        /// SelectedRights, ignoring each call's result, then always closes the dialog with a true
-        /// result.
+        /// SelectedRights, then closes the dialog with a true result only if every call succeeded.
         /// </summary>
         private async void ShareWithSelectedUsersAsync()
         {
+            var allShared = true;
             foreach (var account in AccountsToShareWith)
             {
-                await _cloudFileService.ShareCloudFileAsync(_fileId, account.Id, SelectedRights);
+                allShared &= await _cloudFileService.ShareCloudFileAsync(_fileId, account.Id, SelectedRights);
             }
-            _eventAggregator.GetEvent<CloseModalDialogEvent>().Publish(new ModalDialogInfo(Id, true));
+            _eventAggregator.GetEvent<CloseModalDialogEvent>().Publish(new ModalDialogInfo(Id, allShared));
         }
         
         public bool IsBusy
