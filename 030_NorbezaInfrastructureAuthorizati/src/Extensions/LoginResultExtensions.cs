@@ -16,8 +16,8 @@ public static class LoginResultExtensions
     /// <returns>A string containing the value of the specified claim type.</returns>
     public static string GetClaimByType(this LoginResult? loginResult, string type)
     {
-        // SingleOrDefault throws InvalidOperationException when the user has more than one claim
+        // FirstOrDefault returns the first claim when the user has more than one claim
         // of this type; a null result, user or claim list gives an empty string.
-        return loginResult?.User?.Claims?.SingleOrDefault(c => c.Type == type)?.Value ?? string.Empty;
+        return loginResult?.User?.Claims?.FirstOrDefault(c => c.Type == type)?.Value ?? string.Empty;
     }
 }
