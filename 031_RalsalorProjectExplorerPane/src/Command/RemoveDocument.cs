@@ -67,11 +67,10 @@ namespace Ralsalor.ProjectExplorerPane.Command
         #region Private Methods
 
         /// <summary>
-        /// async void: the task wrapper only sees this method return at the first await, so the
-        /// delete may still be running when RemoveNodeFromTree is queued; any exception from the
-        /// delete is not passed back to the caller.
+        /// Runs on the task wrapper's background task and waits for the delete to finish, so
+        /// RemoveNodeFromTree is queued only afterwards and a delete exception reaches the task.
         /// </summary>
-        private async void RemoveDocumentFromProject()
+        private void RemoveDocumentFromProject()
         {
             // Assumes the tree has exactly one project root; First throws on an empty tree.
             IProjectNodeViewModel projectNode = projectExplorerViewModel.ProjectTreeView.First();
@@ -93,7 +92,7 @@ namespace Ralsalor.ProjectExplorerPane.Command
             // delete still leaves it gone from the model.
             markingDocument.Project.Documents.Remove(markingDocument);
 
-            await projectDatabaseFacade.DeleteMarkerSetAsync(markingDocument);
+            projectDatabaseFacade.DeleteMarkerSetAsync(markingDocument).GetAwaiter().GetResult();
         }
 
         private void RemoveNodeFromTree()
