@@ -150,8 +150,7 @@ namespace Ralsalor.ProjectExplorerPane.Service
 
         private async Task<bool> ShowSaveAsBackstageAndWaitForSaveDialog()
         {
-            // Cleared before waiting, so a cancelled save-as leaves the flag false until the next
-            // UnsavedChangesEvent.
+            // Cleared before waiting and set again below if the save-as does not complete.
             _unsavedChanges = false;
             _isSavedAs = null;
             _eventAggregator.GetEvent<OpenSpecificBackstageItemEvent>().Publish((int)BackstageItemsPriority.ItemSaveAs);
@@ -173,6 +172,8 @@ namespace Ralsalor.ProjectExplorerPane.Service
 
             // Closing the backstage with no result counts as not saved.
             var result = _isSavedAs != null && _isSavedAs.Value;
+            if (!result)
+                _unsavedChanges = true;
 
             return result;
         }
