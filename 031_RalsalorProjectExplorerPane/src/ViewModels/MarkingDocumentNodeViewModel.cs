@@ -66,7 +66,7 @@ namespace Ralsalor.ProjectExplorerPane.ViewModels
             eventAggregator.GetEvent<Business.Events.ReadOnlySolutionEvent>()?.Subscribe(e => _isEditable = !e);
             // The last log entry in the collection counts as the latest change.
             LastLog = document.Logs.LastOrDefault();
-            // CanExecute reads Media, yet nothing here raises CanExecuteChanged when Media
+            // CanExecute reads Media; the Media setter raises CanExecuteChanged when Media
             // changes.
             _openCatalogCardCommand = new DelegateCommand(OpenCatalogInfo, CanOpenCatalogCTag);
             SetLastSavedMarkersQty();
@@ -158,6 +158,7 @@ namespace Ralsalor.ProjectExplorerPane.ViewModels
                 RaisePropertyChanged(nameof(MediaDimensions));
                 RaisePropertyChanged(nameof(MediaFamilyName));
                 RaisePropertyChanged(nameof(MediaCode));
+                _openCatalogCardCommand?.RaiseCanExecuteChanged();
             }
         }
 
