@@ -253,7 +253,7 @@ namespace Ralsalor.ProjectExplorerPane.ViewModels
         }
 
         private bool CanShareFile() =>
-            _connectionData?.Type == ConnectionType.Cloud;
+            _connectionData?.Type == ConnectionType.Cloud && IsOwnedCloudProjectSelected;
 
         private void FilterDocuments()
         {
