@@ -85,6 +85,7 @@ namespace Ralsalor.Printing.CardPrinters.ViewModels
         return;
       this.columns = mediaDimension.Columns;
       this.rows = mediaDimension.Rows;
+      this.ExpectedMaterialAmount = Math.Ceiling((decimal) this.markersCount / (decimal) (this.columns * this.rows));
     }
 
     public string DataTemplateName
