@@ -26,7 +26,7 @@ namespace Ralsalor.Printers.T2000.Services
         /// Selects the special half-cut setting '2' for PP+100, PP+110, PP+063 and PP/PPA/PPAZ+090
         /// codes; every other media code gets '0'.
         /// </summary>
-        private readonly Regex _ppPlusSpecialCutRegex = new Regex(@"\b(?:PP\+(?:100|110|063))|(?:PPAZ*\+090)\b");
+        private readonly Regex _ppPlusSpecialCutRegex = new Regex(@"\b(?:PP\+(?:100|110|063))|(?:PP(?:AZ?)?\+090)\b");
 
 		#endregion
 
