@@ -121,7 +121,7 @@ namespace Ralsalor.DataImport.Service
 
 					// A partial merge group at the end of the data is still kept. For example,
 					// with 7 rows and a merge of 3, the rows come out as groups of 3, 3 and 1.
-					if (mergingCountDown == 0 || parser.EndOfData)
+					if (mergingCountDown == 0 || parser.EndOfData || currentRowNumber == lastImportedRow)
 					{
 						data.Add(new DataRow(mergedRow));
 						mergingCountDown = mergeRowsNumber;
