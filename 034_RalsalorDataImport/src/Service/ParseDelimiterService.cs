@@ -76,7 +76,7 @@ namespace Ralsalor.DataImport.Service
                     ? csvQuotedSplit.Match(sectionToCheck)
                     : new Regex(string.Format(
                             CultureInfo.CurrentCulture,
-                            "[{0}]",
+                            "^[^{0}]*",
                             Regex.Escape(delimiter.ToString(CultureInfo.CurrentCulture))))
                         .Match(sectionToCheck);
                 if (!quotedMatch.Success)
@@ -93,7 +93,7 @@ namespace Ralsalor.DataImport.Service
                     return splitCount;
                 }
 
-                // A delimiter found past index zero, or a quoted match not followed by the
+                // A match found past index zero, or a match not followed by the
                 // delimiter, makes the whole line unparsable.
                 if (matchIndex != 0 || sectionToCheck[matchLen] != delimiter)
                 {
