@@ -249,6 +249,7 @@ namespace Ralsalor.DataImport.ViewModels
 			// Assigns the field directly so TemplateName keeps the name just saved, while the save
 			// counts as the loaded template and enables unloading.
 			_loadedTemplateName = TemplateName;
+			_isTemplateLoaded = false;
 			RaisePropertyChanged(nameof(LoadedTemplateName));
 			UpdateCommandsValidity();
 		}
