@@ -108,8 +108,7 @@ namespace Ralsalor.Markers.Components.Settings
 
         /// <summary>
         /// Rows and Columns are emptied and refilled in the target because their list references
-        /// cannot be replaced. Locus and CutOption are not among the copied fields, so the target
-        /// keeps its own values for them.
+        /// cannot be replaced. Locus and CutOption are copied along with the other fields.
         /// </summary>
         public void CopySettingsTo(IFrameSettings target)
         {
@@ -119,6 +118,8 @@ namespace Ralsalor.Markers.Components.Settings
             target.Columns.Clear();
             Columns.ForEach(column => target.Columns.Add(column));
 
+            target.Locus = Locus;
+            target.CutOption = CutOption;
             target.FrameType = FrameType;
             target.MarginMode = MarginMode;
             target.Width = Width;
