@@ -409,14 +409,19 @@ namespace Ralsalor.Markers.Components.ViewModels
         public void SyncInlineDataNoHistory(IList<ITextBoxRunViewModel> inlineContent, bool refreshMarker)
         {
             // Suppresses marker refresh from run property changes and history handling in
-            // OnTextValueChanged while the runs are replaced. The flag is not restored if
+            // OnTextValueChanged while the runs are replaced. The flag is cleared even if
             // SyncInlineData throws.
             _noReportHistory = true;
 
-            SyncInlineData(inlineContent, refreshMarker);
-            SetCursorToTextEnd();
-
-            _noReportHistory = false;
+            try
+            {
+                SyncInlineData(inlineContent, refreshMarker);
+                SetCursorToTextEnd();
+            }
+            finally
+            {
+                _noReportHistory = false;
+            }
         }
 
         public void SyncInlineData(IList<ITextBoxRunViewModel> runsToSet)
