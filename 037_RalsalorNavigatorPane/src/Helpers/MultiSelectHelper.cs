@@ -35,9 +35,14 @@ namespace Ralsalor.NavigatorPane.Helpers
             // collection into it straight away.
             set
             {
+                if (_selectedItems != null)
+                {
+                    _selectedItems.CollectionChanged -= SelectedMarkersCollectionChanged;
+                }
+
                 _selectedItems = value;
-                // The handler is attached to each assigned collection and is never detached from
-                // the previous one.
+                // The handler is attached to each assigned collection and detached from the
+                // previous one.
                 _selectedItems.CollectionChanged += SelectedMarkersCollectionChanged;
                 ViewSelectedItems.Clear();
                 foreach (var marker in _selectedItems)
