@@ -25,8 +25,12 @@ namespace Ralsalor.NavigatorPane.Helpers
             DependencyObject element,
             DependencyPropertyChangedEventArgs args)
         {
-            // Unboxes straight to double, so setting the property back to null throws.
-            double width = (double)args.NewValue;
+            // A null value leaves the grid as it is.
+            if (!(args.NewValue is double width))
+            {
+                return;
+            }
+
             if (!(element is DataGrid dataGrid))
             {
                 return;
