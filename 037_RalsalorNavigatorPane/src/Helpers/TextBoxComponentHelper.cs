@@ -134,6 +134,30 @@ namespace Ralsalor.NavigatorPane.Helpers
 
             textBox.SelectionChanged -= TextBox_SelectionChanged;
             textBox.Unloaded -= TextBox_Unloaded;
+
+            if (sender is FrameworkElement element)
+            {
+                element.Loaded -= TextBox_Loaded;
+                element.Loaded += TextBox_Loaded;
+            }
+        }
+
+        private static void TextBox_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (sender is FrameworkElement element)
+            {
+                element.Loaded -= TextBox_Loaded;
+            }
+
+            if (!(sender is ITextBoxComponent textBox))
+            {
+                return;
+            }
+
+            textBox.SelectionChanged -= TextBox_SelectionChanged;
+            textBox.SelectionChanged += TextBox_SelectionChanged;
+            textBox.Unloaded -= TextBox_Unloaded;
+            textBox.Unloaded += TextBox_Unloaded;
         }
 
         private static void TextBox_SelectionChanged(object sender, RoutedEventArgs e)
