@@ -164,8 +164,13 @@ namespace Ralsalor.NavigatorPane.Service
         {
             lock (Locker)
             {
-                // Requires at least one selected marker, since index 0 is read directly. Only the
+                // With no selected marker, a new marker is created. Only the
                 // first selected marker's components are considered.
+                if (NavigatorViewModel.SelectedMarkerControllers.Count == 0)
+                {
+                    CreateMarker();
+                    return;
+                }
                 ObservableCollection<IComponentViewModel> selectedComponents = NavigatorViewModel.SelectedMarkerControllers[0].ViewModel.ComponentsViewModel;
                 var sortedEditableTextControlls = _navigatorManagementService
                     .OrderForMoveFocus(NavigatorViewModel.PrinterId, selectedComponents);
