@@ -57,9 +57,11 @@ namespace Ralsalor.NavigatorPane.Service
 
         private void OnReadonlySolutionEvent(bool e)
         {
-            // Only stored; the commands are not re-evaluated here, so their enabled state updates
-            // on the next CanExecute query.
+            // Stored, then the commands are re-evaluated so bound controls update their enabled
+            // state.
             isReadonlySolution = e;
+            ChangeOrientationCommand.RaiseCanExecuteChanged();
+            ChangeRenderingOptionCommand.RaiseCanExecuteChanged();
         }
 
         public DelegateCommand<MarkerOrientation?> ChangeOrientationCommand { get; }
