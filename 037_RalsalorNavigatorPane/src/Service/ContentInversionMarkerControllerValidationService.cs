@@ -55,7 +55,7 @@ namespace Ralsalor.NavigatorPane.Service
                     {
                         // Resumes after the whole match, so matches never overlap. With "--" in
                         // "a---b" that gives one match, not two.
-                        index = nextIndicatorIndex + s.Length;
+                        index = nextIndicatorIndex + s.Length - 1;
                         validOccurrences++;
                         // With an occurrence of zero or less, the first match is enough.
                         if (validOccurrences >= i)
