@@ -505,7 +505,8 @@ namespace Ralsalor.NavigatorPane.Service
         /// </summary>
         private MarkerLength LoadMarkerLengthValue(IFrameSettings e)
         {
-            var length = NavigatorViewModel.SelectedMarkerControllers.All(x => x.ViewModel.Width == NavigatorViewModel.SelectedMarkerControllers[0].ViewModel.Width)
+            var controllers = NavigatorViewModel.SelectedMarkerControllers.Where(x => x.ViewModel != null).ToList();
+            var length = controllers.All(x => x.ViewModel.Width == controllers[0].ViewModel.Width)
                 ? CalculateLengthBasedOnWidthAndDefaultSize(e)
                 : (double?)null;
             return new MarkerLength(length);
@@ -523,7 +524,7 @@ namespace Ralsalor.NavigatorPane.Service
 
         private double? GetWidthBasedOnDefaultSize()
         {
-            var markerController = NavigatorViewModel.SelectedMarkerControllers[0];
+            var markerController = NavigatorViewModel.SelectedMarkerControllers.First(x => x.ViewModel != null);
             // Worked example: a view-model width of 96 gives a length of 8.
             var length = markerController.ViewModel.Width / 12d;
             return length;
