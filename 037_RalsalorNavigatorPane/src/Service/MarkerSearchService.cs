@@ -176,6 +176,7 @@ namespace Ralsalor.NavigatorPane.Service
         {
             SearchCommand.RaiseCanExecuteChanged();
             ReplaceOneCommand.RaiseCanExecuteChanged();
+            ReplaceAllCommand.RaiseCanExecuteChanged();
             OpenSearchControlCommand.RaiseCanExecuteChanged();
         }
 
