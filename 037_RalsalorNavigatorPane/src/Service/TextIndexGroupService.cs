@@ -225,6 +225,7 @@ namespace Ralsalor.NavigatorPane.Service
                     allInlines.Append(lastText);
                     string txt = allInlines.ToString();
                     textChangedArgsFollowing.Add(new TextChangedArg(txt.Length - trimText.Length, actualStart, 0, trimText, txt, firstInline.BaselineAlignment));
+                    newCaretIndex = actualStart + txt.Length - lastText.Length;
                 }
                 else
                 {
