@@ -37,6 +37,10 @@ namespace Ralsalor.NavigatorPane.Service
             {
                 indicatorIndex = viewModel.JoinedValue.IndexOf(indicator, indicatorIndex + 1,
                     System.StringComparison.InvariantCulture);
+                if (indicatorIndex < 0)
+                {
+                    break;
+                }
             }
 
             if (indicatorIndex < 0)
