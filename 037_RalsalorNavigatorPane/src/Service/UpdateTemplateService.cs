@@ -57,8 +57,8 @@ namespace Ralsalor.NavigatorPane.Service
 
                 var textBox = new TextBoxSettings { Id = expectedTextBoxId };
                 // New boxes copy their settings from the first text box in the template; with no
-                // text box there, First() throws.
-                textBoxes.First().CopySettingsTo(textBox);
+                // text box there, the new box keeps its default settings.
+                textBoxes.FirstOrDefault()?.CopySettingsTo(textBox);
 
                 components.Add(textBox);
             }
