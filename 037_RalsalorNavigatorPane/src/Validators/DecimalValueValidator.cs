@@ -41,7 +41,7 @@ namespace Ralsalor.NavigatorPane.Validators
 
 		protected override string RegexPattern
 		{
-			get { return @"^[0-9]+"; }
+			get { return @"^[0-9]+$"; }
 		}
 
 		protected override string MessageEmpty
