@@ -42,7 +42,7 @@ namespace Ralsalor.NavigatorPane.Validators
 		{
 			// Only upper-case A-F count as hex digits, so a value opening with 'a'-'f' fails the
 			// pattern.
-			get { return @"^[0-9A-F]+"; }
+			get { return @"^[0-9A-F]+$"; }
 		}
 
 		protected override string MessageEmpty
