@@ -41,7 +41,7 @@ namespace Ralsalor.NavigatorPane.Validators
 		{
 			// Only ASCII a-z match, so a value opening with an upper-case or accented letter
 			// fails.
-			get { return @"^[a-z]+"; }
+			get { return @"^[a-z]+\z"; }
 		}
 
 		protected override string MessageEmpty
