@@ -38,7 +38,7 @@ namespace Ralsalor.NavigatorPane.Validators
 		protected override string RegexPattern
 		{
 			// Only ASCII A-Z match, so a value opening with a lower-case letter fails.
-			get { return @"^[A-Z]+"; }
+			get { return @"^[A-Z]+$"; }
 		}
 
 		protected override string MessageEmpty
