@@ -143,7 +143,13 @@ namespace Ralsalor.NavigatorPane.ViewModels
             _side = e.Value;
 
             // Changing the side repositions the columns using the first preview controller, so
-            // this needs the controllers from a completed refresh.
+            // this needs the controllers from a completed refresh. Without them the stored side
+            // is applied by the next refresh.
+            if (MarkerControllers.Count == 0)
+            {
+                return;
+            }
+
             _navigatorManagementService.UpdateSequenceColumnsCoordinates(_navigatorViewModel.PrinterId,
                 MarkerControllers[0],
                 SequenceSelectorMarkerViewModel,
