@@ -89,7 +89,8 @@ namespace Ralsalor.NavigatorPane.ViewModels.MarkerComponents
             Rows.ForEach(e => target.Rows.Add(e));
             target.Columns.Clear();
             Columns.ForEach(e => target.Columns.Add(e));
-            // Locus and CutOption are not copied, so clones keep their default values for these.
+            target.Locus = Locus;
+            target.CutOption = CutOption;
             target.FrameType = FrameType;
             target.MarginMode = MarginMode;
             target.Width = Width;
