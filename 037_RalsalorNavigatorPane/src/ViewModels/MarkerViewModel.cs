@@ -444,7 +444,16 @@ namespace Ralsalor.NavigatorPane.ViewModels
         public string Foreground
         {
             get => this.foreground;
-            set => this.foreground = value;
+            set
+            {
+                if (value == this.foreground)
+                {
+                    return;
+                }
+
+                this.foreground = value;
+                this.RaisePropertyChanged(nameof(this.Foreground));
+            }
         }
 
         public string Background
