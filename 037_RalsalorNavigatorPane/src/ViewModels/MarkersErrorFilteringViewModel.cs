@@ -236,13 +236,15 @@ public class MarkersErrorFilteringViewModel : BindableBase, IMarkersErrorFilteri
 	}
 
 	/// <summary>
-	/// Error type nodes are matched by type alone, so the first node with that type decides,
-	/// whichever status node it sits under.
+	/// Error type nodes are matched by type under the status node of the status.
 	/// </summary>
 	private bool IsAnyValidationErrorTypeNodeChecked(IValidationInfo validationInfo)
 	{
+		var statusNode = _filteringTreeNodes.First().ChildNodes.OfType<ErrorStatusFilteringTreeNode>()
+			.FirstOrDefault(e => e.ValidationInfoStatus == validationInfo.Status);
 		return _validationErrorTypes
-			.FirstOrDefault(e => e.ValidationErrorType == validationInfo.ErrorType)?.CheckState == ToggleState.On;
+			.FirstOrDefault(e => e.ValidationErrorType == validationInfo.ErrorType
+				&& statusNode != null && statusNode.ChildNodes.Contains(e))?.CheckState == ToggleState.On;
 	}
 
 	private bool _isFilteringPopupOpen;
