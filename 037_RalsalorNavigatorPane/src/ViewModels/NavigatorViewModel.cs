@@ -284,6 +284,7 @@ namespace Ralsalor.NavigatorPane.ViewModels {
             // the _isLoading guard.
             ApplyNotifyAutoSizeUpdated(true);
             _eventAggregator.GetEvent<MarkersCollectionChangedEvent>().Publish(MarkerControllers.Count);
+            _refreshMarkersCommand.RaiseCanExecuteChanged();
             // A marker added while the error filter is active may not match it. The filter is then
             // flagged as not effective, and it stays that way until the view is read again.
             if (_errorFilteringViewModel.FilteringActive && e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add) {
