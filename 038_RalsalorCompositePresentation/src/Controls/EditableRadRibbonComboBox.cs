@@ -5,6 +5,8 @@ namespace Ralsalor.CompositePresentation.Controls
 {
     public class EditableRadRibbonComboBox : RadRibbonComboBox
     {
+        string selectedText;
+
         public EditableRadRibbonComboBox()
         {
             // Text search would complete typing to a matching list item and replace what the user
@@ -37,6 +39,7 @@ namespace Ralsalor.CompositePresentation.Controls
         protected override void OnSelectionChanged(System.Windows.Controls.SelectionChangedEventArgs e)
         {
             base.OnSelectionChanged(e);
+            selectedText = Text;
             BindText();
         }
 
@@ -57,6 +60,8 @@ namespace Ralsalor.CompositePresentation.Controls
         void RemoveSelectionIfTextIsNewEnterValue()
         {
             var text = Text;
+            if (SelectedItem != null && text == selectedText)
+                return;
             // Clearing the pick can reset Text, so the typed value is saved first and put back
             // after. The bound value then holds the typed text, not the former item.
             SelectedIndex = -1;
