@@ -28,7 +28,7 @@ namespace Ralsalor.CompositePresentation.Docking
                 {
                     pane.MakeFloatingOnly();
                 }
-                else {return;}
+                return;
             }
 
             base.AddPane(radDocking, pane);
