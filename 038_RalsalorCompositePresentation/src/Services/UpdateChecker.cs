@@ -123,7 +123,7 @@ namespace Ralsalor.CompositePresentation.Services
                 if (confirmation.Canceled || !confirmation.Confirmed)
                     return;
 
-                var installerFile = System.IO.Path.GetTempFileName();
+                var installerFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.ChangeExtension(System.IO.Path.GetRandomFileName(), ".exe"));
                 _settingsWrapper.Default.LastUpdateInstaller = installerFile;
                 _settingsWrapper.Default.Save();
 
