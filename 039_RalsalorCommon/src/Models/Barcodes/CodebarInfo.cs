@@ -10,8 +10,8 @@ namespace Ralsalor.Common.Models.Barcodes
 
 		public BarcodeType BarcodeType => BarcodeType.Codebar;
 		/// <summary>
-		/// Default and placeholder start and end with 'A', yet the check below only admits digits
-		/// and the listed symbols.
+		/// Default and placeholder start and end with 'A', which the check below admits as start/stop
+		/// characters alongside digits and the listed symbols.
 		/// </summary>
 		public string DefaultValue => "A0000A";
 		public string PlaceholderValue => "A012345A";
@@ -21,8 +21,8 @@ namespace Ralsalor.Common.Models.Barcodes
 			if (string.IsNullOrEmpty(text))
 				return BarcodeValidationResult.NoContentFault;
 
-			// Letters are not in the accepted set, so text like "A0000A" fails this check.
-			return new BarcodeValidationResult(text.ToCharArray().All(x => _specialCharacters.Contains(x) || x >= '0' && x <= '9'));
+			// Start/stop letters A-D are accepted at the first and last positions, so text like "A0000A" passes this check.
+			return new BarcodeValidationResult(text.Select((x, i) => (i == 0 || i == text.Length - 1) && x >= 'A' && x <= 'D' || _specialCharacters.Contains(x) || x >= '0' && x <= '9').All(ok => ok));
 		}
 	}
 }
