@@ -143,7 +143,7 @@ namespace Ralsalor.Common.Models.Barcodes
             Add(result, "4304", 1, 70, false, Gs1DataType.X);
             Add(result, "4305", 1, 70, false, Gs1DataType.X);
             Add(result, "4306", 1, 70, false, Gs1DataType.X);
-            Add(result, "4307", 2, 2, false, Gs1DataType.N);
+            Add(result, "4307", 2, 2, false, Gs1DataType.X);
             Add(result, "4308", 1, 30, false, Gs1DataType.X);
             Add(result, "4309", 20, 20, false, Gs1DataType.N);
             Add(result, "4310", 1, 35, false, Gs1DataType.X);
@@ -153,7 +153,7 @@ namespace Ralsalor.Common.Models.Barcodes
             Add(result, "4314", 1, 70, false, Gs1DataType.X);
             Add(result, "4315", 1, 70, false, Gs1DataType.X);
             Add(result, "4316", 1, 70, false, Gs1DataType.X);
-            Add(result, "4317", 2, 2, false, Gs1DataType.N);
+            Add(result, "4317", 2, 2, false, Gs1DataType.X);
             Add(result, "4318", 1, 20, false, Gs1DataType.X);
             Add(result, "4319", 1, 30, false, Gs1DataType.X);
             Add(result, "4320", 1, 35, false, Gs1DataType.X);
