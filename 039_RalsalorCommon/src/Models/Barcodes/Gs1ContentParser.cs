@@ -21,7 +21,7 @@ namespace Ralsalor.Common.Models.Barcodes
         /// </summary>
         private const string Cset82SpecialCharacters = "!\"%&'()*+,-./:;<=>?_";
 
-        private const string Cset39SpecialCharacters = "-./";
+        private const string Cset39SpecialCharacters = "#-/";
 
         public char GroupSeparator => GroupSeparatorValue;
 
