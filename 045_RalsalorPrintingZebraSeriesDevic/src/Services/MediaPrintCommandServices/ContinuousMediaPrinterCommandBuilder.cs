@@ -82,9 +82,9 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services.MediaPrintCommandService
                                        ? frameComponent.MarginTopInMm * resolution.DotsPerMillimeter
                                        : frameComponent.MarginLeftInMm * resolution.DotsPerMillimeter;
 
-            // Unlike the sleeve builders, the height is not divided by 10. For example, 50 at 8
-            // dots/mm gives 400 dots.
-            var printMediaSize = (int)(media.MediaDimension.MediaHeight * resolution.DotsPerMillimeter);
+            // As in the sleeve builders, the height in tenths of a millimetre is divided by 10. For
+            // example, 500 at 8 dots/mm gives 400 dots.
+            var printMediaSize = (int)(media.MediaDimension.MediaHeight * resolution.DotsPerMillimeter / 10);
 
             markerLabelContent.AddRange(templateResult.Command);
 
