@@ -15,6 +15,7 @@ using Ralsalor.Printing.CardPrinters.Factories;
 using Ralsalor.Printing.CardPrinters.Models;
 using Ralsalor.Printing.CardPrinters.Print;
 using Ralsalor.Printing.CardPrinters.Services;
+using Ralsalor.Printing.CardPrinters.ViewModels;
 using Ralsalor.Printing.GridReliant.Factories;
 using Xunit;
 
@@ -109,6 +110,17 @@ namespace Ralsalor.Tests.P032
             // 2 markers with 5 copies each, 2 job copies: 20 markers on 6 per card make 4 cards.
             var markers = new List<IMarker> { new Marker { NumberOfCopies = 5 }, new Marker { NumberOfCopies = 5 } };
             Assert.Equal(4, new CardPrinterPrintConnector().CalculateExpectedMediaAmount(_card, markers, 2, SortingMode.Collated));
+        }
+
+        [Fact]
+        public void PrintSummary_CountsCardsOnTheGridOfTheMediaItIsGivenAfterTheMarkers()
+        {
+            var summary = new CardPrintSummaryViewModel(new EventAggregator());
+            summary.MarkersCount = 10;
+            summary.Initialize(new Media(null, _card, 0), null, null);
+
+            // 10 markers on 6 per card make 2 cards.
+            Assert.Equal(2m, summary.ExpectedMaterialAmount);
         }
 
         private class PlainCardDimension : MediaDimension, ICardMediaDimension
