@@ -26,6 +26,8 @@ namespace Ralsalor.Tests.P033
             // PP+100 takes the special half cut '2', PP+046 the plain '0'.
             Assert.Equal((byte)'2', _service.HalfCutCommand("PP+100", MarkerSeparator.SpaceNoLine)[3]);
             Assert.Equal((byte)'0', _service.HalfCutCommand("PP+046", MarkerSeparator.SpaceNoLine)[3]);
+            // PP+090 takes the special half cut '2' as well.
+            Assert.Equal((byte)'2', _service.HalfCutCommand("PP+090", MarkerSeparator.SpaceNoLine)[3]);
         }
 
         [Fact]
