@@ -158,6 +158,10 @@ public class WmLadderMediaChanger : MediaChangerBase, IMediaChanger
             controller.ViewModel.GetComponentsSettings().Back().ForEach(x => x.Col -= this.BackColumnNormalizerBackup[controller]);
             controller.ViewModel.GetComponentsSettings().Back().Where(x => x.Locus == this.richColumnComponentBackLocus[controller]).ForEach(x => x.Locus = backNewColumnLocus);
         }
+        else
+        {
+            this.richColumnComponentBackLocus.Remove(controller);
+        }
 
         this.AddWMRowForArea(controller, templateSettings);
     }
@@ -229,7 +233,7 @@ public class WmLadderMediaChanger : MediaChangerBase, IMediaChanger
 
         controller.ViewModel.GetComponentsSettings().Front().ForEach(x => x.Row -= this.FrontRowNormalizerBackup[controller]);
         controller.ViewModel.GetComponentsSettings().Front().ForEach(x => x.Col += this.FrontColumnNormalizerBackup[controller]);
-        if (frameSettings is IDoubleSideFrameSettings)
+        if (this.richColumnComponentBackLocus.ContainsKey(controller))
         {
             var backBackLocus = controller.ViewModel.GetComponentsSettings().Back().Max(x => x.Locus);
             controller.ViewModel.GetComponentsSettings().Back().Where(x => x.Locus == backBackLocus).ForEach(x => x.Locus = this.richColumnComponentBackLocus[controller]);
