@@ -76,6 +76,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices
 		public void Undo(IMarkerController controller, IMedia source, IMedia target, int printerId)
 		{
 			var frameSettings = controller.ViewModel.GetComponentsSettings().OfType<IFrameSettings>().SingleOrDefault();
+			if (frameSettings == null) return;
 			RestoreFrameSettings(controller, frameSettings);
 		}
 
