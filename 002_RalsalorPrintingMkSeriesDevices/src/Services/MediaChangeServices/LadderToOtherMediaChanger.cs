@@ -136,6 +136,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices {
         public void Undo(IMarkerController controller, IMedia source, IMedia target, int printerId) {
             var settings = controller.ViewModel.GetComponentsSettings();
             var currentSettings = settings.OfType<IFrameSettings>().SingleOrDefault();
+            if (currentSettings == null) return;
             // Restore runs first so RowsNumber and BackRows below describe the original frame.
             RestoreFrameSettings(controller, currentSettings);
 
