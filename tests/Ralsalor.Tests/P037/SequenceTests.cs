@@ -7,10 +7,12 @@ using Norbeza.Infrastructure.Serializers;
 using Prism.Events;
 using Ralsalor.Core.ViewModels;
 using Ralsalor.Domain.Entities;
+using Ralsalor.NavigatorPane.Command.Args;
 using Ralsalor.NavigatorPane.Properties;
 using Ralsalor.NavigatorPane.Service;
 using Ralsalor.NavigatorPane.ViewModels;
 using Xunit;
+using TextViewModel = Ralsalor.Core.MarkerComponents.TextViewModel;
 using VariableType = Norbeza.Core.Components.Enums.VariableType;
 
 namespace Ralsalor.Tests.P037
@@ -60,6 +62,28 @@ namespace Ralsalor.Tests.P037
             Assert.True(hex.IsValid);
             Assert.Equal(new[] { "A", "B", "C" }, new SequenceGeneratorService()
                 .GeneratePreviewFor(new List<ISequencePart> { hex }, 0).Take(3).Select(e => e.JoinedText));
+        }
+
+        [Fact]
+        public void ValuesWithTrailingForeignCharacters_AreRejectedByTheirPart()
+        {
+            foreach (var (type, value) in new[] { (SequenceType.Decimal, "1x"), (SequenceType.Hexadecimal, "0AZ"),
+                (SequenceType.LowerCharacters, "abC"), (SequenceType.CapitalCharacters, "ABc") })
+            {
+                var part = Part(type);
+                part.StartValue = value;
+                part.EndValue = value;
+                Assert.False(part.IsValid, value);
+            }
+        }
+
+        [Fact]
+        public void InversionAtAnOccurrenceBeyondTheSeparators_LeavesTheTextUnchanged()
+        {
+            var inverted = new TextViewModelInversionService()
+                .Inverse(new TextViewModel("x|y"), "|", 3, InversionIndicatorOptions.Switch);
+
+            Assert.Equal("x|y", inverted.JoinedValue);
         }
 
         [Fact]
