@@ -198,10 +198,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.DataImport
             // Single throws when the template has no frame or more than one.
             var frameSettings = settings.OfType<IFrameSettings>().Single();
 
-            if (frameSettings is IDoubleSideFrameSettings)
-            {
-                IsDoubleHeader = true;
-            }
+            IsDoubleHeader = frameSettings is IDoubleSideFrameSettings;
 
             _settingsContext = settingsContext;
             _componentSettings = settings;
