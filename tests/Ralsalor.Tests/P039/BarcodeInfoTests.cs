@@ -41,6 +41,14 @@ namespace Ralsalor.Tests.P039
         }
 
         [Theory]
+        [InlineData("A0000A", true)]
+        [InlineData("1A2", false)]
+        public void Codebar_AcceptsStartAndStopLettersOnlyAtTheEnds(string text, bool valid)
+        {
+            Assert.Equal(valid, new CodebarInfo().CheckValue(text, null).Success);
+        }
+
+        [Theory]
         [InlineData("Wikipedia", true)]
         [InlineData("Ω", false)]
         public void Code128_AcceptsLatin1Only(string text, bool valid)

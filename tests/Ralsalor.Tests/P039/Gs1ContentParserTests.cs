@@ -20,10 +20,19 @@ namespace Ralsalor.Tests.P039
         }
 
         [Theory]
+        [InlineData("(4307)DE")]
+        [InlineData("(8010)95011015#AB-1/2")]
+        public void Validate_AcceptsAlphabeticCountryCodesAndTheCset39Symbols(string value)
+        {
+            Assert.True(new Gs1ContentParser().Validate(value, Fnc1).Success);
+        }
+
+        [Theory]
         [InlineData("(14)123456", null, BarcodeErrorType.ContentFault)]
         [InlineData("14123456", null, BarcodeErrorType.ContentFault)]
         [InlineData("(01)0950110153", "01", BarcodeErrorType.Length)]
         [InlineData("10ABC\u001D", "10", BarcodeErrorType.ContentFault)]
+        [InlineData("(8010)9501101.5", "8010", BarcodeErrorType.ContentFault)]
         public void Validate_RejectsUnknownIdentifiersAndBadFields(string value, string identifier, BarcodeErrorType error)
         {
             var result = new Gs1ContentParser().Validate(value, Fnc1);
