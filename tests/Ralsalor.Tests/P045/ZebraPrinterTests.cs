@@ -4,14 +4,21 @@ using System.Drawing;
 using System.Linq;
 using System.Threading.Tasks;
 using log4net;
+using Norbeza.Core.Components.Models.Ralsalor.Abstract;
+using Norbeza.Core.Components.Models.Ralsalor.Concrete;
 using Prism.Ioc;
+using Ralsalor.Common.Models;
 using Ralsalor.Core;
 using Ralsalor.Core.Interaction;
 using Ralsalor.Core.Printing;
 using Ralsalor.Core.Wrappers;
+using Ralsalor.Domain.Entities;
+using Ralsalor.Domain.Entities.AppSettings;
+using Ralsalor.Printing.GridReliant.Navigator;
 using Ralsalor.Printing.GridReliant.Thermo.Model;
 using Ralsalor.Printing.GridReliant.Thermo.Services;
 using Ralsalor.Printing;
+using Ralsalor.Printing.Servers;
 using Ralsalor.Printing.Services;
 using Ralsalor.Printing.ZebraSeriesDevices.Api;
 using Ralsalor.Printing.ZebraSeriesDevices.Api.Builders;
@@ -128,6 +135,43 @@ namespace Ralsalor.Tests.P045
             };
             Assert.True(status.IsError && !status.IsPrinting);
             Assert.Equal(messages[flag], status.ErrorMessage);
+        }
+
+        [Fact]
+        public void ContinuousMedia_TheLabelLengthIsTheMediaHeightInTenthsOfAMillimetre()
+        {
+            // 50 mm continuous media at 12 dots/mm: a 600 dot long label.
+            var commands = new LabelContentCapture();
+            var builder = new ContinuousMediaPrinterCommandBuilder(new Ralsalor.Core.Services.IMarkerListComposer[0], commands, _native);
+            var frame = new FrameSettings(new List<decimal> { 100 }, new List<decimal> { 100 }) { Width = 40 };
+            var media = new Media { MediaDimension = new MediaDimension { MediaHeight = 500 } };
+            var printSettings = new PrintSettings(1, false, new List<IPrintRange>(), false) { PrinterSettings = new TestPrinterSettings() };
+
+            builder.Initialize(media.MediaDimension);
+            builder.AddMarkerCommand(new Marker { NumberOfCopies = 1 }, new List<IMarkerData>(), media,
+                new TemplateResult(new byte[0], new List<IComponentSettings> { frame }, null), printSettings, new NavigatorMediaSettings(false, 0));
+
+            Assert.Equal(600, commands.Settings.Height);
+        }
+
+        private sealed class LabelContentCapture : IPrinterCommandsService
+        {
+            public IZebraSeriesPrintMediaSettings Settings { get; private set; }
+            public byte[] CreateHeaderCommand(IZebraPrintDialogPrinterSettings settings, MediaTracking sensor, bool isDirectThermal, decimal offsetX) => throw new NotSupportedException();
+            public byte[] CreateLabelTemplate(decimal markerWidth, decimal length, IZebraPrintDialogPrinterSettings settings, IFrameSettings documentFrame, IMediaType mediaType) => throw new NotSupportedException();
+
+            public byte[] CreateLabelContent(IList<IMarkerData> markerData, IList<IComponentSettings> componentSettings, IMarkerGridDimension gridDimension, IZebraSeriesPrintMediaSettings settings, IMedia media)
+            {
+                Settings = settings;
+                return new byte[0];
+            }
+        }
+
+        private sealed class TestPrinterSettings : IPrintDialogPrinterSettings
+        {
+            public string DataTemplateName => null;
+            public bool TearOffWarning => false;
+            public IResolution Resolution { get; set; } = RenderingContainer.Resolution;
         }
 
         private sealed class Logger : ILoggerFacade
