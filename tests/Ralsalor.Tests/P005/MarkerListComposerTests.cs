@@ -57,6 +57,8 @@ namespace Ralsalor.Tests.P005
             var b = new Marker { Id = 2, NumberOfCopies = 1 };
 
             Assert.Equal(new[] { 1, -1, 2, -1, 1, -1, 2, -1 }, Compose(ladder, CutOption.Cut, SortingMode.Uncollated, a, b));
+            // Collated: the padding after each label is dropped, and the labels after it still print.
+            Assert.Equal(new[] { 1, 1, 2, 2, -1 }, Compose(ladder, CutOption.Cut, SortingMode.Collated, a, b));
         }
 
         private static int[] Compose(IMediaDimension dimension, CutOption cut, SortingMode sorting, params IMarker[] markers) =>
