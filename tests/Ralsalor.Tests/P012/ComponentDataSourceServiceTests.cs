@@ -46,6 +46,9 @@ namespace Ralsalor.Tests.P012
         public void Md5HashBuilder_GivesTheUppercaseHexDigest()
         {
             Assert.Equal("900150983CD24FB0D6963F7D28E17F72", new Md5HashBuilder().BuildFor("abc"));
+            // Cloud saving merges templates by this hash, so texts that differ only in accented
+            // letters must not share it.
+            Assert.NotEqual(new Md5HashBuilder().BuildFor("Zähler"), new Md5HashBuilder().BuildFor("Zöhler"));
         }
     }
 }
