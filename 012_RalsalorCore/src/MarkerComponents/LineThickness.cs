@@ -26,7 +26,9 @@ namespace Ralsalor.Core.MarkerComponents
         {
             // Equal when both are unset, or both set with the same value; one set and one unset
             // are never equal.
-            if (DoubleValue.HasValue || other!.DoubleValue.HasValue)
+            if (other is null)
+                return false;
+            if (DoubleValue.HasValue || other.DoubleValue.HasValue)
                 if (DoubleValue.HasValue && other.DoubleValue.HasValue)
                     return DoubleValue.Equals(other.DoubleValue);
                 else
