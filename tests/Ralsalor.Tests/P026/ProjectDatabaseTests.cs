@@ -87,5 +87,30 @@ namespace Ralsalor.Tests.P026
                 Assert.Equal("2.17", repository.GetAllFetch().Single().Documents.Single().Version);
             }
         }
+
+        [Fact]
+        public void OldProjectFile_Repair_RaisesOlderDocumentsOnly()
+        {
+            string path = CreateProjectFile();
+            using (var container = Open(path))
+            {
+                // Ages the file and adds an older copy of the 3.11 document beside it.
+                container.Resolve<ISwitchableDatabaseSessionManager>().RunTransactional(session =>
+                {
+                    session.CreateSQLQuery("DROP TABLE Updates").ExecuteUpdate();
+                    session.CreateSQLQuery("CREATE TEMP TABLE OldDocument AS SELECT * FROM MarkingDocument").ExecuteUpdate();
+                    session.CreateSQLQuery("UPDATE OldDocument SET Id = Id + 1, Version = '1.0'").ExecuteUpdate();
+                    session.CreateSQLQuery("INSERT INTO MarkingDocument SELECT * FROM OldDocument").ExecuteUpdate();
+                });
+            }
+
+            using (var container = Open(path))
+            {
+                var repository = container.Resolve<IProjectRepository>();
+                repository.RepairSchema();
+
+                Assert.Equal(new[] { "3.11", "2.17" }, repository.GetAllFetch().Single().Documents.OrderBy(d => d.Id).Select(d => d.Version));
+            }
+        }
     }
 }
