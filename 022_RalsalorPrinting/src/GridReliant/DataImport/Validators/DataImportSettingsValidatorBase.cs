@@ -75,7 +75,8 @@ namespace Ralsalor.Printing.GridReliant.DataImport.Validators
                 return new List<string> { constValue };
             }
 
-            return rows.Select(r => r.RowData[columnIndex]).ToList();
+            // A row too short to reach the column reads as having no value there.
+            return rows.Select(r => r.RowData.Count > columnIndex ? r.RowData[columnIndex] : null).ToList();
         }
 
         /// <summary>
