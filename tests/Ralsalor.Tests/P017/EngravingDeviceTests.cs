@@ -144,6 +144,13 @@ namespace Ralsalor.Tests.P017
         }
 
         [Fact]
+        public void AnEngravedSpanIsSentAsARapidMoveToItsStartAndAnEngraveMoveToItsEnd()
+        {
+            var span = _native.MovementCommand(new RapidMovement(1.5m, 2m)).Concat(_native.MovementCommand(new EngraveMovement(4.25m, 2m)));
+            Assert.Equal("G01 X1.5Y2M3 S0 G01 X1.5\nX4.25\n", Encoding.ASCII.GetString(span.ToArray()));
+        }
+
+        [Fact]
         public void EngravingAPageStopsAtTheRefusingAuthorizationGateBeforeAnyGCodeIsSent()
         {
             var device = new FalconDeviceViewModel(new FalconDeviceDetails(@"USB\VID_1A86&PID_7523\5&1", "1234", "GL", "Falcon (COM7)", _connector));
