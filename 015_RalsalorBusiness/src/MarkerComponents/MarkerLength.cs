@@ -28,6 +28,11 @@ namespace Ralsalor.Business.MarkerComponents
 
         public bool Equals(MarkerLength other)
         {
+            if (other == null)
+            {
+                return false;
+            }
+
             if (DoubleValue.HasValue || other.DoubleValue.HasValue)
             {
                 return DoubleValue.Equals(other.DoubleValue);
