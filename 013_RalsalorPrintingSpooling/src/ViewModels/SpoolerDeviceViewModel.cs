@@ -181,11 +181,11 @@ public abstract class SpoolerDeviceViewModel : BindableBase, ISpoolerDeviceViewM
     }
 
     /// <summary>
-    /// Returns null when this instance is already listed, so nothing is added twice.
+    /// Returns null when a device with the same UniqId is already listed, so nothing is added twice.
     /// </summary>
     public IDeviceViewModel ProcessAddNew(IEnumerable<IDeviceViewModel> existingPrinters)
     {
-        return existingPrinters.Contains(this) ? null : this;
+        return existingPrinters.Any(x => x.UniqId == UniqId) ? null : this;
     }
 
     #endregion
