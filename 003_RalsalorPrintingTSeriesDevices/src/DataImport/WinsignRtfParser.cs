@@ -48,7 +48,7 @@ namespace Ralsalor.Printing.TSeriesDevices.DataImport
                     // Private-use characters are shifted back to ordinary code points. The upper
                     // range is tested first; after its shift the value is above U+E042, so the
                     // second test cannot apply to the same character.
-                    if (chunk[i] >= '\uE042')
+                    if (chunk[i] >= '\uE042' && chunk[i] <= '\uF8FF')
                     {
                         chunk[i] = (char)(chunk[i] + 958);
                     }
