@@ -69,7 +69,7 @@ namespace Ralsalor.Printing.GridReliant.DataImport
                 // The ranges are checked in sequence on the already shifted value. A character
                 // shifted by the first rule is at or above 0xE042, so it can never fall into the
                 // second range.
-                if (chars[i] >= 0xE042)
+                if (chars[i] >= 0xE042 && chars[i] <= 0xF8FF)
                     chars[i] = (char)(chars[i] + 0x3AE);
 
                 if (chars[i] >= 0xE000 && chars[i] < 0xE042)
