@@ -20,8 +20,7 @@ namespace Ralsalor.Printing.GridReliant.DataImport
         /// <inheritdoc />
         public WinsignSequenceParsedData Parse(string documentRtf)
         {
-            // Only the first section is read. Every block in it is treated as a Paragraph, so any
-            // other block type makes paragraph null and throws below.
+            // Only the first section is read; blocks that are not paragraphs are skipped.
             var document = new RtfFormatProvider().Import(PrepareDocumentString(documentRtf));
             var texts = new List<string>();
             decimal magnitude = -1;
@@ -36,6 +35,8 @@ namespace Ralsalor.Printing.GridReliant.DataImport
             foreach (var block in document.Sections[0].Blocks)
             {
                 var paragraph = block as Paragraph;
+                if (paragraph == null)
+                    continue;
 
                 // Each style flag is overwritten per paragraph, so the last paragraph with inlines
                 // decides the result. Paragraphs without inlines keep the previous value.
