@@ -541,7 +541,7 @@ namespace Ralsalor.Printing.GridReliant.DataImport
 			// The column is bound only for non-constant values whose index falls inside the
 			// current columns; an index beyond the list leaves the column unset. The constant
 			// value is assigned in both cases.
-			if (!context.IsConstValue && context.ColumnIndex < _columns.Columns.Count)
+			if (!context.IsConstValue && context.ColumnIndex >= 0 && context.ColumnIndex < _columns.Columns.Count)
 			{
 				currentSetting.SelectedColumn = _columns.Columns[context.ColumnIndex] as IRadColumnViewModel;
 			}
