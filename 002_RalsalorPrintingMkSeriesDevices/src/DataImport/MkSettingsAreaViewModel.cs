@@ -566,7 +566,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.DataImport
             // A column index at or past the current column count leaves the column unselected, for
             // example when the data source now has fewer columns. The constant value is still
             // applied.
-            if (!settings.IsConstValue && settings.ColumnIndex < _columns.Columns.Count)
+            if (!settings.IsConstValue && settings.ColumnIndex >= 0 && settings.ColumnIndex < _columns.Columns.Count)
             {
                 markerSettingsViewModel.SelectedColumn = _columns.Columns[settings.ColumnIndex] as IRadColumnViewModel;
             }
