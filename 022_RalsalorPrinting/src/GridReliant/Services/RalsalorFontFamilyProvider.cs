@@ -42,12 +42,13 @@ namespace Ralsalor.Printing.GridReliant.Services
 
         private static FontFamily GetPrivateFontFamily(byte[] fontData)
         {
-            // The array is pinned only while AddMemoryFont runs, so the GC cannot move it while
-            // GDI+ copies the font.
+            // The font data is copied into unmanaged memory that is never freed, because GDI+
+            // keeps reading it for as long as the font is in use.
             var fontPtr = GCHandle.Alloc(fontData, GCHandleType.Pinned);
             try
             {
-                var data = Marshal.UnsafeAddrOfPinnedArrayElement(fontData, 0);
+                var data = Marshal.AllocCoTaskMem(fontData.Length);
+                Marshal.Copy(fontData, 0, data, fontData.Length);
                 PrivateFonts.AddMemoryFont(data, fontData.Length);
                 // The font resource is expected to contain at least one family, and the first one
                 // is used.
