@@ -68,8 +68,8 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
         }
 
         /// <summary>
-        /// A row can be removed only when no component in another row shares a Locus with a
-        /// component in this row, meaning no component spans into it.
+        /// A row can be removed when it is empty or a component in another row shares a Locus
+        /// with a component in this row, as RemoveRow refuses only the last row of a locus.
         /// </summary>
         private static bool EvaluateCanRemoveRow(int index, IEnumerable<IComponentSettings> settings)
         {
@@ -81,20 +81,19 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
 
             foreach (var row in gridSettings.Where(x => !(x.Row == index)).GroupBy(x => x.Row).Select(row => row.Select(x => x.Locus)))
             {
-                // A row with no grid components has no Locus to share, so it stays removable.
-                if (locus.Contains(row.First()) || (locus.Count > 0 && row.Contains(locus.First())))
+                if (row.Any(locus.Contains))
                 {
                     hasSpan = true;
                     break;
                 }
             }
 
-            return !hasSpan;
+            return locus.Count == 0 || hasSpan;
         }
 
         /// <summary>
-        /// Same rule as rows, applied to columns: removal is blocked when a Locus in this column
-        /// also appears in another column.
+        /// Same rule as rows, applied to columns: removal is allowed when the column is empty or a
+        /// Locus in this column also appears in another column.
         /// </summary>
         private static bool EvaluateCanRemoveColumn(int index, IEnumerable<IComponentSettings> settings)
         {
@@ -106,15 +105,14 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
 
             foreach (var column in gridSettings.Where(x => !(x.Col == index)).GroupBy(x => x.Col).Select(column => column.Select(x => x.Locus)))
             {
-                // A column with no grid components has no Locus to share, so it stays removable.
-                if (locus.Contains(column.First()) || (locus.Count > 0 && column.Contains(locus.First())))
+                if (column.Any(locus.Contains))
                 {
                     hasSpan = true;
                     break;
                 }
             }
 
-            return !hasSpan;
+            return locus.Count == 0 || hasSpan;
         }
     }
 }
