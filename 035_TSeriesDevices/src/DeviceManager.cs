@@ -35,7 +35,7 @@ internal class DeviceManager : IDeviceManager
     /// Device code the printer reports for a T1000. Any other code is treated as a T800 when
     /// choosing the buffer size and when deciding whether to run the free memory check.
     /// </summary>
-    private const int T1000DeviceCode = 26;
+    private const int T1000DeviceCode = DeviceCode.T1000XL;
     private const int T1000MaxBufferSize = 24064;
     private const int T800MaxBufferSize = 12032;
 

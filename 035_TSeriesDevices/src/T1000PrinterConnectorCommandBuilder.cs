@@ -52,7 +52,7 @@ internal class T1000PrinterConnectorCommandBuilder : PrinterConnectorCommandBuil
         var systemInfo = this.printerNativeCommandsService.ParseSystemInformation(commandResponse);
         // Only a response reporting the Taiwan country code together with device code 26 counts as
         // a match.
-        return systemInfo.CountryCode == CustomCountryCodes.Taiwan && systemInfo.DeviceCode == 26;
+        return systemInfo.CountryCode == CustomCountryCodes.Taiwan && systemInfo.DeviceCode == DeviceCode.T1000XL;
     }
 
     #endregion

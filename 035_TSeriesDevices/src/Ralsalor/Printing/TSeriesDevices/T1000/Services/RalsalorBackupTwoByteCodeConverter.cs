@@ -2,6 +2,7 @@ namespace Ralsalor.Printing.TSeriesDevices.T1000.Services
 {
     using System.Collections.Generic;
     using System.Linq;
+    using Ralsalor.Core;
     using Ralsalor.Printing.TSeriesDevices.Services.PrinterBackup;
 
     /// <inheritdoc />
@@ -30,7 +31,7 @@ namespace Ralsalor.Printing.TSeriesDevices.T1000.Services
         {
             // Only a backup from device code 25 restored onto device code 50 needs its two-byte
             // codes widened.
-            return sourceDeviceCode == 25 && targetDeviceCode == 50;
+            return sourceDeviceCode == DeviceCode.T1000 && targetDeviceCode == DeviceCode.T2000;
         }
 
         /// <inheritdoc />

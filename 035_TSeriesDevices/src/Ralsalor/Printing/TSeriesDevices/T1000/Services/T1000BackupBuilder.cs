@@ -40,7 +40,7 @@ namespace Ralsalor.Printing.TSeriesDevices.T1000.Services
         public override bool IsSupported(int deviceId, int deviceCode)
         {
             // T800 is accepted for any device code, but T1000 only for device code 25.
-            return (deviceId == PrintersCodes.T1000 && deviceCode == 25) || deviceId == PrintersCodes.T800;
+            return (deviceId == PrintersCodes.T1000 && deviceCode == DeviceCode.T1000) || deviceId == PrintersCodes.T800;
         }
 
         #endregion

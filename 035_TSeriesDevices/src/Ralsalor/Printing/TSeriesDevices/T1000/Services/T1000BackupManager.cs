@@ -1,6 +1,7 @@
 namespace Ralsalor.Printing.TSeriesDevices.T1000.Services
 {
     using System.Linq;
+    using Ralsalor.Core;
     using Ralsalor.Core.Printing;
     using Ralsalor.Core.Wrappers;
     using Ralsalor.Printers.T1000.Services;
@@ -65,7 +66,7 @@ namespace Ralsalor.Printing.TSeriesDevices.T1000.Services
         public override bool IsBackupSupported(int deviceCode)
         {
             // Backups can only be taken from device code 25.
-            return deviceCode == 25;
+            return deviceCode == DeviceCode.T1000;
         }
 
         /// <inheritdoc />
@@ -73,7 +74,7 @@ namespace Ralsalor.Printing.TSeriesDevices.T1000.Services
         {
             // Restores accept any target device code. The source must be 25, and conversion
             // depends on the target.
-            return sourceDeviceCode == 25;
+            return sourceDeviceCode == DeviceCode.T1000;
         }
 
         /// <inheritdoc />

@@ -29,7 +29,7 @@ namespace Ralsalor.Printing.TSeriesDevices.T1000.Services
 
         public override bool IsSupported(int deviceId, int deviceCode)
         {
-            return deviceId == PrintersCodes.T1000 && deviceCode == 26;
+            return deviceId == PrintersCodes.T1000 && deviceCode == DeviceCode.T1000XL;
         }
 
         /// <summary>

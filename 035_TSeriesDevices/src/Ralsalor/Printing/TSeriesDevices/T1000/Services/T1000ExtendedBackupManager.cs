@@ -49,14 +49,14 @@ namespace Ralsalor.Printing.TSeriesDevices.T1000.Services
 
         public override bool IsBackupSupported(int deviceCode)
         {
-            return deviceCode == 26;
+            return deviceCode == DeviceCode.T1000XL;
         }
 
         public override bool IsRestoreSupported(int sourceDeviceCode, int targetDeviceCode)
         {
             // A code 26 backup may be restored onto a code 26 or code 50 device, but never the
             // reverse.
-            return sourceDeviceCode == 26 && (targetDeviceCode == 26 || targetDeviceCode == 50);
+            return sourceDeviceCode == DeviceCode.T1000XL && (targetDeviceCode == DeviceCode.T1000XL || targetDeviceCode == DeviceCode.T2000);
         }
 
         protected override byte[] GetBackupCommand(BackupDataKinds dataKind, int pageNumber)
