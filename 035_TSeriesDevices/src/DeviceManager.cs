@@ -95,7 +95,7 @@ internal class DeviceManager : IDeviceManager
     {
         // Each device yields one detail task. A device that fails validation yields a null task,
         // and those null tasks are removed just before the result is returned.
-        var previousTasks = new List<Task<IDeviceDetails>>();
+        var detailTasks = new List<Task<IDeviceDetails>>();
         var removedIds = new List<int>();
 
         var searchResult = _deviceSearcher.SearchDevices();
@@ -107,7 +107,7 @@ internal class DeviceManager : IDeviceManager
                 deviceInfo.UsbProductId,
                 deviceInfo.UsbDeviceSerial);
             var task = _ralsalorDeviceDetailsBuilder.GetDeviceDetails(deviceInfo.DevicePath, deviceInfo.DeviceStatus, printerName);
-            previousTasks.Add(task);
+            detailTasks.Add(task);
         }
 
         var devicePaths = searchResult.Select(x => x.DevicePath).ToList();
@@ -127,10 +127,10 @@ internal class DeviceManager : IDeviceManager
         // first call after it disappears, and not again.
         _previousDevicePaths = devicePaths;
 
-        previousTasks.RemoveAll(x => x == null);
+        detailTasks.RemoveAll(x => x == null);
         return new FindDevicesResult()
         {
-            Tasks = previousTasks,
+            Tasks = detailTasks,
             UniqueIdsToRemove = removedIds
         };
     }
@@ -211,7 +211,7 @@ internal class DeviceManager : IDeviceManager
             printerConnector.SendAndReadMulti(commandList),
             task =>
             {
-                var hasExpectedStorage = false;
+                var hasStorageProblem = false;
                 if (task.IsFaulted)
                 {
                     var exception = task.Exception?.InnerExceptions.LastOrDefault();
@@ -236,7 +236,7 @@ internal class DeviceManager : IDeviceManager
                     requestPrinter,
                     status,
                     task.Result,
-                    ref hasExpectedStorage);
+                    ref hasStorageProblem);
 
                 // While the printer reports it is still printing, the same batch is kept and
                 // resent on the next call.
@@ -255,10 +255,10 @@ internal class DeviceManager : IDeviceManager
 
                 if (status.Finished)
                 {
-                    // Here hasExpectedStorage set to true means a storage problem was found,
+                    // Here hasStorageProblem set to true means a storage problem was found,
                     // either too little room at the start or memory that was not used as expected.
                     // In both cases the job fails.
-                    status.IsSucceeded = !hasExpectedStorage;
+                    status.IsSucceeded = !hasStorageProblem;
                 }
 
                 return status;
@@ -278,23 +278,23 @@ internal class DeviceManager : IDeviceManager
             : T800MaxBufferSize;
     }
 
-    private RalsalorPrintStepStatus ProcessAllModels(IDeviceViewModel requestPrinter, RalsalorPrintStepStatus status, IList<byte[]> result, ref bool hasExpectedStorage)
+    private RalsalorPrintStepStatus ProcessAllModels(IDeviceViewModel requestPrinter, RalsalorPrintStepStatus status, IList<byte[]> result, ref bool hasStorageProblem)
     {
         // The memory check runs only once, before the job has started, only when an expected size
         // is known, and only on a T1000.
         if (!status.IsStarted && status.ExpectedStorage > 0 && requestPrinter.DeviceCode == T1000DeviceCode)
         {
-            status = ProcessFirstStep(status, requestPrinter.DeviceDetails, result, ref hasExpectedStorage);
+            status = ProcessFirstStep(status, requestPrinter.DeviceDetails, result, ref hasStorageProblem);
         }
         else
         {
-            status = ProcessPrintStep(status, result, ref hasExpectedStorage);
+            status = ProcessPrintStep(status, result, ref hasStorageProblem);
         }
 
         return status;
     }
 
-    private RalsalorPrintStepStatus ProcessFirstStep(RalsalorPrintStepStatus status, IDeviceDetails deviceDetails, IList<byte[]> result, ref bool hasExpectedStorage)
+    private RalsalorPrintStepStatus ProcessFirstStep(RalsalorPrintStepStatus status, IDeviceDetails deviceDetails, IList<byte[]> result, ref bool hasStorageProblem)
     {
         var ralsalorDeviceDetails = deviceDetails as IRalsalorDeviceDetails;
         // Free memory cached in the device details is used as a fallback. A fresh memory reply
@@ -313,14 +313,14 @@ internal class DeviceManager : IDeviceManager
         // When there is not enough free memory, the job stops at once and is marked as failed.
         if (status.InitialStorageFree < status.ExpectedStorage)
         {
-            hasExpectedStorage = true;
+            hasStorageProblem = true;
             status.Finished = true;
         }
 
         return status;
     }
 
-    private RalsalorPrintStepStatus ProcessPrintStep(RalsalorPrintStepStatus status, IList<byte[]> result, ref bool hasExpectedStorage)
+    private RalsalorPrintStepStatus ProcessPrintStep(RalsalorPrintStepStatus status, IList<byte[]> result, ref bool hasStorageProblem)
     {
         if (result.Count == 0)
         {
@@ -341,12 +341,12 @@ internal class DeviceManager : IDeviceManager
                 // A third reply holds memory data. After printing, free memory should have dropped
                 // by at least the expected amount. For example, with 5000 free at the start and
                 // 3000 expected, free memory above 2000 counts as a shortfall.
-                hasExpectedStorage = memoryInfo.StorageFree > status.InitialStorageFree - status.ExpectedStorage;
+                hasStorageProblem = memoryInfo.StorageFree > status.InitialStorageFree - status.ExpectedStorage;
             }
         }
         catch (Exception)
         {
-            hasExpectedStorage = true;
+            hasStorageProblem = true;
             status.Finished = true;
         }
 
