@@ -50,7 +50,7 @@ internal class RalsalorDeviceDetailsBuilder : DeviceDetailsBuilder<IT1000Printer
     };
 
     private readonly Func<IT1000PrinterConnector> _connectorFactory;
-    private const int MinStatusLength = 1;
+    private const int DeviceAvailableBit = 1;
 
     private readonly IPrinterNativeCommandsService _printerNativeCommandsService;
     private readonly log4net.ILog _log;
@@ -62,7 +62,7 @@ internal class RalsalorDeviceDetailsBuilder : DeviceDetailsBuilder<IT1000Printer
     private readonly Func<WebClient> _webClientFactory;
     private readonly IRegistryReader _registryReader;
     private readonly ITaskFactoryWrapper _taskFactoryWrapper;
-    private readonly IPrinterConnectorCommandBuilder _printingService;
+    private readonly IPrinterConnectorCommandBuilder _commandBuilder;
     private readonly IApplicationSettingsWrapper _applicationSettingsWrapper;
     protected bool disposed;
 
@@ -75,7 +75,7 @@ internal class RalsalorDeviceDetailsBuilder : DeviceDetailsBuilder<IT1000Printer
         Func<WebClient> webClientFactory,
         IRegistryReader registryReader,
         ITaskFactoryWrapper taskFactoryWrapper,
-        IT1000PrinterConnectorCommandBuilder printingService,
+        IT1000PrinterConnectorCommandBuilder commandBuilder,
         IApplicationSettingsWrapper applicationSettingsWrapper)
     {
         _connectorFactory = connectorFactory;
@@ -84,7 +84,7 @@ internal class RalsalorDeviceDetailsBuilder : DeviceDetailsBuilder<IT1000Printer
         _webClientFactory = webClientFactory;
         _registryReader = registryReader;
         _taskFactoryWrapper = taskFactoryWrapper;
-        _printingService = printingService;
+        _commandBuilder = commandBuilder;
         _applicationSettingsWrapper = applicationSettingsWrapper;
         Cache = new Dictionary<string, IT1000PrinterConnector>();
         _errorsLog = new Dictionary<string, bool>();
@@ -123,7 +123,7 @@ internal class RalsalorDeviceDetailsBuilder : DeviceDetailsBuilder<IT1000Printer
         }
 
         // Bit 0 of the device status must be set, or the device is skipped.
-        if (!IsValidDeviceCode(deviceCode) || (deviceStatus&MinStatusLength) != MinStatusLength)
+        if (!IsValidDeviceCode(deviceCode) || (deviceStatus&DeviceAvailableBit) != DeviceAvailableBit)
         {
             return _taskFactoryWrapper.FromResult<IDeviceDetails>(null);
         }
@@ -145,9 +145,9 @@ internal class RalsalorDeviceDetailsBuilder : DeviceDetailsBuilder<IT1000Printer
 
         var commands = new List<IPrinterConnectorCommand>
         {
-            _printingService.BuildSystemInformationCommand(),
-            _printingService.BuildStatusInformationCommand(),
-            _printingService.BuildMemorySpaceInformationCommand()
+            _commandBuilder.BuildSystemInformationCommand(),
+            _commandBuilder.BuildStatusInformationCommand(),
+            _commandBuilder.BuildMemorySpaceInformationCommand()
         };
         // A builder may return null for a command it does not support. Those are left out, so the
         // reply indexes below depend on which commands remain.
@@ -223,15 +223,15 @@ internal class RalsalorDeviceDetailsBuilder : DeviceDetailsBuilder<IT1000Printer
         return new T1000DeviceDetails(systemName, printerCode, description, name, t1000Connector, memoryInfo);
     }
 
-    private void LogUnsupportedDeviceError(string deviceId, int systemDeviceCode, string systemName, string romVersion)
+    private void LogUnsupportedDeviceError(string deviceId, int systemDeviceCode, string attachmentName, string deviceSettings)
     {
         var key = string.Format(
             CultureInfo.InvariantCulture,
             Resources.StatisticsDataKeyFormat,
             deviceId,
             systemDeviceCode,
-            systemName,
-            romVersion);
+            attachmentName,
+            deviceSettings);
         // Duplicate reports are skipped. A key is recorded only after an upload succeeds, so a
         // failed upload is tried again on the next search.
         if (_errorsLog.ContainsKey(key))
@@ -247,8 +247,8 @@ internal class RalsalorDeviceDetailsBuilder : DeviceDetailsBuilder<IT1000Printer
                 {
                     [Resources.DeviceIdKey] = deviceId,
                     [Resources.DeviceCountryKey] = systemDeviceCode.ToString(),
-                    [Resources.DeviceVersionKey] = systemName,
-                    [Resources.KeyDeviceVersionKey] = romVersion
+                    [Resources.DeviceVersionKey] = attachmentName,
+                    [Resources.KeyDeviceVersionKey] = deviceSettings
                 };
                 webClient.UploadValues(_applicationSettingsWrapper.PrinterServerUrl, Resources.Post, nameValueCollection);
                 _errorsLog.Add(key, true);
