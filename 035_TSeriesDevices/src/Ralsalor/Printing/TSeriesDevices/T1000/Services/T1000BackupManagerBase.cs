@@ -59,15 +59,15 @@ namespace Ralsalor.Printing.TSeriesDevices.T1000.Services
             // Total page count across all kinds. It also sizes the builder and the progress step,
             // e.g. 995 + 118 + 7552 = 8665 pages gives about 0.0115 percent per page. An empty
             // table makes the step infinite.
-            int dataSize = MemoryDataKindTable.Sum(dataKindInfo => dataKindInfo.PagesCount);
-            double progressStep = 100d / dataSize;
+            int pageCount = MemoryDataKindTable.Sum(dataKindInfo => dataKindInfo.PagesCount);
+            double progressStep = 100d / pageCount;
             double currentProgress = 0.0;
 
             // Single throws if no builder, or more than one, matches the device, so exactly one
             // registered builder must claim each supported device.
             var ralsalorBackupBuilder = _ralsalorBackupBuilders.Single(builder => builder.IsSupported(device.DeviceId, device.DeviceCode));
 
-            ralsalorBackupBuilder.Initialize(device.DeviceCode, dataSize, _dataFieldMaxSize, _alignmentBytesCount);
+            ralsalorBackupBuilder.Initialize(device.DeviceCode, pageCount, _dataFieldMaxSize, _alignmentBytesCount);
 
             foreach (var dataKindInfo in MemoryDataKindTable)
             {
@@ -113,11 +113,11 @@ namespace Ralsalor.Printing.TSeriesDevices.T1000.Services
 
         public async Task<IPrinterBackupResponse> RestoreAsync(IDeviceViewModel device, IRalsalorBackup ralsalorBackup)
         {
-            int dataSize = MemoryDataKindTable.Sum(dataKindInfo => dataKindInfo.PagesCount);
-            double progressStep = 100d / dataSize;
+            int pageCount = MemoryDataKindTable.Sum(dataKindInfo => dataKindInfo.PagesCount);
+            double progressStep = 100d / pageCount;
             double currentProgress = 0.0;
             // Index into the flat backup page list. It advances only on a confirmed write, while
-            // pageNumberInPage restarts at zero for each kind.
+            // pageNumberInKind restarts at zero for each kind.
             int pageNumber = 0;
 
             // Hook for subclasses to adjust the device or backup before any page is sent. It does
@@ -126,7 +126,7 @@ namespace Ralsalor.Printing.TSeriesDevices.T1000.Services
 
             foreach (var dataKindInfo in MemoryDataKindTable)
             {
-                for (var pageNumberInPage = 0; pageNumberInPage < dataKindInfo.PagesCount; pageNumberInPage++)
+                for (var pageNumberInKind = 0; pageNumberInKind < dataKindInfo.PagesCount; pageNumberInKind++)
                 {
                     // Assumes ralsalorBackup.Data holds at least as many pages as the table sums
                     // to, in the same kind order used when backing up.
@@ -134,7 +134,7 @@ namespace Ralsalor.Printing.TSeriesDevices.T1000.Services
                     var restorePageResponse = await SendRestorePageCommand(
                         device.Connector,
                         dataKindInfo.DataKind,
-                        pageNumberInPage,
+                        pageNumberInKind,
                         pageData);
 
                     if (!restorePageResponse.Success)
@@ -146,7 +146,7 @@ namespace Ralsalor.Printing.TSeriesDevices.T1000.Services
                     // pageNumber is left unchanged so the data stays aligned with the page.
                     if (restorePageResponse.Data == null || restorePageResponse.Data.Length == 0)
                     {
-                        pageNumberInPage--;
+                        pageNumberInKind--;
                         continue;
                     }
 
