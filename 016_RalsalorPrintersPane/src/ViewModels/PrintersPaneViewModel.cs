@@ -140,11 +140,11 @@ namespace Ralsalor.PrintersPane.ViewModels
                 // add the devices that are online now and
                 // we are in need of printing tasks
                 // ---------------------------------------
-				var dped = devicesModel.Devices.Where(x => OnlineDevices.All(p => p.Device != x) && OfflineDevices.All(p => p.Device != x))
+				var newDevices = devicesModel.Devices.Where(x => OnlineDevices.All(p => p.Device != x) && OfflineDevices.All(p => p.Device != x))
 					.Select(x => new DevicePrintQueueViewModel(x, _eventAggregator)).ToList();
                 // New devices start with empty queues; the existence check against both lists
                 // keeps a device from being listed twice.
-                OnlineDevices.AddRange(dped);
+                OnlineDevices.AddRange(newDevices);
 
                 // ---------------------------------------
                 // check the devices that were printing but
