@@ -194,8 +194,7 @@ internal class DeviceManager : IDeviceManager
         var supportData = _printingService.PrintDocument(markingDocument, maxBufferSize, printSettings);
         // The batch number starts at -1. The first DoPrint that does not find the printer busy
         // raises it to 0 before any batch has been counted.
-        var status = new RalsalorPrintStepStatus(supportData) {BatchNumber = -1 };
-        return status;
+        return new RalsalorPrintStepStatus(supportData) {BatchNumber = -1 };
     }
 
     public Task<IPrintStepStatus> DoPrint(IPrinterConnector printerConnector, IPrintStepStatus prevStatus, IDeviceViewModel requestPrinter)
