@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Prism.Events;
 using Prism.Mvvm;
+using Ralsalor.Core;
 using Ralsalor.Core.Events;
 using Ralsalor.Core.Helpers;
 using Ralsalor.Core.Printing;
@@ -58,7 +59,7 @@ namespace Ralsalor.PrintersPane.ViewModels
         /// <summary>
         /// Identifier this pane answers to in ActivateSpecificPaneEvent.
         /// </summary>
-        public int PaneId => 3;
+        public int PaneId => ActivablePanesIdentifiers.PrintersPane;
 
         public bool IsActive
         {
