@@ -66,17 +66,17 @@ namespace Ralsalor.Printing.TSeriesDevices.T1000.Services
             // value check used for the entries.
             ConvertCheckSumToTwoByteCode(copy, blockStart);
 
-            for (var bigBlockIndex = 0; bigBlockIndex < CommandDataDataLength; bigBlockIndex++)
+            for (var entryIndex = 0; entryIndex < CommandDataDataLength; entryIndex++)
             {
                 // Each block holds 50 entries of 32 bytes, whose fields start at offset 19 of the
                 // entry.
-                ConvertCheckSumToTwoByteCode(copy, bigBlockIndex, blockStart);
+                ConvertCheckSumToTwoByteCode(copy, entryIndex, blockStart);
             }
         }
 
-        private static void ConvertCheckSumToTwoByteCode(List<byte> copy, int bigBlockIndex, int blockStart)
+        private static void ConvertCheckSumToTwoByteCode(List<byte> copy, int entryIndex, int blockStart)
         {
-            var index = 18 + bigBlockIndex * 32 + blockStart + CommandDataDataOffset;
+            var index = 18 + entryIndex * 32 + blockStart + CommandDataDataOffset;
             // An entry whose first byte is below 32 is left unchanged.
             if (copy[index] < 32)
             {
