@@ -32,12 +32,12 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services {
             decimal widthDec = ((decimal)(mediaDimension.MediaWidth) / 10);
             // Only half of the horizontal displacement is applied. For example, 40 becomes 40 / 10
             // * 0.5 = 2.
-            decimal markerDisplacementX = (((decimal)(cmMediaDim.HorizontalDisplacement) / 10) * ((decimal)(0.5)));
+            decimal markerDisplacementX = (((decimal)(cmMediaDim.HorizontalDisplacement) / 10) * 0.5m);
             decimal length = contentStartHorizontalDelta + pointDescription.LeftOffset + ((decimal)(cmMediaDim.VerticalDisplacement) / 10);
             // Mirrored models shift in the opposite direction, so the X displacement changes sign.
             if (((options & DeviceOptions.InvertedHorizontalDisplacement) 
                         == DeviceOptions.InvertedHorizontalDisplacement)) {
-                markerDisplacementX = (markerDisplacementX * (((decimal)(-1))));
+                markerDisplacementX = (markerDisplacementX * -1);
             }
             MarkerDisplacement markerDisplacement = new MarkerDisplacement(markerDisplacementX, length);
             return new MarkerSizeData(widthDec, lenghtDec, "CmMarkerScale", markerDisplacement, decimal.Zero, 1, decimal.Zero);
@@ -48,7 +48,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services {
                         / 10);
             // markerNumber is zero-based, so marker 0 ends at one media height. With height 120,
             // marker 1 ends at 12 * 2 = 24.
-            decimal rowNumber = (cmHeight * ((decimal)((markerNumber + 1))));
+            decimal rowNumber = (cmHeight * (markerNumber + 1));
             decimal markerAdjustment = ((pointDescription.Left * markerLengthAdjustment) 
                         / 100);
             decimal x = ((pointDescription.Left + markerAdjustment) 
@@ -61,7 +61,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services {
         }
         
         public MarkerScaleData CalculateMarkerScaleData(IMediaDimension mediaDimension, int profileLength) {
-            return new MarkerScaleData((decimal)(98.4), (decimal)(98.4));
+            return new MarkerScaleData(98.4m, 98.4m);
         }
         
         public decimal CalculateExpectedMediaLengthInCentimeters(IMediaDimension mediaDimension, IList<IMarker> markers, int copies, SortingMode sortingMode) {
@@ -70,21 +70,21 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services {
             // and the final division by 10 yields 5.7.
             decimal cmWidth = ((decimal)((mediaDimension.MediaWidth + 70)) 
                         / 10);
-            decimal numberOfCopies = ((decimal)(markers.Sum((Func<IMarker, int>)(x => x.NumberOfCopies))));
+            decimal numberOfCopies = markers.Sum(x => x.NumberOfCopies);
             // Sorted jobs are counted as one pool of markers, so rows are shared across copies.
             // Unsorted jobs round up the rows for each copy. For example, 4 markers, 3 per row and
             // 2 copies give 3 rows when sorted and 4 rows when unsorted.
             if ((sortingMode != SortingMode.Uncollated)) {
-                return (((decimal)(Math.Ceiling(((numberOfCopies * ((decimal)(copies))) 
-                                                / ((decimal)(cmMediaDim.MarkersPerRow))))) 
+                return ((Math.Ceiling(((numberOfCopies * copies) 
+                                                / cmMediaDim.MarkersPerRow)) 
                             * cmWidth) 
                             / 10);
             }
             else {
-                return ((decimal)((Math.Ceiling((numberOfCopies 
-                                    / ((decimal)(cmMediaDim.MarkersPerRow)))) 
-                                * (cmWidth * ((decimal)(copies)))) 
-                            / 10));
+                return ((Math.Ceiling((numberOfCopies 
+                                    / cmMediaDim.MarkersPerRow)) 
+                                * (cmWidth * copies)) 
+                            / 10);
             }
         }
         

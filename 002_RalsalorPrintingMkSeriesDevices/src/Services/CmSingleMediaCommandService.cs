@@ -33,7 +33,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services {
             decimal widthDec = ((decimal)(x.MediaWidth) 
                         / 10);
             if (doubleSide) {
-                widthDec = (widthDec * ((decimal)(2)));
+                widthDec = (widthDec * 2);
             }
             return widthDec;
         }
@@ -43,12 +43,12 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services {
             decimal widthDec = CmSingleMediaCommandService.CalculateMarkerWidth(mediaDimension, doubleSide);
             // MediaHeight / 10 is integer division, so the fraction is dropped. For example, 125
             // gives 12.
-            int lengthDec = ((int)((mediaDimension.MediaHeight / 10)));
-            decimal markerDisplacementX = (((decimal)(cmMediaDim.HorizontalDisplacement) / 10) * ((decimal)(0.5)));
+            int lengthDec = (mediaDimension.MediaHeight / 10);
+            decimal markerDisplacementX = (((decimal)(cmMediaDim.HorizontalDisplacement) / 10) * 0.5m);
             decimal length = contentStartHorizontalDelta + pointDescription.LeftOffset + ((decimal)(cmMediaDim.VerticalDisplacement) / 10);
             if (((options & DeviceOptions.InvertedHorizontalDisplacement) 
                         == DeviceOptions.InvertedHorizontalDisplacement)) {
-                markerDisplacementX = (markerDisplacementX * (((decimal)(-1))));
+                markerDisplacementX = (markerDisplacementX * -1);
             }
             MarkerDisplacement markerDisplacement = new MarkerDisplacement(markerDisplacementX, length);
             // The argument order is height first, then width. CmGroupMediaCommandService passes
@@ -75,7 +75,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services {
         }
         
         public MarkerScaleData CalculateMarkerScaleData(IMediaDimension mediaDimension, int profileLength) {
-            return new MarkerScaleData((decimal)(98.4), (decimal)(98.4));
+            return new MarkerScaleData(98.4m, 98.4m);
         }
         
         public decimal CalculateExpectedMediaLengthInCentimeters(IMediaDimension mediaDimension, IList<IMarker> markers, int copies, SortingMode sortingMode) {
@@ -84,8 +84,8 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services {
             // = 11.4.
             int heightDec = (mediaDimension.MediaHeight 
                         / 10);
-            return (((decimal)(markers.Sum((Func<IMarker, decimal>)(x => ((heightDec + ((decimal)(7))) * ((decimal)(x.NumberOfCopies)))))) 
-                        * ((decimal)(copies))) 
+            return ((markers.Sum(x => ((heightDec + 7m) * x.NumberOfCopies)) 
+                        * copies) 
                         / 10);
         }
         

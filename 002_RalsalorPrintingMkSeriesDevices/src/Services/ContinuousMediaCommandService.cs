@@ -26,7 +26,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services {
             decimal widthDec = ((decimal)(x.MediaHeight) 
                         / 10);
             if (doubleSide) {
-                widthDec = (widthDec * ((decimal)(2)));
+                widthDec = (widthDec * 2);
             }
             return widthDec;
         }
@@ -66,8 +66,8 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services {
         public decimal CalculateExpectedMediaLengthInCentimeters(IMediaDimension mediaDimension, IList<IMarker> markers, int copies, SortingMode sortingMode) {
             // Marker lengths in millimetres are summed and converted to centimetres. For example,
             // two 50 mm markers with one copy each and copies 3 give 300 / 10 = 30.
-            return ((decimal)(markers.Sum((Func<IMarker, decimal>)(x => (x.LengthInMillimeters * ((decimal)(x.NumberOfCopies)))))) 
-                        * ((decimal)(copies))) 
+            return (markers.Sum(x => (x.LengthInMillimeters * x.NumberOfCopies)) 
+                        * copies) 
                         / 10;
         }
         
