@@ -26,23 +26,23 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
             RotateByDirection(componentSettings.OfType<IGridComponentSettings>(), gridDimension.ColumnsDimension.Count, area);
         }
 
-        private static void RecalcDimensions(IMarkerGridDimension x)
+        private static void RecalcDimensions(IMarkerGridDimension gridDimension)
         {
             // The grid keeps its original top-left origin. Only the sizes and order of the cells
             // change.
-            var currentTop = x.CellsDimension.SelectMany(xx => xx).Min(xx => xx.Top);
-            var currentLeft = x.CellsDimension.SelectMany(xx => xx).Min(xx => xx.Left);
+            var currentTop = gridDimension.CellsDimension.SelectMany(xx => xx).Min(xx => xx.Top);
+            var currentLeft = gridDimension.CellsDimension.SelectMany(xx => xx).Min(xx => xx.Left);
 
-            for (int i = 0; i < x.RowsDimension.Count; i++)
+            for (int i = 0; i < gridDimension.RowsDimension.Count; i++)
             {
-                int currentLeft1 = currentLeft;
-                for (int i1 = 0; i1 < x.ColumnsDimension.Count; i1++)
+                int cellLeft = currentLeft;
+                for (int j = 0; j < gridDimension.ColumnsDimension.Count; j++)
                 {
-                    x.CellsDimension[i][i1] = new CellDimension(x.ColumnsDimension[i1], x.RowsDimension[i], currentTop, currentLeft1);
-                    currentLeft1 += x.ColumnsDimension[i1];
+                    gridDimension.CellsDimension[i][j] = new CellDimension(gridDimension.ColumnsDimension[j], gridDimension.RowsDimension[i], currentTop, cellLeft);
+                    cellLeft += gridDimension.ColumnsDimension[j];
                 }
 
-                currentTop += x.RowsDimension[i];
+                currentTop += gridDimension.RowsDimension[i];
             }
         }
         
@@ -122,8 +122,8 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
         
         private static void RotateByDirection(IEnumerable<IGridComponentSettings> componentSettings, int columnsCount, int area)
         {
-            var cs = componentSettings.Where(x => x.Area == area);
-            var matrix = GetComponentMatrix(cs, columnsCount, area);
+            var areaComponents = componentSettings.Where(x => x.Area == area);
+            var matrix = GetComponentMatrix(areaComponents, columnsCount, area);
 
             for (var i = 0; i < matrix.Length; i++)
             {
@@ -134,22 +134,22 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
                 var max = loci.Max();
                 var currentMaxLocusIndex = loci.IndexOf(max);
 
-                var lastComponent = matrix[i].First(x => x.Locus == loci[currentMaxLocusIndex]);
-                var firstComponent = matrix[i].Last(x => x.Locus == loci[currentMaxLocusIndex]);
+                var topOfMaxLocus = matrix[i].First(x => x.Locus == loci[currentMaxLocusIndex]);
+                var bottomOfMaxLocus = matrix[i].Last(x => x.Locus == loci[currentMaxLocusIndex]);
 
                 // Row is used as the index into the column array. A block that touches the first
                 // or last row of the column has no neighbour on that side.
-                var previousComponent = lastComponent.Row > 0 ? matrix[i][lastComponent.Row - 1] : null;
-                var nextComponent = firstComponent.Row + 1 < matrix[i].Length ? matrix[i][firstComponent.Row + 1] : null;
+                var previousComponent = topOfMaxLocus.Row > 0 ? matrix[i][topOfMaxLocus.Row - 1] : null;
+                var nextComponent = bottomOfMaxLocus.Row + 1 < matrix[i].Length ? matrix[i][bottomOfMaxLocus.Row + 1] : null;
 
                 if (previousComponent != null)
                 {
-                    previousComponent.CellFeatures.Bottom.Type = lastComponent.CellFeatures.Top.Type;
+                    previousComponent.CellFeatures.Bottom.Type = topOfMaxLocus.CellFeatures.Top.Type;
                 }
 
                 if (nextComponent != null)
                 {
-                    nextComponent.CellFeatures.Top.Type = firstComponent.CellFeatures.Bottom.Type;
+                    nextComponent.CellFeatures.Top.Type = bottomOfMaxLocus.CellFeatures.Bottom.Type;
                 }
 
                 for (var j = 0; j < loci.Count - 1; j++)
