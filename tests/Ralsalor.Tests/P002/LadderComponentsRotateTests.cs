@@ -12,7 +12,7 @@ namespace Ralsalor.Tests.P002
     /// The MK ladder back side as 022's frame pre-refresh service turns it through the module's
     /// LadderComponentsRotateService.
     /// </summary>
-    public class MendsATests
+    public class LadderComponentsRotateTests
     {
         private const int Back = 1;
 
