@@ -68,7 +68,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services {
             // two 50 mm markers with one copy each and copies 3 give 300 / 10 = 30.
             return (markers.Sum(x => (x.LengthInMillimeters * x.NumberOfCopies)) 
                         * copies) 
-                        / 10;
+                        / LengthMillimeterToCentimeterScalarConverter;
         }
         
         public Thickness GetPreviewLabelMargin(IMediaDimension mediaDimension, double scale) {

@@ -63,7 +63,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
         {
             // Millimetres are summed over every marker copy and every job copy, then divided by 10
             // to give centimetres. An empty marker list gives 0.
-            return (markers.Sum(x => x.LengthInMillimeters * x.NumberOfCopies) * copies) / 10;
+            return (markers.Sum(x => x.LengthInMillimeters * x.NumberOfCopies) * copies) / LengthMillimeterToCentimeterScalarConverter;
         }
 
         public int GetPreviewRotateAngle(IMediaDimension mediaDimension)

@@ -85,7 +85,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
             // one media height per printed copy, so 3 copies of 2 markers at height 250 give 6 *
             // 250 / 100 = 15.
             if (!eplMedia.RotatedOnPrint)
-                return markers.Sum(x => x.LengthInMillimeters * x.NumberOfCopies) * copies / 10;
+                return markers.Sum(x => x.LengthInMillimeters * x.NumberOfCopies) * copies / LengthMillimeterToCentimeterScalarConverter;
             else
                 return (decimal)(markers.Sum(x => x.NumberOfCopies * copies) * mediaDimension.MediaHeight) / 100;
         }

@@ -60,7 +60,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
         {
             // Total length is the sum of marker length times copies per marker, times job copies,
             // divided by 10 to get centimetres.
-            return markers.Sum(x => x.LengthInMillimeters * x.NumberOfCopies) * copies / 10;
+            return markers.Sum(x => x.LengthInMillimeters * x.NumberOfCopies) * copies / LengthMillimeterToCentimeterScalarConverter;
         }
 
         public int GetPreviewRotateAngle(IMediaDimension mediaDimension)

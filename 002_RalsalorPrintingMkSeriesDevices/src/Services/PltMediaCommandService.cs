@@ -90,7 +90,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
             {
                 // Unrotated media ignore columns and sum each marker's length in millimetres,
                 // converted to centimetres.
-                return markers.Sum(x => x.LengthInMillimeters * x.NumberOfCopies) * copies / 10;
+                return markers.Sum(x => x.LengthInMillimeters * x.NumberOfCopies) * copies / LengthMillimeterToCentimeterScalarConverter;
             }
 
             // Each row uses one media height; dividing by 100 assumes MediaHeight is held in

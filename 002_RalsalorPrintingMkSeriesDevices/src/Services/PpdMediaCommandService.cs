@@ -129,7 +129,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
             SortingMode sortingMode)
             =>
                 markers.Sum(x => (x.LengthInMillimeters) * x.NumberOfCopies)
-                * copies / 10m;
+                * copies / LengthMillimeterToCentimeterScalarConverter;
 
         /// <summary>
         /// Gets the rotate angle for the preview.

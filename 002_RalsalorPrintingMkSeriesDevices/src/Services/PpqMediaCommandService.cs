@@ -75,7 +75,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
 
         public decimal CalculateExpectedMediaLengthInCentimeters(IMediaDimension mediaDimension, IList<IMarker> markers, int copies, SortingMode sortingMode)
         {
-            return markers.Sum(x => x.LengthInMillimeters * x.NumberOfCopies) * copies / 10;
+            return markers.Sum(x => x.LengthInMillimeters * x.NumberOfCopies) * copies / LengthMillimeterToCentimeterScalarConverter;
         }
 
         public int GetPreviewRotateAngle(IMediaDimension mediaDimension)
