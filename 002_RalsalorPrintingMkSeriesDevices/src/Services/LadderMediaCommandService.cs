@@ -32,7 +32,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
         {
             decimal markerWidth = mediaDimension.MediaHeight * 0.1m;
             // The profile length loses the Left margin at both ends.
-            decimal markerLength2 = CalculateProfileWidth(mediaDimension, doubleSide) - (pointDescription.Left * 2);
+            decimal profileWidth = CalculateProfileWidth(mediaDimension, doubleSide) - (pointDescription.Left * 2);
             // The height loses the Top margin at both edges. For example, a width of 12 and Top
             // 1.5 give 9.
             decimal height = markerWidth - (pointDescription.Top * 2);
@@ -41,7 +41,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
             decimal vOffset = 5m + contentStartHorizontalDelta + pointDescription.Top;
             // The markerLength argument and options are not used. The size comes from the media,
             // the profile width and the margins.
-            return new MarkerSizeData(height, markerLength2, Strings.AppSettings_Domain_Entities_LadderDimension_Sensor, vOffset, 0, 1, 0);
+            return new MarkerSizeData(height, profileWidth, Strings.AppSettings_Domain_Entities_LadderDimension_Sensor, vOffset, 0, 1, 0);
         }
 
         /// <summary>

@@ -55,14 +55,14 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
             var sectorWidth = mediaDimension.MediaWidth / LengthMillimeterToCentimeterScalarConverter;
             var profileWidth = CalculateProfileWidth(mediaDimension, doubleSide);
 
-            var leftCenteredContentAdjustment1 = mediaDimension.MediaHeight / LengthMillimeterToCentimeterScalarConverter -
-                                                 pointDescription.Top * 2 + scaledLeft + pointDescription.LeftOffset;
-            decimal leftCenteredContentAdjustment2;
+            var coordinateY = mediaDimension.MediaHeight / LengthMillimeterToCentimeterScalarConverter -
+                              pointDescription.Top * 2 + scaledLeft + pointDescription.LeftOffset;
+            decimal coordinateX;
             if (!doubleSide)
             {
                 // Single-sided and back-side markers are counted from the far edge of the profile,
                 // so higher marker numbers move back toward the origin.
-                leftCenteredContentAdjustment2 = profileWidth - sectorWidth * markerNumber + pointDescription.TopOffset;
+                coordinateX = profileWidth - sectorWidth * markerNumber + pointDescription.TopOffset;
             }
             else
             {
@@ -71,16 +71,16 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
                     // Front-side markers on double-sided media are counted from the near edge
                     // instead, one sector past the marker index, so the two faces mirror each
                     // other.
-                    leftCenteredContentAdjustment2 = sectorWidth * (markerNumber + 1) + pointDescription.TopOffset;
+                    coordinateX = sectorWidth * (markerNumber + 1) + pointDescription.TopOffset;
                 }
                 else
                 {
-                    leftCenteredContentAdjustment2 = profileWidth - sectorWidth * markerNumber + pointDescription.TopOffset;
+                    coordinateX = profileWidth - sectorWidth * markerNumber + pointDescription.TopOffset;
                 }
             }
 
             // Content is always rotated by 180 degrees on ladder media.
-            return new MarkerContentData(leftCenteredContentAdjustment2, leftCenteredContentAdjustment1, 180);
+            return new MarkerContentData(coordinateX, coordinateY, 180);
         }
 
         public MarkerScaleData CalculateMarkerScaleData(IMediaDimension mediaDimension, int profileLength)

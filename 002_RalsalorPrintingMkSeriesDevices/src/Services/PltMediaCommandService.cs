@@ -126,8 +126,8 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
                 offsetY = 4;
             }
             var leftSize = offsetY * 6 * scale;
-            var rightSize1 = rightSize * 6 * scale;
-            return new Thickness(leftSize, bottomSize, rightSize1, bottomSize);
+            var scaledRightSize = rightSize * 6 * scale;
+            return new Thickness(leftSize, bottomSize, scaledRightSize, bottomSize);
         }
 
         public IList<IList<IMarker>> SplitToParallelMarkers(IList<IMarker> markers, IMediaDimension mediaDimension)
