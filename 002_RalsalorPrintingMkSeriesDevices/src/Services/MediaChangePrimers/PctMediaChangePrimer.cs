@@ -24,16 +24,16 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangePrimers
         public MediaChangerInfo GarnerInfo(IMarkerController controller, IMedia source, IMedia target, int deviceId)
         {
             var info = new MediaChangerInfo();
-            var _components = controller.ViewModel.GetComponentsSettings();
+            var components = controller.ViewModel.GetComponentsSettings();
             // SingleOrDefault throws if the settings hold more than one frame; with none, an empty
             // info is returned.
-            var _frm = _components.OfType<IFrameSettings>().SingleOrDefault();
-            if (_frm == null)
+            var frame = components.OfType<IFrameSettings>().SingleOrDefault();
+            if (frame == null)
             {
                 return info;
             }
             // Back is never filled here, even when the frame has two sides.
-            info.Front = GetSourceFrameInfo(MarkerArea.Front, _frm.Rows, _frm.Columns, _components.Front().ToList());
+            info.Front = GetSourceFrameInfo(MarkerArea.Front, frame.Rows, frame.Columns, components.Front().ToList());
             return info;
         }
     }

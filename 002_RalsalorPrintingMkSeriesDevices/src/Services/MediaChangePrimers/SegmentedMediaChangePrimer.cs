@@ -31,19 +31,19 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangePrimers
         public MediaChangerInfo GarnerInfo(IMarkerController controller, IMedia source, IMedia target, int deviceId)
         {
             var info = new MediaChangerInfo();
-            var _components = controller.ViewModel.GetComponentsSettings();
-            var _frm = _components.OfType<IFrameSettings>().SingleOrDefault();
-            if (_frm == null)
+            var components = controller.ViewModel.GetComponentsSettings();
+            var frame = components.OfType<IFrameSettings>().SingleOrDefault();
+            if (frame == null)
             {
                 return info;
             }
-            info.Front = GetSourceFrameInfo(MarkerArea.Front, _frm.Rows, _frm.Columns, _components.Front().ToList());
+            info.Front = GetSourceFrameInfo(MarkerArea.Front, frame.Rows, frame.Columns, components.Front().ToList());
             // The back grid is recorded only when the frame has two sides; otherwise Back stays
             // unset.
-            var _double = _frm as IDoubleSideFrameSettings;
-            if (_double != null)
+            var doubleSideFrame = frame as IDoubleSideFrameSettings;
+            if (doubleSideFrame != null)
             {
-                info.Back = GetSourceFrameInfo(MarkerArea.Back, _double.BackRows, _double.BackColumns, _components.Back().ToList());
+                info.Back = GetSourceFrameInfo(MarkerArea.Back, doubleSideFrame.BackRows, doubleSideFrame.BackColumns, components.Back().ToList());
             }
             return info;
         }
