@@ -378,9 +378,8 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices
             // When the source is a PCT layout with symmetric edges, its two edge columns are left
             // out of the new grid.
             var layoutModelGridModel = new LayoutGridModel(rowsNum, columnsNumDefault - columnDiff);
-            var template = _templateBuilders.FirstOrDefault(x => x.IsSupported(target))?
+            return _templateBuilders.FirstOrDefault(x => x.IsSupported(target))?
                 .BuildTemplate(target, navigatorViewModelCore.PrinterId, layoutModelGridModel, false);
-            return template;
         }
     }
 }
