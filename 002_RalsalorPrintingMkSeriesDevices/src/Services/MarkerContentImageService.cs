@@ -52,7 +52,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
             var isDuplexPrinting = componentSettings.OfType<IFrameSettings>().SingleOrDefault() is IDoubleSideFrameSettings;
             var frontSideBitmap = CreateImageForArea(MarkerArea.Front, gridDimension, componentSettings, markerData, settings, false);
 
-            result[(int) MarkerArea.Front] = ScaleResult(frontSideBitmap, settings.ScaleLength, settings.ScaleHeight, printerDpi);
+            result[MarkerArea.Front] = ScaleResult(frontSideBitmap, settings.ScaleLength, settings.ScaleHeight, printerDpi);
             // If only the front side is printed, the back slot of the result stays null.
             if (!isDuplexPrinting && !mkSettings.DuplicateFrontOnBackSide)
             {
@@ -89,7 +89,7 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services
             }
             // The back side is scaled with the same factors as the front, so both sides match in
             // size.
-            result[(int) MarkerArea.Back] = ScaleResult(finalFile, settings.ScaleLength, settings.ScaleHeight, printerDpi);
+            result[MarkerArea.Back] = ScaleResult(finalFile, settings.ScaleLength, settings.ScaleHeight, printerDpi);
             return result;
         }
     }
