@@ -142,13 +142,13 @@ namespace Ralsalor.DataImport.Service.UserDataImport
             foreach (var template in _userDataImportTemplateRepository.GetForMediaDimensionId(mediaDimensionId))
             {
                 var markerTemplateContent = _userDataImportTemplateRepairService.Repair(template.MarkerTemplateContent);
-                // A non-null result from Repair counts as an error, and that result replaces the
+                // A non-null result from Repair marks the template valid, and that result replaces the
                 // stored marker content on the view model only. The repository is not written
                 // here.
-                var hasError = markerTemplateContent != null;
+                var isValid = markerTemplateContent != null;
 
-                var userTemplate = new UserDataImportTemplateViewModel(template, hasError);
-                if (hasError)
+                var userTemplate = new UserDataImportTemplateViewModel(template, isValid);
+                if (isValid)
                 {
                     userTemplate.MarkerTemplateContent = markerTemplateContent;
                 }
