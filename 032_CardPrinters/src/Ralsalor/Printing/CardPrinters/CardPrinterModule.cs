@@ -54,13 +54,13 @@ namespace Ralsalor.Printing.CardPrinters
       containerRegistry.Register<IPrintSummaryViewModel, CardPrintSummaryViewModel>("CardPrintSummaryViewModel");
       // Built by hand so the backstage gets the card-specific preview and summary view models by
       // name rather than some other registration.
-      containerRegistry.Register<IPrinterBackstageViewModel>("CardPrinterBackstageViewModel", (Func<IContainerProvider, object>) (e => (object) new CardPrinterBackstageViewModel(e.Resolve<IEventAggregator>(), e.Resolve<ITaskFactoryWrapper>(), e.Resolve<IPrintPreviewViewModel>("CardPrinterPrintPreviewViewModel"), e.Resolve<ICardPrintingService>(), e.Resolve<IPrintSummaryViewModel>("CardPrintSummaryViewModel"))));
+      containerRegistry.Register<IPrinterBackstageViewModel>("CardPrinterBackstageViewModel", e => new CardPrinterBackstageViewModel(e.Resolve<IEventAggregator>(), e.Resolve<ITaskFactoryWrapper>(), e.Resolve<IPrintPreviewViewModel>("CardPrinterPrintPreviewViewModel"), e.Resolve<ICardPrintingService>(), e.Resolve<IPrintSummaryViewModel>("CardPrintSummaryViewModel")));
       // Named for cards: the engraving, Epson and Zebra modules register their own services as
       // "PrintSettingsService", and the last registration under one name wins.
       containerRegistry.Register<Ralsalor.Printing.Services.IPrintSettingsService, Ralsalor.Printing.CardPrinters.Services.PrintSettingsService>("CardPrintSettingsService");
       // Built by hand so the settings get the print settings service registered as
       // "CardPrintSettingsService" above.
-      containerRegistry.Register<ICardPrintDialogPrinterSettings>((Func<IContainerProvider, object>) (e => (object) new CardPrintDialogPrinterSettings(e.Resolve<Ralsalor.Printing.Services.IPrintSettingsService>("CardPrintSettingsService"), e.Resolve<IEventAggregator>(), e.Resolve<Ralsalor.Common.Models.IResolution>())));
+      containerRegistry.Register<ICardPrintDialogPrinterSettings>(e => new CardPrintDialogPrinterSettings(e.Resolve<Ralsalor.Printing.Services.IPrintSettingsService>("CardPrintSettingsService"), e.Resolve<IEventAggregator>(), e.Resolve<Ralsalor.Common.Models.IResolution>()));
       containerRegistry.Register<Ralsalor.Printing.Spooling.Factories.IGridDescriptionFactory, Ralsalor.Printing.CardPrinters.Factories.PfcGridDescriptionFactory>("PfcGridDescriptionFactory");
       // Unnamed, so it is the default ICardPrintingService, which the backstage factory above and
       // the processor below both resolve.

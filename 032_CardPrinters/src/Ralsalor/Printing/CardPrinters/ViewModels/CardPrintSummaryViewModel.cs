@@ -36,7 +36,7 @@ namespace Ralsalor.Printing.CardPrinters.ViewModels
     {
       get
       {
-        return string.Format((IFormatProvider) CultureInfo.InvariantCulture, "Ca. {0} cards will be printed", (object) this.ExpectedMaterialAmount);
+        return string.Format(CultureInfo.InvariantCulture, "Ca. {0} cards will be printed", this.ExpectedMaterialAmount);
       }
     }
 
@@ -48,14 +48,14 @@ namespace Ralsalor.Printing.CardPrinters.ViewModels
       }
       set
       {
-        this.SetProperty<int>(ref this.markersCount, value, (Action) (() =>
+        this.SetProperty<int>(ref this.markersCount, value, () =>
         {
           // Rounded up, because a part-filled card still uses a whole card: 10 markers on a 2x3
           // card give Ceiling(10/6) = 2.
           this.ExpectedMaterialAmount = Math.Ceiling((decimal) this.markersCount / (decimal) (this.columns * this.rows));
           // Asks the backstage to refresh so the new estimate shows.
           this.eventAggregator.GetEvent<PrintBackstageRefreshEvent>()?.Publish(true);
-        }), "MarkersCount");
+        }, "MarkersCount");
       }
     }
 

@@ -104,7 +104,7 @@ namespace Ralsalor.Printing.CardPrinters.ViewModels
             this.gridDescriptionFactories = gridDescriptionFactories;
             // Stays null until Initialize. Until then, code that reads GridDescription must not
             // run.
-            this.GridDescription = (IGridDescription)null;
+            this.GridDescription = null;
             eventAggregator.GetEvent<PageHeaderContentChangedEvent>()?.Subscribe(e => this.HeaderContent = e);
             eventAggregator.GetEvent<PrintPageNumberChangedEvent>()?.Subscribe(e => this.PrintPageNumber = e);
         }
@@ -212,11 +212,11 @@ namespace Ralsalor.Printing.CardPrinters.ViewModels
                 // A local copy, because the lambda must keep its own task even after PrevTask is
                 // replaced or set to null.
                 CancellableTask onPreview = this.PrevTask;
-                this.taskFactoryWrapper.StartNewTaskWithLockedBackstageAndContinueInBackstageStaThread((Action)(() =>
+                this.taskFactoryWrapper.StartNewTaskWithLockedBackstageAndContinueInBackstageStaThread(() =>
                 {
                     this.CreateControllers(this.media, onPreview, refresh);
                     this.AppendControllers(onPreview);
-                }), Ralsalor.Printing.Properties.Resources.PrintDialogLoadingPreviewMessage);
+                }, Ralsalor.Printing.Properties.Resources.PrintDialogLoadingPreviewMessage);
             }
         }
 
@@ -244,7 +244,7 @@ namespace Ralsalor.Printing.CardPrinters.ViewModels
             this.MarkerControllersPreview.Clear();
             this.ZoomViewModel.Initialize(media.MediaDimension);
             // Single throws unless exactly one factory supports this media dimension.
-            IGridDescriptionFactory descriptionFactory = ((IEnumerable<IGridDescriptionFactory>)this.gridDescriptionFactories).Single<IGridDescriptionFactory>((Func<IGridDescriptionFactory, bool>)(fact => fact.IsSupported(media.MediaDimension)));
+            IGridDescriptionFactory descriptionFactory = this.gridDescriptionFactories.Single<IGridDescriptionFactory>(fact => fact.IsSupported(media.MediaDimension));
             this.GridDescription = descriptionFactory.CreateFor(media.MediaDimension);
             IPfcMediaDimension pfcDimension = media.MediaDimension as IPfcMediaDimension;
             if (pfcDimension != null)
@@ -271,7 +271,7 @@ namespace Ralsalor.Printing.CardPrinters.ViewModels
             if (this.PrevTask != null)
                 this.PrevTask.Cancelled = true;
             lock (this.Locker)
-                this.dispatcherWrapper.Invoke((Action)(() => this.MarkerControllersPreview.Clear()));
+                this.dispatcherWrapper.Invoke(() => this.MarkerControllersPreview.Clear());
         }
 
         public IGridDescription GridDescription
@@ -377,14 +377,14 @@ namespace Ralsalor.Printing.CardPrinters.ViewModels
                     // Cards skipped before the start position count as used slots. Example: 5
                     // markers with 2 copies each, 1 job copy, start row 2, start column 3, 4
                     // columns: 10 + 1*4 + 2 = 16.
-                    this.MarkersCount = this.listToPrint.Sum<IMarker>((Func<IMarker, int>)(m => m.NumberOfCopies)) * this.Backstage.Copies + (printerSettings.PrintStartRow-1) * this.GridDescription.Columns + (printerSettings.PrintStartColumn - 1);
+                    this.MarkersCount = this.listToPrint.Sum<IMarker>(m => m.NumberOfCopies) * this.Backstage.Copies + (printerSettings.PrintStartRow-1) * this.GridDescription.Columns + (printerSettings.PrintStartColumn - 1);
                     // This overwrites the estimate that the MarkersCount setter just made through
                     // the summary.
-                    this.Backstage.PrinterBackstageViewModel.PrintSummary.ExpectedMaterialAmount = this.printManagementService.CalculateExpectedMediaLengthInCentimeters(((IMarkerListWithSettings)this.Backstage).PrinterId, media.MediaDimension, (IList<IMarker>)this.listToPrint, this.Backstage.Copies, this.Backstage.SelectedSortingMode.Value);
+                    this.Backstage.PrinterBackstageViewModel.PrintSummary.ExpectedMaterialAmount = this.printManagementService.CalculateExpectedMediaLengthInCentimeters(this.Backstage.PrinterId, media.MediaDimension, this.listToPrint, this.Backstage.Copies, this.Backstage.SelectedSortingMode.Value);
                     this.Navigation.Update(this.MarkersCount, true, false);
                 }
                 PreviewSettings previewSettings = new PreviewSettings(media, task, this.Locker, this.documentTemplate, this.Backstage);
-                IList<IMarkerPreviewViewModel> markerPreviewViewModelList = this.printPreviewService.CreateMarkersControllersPreview((IEnumerable<IMarker>)this.listToPrint, previewSettings);
+                IList<IMarkerPreviewViewModel> markerPreviewViewModelList = this.printPreviewService.CreateMarkersControllersPreview(this.listToPrint, previewSettings);
                 ICardMediaDimension cardMediaDimension = media.MediaDimension as ICardMediaDimension;
                 if (cardMediaDimension != null)
                 {
@@ -395,9 +395,9 @@ namespace Ralsalor.Printing.CardPrinters.ViewModels
                 }
                 // The navigation counters are updated a second time only when every preview is a
                 // grid cell.
-                if (markerPreviewViewModelList.All<IMarkerPreviewViewModel>((Func<IMarkerPreviewViewModel, bool>)(e => e is IMarkerInGridPreviewViewModel)))
+                if (markerPreviewViewModelList.All<IMarkerPreviewViewModel>(e => e is IMarkerInGridPreviewViewModel))
                     this.Navigation.Update(this.MarkersCount, false, true);
-                task.Result = (IList<IMarkerPreviewViewModel>)markerPreviewViewModelList;
+                task.Result = markerPreviewViewModelList;
             }
         }
 
@@ -450,8 +450,8 @@ namespace Ralsalor.Printing.CardPrinters.ViewModels
             }
             // Each UI change is marshalled to the dispatcher, because this runs on the background
             // task.
-            this.dispatcherWrapper.Invoke((Action)(() => this.MarkerControllersPreview.Clear()));
-            foreach (IMarkerPreviewViewModel markerPreview in (IEnumerable<IMarkerPreviewViewModel>)task.Result)
+            this.dispatcherWrapper.Invoke(() => this.MarkerControllersPreview.Clear());
+            foreach (IMarkerPreviewViewModel markerPreview in task.Result)
             {
                 IMarkerPreviewViewModel controller = markerPreview;
                 // Cancellation is checked before every add, so a newer Update stops a stale build
@@ -461,20 +461,20 @@ namespace Ralsalor.Printing.CardPrinters.ViewModels
                     if (task.Cancelled)
                         return;
                 }
-                this.dispatcherWrapper.Invoke((Action)(() => this.MarkerControllersPreview.Add(controller)), 20);
+                this.dispatcherWrapper.Invoke(() => this.MarkerControllersPreview.Add(controller), 20);
             }
             if (this.MarkerControllersPreview.Count > 0)
             {
                 // Width of the widest marker scaled by Scale percent, plus a margin of 4. Example:
                 // 200 at 50% gives 104. The value only ever grows here.
-                int num = this.MarkerControllersPreview.Max<IMarkerPreviewViewModel>((Func<IMarkerPreviewViewModel, int>)(preview => preview.ViewModelWidth)) * ((IMarkerListWithSettings)this.Backstage).Scale / 100 + 4;
+                int num = this.MarkerControllersPreview.Max<IMarkerPreviewViewModel>(preview => preview.ViewModelWidth) * this.Backstage.Scale / 100 + 4;
                 if (num > this.Backstage.MaximumMarkerWidth)
                     this.Backstage.MaximumMarkerWidth = num;
             }
             // The task is cleared so that later unlock requests in the LockBackstageEvent handler
             // are honoured.
             lock (this.Locker)
-                this.PrevTask = (CancellableTask)null;
+                this.PrevTask = null;
             this.RaisePropertyChanged("MonitorPreview");
         }
 
