@@ -467,9 +467,9 @@ namespace Ralsalor.Printing.CardPrinters.ViewModels
             {
                 // Width of the widest marker scaled by Scale percent, plus a margin of 4. Example:
                 // 200 at 50% gives 104. The value only ever grows here.
-                int num = this.MarkerControllersPreview.Max<IMarkerPreviewViewModel>(preview => preview.ViewModelWidth) * this.Backstage.Scale / 100 + 4;
-                if (num > this.Backstage.MaximumMarkerWidth)
-                    this.Backstage.MaximumMarkerWidth = num;
+                int markerWidth = this.MarkerControllersPreview.Max<IMarkerPreviewViewModel>(preview => preview.ViewModelWidth) * this.Backstage.Scale / 100 + 4;
+                if (markerWidth > this.Backstage.MaximumMarkerWidth)
+                    this.Backstage.MaximumMarkerWidth = markerWidth;
             }
             // The task is cleared so that later unlock requests in the LockBackstageEvent handler
             // are honoured.
