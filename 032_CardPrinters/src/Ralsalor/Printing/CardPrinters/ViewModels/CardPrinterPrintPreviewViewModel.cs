@@ -453,7 +453,6 @@ namespace Ralsalor.Printing.CardPrinters.ViewModels
             this.dispatcherWrapper.Invoke(() => this.MarkerControllersPreview.Clear());
             foreach (IMarkerPreviewViewModel markerPreview in task.Result)
             {
-                IMarkerPreviewViewModel controller = markerPreview;
                 // Cancellation is checked before every add, so a newer Update stops a stale build
                 // partway through the list.
                 lock (this.Locker)
@@ -461,7 +460,7 @@ namespace Ralsalor.Printing.CardPrinters.ViewModels
                     if (task.Cancelled)
                         return;
                 }
-                this.dispatcherWrapper.Invoke(() => this.MarkerControllersPreview.Add(controller), 20);
+                this.dispatcherWrapper.Invoke(() => this.MarkerControllersPreview.Add(markerPreview), 20);
             }
             if (this.MarkerControllersPreview.Count > 0)
             {
