@@ -66,8 +66,7 @@ namespace Ralsalor.Ribbon.ViewModels
 
         private bool CanExecuteCommands()
         {
-            var execution = _closeProjectService.CloseProjectCommand.CanExecute();
-            return execution;
+            return _closeProjectService.CloseProjectCommand.CanExecute();
         }
 
         private void ExecuteCommands()
