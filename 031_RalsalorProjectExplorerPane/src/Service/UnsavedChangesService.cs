@@ -119,13 +119,11 @@ namespace Ralsalor.ProjectExplorerPane.Service
             {
                 if (_saveDocumentService.IsBackstageSaveAsRequired())
                 {
-                    var wasSaved = await ShowSaveAsBackstageAndWaitForSaveDialog();
-                    return wasSaved;
+                    return await ShowSaveAsBackstageAndWaitForSaveDialog();
                 }
                 else
                 {
-                    var wasSaved = await _saveDocumentService.SaveMarkingDocument();
-                    return wasSaved;
+                    return await _saveDocumentService.SaveMarkingDocument();
                 }
             }
             else
