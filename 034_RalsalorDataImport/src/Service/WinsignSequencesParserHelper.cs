@@ -121,8 +121,7 @@ namespace Ralsalor.DataImport.Service
             bool paddingEnabled = groups[8].Value != "0";
             // numberOfEach and step go into the constructor's step and numberOfEach parameters in
             // that order.
-            var part = new WinsignSequencePart(isLeftPadding, paddingEnabled, numberOfEach, step, groups[5].Value[0], repeatedNumberGeneration);
-            return part;
+            return new WinsignSequencePart(isLeftPadding, paddingEnabled, numberOfEach, step, groups[5].Value[0], repeatedNumberGeneration);
         }
 
         public string ProcessHexSequence(string sequenceText, IList<ISequencePart> parts)
