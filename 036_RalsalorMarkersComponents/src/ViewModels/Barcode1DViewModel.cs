@@ -77,7 +77,7 @@ namespace Ralsalor.Markers.Components.ViewModels {
             // Only items the user cannot edit are resynced from the encoded text model's runs; the
             // cast fails if that model is of another text model type.
             if (!componentDataSourceService.IsEditable(Settings)) {
-                SyncInlineDataNoHistory(((ITextModelBase<ObservableCollection<ITextBoxRunViewModel>, ITextBoxRunViewModel>)EncodedTextModel).InlineContent, refreshParent);
+                SyncInlineDataNoHistory(EncodedTextModel.InlineContent, refreshParent);
             }
         }
 

@@ -85,7 +85,7 @@ namespace Ralsalor.Markers.Components.ViewModels
             // history entry.
             if (!_componentDataSourceService.IsEditable(Settings))
             {
-                SyncInlineDataNoHistory(((ITextModelBase<ObservableCollection<ITextBoxRunViewModel>, ITextBoxRunViewModel>)EncodedTextModel).InlineContent);
+                SyncInlineDataNoHistory(EncodedTextModel.InlineContent);
             }
         }
     }

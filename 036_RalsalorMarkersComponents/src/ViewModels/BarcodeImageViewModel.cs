@@ -82,7 +82,7 @@ namespace Ralsalor.Markers.Components.ViewModels {
             // Same resync as for 1D barcodes: only non-editable items get their inline text pushed
             // from the encoded text model.
             if (!componentDataSourceService.IsEditable(Settings)) {
-                SyncInlineDataNoHistory(((ITextModelBase<ObservableCollection<ITextBoxRunViewModel>, ITextBoxRunViewModel>)this.EncodedTextModel).InlineContent, refreshParent);
+                SyncInlineDataNoHistory(this.EncodedTextModel.InlineContent, refreshParent);
             }
         }
     }
