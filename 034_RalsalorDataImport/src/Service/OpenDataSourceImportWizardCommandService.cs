@@ -152,11 +152,11 @@ namespace Ralsalor.DataImport.Service
 			// wizard.
 			var view = !connectionViewModel.IsSingleStepView
 				? _createDataImportWizardView()
-				: (IDataImportWizardView)_createWinsignImportWizardView();
+				: _createWinsignImportWizardView();
 
-			view.ViewModel = (IModalDialogViewModel)viewModel;
+			view.ViewModel = viewModel;
 			var title = string.Format(CultureInfo.InvariantCulture, Resources.MarkerTitle, Resources.ImportMarkersDialog, fileName);
-			var dialogContextNotification = new OpenModalDialogNotification((IModalDialogView)view)
+			var dialogContextNotification = new OpenModalDialogNotification(view)
 			{
 				Title = title
 			};

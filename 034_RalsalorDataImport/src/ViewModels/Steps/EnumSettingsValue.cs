@@ -1,7 +1,6 @@
 using Prism.Events;
 using Ralsalor.Core.DataImport;
 using System;
-using System.Collections;
 using System.Globalization;
 using System.Linq;
 using System.Resources;
@@ -24,7 +23,7 @@ namespace Ralsalor.DataImport.ViewModels.Steps
             // Filter is virtual and called from the base constructor, so an override runs before
             // the derived constructor body; it must not depend on derived fields.
             // Distinct: members that alias another value give one option, not two with the same value.
-            foreach (var option in ((IEnumerable)Enum.GetValues(typeof(T))).Cast<T>().Distinct().Where(Filter).Select(GetEnumComboOption).ToList())
+            foreach (var option in Enum.GetValues(typeof(T)).Cast<T>().Distinct().Where(Filter).Select(GetEnumComboOption).ToList())
             {
                 Options.Add(option);
             }
