@@ -83,7 +83,7 @@ namespace Ralsalor.Ribbon.ViewModels.FileBrowser.Save
             // An existing cloud entry whose name matches exactly, case included, is overwritten;
             // when nothing matches, null is passed and the project is saved as a new file.
             var selectedFile = FilesCollection.FirstOrDefault(IsFileNameValid)?.Id;
-            ((ISelectableMarkersList)this.currentNavigatorViewModel).MarkerControllers.ForEach((MarkerController) => { MarkerController.WasRemoved(); });
+            this.currentNavigatorViewModel.MarkerControllers.ForEach((MarkerController) => { MarkerController.WasRemoved(); });
             this.saveDocumentService.UpdateDocumentToCurrentState(this.currentNavigatorViewModel.OpenedDocument);
             var localProject = manageProjectService.SaveMarkerSet(currentNavigatorViewModel.OpenedDocument.Project, currentNavigatorViewModel.OpenedDocument);
             var ids = localProject.Documents.Select(document => document.Id).ToList();
