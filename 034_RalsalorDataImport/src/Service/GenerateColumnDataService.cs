@@ -22,10 +22,10 @@ namespace Ralsalor.DataImport.Service
 
             foreach (var viewModel in newColumnParts)
             {
-                var id = viewModel.Index;
+                var columnIndex = viewModel.Index;
                 // Typed text is never padded, so no width is computed for it. For data parts,
                 // every row sets the pad width, e.g. values "7" and "123" both become width 3.
-                var maxTextLenth = viewModel.CanTypeText ? 0 : GetMaxLength(rows, id);
+                var maxTextLenth = viewModel.CanTypeText ? 0 : GetMaxLength(rows, columnIndex);
 
                 var paddingChar = viewModel.PaddingChar;
                 for (var i = 0; i < limit; i++)
@@ -35,7 +35,7 @@ namespace Ralsalor.DataImport.Service
                         break;
                     }
 
-                    var value = GetValueFor(rows, viewModel, i, id, maxTextLenth, paddingChar);
+                    var value = GetValueFor(rows, viewModel, i, columnIndex, maxTextLenth, paddingChar);
                     result[i].Append(value);
                 }
             }
@@ -43,7 +43,7 @@ namespace Ralsalor.DataImport.Service
             return result.Select(i => i.ToString()).ToList();
         }
 
-        private static string GetValueFor(IList<DataRow> rows, IDataEditorColumnViewModel viewModel, int i, int id, int maxTextLenth, char paddingChar)
+        private static string GetValueFor(IList<DataRow> rows, IDataEditorColumnViewModel viewModel, int i, int columnIndex, int maxTextLenth, char paddingChar)
         {
             string value;
             if (viewModel.CanTypeText)
@@ -55,7 +55,7 @@ namespace Ralsalor.DataImport.Service
                 var data = rows[i].Data;
                 // Rows shorter than the part's index contribute an empty string, which padding can
                 // then fill to full width.
-                value = id < data.Count ? data[id] : string.Empty;
+                value = columnIndex < data.Count ? data[columnIndex] : string.Empty;
             
                 if (viewModel.IsPaddingEnabled && value.Length != maxTextLenth)
                 {
@@ -69,14 +69,14 @@ namespace Ralsalor.DataImport.Service
         /// <summary>
         /// Max throws on an empty sequence, so an empty row list gives width 0.
         /// </summary>
-        private static int GetMaxLength(ICollection<DataRow> rows, int id)
+        private static int GetMaxLength(ICollection<DataRow> rows, int columnIndex)
         {
-            return rows.Count > 0 ? GetMax(rows, id) : 0;
+            return rows.Count > 0 ? GetMax(rows, columnIndex) : 0;
         }
 
-        private static int GetMax(IEnumerable<DataRow> rows, int id)
+        private static int GetMax(IEnumerable<DataRow> rows, int columnIndex)
         {
-            return rows.Max(r => id >= r.Data.Count ? 0 : r.Data[id].Length);
+            return rows.Max(r => columnIndex >= r.Data.Count ? 0 : r.Data[columnIndex].Length);
         }
     }
 }
