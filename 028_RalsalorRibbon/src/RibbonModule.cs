@@ -77,7 +77,7 @@ namespace Ralsalor.Ribbon
                 .GetEvent<ModulesInitializedEvent>()
                 ?.Subscribe(_ =>
                 {
-                    var v = regionManager.Regions[RegionNames.RibbonViewRegion];
+                    var ribbonRegion = regionManager.Regions[RegionNames.RibbonViewRegion];
 
                     // containerProvider is set in OnInitialized, so this handler depends on
                     // ModulesInitializedEvent being published after this module's OnInitialized
@@ -99,7 +99,7 @@ namespace Ralsalor.Ribbon
 
                             foreach (var instanceTab in instanceTabs)
                             {
-                                v.Add(instanceTab);
+                                ribbonRegion.Add(instanceTab);
                             }
                         }
                     }
@@ -248,14 +248,14 @@ namespace Ralsalor.Ribbon
 
             var initialRibbonViewFactory = containerProvider.Resolve<IInitialRibbonTabsFactory>();
 
-            var v = this.regionManager.Regions[RegionNames.RibbonViewRegion];
+            var ribbonRegion = this.regionManager.Regions[RegionNames.RibbonViewRegion];
 
             // The main and view tabs are added in that order, before any printer-specific tabs
             // from the constructor's handler.
             var mainTab = initialRibbonViewFactory.CreateMainToolsTab();
             var viewTab = initialRibbonViewFactory.CreateViewTab();
-            v.Add(mainTab);
-            v.Add(viewTab);
+            ribbonRegion.Add(mainTab);
+            ribbonRegion.Add(viewTab);
         }
 
         private async Task InitializeAuthenticationAsync()

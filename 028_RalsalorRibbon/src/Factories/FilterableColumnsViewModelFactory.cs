@@ -30,7 +30,7 @@ namespace Ralsalor.Ribbon.Factories
         {
             // One filterable column view model is built per column name, with its index in the
             // list used as the cell position in each row.
-            return new Column(columnNames.Select((name, num) => CreateColumnFilter(dataRows, name, num)).ToArray<IColumnViewModel>());
+            return new Column(columnNames.Select((name, position) => CreateColumnFilter(dataRows, name, position)).ToArray<IColumnViewModel>());
         }
 
         private IFilterableColumnViewModel CreateColumnFilter(IList<IDataRow> rows, string name, int position)
