@@ -247,8 +247,8 @@ namespace Ralsalor.ProjectExplorerPane.ViewModels
         {
             // The cast assumes a cloud connection, which CanShareFile checks through the
             // connection type.
-            var d = (CloudConnectionData)_connectionData;
-            await _shareCloudFileService.Share(d.FileId, d.FileName,
+            var cloudData = (CloudConnectionData)_connectionData;
+            await _shareCloudFileService.Share(cloudData.FileId, cloudData.FileName,
                 message => { });
         }
 
