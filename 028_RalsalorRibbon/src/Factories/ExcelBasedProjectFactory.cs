@@ -76,7 +76,7 @@ namespace Ralsalor.Ribbon.Factories
                     var selection = context.MediaMaps.First(mm => mm.Description == pair.Key);
                     var isDouble = _navigatorManagementService.IsDoubleSidePrinter(selection.DeviceId);
 
-                    var documentName = group.Key + "_" + pair.Key;
+                    var documentName = group.Key + Separator + pair.Key;
 
                     // The 1/1 line counts give the document-level template; per-marker templates
                     // keyed by real line counts are created separately.

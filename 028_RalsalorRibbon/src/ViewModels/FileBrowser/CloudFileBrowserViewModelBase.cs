@@ -111,10 +111,9 @@ namespace Ralsalor.Ribbon.ViewModels.FileBrowser
         /// </summary>
         private void CalculateStorageSize(long storageSize)
         {
-            if (storageSize >= 1048576L)
+            if (storageSize >= BytesInMegabyte)
             {
-                // 1.048576E6 equals 1,048,576, so this step matches the threshold above.
-                UsedStorageSize = Math.Round(storageSize / 1.048576E6, 2);
+                UsedStorageSize = Math.Round((double)storageSize / BytesInMegabyte, 2);
                 UsedStorageUnit = "MB";
             }
             else if (storageSize >= 1024L)
