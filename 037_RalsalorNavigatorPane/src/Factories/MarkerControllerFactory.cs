@@ -54,7 +54,7 @@ namespace Ralsalor.NavigatorPane.Factories
 
             // Only markers whose single frame has width 0 take part in the auto size calculation;
             // a marker with no frame or more than one makes Single throw.
-            var viewModels = controllers.Select(e => e.ViewModel).Where(e => ((IFrameSettings)(e.GetComponentsSettings().OfType<IFrameSettings>().Single())).Width == 0).ToList();
+            var viewModels = controllers.Select(e => e.ViewModel).Where(e => e.GetComponentsSettings().OfType<IFrameSettings>().Single().Width == 0).ToList();
             markerListWithSettings.AutoSize = _navigatorManagementService.CalculateDefaultAutoSizeFor(document.DeviceId, viewModels);
 
             // Refreshes run on several threads at once, so Refresh on different view models must

@@ -101,7 +101,7 @@ namespace Ralsalor.NavigatorPane.Service
 			{
 				if (this._gridComponentViewModel != null)
 				{
-					((IComponentViewModel)this._gridComponentViewModel).PropertyChanged -= this.OnViewModelPropertyChanged;
+					this._gridComponentViewModel.PropertyChanged -= this.OnViewModelPropertyChanged;
 				}
 
 				// Focus moving to anything that is not an editable grid clears the tracked grid.
@@ -115,7 +115,7 @@ namespace Ralsalor.NavigatorPane.Service
 				}
 
 				this._gridComponentViewModel = gridViewModel;
-				((IComponentViewModel)this._gridComponentViewModel).PropertyChanged += this.OnViewModelPropertyChanged;
+				this._gridComponentViewModel.PropertyChanged += this.OnViewModelPropertyChanged;
 
 				this.RaiseCommandsCanExecuteChanged();
 			}
@@ -231,20 +231,18 @@ namespace Ralsalor.NavigatorPane.Service
 				// replaced. Otherwise a stale document view would keep raising refreshes.
 				if (this._navigatorViewModelCore != null)
 				{
-					// The cast assumes the selection is exposed as an ObservableCollection. Any
-					// other collection type throws here.
-					if (((ISelectableMarkersList)this._navigatorViewModelCore)?.SelectedMarkerControllers != null)
+					if (this._navigatorViewModelCore?.SelectedMarkerControllers != null)
 					{
-						((ObservableCollection<IMarkerController>)((ISelectableMarkersList)this._navigatorViewModelCore).SelectedMarkerControllers).CollectionChanged -= this.OnSelectedMarkerControllersCollectionChanged;
+						this._navigatorViewModelCore.SelectedMarkerControllers.CollectionChanged -= this.OnSelectedMarkerControllersCollectionChanged;
 					}
 				}
 
 				this._navigatorViewModelCore = viewModelCore;
 				// A null navigator is accepted. In that case nothing is subscribed, and the
 				// commands are only re-evaluated.
-				if (((ISelectableMarkersList)this._navigatorViewModelCore)?.SelectedMarkerControllers != null)
+				if (this._navigatorViewModelCore?.SelectedMarkerControllers != null)
 				{
-					((ObservableCollection<IMarkerController>)((ISelectableMarkersList)this._navigatorViewModelCore).SelectedMarkerControllers).CollectionChanged += this.OnSelectedMarkerControllersCollectionChanged;
+					this._navigatorViewModelCore.SelectedMarkerControllers.CollectionChanged += this.OnSelectedMarkerControllersCollectionChanged;
 				}
 
 				this.RaiseCommandsCanExecuteChanged();

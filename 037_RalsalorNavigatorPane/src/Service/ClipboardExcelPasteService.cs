@@ -80,7 +80,7 @@ namespace Ralsalor.NavigatorPane.Service
             }
 
             var media = navigatorViewModelCore.DocumentMedia;
-            var deviceId = ((IMarkerListWithSettings)navigatorViewModelCore).PrinterId;
+            var deviceId = navigatorViewModelCore.PrinterId;
 
             var data = dataObject.GetData<MemoryStream>(csv);
             if (data == null)

@@ -50,7 +50,7 @@ namespace Ralsalor.NavigatorPane.Service
         {
             // Requires at least one selected marker; a null list or selection counts as none. A
             // focused editable cell hands copy over to text copying.
-            return (navigatorViewModelCore as ISelectableMarkersList)?.SelectedMarkerControllers?.Count > 0
+            return navigatorViewModelCore?.SelectedMarkerControllers?.Count > 0
                    && focusedEditableGridComponent == null;
         }
 
@@ -59,7 +59,7 @@ namespace Ralsalor.NavigatorPane.Service
         /// </summary>
         public void Copy()
         {
-            var selectedMarkers = (navigatorViewModelCore as ISelectableMarkersList).SelectedMarkerControllers;
+            var selectedMarkers = navigatorViewModelCore.SelectedMarkerControllers;
             var copyMarkers = markersClipboardFactory.CreateFor(navigatorViewModelCore, selectedMarkers);
             clipboardWrapper.SetDataObject(copyMarkers);
         }

@@ -55,13 +55,13 @@ namespace Ralsalor.NavigatorPane.Service
         {
             // Same rule as copy: a selection exists and no editable cell has focus, so text cut is
             // left to the cell.
-            return (navigatorViewModelCore as ISelectableMarkersList)?.SelectedMarkerControllers?.Count > 0
+            return navigatorViewModelCore?.SelectedMarkerControllers?.Count > 0
                    && focusedView == null;
         }
 
         public void Cut()
         {
-            var selectedMarkers = (navigatorViewModelCore as ISelectableMarkersList).SelectedMarkerControllers;
+            var selectedMarkers = navigatorViewModelCore.SelectedMarkerControllers;
             var copyMarkers = markersClipboardFactory.CreateFor(navigatorViewModelCore, selectedMarkers);
             // The clipboard is written before the command runs, so undoing the cut restores the
             // markers but leaves the clipboard content.

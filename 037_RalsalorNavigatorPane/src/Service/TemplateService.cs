@@ -87,7 +87,7 @@ namespace Ralsalor.NavigatorPane.Service
 		/// </summary>
 		private bool CanApplyTemplateByMode(ApplyTemplateMode? e)
 		{
-			var selectedControllers = ((ISelectableMarkersList)NavigatorViewModel)?.SelectedMarkerControllers;
+			var selectedControllers = NavigatorViewModel?.SelectedMarkerControllers;
 			if (e == ApplyTemplateMode.All)
 			{
 				return selectedControllers?.Any(c => c.ViewModel.CustomTemplate) == true;
@@ -115,7 +115,7 @@ namespace Ralsalor.NavigatorPane.Service
 		{
 			var viewModel = _createEditLayoutDialogViewModel();
 
-			var logoComponentSettings = ((ISelectableMarkersList)NavigatorViewModel)
+			var logoComponentSettings = NavigatorViewModel
 				?.SelectedMarkerControllers.First().ViewModel.GetComponentsSettings();
 			// The dialog edits a clone of the marker's component settings, so changes made in the
 			// dialog do not touch the live marker settings directly.

@@ -56,7 +56,7 @@ namespace Ralsalor.NavigatorPane.Service
 		private void Thickness_Changed(LineThickness thickness)
 		{
 			// A LineThickness without a value falls back to the same 0.25 default.
-			_defaultThickness = (decimal)(thickness.Value ?? 0.25m);
+			_defaultThickness = thickness.Value ?? 0.25m;
 		}
 
 		private bool CanChangeFrame(FrameLineEventArgs? e)
@@ -83,7 +83,7 @@ namespace Ralsalor.NavigatorPane.Service
 		{
 			lock (Locker)
 			{
-				return ((ISelectableMarkersList)NavigatorViewModel)?.SelectedMarkerControllers?.Count > 0;
+				return NavigatorViewModel?.SelectedMarkerControllers?.Count > 0;
 			}
 		}
 
@@ -167,7 +167,7 @@ namespace Ralsalor.NavigatorPane.Service
 
 		protected override void SelectedMarkerChanged()
 		{
-			var selectedMarkerControllers = ((ISelectableMarkersList)NavigatorViewModel).SelectedMarkerControllers;
+			var selectedMarkerControllers = NavigatorViewModel.SelectedMarkerControllers;
 			// Markers whose view model is null contribute no settings instead of throwing.
 			var gridComponentSettingsList = selectedMarkerControllers?.Select(e => e.ViewModel)
 				.SelectMany(e => (e?.GetComponentsSettings() ?? new List<IComponentSettings>()))

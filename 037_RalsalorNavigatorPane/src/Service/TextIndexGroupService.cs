@@ -327,7 +327,7 @@ namespace Ralsalor.NavigatorPane.Service
             {
                 // When no text box is being edited, the toolbar state is based on every run of
                 // every selected marker.
-                return ((ISelectableMarkersList)NavigatorViewModel).SelectedMarkerControllers
+                return NavigatorViewModel.SelectedMarkerControllers
                     .SelectMany(c => c.ViewModel.GetComponentsModel())
                     .SelectMany(c => c.InlineContent)
                     .Select(c => c.BaselineAlignment).ToList();

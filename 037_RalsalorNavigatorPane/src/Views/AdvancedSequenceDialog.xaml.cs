@@ -27,7 +27,7 @@ namespace Ralsalor.NavigatorPane.Views
         {
             if (AvailablePartsList.SelectedItem is ISequencePartViewModel part && DataContext is IAdvancedSequenceViewModel viewModel)
             {
-                viewModel.NewSequenceParts.Add((ISequencePart)part.Copy());
+                viewModel.NewSequenceParts.Add(part.Copy());
             }
         }
     }
