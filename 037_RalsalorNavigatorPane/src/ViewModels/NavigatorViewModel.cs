@@ -156,8 +156,8 @@ namespace Ralsalor.NavigatorPane.ViewModels {
                 ThreadOption.PublisherThread, false, FilterRunUndoRedoCommandEventFilteringActive);
         }
 
-        private SubscriptionToken Subscribe<T0, T1>(Action<T1> e) where T0 : PubSubEvent<T1>, new() {
-            return _eventAggregator.GetEvent<T0>()?.Subscribe(e);
+        private SubscriptionToken Subscribe<TEvent, TPayload>(Action<TPayload> action) where TEvent : PubSubEvent<TPayload>, new() {
+            return _eventAggregator.GetEvent<TEvent>()?.Subscribe(action);
         }
 
         private void ApplyUndoHandled(ITrackableCommand e) {
@@ -251,9 +251,9 @@ namespace Ralsalor.NavigatorPane.ViewModels {
         /// The token is removed from the event and then disposed. A null token, when a subscription
         /// was never made, is tolerated by the null-conditional Dispose.
         /// </summary>
-        private void Unsubscribe<T0>(SubscriptionToken e) where T0 : EventBase, new() {
-            _eventAggregator.GetEvent<T0>()?.Unsubscribe(e);
-            e?.Dispose();
+        private void Unsubscribe<TEvent>(SubscriptionToken token) where TEvent : EventBase, new() {
+            _eventAggregator.GetEvent<TEvent>()?.Unsubscribe(token);
+            token?.Dispose();
         }
 
         /// <summary>
@@ -263,17 +263,17 @@ namespace Ralsalor.NavigatorPane.ViewModels {
         /// </summary>
         private void ApplyValidationInfosChanged(bool e) {
             var validationInfoCollections = MarkerControllers
-                .Select(e2 => e2.ViewModel.ValidationInfos)
-                .Where(e21 => e21.Count != 0)
+                .Select(controller => controller.ViewModel.ValidationInfos)
+                .Where(infos => infos.Count != 0)
                 .ToList();
 
             int markerReferenceCount = validationInfoCollections.Count;
 
             List<IValidationInfo> allInfos = validationInfoCollections
-                .SelectMany(e22 => e22).ToList();
+                .SelectMany(infos => infos).ToList();
 
-            int errorCount = allInfos.Count(e222 => e222.Status == ValidationInfoStatus.Error);
-            int warningCount = allInfos.Count(e222 => e222.Status == ValidationInfoStatus.Warning);
+            int errorCount = allInfos.Count(info => info.Status == ValidationInfoStatus.Error);
+            int warningCount = allInfos.Count(info => info.Status == ValidationInfoStatus.Warning);
 
             _eventAggregator.GetEvent<ValidationReportChangedEvent>().Publish(
                 new ValidationReport(markerReferenceCount, errorCount, warningCount, OpenedDocument.Id));
@@ -328,7 +328,7 @@ namespace Ralsalor.NavigatorPane.ViewModels {
         /// list.
         /// </summary>
         private void ApplySelectedMarker(IMarkerViewModel e) {
-            IMarkerController selectedControllerViewModel = MarkerControllers.FirstOrDefault(e2 => e2.ViewModel == e);
+            IMarkerController selectedControllerViewModel = MarkerControllers.FirstOrDefault(controller => controller.ViewModel == e);
             if (selectedControllerViewModel != null && SelectedMarkerControllers.Contains(selectedControllerViewModel) && SelectedMarkerControllers.Count == 1) {
                 return;
             }
