@@ -242,7 +242,7 @@ namespace Ralsalor.NavigatorPane.Service
                 .Where(vm => vm != null)
                 .SelectMany(vm => vm.GetComponentsSettings())
                 .OfType<IFrameSettings>()
-                .All(ct => ct.Width != decimal.Zero) ?? false;
+                .All(frameSettings => frameSettings.Width != decimal.Zero) ?? false;
         }   
 
         private void DoChangeAlignment(Alignment? e)
@@ -345,26 +345,26 @@ namespace Ralsalor.NavigatorPane.Service
         /// </summary>
         protected override void SelectedMarkerChanged()
         {
-            var selectedMarkerController = NavigatorViewModel.SelectedMarkerControllers
-                ?.Select(ct => ct.ViewModel)
-                .SelectMany(ct => ct?.GetComponentsSettings() ?? new List<IComponentSettings>())
+            var selectedComponentSettings = NavigatorViewModel.SelectedMarkerControllers
+                ?.Select(controller => controller.ViewModel)
+                .SelectMany(viewModel => viewModel?.GetComponentsSettings() ?? new List<IComponentSettings>())
                 .ToList();
                
 
-            var markerSettingsCollection = selectedMarkerController?
+            var markerSettingsCollection = selectedComponentSettings?
                 .OfType<IGridComponentSettings>()
                 .ToList();
 
 
             if (markerSettingsCollection?.Count > 0)
             {
-                var firstMarker = markerSettingsCollection.First();
+                var firstSettings = markerSettingsCollection.First();
 
                 // If the selected markers disagree on a value, null is published, so the shown
                 // setting has no single value. If they agree, the shared value is shown.
-                PublishNewSettingsValue(markerSettingsCollection.All(ct => ct.Alignment == firstMarker.Alignment) ? firstMarker.Alignment : (Alignment?)null);
-                PublishNewSettingsValue(markerSettingsCollection.All(ct => ct.VAlignment == firstMarker.VAlignment) ? firstMarker.VAlignment : (VAlignment?)null);
-                PublishNewSettingsValue(markerSettingsCollection.All(ct => ct.Orientation == firstMarker.Orientation) ? firstMarker.Orientation : (Orientation?)null);
+                PublishNewSettingsValue(markerSettingsCollection.All(settings => settings.Alignment == firstSettings.Alignment) ? firstSettings.Alignment : (Alignment?)null);
+                PublishNewSettingsValue(markerSettingsCollection.All(settings => settings.VAlignment == firstSettings.VAlignment) ? firstSettings.VAlignment : (VAlignment?)null);
+                PublishNewSettingsValue(markerSettingsCollection.All(settings => settings.Orientation == firstSettings.Orientation) ? firstSettings.Orientation : (Orientation?)null);
             }
 
             // Grid settings are published first, then frame settings, and only then are the
@@ -375,24 +375,24 @@ namespace Ralsalor.NavigatorPane.Service
 
         private void PublishObservableMarkerSettings()
         {
-            var selectedMarkerController = NavigatorViewModel.SelectedMarkerControllers
-                ?.Select(smc => smc.ViewModel)
-                .SelectMany(ct => ct?.GetComponentsSettings() ?? new List<IComponentSettings>())
+            var selectedComponentSettings = NavigatorViewModel.SelectedMarkerControllers
+                ?.Select(controller => controller.ViewModel)
+                .SelectMany(viewModel => viewModel?.GetComponentsSettings() ?? new List<IComponentSettings>())
                 .ToList();
                
 
-            var markerSettingsCollection = selectedMarkerController?
+            var markerSettingsCollection = selectedComponentSettings?
                 .OfType<IFrameSettings>()
                 .ToList();
 
             if (markerSettingsCollection?.Count > 0)
             {
-                var firstMarker = markerSettingsCollection.First();
+                var firstSettings = markerSettingsCollection.First();
 
                 // Frame type and cut option use the same rule: publish the shared value, or null
                 // if the values differ.
-                PublishNewSettingsValue(markerSettingsCollection.All(ct => ct.FrameType == firstMarker.FrameType) ? firstMarker.FrameType : (FrameType?)null);
-                PublishNewSettingsValue(markerSettingsCollection.All(ct => ct.CutOption == firstMarker.CutOption) ? firstMarker.CutOption : (CutOption?)null);
+                PublishNewSettingsValue(markerSettingsCollection.All(settings => settings.FrameType == firstSettings.FrameType) ? firstSettings.FrameType : (FrameType?)null);
+                PublishNewSettingsValue(markerSettingsCollection.All(settings => settings.CutOption == firstSettings.CutOption) ? firstSettings.CutOption : (CutOption?)null);
             }
         }
 
