@@ -95,9 +95,9 @@ namespace Ralsalor.NavigatorPane.Helpers
                 // unfocusing any focused text box of the markers being dropped.
                 if (eventArgs.Action == NotifyCollectionChangedAction.Reset)
                 {
-                    foreach (ITextBoxComponentViewModel go in ViewSelectedItems.Cast<IMarkerController>().SelectMany(c => c.ViewModel.ComponentsViewModel.OfType<ITextBoxComponentViewModel>()).Where(c => c.IsFocused).ToList())
+                    foreach (ITextBoxComponentViewModel textBoxViewModel in ViewSelectedItems.Cast<IMarkerController>().SelectMany(c => c.ViewModel.ComponentsViewModel.OfType<ITextBoxComponentViewModel>()).Where(c => c.IsFocused).ToList())
                     {
-                        go.IsFocused = false;
+                        textBoxViewModel.IsFocused = false;
                     }
 
                     ViewSelectedItems.Clear();
@@ -163,9 +163,9 @@ namespace Ralsalor.NavigatorPane.Helpers
                     SelectedItems.RemoveRange(removed);
 
                     // A marker leaving the selection must not keep a focused text box.
-                    foreach (ITextBoxComponentViewModel go in removed.SelectMany(c => c.ViewModel.ComponentsViewModel.OfType<ITextBoxComponentViewModel>()).Where(c => c.IsFocused).ToList())
+                    foreach (ITextBoxComponentViewModel textBoxViewModel in removed.SelectMany(c => c.ViewModel.ComponentsViewModel.OfType<ITextBoxComponentViewModel>()).Where(c => c.IsFocused).ToList())
                     {
-                        go.IsFocused = false;
+                        textBoxViewModel.IsFocused = false;
                     }
 
                     // A duplicate in SelectedItems is fatal; the message carries the undo history

@@ -74,12 +74,12 @@ namespace Ralsalor.NavigatorPane.Helpers
                     return;
                 }
 
-                var sp = textBox.Document.ContentStart;
+                var documentStart = textBox.Document.ContentStart;
                 // Offsets are counted from the first inline so paragraph and run markup before the
                 // text do not shift the index.
-                int startOffset = sp.GetOffsetToPosition(paragraph.Inlines.FirstInline.ContentStart);
-                var start = sp.GetPositionAtOffset(selection.Start + startOffset, LogicalDirection.Forward);
-                var end = sp.GetPositionAtOffset(selection.Start + selection.Length + startOffset);
+                int startOffset = documentStart.GetOffsetToPosition(paragraph.Inlines.FirstInline.ContentStart);
+                var start = documentStart.GetPositionAtOffset(selection.Start + startOffset, LogicalDirection.Forward);
+                var end = documentStart.GetPositionAtOffset(selection.Start + selection.Length + startOffset);
 
                 // The text is reselected only when the positions exist and differ from the current
                 // selection; this avoids a loop with the SelectionChanged handler.
@@ -104,9 +104,9 @@ namespace Ralsalor.NavigatorPane.Helpers
                     textBox.Unloaded += TextBox_Unloaded;
                 }
 
-                var sp = textBox.Document.ContentStart;
-                int startOffset = sp.GetOffsetToPosition(paragraph.Inlines.FirstInline.ContentStart);
-                int caretIndex = sp.GetOffsetToPosition(textBox.CaretPosition);
+                var documentStart = textBox.Document.ContentStart;
+                int startOffset = documentStart.GetOffsetToPosition(paragraph.Inlines.FirstInline.ContentStart);
+                int caretIndex = documentStart.GetOffsetToPosition(textBox.CaretPosition);
 
                 if ((int)e.NewValue + startOffset == caretIndex)
                 {
@@ -118,10 +118,10 @@ namespace Ralsalor.NavigatorPane.Helpers
                     return;
                 }
 
-                var start = sp.GetPositionAtOffset((int)e.NewValue + startOffset, LogicalDirection.Backward);
+                var start = documentStart.GetPositionAtOffset((int)e.NewValue + startOffset, LogicalDirection.Backward);
 
                 // An offset past the end lands the caret at the document end.
-                textBox.CaretPosition = start ?? sp.DocumentEnd;
+                textBox.CaretPosition = start ?? documentStart.DocumentEnd;
             }
         }
 
@@ -169,13 +169,13 @@ namespace Ralsalor.NavigatorPane.Helpers
                 return;
             }
 
-            var sp = textBox.Document.ContentStart;
-            int startOffset = sp.GetOffsetToPosition(paragraph.Inlines.FirstInline.ContentStart);
-            int endOffset = sp.GetOffsetToPosition(paragraph.Inlines.LastInline.ContentEnd) - startOffset;
+            var documentStart = textBox.Document.ContentStart;
+            int startOffset = documentStart.GetOffsetToPosition(paragraph.Inlines.FirstInline.ContentStart);
+            int endOffset = documentStart.GetOffsetToPosition(paragraph.Inlines.LastInline.ContentEnd) - startOffset;
 
-            int caretIndex = sp.GetOffsetToPosition(textBox.CaretPosition);
-            int selectionStart = sp.GetOffsetToPosition(textBox.SelectionStart);
-            int selectionEnd = sp.GetOffsetToPosition(textBox.SelectionEnd);
+            int caretIndex = documentStart.GetOffsetToPosition(textBox.CaretPosition);
+            int selectionStart = documentStart.GetOffsetToPosition(textBox.SelectionStart);
+            int selectionEnd = documentStart.GetOffsetToPosition(textBox.SelectionEnd);
 
             // The caret index is clamped to the range from 0 to the text length, with length =
             // offset of the last inline end minus the first inline start.

@@ -68,17 +68,17 @@ namespace Ralsalor.NavigatorPane.Service
             return !string.IsNullOrEmpty(arg?.SearchText) && !string.IsNullOrEmpty(arg?.ReplaceText);
         }
 
-        private void ExecuteReplaceAllCommand(SearchArgs obj)
+        private void ExecuteReplaceAllCommand(SearchArgs searchArgs)
         {
             var currentComponents = NavigatorViewModel.SelectedMarkerControllers.ToList();
             var allComponents = NavigatorViewModel.MarkerControllers.ToList();
-            var allEditable = GetEditableComponentsForArgs(0, obj, allComponents, currentComponents).ToList();
+            var allEditable = GetEditableComponentsForArgs(0, searchArgs, allComponents, currentComponents).ToList();
             if (allEditable.Count == 0)
                 return;
-            ReplaceCommand(allEditable, obj);
+            ReplaceCommand(allEditable, searchArgs);
         }
 
-        private void ExecuteReplaceOneCommand(SearchArgs obj)
+        private void ExecuteReplaceOneCommand(SearchArgs searchArgs)
         {
             var currentComponents = NavigatorViewModel.SelectedMarkerControllers.ToList();
             var allComponents = NavigatorViewModel.MarkerControllers.ToList();
@@ -87,12 +87,12 @@ namespace Ralsalor.NavigatorPane.Service
             // IndexOf gives -1 when the selected marker is not in the full list. Skip and Take
             // then treat it as 0.
             var index = first == null ? 0 : NavigatorViewModel.MarkerControllers.IndexOf(first);
-            var component = ExecuteSearch(index, obj, allComponents, currentComponents, false);
+            var component = ExecuteSearch(index, searchArgs, allComponents, currentComponents, false);
             if (component == null)
                 return;
             // The replacement acts on focusedComponent, which ExecuteSearch has just set to a
             // component holding a match.
-            ReplaceText(focusedComponent, obj);
+            ReplaceText(focusedComponent, searchArgs);
         }
 
         private bool CanExecuteSearchCommand(SearchArgs arg)
@@ -100,13 +100,13 @@ namespace Ralsalor.NavigatorPane.Service
             return NavigatorViewModel != null;
         }
 
-        private void ExecuteSearchCommand(SearchArgs obj)
+        private void ExecuteSearchCommand(SearchArgs searchArgs)
         {
             var currentComponents = NavigatorViewModel.SelectedMarkerControllers.ToList();
             var allComponents = NavigatorViewModel.MarkerControllers.ToList();
             var first = currentComponents.FirstOrDefault();
             var index = first == null ? 0 : allComponents.IndexOf(first);
-            ExecuteSearch(index, obj, allComponents, currentComponents, true);
+            ExecuteSearch(index, searchArgs, allComponents, currentComponents, true);
         }
 
         private IMarkerController ExecuteSearch(int initIndex, SearchArgs searchArgs,
