@@ -114,9 +114,7 @@ namespace Ralsalor.NavigatorPane.Service
                 return false;
             }            
 
-            var selectedMarkers = _navigatorViewModel.SelectedMarkerControllers?.Count > 0;
-
-            return selectedMarkers;
+            return _navigatorViewModel.SelectedMarkerControllers?.Count > 0;
         }
 
         /// <summary>

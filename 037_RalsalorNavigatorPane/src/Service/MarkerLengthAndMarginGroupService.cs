@@ -526,8 +526,7 @@ namespace Ralsalor.NavigatorPane.Service
         {
             var markerController = NavigatorViewModel.SelectedMarkerControllers.First(x => x.ViewModel != null);
             // Worked example: a view-model width of 96 gives a length of 8.
-            var length = markerController.ViewModel.Width / 12d;
-            return length;
+            return markerController.ViewModel.Width / 12d;
         }
 
         private double? GetLengthBasedOnFrameSettings(IFrameSettings e)

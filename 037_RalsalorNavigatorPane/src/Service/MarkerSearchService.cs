@@ -225,14 +225,13 @@ namespace Ralsalor.NavigatorPane.Service
 
             // When at most one marker is selected, the list starts at that marker and wraps round
             // through the earlier ones, so the search always continues forward from the selection.
-            var enableToChange = allComponents.Skip(initIndex).SelectMany(c =>
+            return allComponents.Skip(initIndex).SelectMany(c =>
                     navigatorManagementService.OrderForMoveFocus(NavigatorViewModel.PrinterId,
                         c.ViewModel.ComponentsViewModel)).ToList().Concat(
                 allComponents.Take(initIndex).SelectMany(c =>
                     navigatorManagementService.OrderForMoveFocus(NavigatorViewModel.PrinterId,
                         c.ViewModel.ComponentsViewModel)).ToList()).
                 Where(c => Search(c.Model, args));
-            return enableToChange;
         }
 
         private void ReplaceText(IEditableGridComponentViewModel component, SearchArgs args)

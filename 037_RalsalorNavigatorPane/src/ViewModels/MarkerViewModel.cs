@@ -721,8 +721,7 @@ namespace Ralsalor.NavigatorPane.ViewModels
             {
                 // Keeps the first info for each ErrorType, in input order. An empty input empties
                 // ValidationInfos.
-                var result = infos.GroupBy(info => info.ErrorType).Select(group => group.First());
-                return result;
+                return infos.GroupBy(info => info.ErrorType).Select(group => group.First());
             }
 
             // With a view attached, the bound collection is changed through the dispatcher.
