@@ -16,7 +16,7 @@ namespace Ralsalor.NavigatorPane.Converters
         {
             // A value of any other type shows the placeholder text.
             if (!(value is InversionIndicatorOptions inputValue))
-                return "???";
+                return NotFound;
 
             switch (inputValue)
             {

@@ -110,7 +110,7 @@ namespace Ralsalor.NavigatorPane.ViewModels
             var minors = (int)Math.Ceiling(LongestMarkerWidth / CentimeterRullerWidth);
             // Number of whole centimetres to cover, rounded up: a width of 250 gives
             // ceil(ceil(250/12)/10) = ceil(21/10) = 3.
-            var majors = (int)Math.Ceiling(Math.Ceiling(maximumMarkerWidth / 12) / 10);
+            var majors = (int)Math.Ceiling(Math.Ceiling(maximumMarkerWidth / CentimeterRullerWidth) / 10);
 
             var result = new List<int>();
 
