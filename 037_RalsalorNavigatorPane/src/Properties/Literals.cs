@@ -9,19 +9,19 @@ namespace Ralsalor.NavigatorPane
         public const string DayFullFormat = "dddd";
         public const string DayFormat = "ddd";
         public const string DayShortFormat = "dd";
-        public const string DayInMinutesFormat = "d";
+        public const string DayNumberFormat = "d";
 
         public const string MonthFullFormat = "MMMM";
         public const string MonthFormat = "MMM";
         public const string MonthShortFormat = "MM";
-        public const string MonthInMinuteFormat = "M";
+        public const string MonthNumberFormat = "M";
 
-        public const string WeekDuration1 = "HH:mm";
-        public const string WeekDuration2 = "hh:mm tt";
+        public const string Time24HourFormat = "HH:mm";
+        public const string Time12HourFormat = "hh:mm tt";
 
-        public const string YearDuration1 = "yyyy";
-        public const string YearDuration2 = "yyy";
-        public const string YearDuration3 = "yy";
-        public const string YearDuration4 = "%y";
+        public const string YearFourDigitFormat = "yyyy";
+        public const string YearThreeDigitFormat = "yyy";
+        public const string YearTwoDigitFormat = "yy";
+        public const string YearOneOrTwoDigitFormat = "%y";
     }
 }

@@ -141,26 +141,26 @@ namespace Ralsalor.NavigatorPane.Service
                     Literals.DayFullFormat,
                     Literals.DayFormat,
                     Literals.DayShortFormat,
-                    Literals.DayInMinutesFormat
+                    Literals.DayNumberFormat
                 },
                 VariableType.DateMonth => new List<string>
                 {
                     Literals.MonthFullFormat,
                     Literals.MonthFormat,
                     Literals.MonthShortFormat,
-                    Literals.MonthInMinuteFormat
+                    Literals.MonthNumberFormat
                 },
                 VariableType.Time => new List<string>
                 {
-                    Literals.WeekDuration1,
-                    Literals.WeekDuration2
+                    Literals.Time24HourFormat,
+                    Literals.Time12HourFormat
                 },
                 VariableType.DateYear => new List<string>
                 {
-                    Literals.YearDuration1,
-                    Literals.YearDuration2,
-                    Literals.YearDuration3,
-                    Literals.YearDuration4
+                    Literals.YearFourDigitFormat,
+                    Literals.YearThreeDigitFormat,
+                    Literals.YearTwoDigitFormat,
+                    Literals.YearOneOrTwoDigitFormat
                 },
                 _ => new List<string>(),
             };
