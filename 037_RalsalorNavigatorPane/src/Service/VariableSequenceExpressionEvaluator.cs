@@ -55,7 +55,7 @@ namespace Ralsalor.NavigatorPane.Service
             return CreateTextModel(format?.Length == 1 ? DateTime.Now.Month.ToString() : DateTime.Now.ToString(format, CultureInfo.CurrentUICulture), part.Alignment);
         }
 
-        private static ITextModel Week(string format, IVariableSequencePart part)
+        private static ITextModel Time(string format, IVariableSequencePart part)
         {
             return CreateTextModel(DateTime.Now.ToString(format, CultureInfo.CurrentUICulture), part.Alignment);
         }
@@ -118,7 +118,7 @@ namespace Ralsalor.NavigatorPane.Service
             {
                 VariableType.DateDay => Day(part.SelectedFormat, part),
                 VariableType.DateMonth => Month(part.SelectedFormat, part),
-                VariableType.Time => Week(part.SelectedFormat, part),
+                VariableType.Time => Time(part.SelectedFormat, part),
                 VariableType.DateYear => Year(part.SelectedFormat, part),
                 VariableType.DateWeekOfYear => Week(part),
                 VariableType.MarkerNumber => DocumentIndex(orderingNumber, part),
