@@ -328,8 +328,8 @@ namespace Ralsalor.NavigatorPane.ViewModels {
         /// list.
         /// </summary>
         private void ApplySelectedMarker(IMarkerViewModel e) {
-            IMarkerController selectedControllerViewModel = MarkerControllers.FirstOrDefault(controller => controller.ViewModel == e);
-            if (selectedControllerViewModel != null && SelectedMarkerControllers.Contains(selectedControllerViewModel) && SelectedMarkerControllers.Count == 1) {
+            IMarkerController selectedController = MarkerControllers.FirstOrDefault(controller => controller.ViewModel == e);
+            if (selectedController != null && SelectedMarkerControllers.Contains(selectedController) && SelectedMarkerControllers.Count == 1) {
                 return;
             }
 
@@ -450,8 +450,8 @@ namespace Ralsalor.NavigatorPane.ViewModels {
         private void FilterMarkersExecute() {
             _errorFilteringViewModel.IsFilteringPopupOpen = false;
 
-            var error = new ErrorsFilteringCommand(this);
-            _eventAggregator.GetEvent<RunUndoRedoCommandEvent>().Publish(error);
+            var filteringCommand = new ErrorsFilteringCommand(this);
+            _eventAggregator.GetEvent<RunUndoRedoCommandEvent>().Publish(filteringCommand);
         }
 
         public void RefreshFilteredMarkerCollection() {
