@@ -84,8 +84,8 @@ namespace Ralsalor.NavigatorPane.Factories
             IEnumerable<IEditableGridComponentViewModel> components)
         {
           
-            var dictionary = components.Select((e, d) => new {Id = e, Order = d  }).
-                ToDictionary(e => e.Order, e => e.Id.Model.Id);
+            var dictionary = components.Select((component, index) => new {Component = component, Order = index  }).
+                ToDictionary(e => e.Order, e => e.Component.Model.Id);
             // Max throws on an empty sequence, so at least one editable component is required.
             var maxOrder = dictionary.Keys.Max(e => e);
             var dataRowDataCount = sequenceItems[0].Data.Count;

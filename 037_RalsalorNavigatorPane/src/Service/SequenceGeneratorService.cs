@@ -68,94 +68,94 @@ namespace Ralsalor.NavigatorPane.Service
             return PadFor(sequencePart, outputTexts);
         }
 
-        private static IList<string> GenerateTexts(ISequencePart e)
+        private static IList<string> GenerateTexts(ISequencePart sequencePart)
         {
-            if (e.SequenceType == SequenceType.List)
+            if (sequencePart.SequenceType == SequenceType.List)
             {
-                return new List<string>() { e.Text };
+                return new List<string>() { sequencePart.Text };
             }
 
             var result = new List<string>();
             // A step below 1 would never reach the end value, so no values are produced.
-            if (e.StepNo < 1)
+            if (sequencePart.StepNo < 1)
             {
                 return result;
             }
 
-            if (e.SequenceType == SequenceType.Hexadecimal)
+            if (sequencePart.SequenceType == SequenceType.Hexadecimal)
             {
-                return CalculateNumbersIterative(e, NumberStyles.HexNumber, "X");
+                return CalculateNumbersIterative(sequencePart, NumberStyles.HexNumber, "X");
             }
 
             // Any type other than list, hex or numeric is treated as a single-character letter
             // range.
-            if (e.SequenceType != SequenceType.Numeric)
+            if (sequencePart.SequenceType != SequenceType.Numeric)
             {
-                return CalculateLettersIterative(e);
+                return CalculateLettersIterative(sequencePart);
             }
 
-            return CalculateNumbersIterative(e, NumberStyles.Number, "D");
+            return CalculateNumbersIterative(sequencePart, NumberStyles.Number, "D");
         }
 
-        private static List<string> CalculateLettersIterative(ISequencePart e)
+        private static List<string> CalculateLettersIterative(ISequencePart sequencePart)
         {
             var result = new List<string>();
-            if (e.StartValue?.Length != 1 || e.EndValue?.Length != 1)
+            if (sequencePart.StartValue?.Length != 1 || sequencePart.EndValue?.Length != 1)
             {
                 return result;
             }
 
-            var start = e.StartValue[0];
-            var end = e.EndValue[0];
+            var start = sequencePart.StartValue[0];
+            var end = sequencePart.EndValue[0];
             var isIncreasing = start < end;
             // Descending ranges step downwards. Example: start 'E', end 'A', step 2 gives E, C, A;
             // start equal to end gives one value.
-            var step = isIncreasing ? e.StepNo : -e.StepNo;
+            var step = isIncreasing ? sequencePart.StepNo : -sequencePart.StepNo;
 
             for (var i = start; isIncreasing ? i <= end : i >= end; i = (char)(i + step))
             {
-                var x = i.ToString();
-                for (var j = 0; j < e.NumberOfEach; j++)
+                var value = i.ToString();
+                for (var j = 0; j < sequencePart.NumberOfEach; j++)
                 {
-                    result.Add(x);
+                    result.Add(value);
                 }
             }
 
             return result;
         }
 
-        private static IList<string> CalculateNumbersIterative(ISequencePart e, NumberStyles style, string format)
+        private static IList<string> CalculateNumbersIterative(ISequencePart sequencePart, NumberStyles style, string format)
         {
             var result = new List<string>();
             // Values are parsed with the current culture; any unparsable bound yields an empty
             // list rather than throwing.
-            if (!long.TryParse(e.StartValue, style, CultureInfo.CurrentCulture, out var from) || !long.TryParse(e.EndValue, style, CultureInfo.CurrentCulture, out var to))
+            if (!long.TryParse(sequencePart.StartValue, style, CultureInfo.CurrentCulture, out var from) || !long.TryParse(sequencePart.EndValue, style, CultureInfo.CurrentCulture, out var to))
             {
                 return result;
             }
 
             var isIncreasing = from < to;
-            var step = isIncreasing ? e.StepNo : -e.StepNo;
+            var step = isIncreasing ? sequencePart.StepNo : -sequencePart.StepNo;
 
             for (var i = from; isIncreasing ? i <= to : i >= to; i += step)
             {
                 // "D" or "X" adds no leading zeros; width alignment is left to PadFor. Example:
                 // 8..10 in hex gives 8, 9, A.
-                var x = i.ToString(format, CultureInfo.CurrentCulture);
-                for (var j = 0; j < e.NumberOfEach; j++)
+                var value = i.ToString(format, CultureInfo.CurrentCulture);
+                for (var j = 0; j < sequencePart.NumberOfEach; j++)
                 {
-                    result.Add(x);
+                    result.Add(value);
                 }
             }
 
-            return PadFor(e, result).Select(x => x.Text).ToList();
+            return PadFor(sequencePart, result).Select(x => x.Text).ToList();
         }
 
-        private static IList<BaselineAlignmentTextPart> PadFor(ISequencePart e, IList<string> outputList)
+        private static IList<BaselineAlignmentTextPart> PadFor(ISequencePart sequencePart, IList<string> outputList)
         {
-            if (!e.IsPaddingEnabled)
+            if (!sequencePart.IsPaddingEnabled)
             {
-                return outputList.Select(x => new BaselineAlignmentTextPart { Alignment = e.BaselineAlignment, Text = x }).ToList();
+                return outputList.Select(x => new BaselineAlignmentTextPart { Alignment = sequencePart.BaselineAlignment, Text = x }).ToList();
             }
 
             // Min and Max throw on an empty list, so padding must only run on non-empty output.
@@ -164,17 +164,17 @@ namespace Ralsalor.NavigatorPane.Service
             // When every value already has the same length, the values are left unchanged.
             // Otherwise each is padded to the longest, e.g. 9 and 10 become 09 and 10 with '0'
             // left padding.
-            return outputList.Select(x => new BaselineAlignmentTextPart { Alignment = e.BaselineAlignment, Text = minLength == maxLength ? x : FixSize(e, x, maxLength) }).ToList();
+            return outputList.Select(x => new BaselineAlignmentTextPart { Alignment = sequencePart.BaselineAlignment, Text = minLength == maxLength ? x : FixSize(sequencePart, x, maxLength) }).ToList();
         }
 
-        private static string FixSize(ISequencePart e, string x, int expectedLength)
+        private static string FixSize(ISequencePart sequencePart, string text, int expectedLength)
         {
-            if (x.Length == expectedLength) return x;
+            if (text.Length == expectedLength) return text;
 
             // Only the first character of PaddingChar is used, so it must be non-empty.
-            return !e.IsLeftPadding
-                ? x.PadRight(expectedLength, e.PaddingChar[0])
-                : x.PadLeft(expectedLength, e.PaddingChar[0]);
+            return !sequencePart.IsLeftPadding
+                ? text.PadRight(expectedLength, sequencePart.PaddingChar[0])
+                : text.PadLeft(expectedLength, sequencePart.PaddingChar[0]);
         }
     }
 }
