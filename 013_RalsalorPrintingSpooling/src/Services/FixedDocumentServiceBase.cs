@@ -17,8 +17,8 @@ namespace Ralsalor.Printing.Spooling.Services
         #region Fields
 
         /// <summary>
-        /// Millimetres to device independent pixels: 96 px per inch divided by 25.4 mm per inch, so
-        /// 210 mm becomes about 793.7 px.
+        /// Tenths of a millimetre to device independent pixels: 96 px per inch divided by 254 tenths
+        /// of a millimetre per inch, so 2100 (210 mm) becomes about 793.7 px.
         /// </summary>
         private const double DeviceIndependentPixelScale = 0.37795275590551186;
 
