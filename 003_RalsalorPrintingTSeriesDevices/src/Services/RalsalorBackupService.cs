@@ -53,8 +53,7 @@ namespace Ralsalor.Printing.TSeriesDevices.Services
 
             try
             {
-                var result = await backupManager.BackupAsync(device, notification.FileName);
-                return result;
+                return await backupManager.BackupAsync(device, notification.FileName);
             }
             finally
             {
@@ -92,8 +91,7 @@ namespace Ralsalor.Printing.TSeriesDevices.Services
 
             try
             {
-                var result = await restoreManager.RestoreAsync(device, backup);
-                return result;
+                return await restoreManager.RestoreAsync(device, backup);
             }
             finally
             {
