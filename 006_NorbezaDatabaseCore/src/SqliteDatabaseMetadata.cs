@@ -36,8 +36,7 @@ namespace Norbeza.Database.Core
             {
                 throw new InvalidOperationException($"{this}: cannot qualify table name without the dialect");
             }
-            DataTable dataTable = new DataTable(_dialect.Qualify(catalog, schemaPattern, tableNamePattern));
-            return dataTable;
+            return new DataTable(_dialect.Qualify(catalog, schemaPattern, tableNamePattern));
         }
 
         public override bool IncludeDataTypesInReservedWords => false;
