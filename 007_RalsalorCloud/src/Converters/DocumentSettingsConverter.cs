@@ -21,9 +21,7 @@ namespace Ralsalor.Cloud.Converters
         /// </summary>
         public int ConvertToMask(IDocumentSettings settings)
         {
-            const int mask = default(int);
-            return mask
-                   | ((settings.CenterLine != null && (bool) settings.CenterLine) ? CenterLineMask : 0)
+            return ((settings.CenterLine != null && (bool) settings.CenterLine) ? CenterLineMask : 0)
                    | ((settings.UnderLine != null && (bool) settings.UnderLine) ? 1 : 0) << 1
                    | settings.FullCutSettings << 2
                    | settings.HalfCutSettings << 6

@@ -112,8 +112,7 @@ namespace Ralsalor.Cloud.Services
         /// </summary>
         private static ICellSideFeatures CreateCellSideFeatures(int value)
         {
-            var result = new CellSideFeatures(value == default(int) ? FrameLineType.None : FrameLineType.Solid, 0.25m);
-            return result;
+            return new CellSideFeatures(value == default(int) ? FrameLineType.None : FrameLineType.Solid, 0.25m);
         }
 
         /// <summary>

@@ -51,8 +51,7 @@ namespace Ralsalor.Cloud.Services
             using (var fileStream = _fileWrapper.OpenStream(tempFilePath, FileMode.OpenOrCreate, FileAccess.Read, FileShare.None))
             {
                 byte[] input = await ReadToEndAsync(fileStream);
-                var project = _cloudAdapter.ConvertRawToRalsalor(input);
-                return project;
+                return _cloudAdapter.ConvertRawToRalsalor(input);
             }
         }
 
