@@ -682,7 +682,7 @@ namespace Ralsalor.Printing.ViewModel
         {
             lock (_lock)
             {
-                if (_errors.ContainsKey("CustomRangeText") || DocumentToPrint == null || SelectedMarkers == null)
+                if (_errors.ContainsKey(ErrorCategoryRange) || DocumentToPrint == null || SelectedMarkers == null)
                 {
                     MarkersCount = 0;
                     MediaLengthInCentimeters = 0;
