@@ -108,7 +108,7 @@ namespace Ralsalor.Core.ViewModels.MarkerComponents
         public int AbsoluteEndPosition => AbsoluteStartPosition + AbsoluteLength - 1;
         public int AbsoluteContentStartPosition => AbsoluteStartPosition + 1;
         public int AbsoluteContentEndPosition => AbsoluteContentStartPosition + TextValueLength - 1;
-        public int AbsoluteLength => TextValueLength + 2;
+        public int AbsoluteLength => TextValueLength + CaretOffsetBetweenInLines;
 
         /// <summary>
         /// Raises the refresh event with the flag false, unlike user edits, so listeners can tell
