@@ -30,7 +30,7 @@ namespace Ralsalor.Printing.TSeriesDevices.Factories
          var createMarkerFormatFactory = _markerFormatGroupFactories.Single(x => x.IsSupported(printerId));
          var markerSetMgmtGroup = _markersElementsGroupFactory.CreateMarkerSetManagementGroup(3, 1);
          var templateMgmtGroup = _markersElementsGroupFactory.CreateTemplateManagementGroup();
-         var leadersGroupModel = _markersElementsGroupFactory.CreateMarkerElementsGroupFor(printerId);
+         var markerElementsGroup = _markersElementsGroupFactory.CreateMarkerElementsGroupFor(printerId);
          var contentInversionGroup = _markersElementsGroupFactory.CreateContentInversionGroup();
          var markerFormatting = createMarkerFormatFactory.CreateMarkerFormattingGroup();
          var markerFontGroup = createMarkerFormatFactory.CreateMarkerFontGroup();
@@ -42,7 +42,7 @@ namespace Ralsalor.Printing.TSeriesDevices.Factories
          // The argument order decides where each group appears, so match it to the
          // EditorRibbonTabViewModel constructor when adding a group.
          var editorRibbonTabViewModel = new EditorRibbonTabViewModel(printerId, Resources.EditorRibbonTab,
-            markerSetMgmtGroup, leadersGroupModel, markerFontGroup, markerFormatting, templateMgmtGroup, markerLengthGroup, marginSettingsGroup, cutGroup, createMarkerSetOptions, contentInversionGroup);
+            markerSetMgmtGroup, markerElementsGroup, markerFontGroup, markerFormatting, templateMgmtGroup, markerLengthGroup, marginSettingsGroup, cutGroup, createMarkerSetOptions, contentInversionGroup);
          return new List<IRibbonTabViewModel> { editorRibbonTabViewModel };
       }
 
