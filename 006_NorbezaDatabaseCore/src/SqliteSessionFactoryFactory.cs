@@ -42,16 +42,16 @@ namespace Norbeza.Database.Core
                                                                                                     {
                                                                                                         string connection = _sqLiteSessionFactoryAide.GetConnectionString(ConnectionStringKey);
                                                                                                         string path = _sqLiteSessionFactoryAide.GetSpecialFolderName();
-                                                                                                        string finished = connection.Replace(@"|LocalApplicationData|", path);
-                                                                                                        builder.Is(finished);
+                                                                                                        string connectionString = connection.Replace(@"|LocalApplicationData|", path);
+                                                                                                        builder.Is(connectionString);
                                                                                                     })
                                                           : standardConfiguration.ConnectionString(builder =>
                                                                                                    {
                                                                                                        // Semicolons are escaped so a path containing one is
                                                                                                        // not split into separate connection string
                                                                                                        // settings, e.g. "a;b.db" becomes "a\;b.db".
-                                                                                                       string databaseNamEx = databaseName.Replace(";", @"\;");
-                                                                                                       builder.Is(string.Format(CultureInfo.InvariantCulture,"Data Source={0};{1}", databaseNamEx, CheckReadOnly(databaseNamEx, readOnlyDatabase)));
+                                                                                                       string escapedDatabaseName = databaseName.Replace(";", @"\;");
+                                                                                                       builder.Is(string.Format(CultureInfo.InvariantCulture,"Data Source={0};{1}", escapedDatabaseName, CheckReadOnly(escapedDatabaseName, readOnlyDatabase)));
                                                                                                    });
             return sqliteConfiguration.Dialect<SqliteDialect>().Driver<MsSQLiteDriver>();
         }
