@@ -27,7 +27,7 @@ namespace Ralsalor.Printing.File
             Offline = 0x1000,
             NotContentIndexed = 0x2000,
             Encrypted = 0x4000,
-            Overlapped = unchecked((int) 0x40000000),
+            Overlapped = 0x40000000,
             NoBuffering = 0x20000000,
             RandomAccess = 0x10000000,
             SequentialScan = 0x08000000,
