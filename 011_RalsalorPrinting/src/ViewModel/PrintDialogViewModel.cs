@@ -85,7 +85,7 @@ namespace Ralsalor.Printing.ViewModel
         private int _lastMarkerOnPreview;
         private bool _isContinousMedia;
         private bool _isReadOnly = true;
-        private List<IMarker> preview_markers;
+        private List<IMarker> _previewMarkers;
         private int _markersPerPageOnPreview = 500;
         private SortingComboModel _selectedSortingMode;
         private IDocumentSettingsViewModel _documentSettings;
@@ -128,7 +128,7 @@ namespace Ralsalor.Printing.ViewModel
             // that request reaches ChangeDeviceList on the UI thread.
             _eventAggregator.GetEvent<DevicesStatusEvent>()?.Subscribe(ChangeDeviceList, ThreadOption.UIThread);
             _eventAggregator.GetEvent<DeviceStatusRequestEvent>()?.Publish(true);
-            _eventAggregator.GetEvent<PrintDialogPrinterSettingsValidationInfoEvent>()?.Subscribe(IsPrintEnabled);
+            _eventAggregator.GetEvent<PrintDialogPrinterSettingsValidationInfoEvent>()?.Subscribe(OnPrinterSettingsValidated);
             _eventAggregator.GetEvent<LockGuiEvent>()?.Subscribe(SetBusyIndicator);
             _eventAggregator.GetEvent<PrintSettingsChangedEvent>()?.Subscribe(ChangePrintPreview);
             MarkersPageOnPreview = 0;
@@ -218,17 +218,17 @@ namespace Ralsalor.Printing.ViewModel
         /// A "Settings" error entry blocks printing while the printer settings report invalid. The
         /// commands are re-queried only when that entry is added or removed.
         /// </summary>
-        private void IsPrintEnabled(bool flag)
+        private void OnPrinterSettingsValidated(bool settingsValid)
         {
             lock (_lock)
             {
-                if (flag && _errors.ContainsKey("Settings"))
+                if (settingsValid && _errors.ContainsKey("Settings"))
                 {
                     _errors.Remove("Settings");
                     _doPrintDelegateCommand.RaiseCanExecuteChanged();
                     _printFirstDelegateCommand.RaiseCanExecuteChanged();
                 }
-                else if (!flag && !_errors.ContainsKey("Settings"))
+                else if (!settingsValid && !_errors.ContainsKey("Settings"))
                 {
                     _errors.Add("Settings", true);
 
@@ -750,7 +750,7 @@ namespace Ralsalor.Printing.ViewModel
 
         /// <summary>
         /// Runs on a background task. With recalculatePages false, only the window into the cached
-        /// preview_markers moves. That requires an earlier run with recalculatePages true.
+        /// _previewMarkers moves. That requires an earlier run with recalculatePages true.
         /// </summary>
         private void RefreshPreview(IMedia media, CancellableTask task, bool recalculatePages)
         {
@@ -778,15 +778,15 @@ namespace Ralsalor.Printing.ViewModel
                         forPrintMarkers.Reverse();
                     }
 
-                    this.preview_markers = forPrintMarkers;
+                    this._previewMarkers = forPrintMarkers;
                 }
                 // Counts printed labels, not marker entries. Entries with 2, 1 and 1 copies at
                 // Copies = 2 give (2 + 1 + 1) * 2 = 8.
-                this.MarkersCount = this.preview_markers.Sum(i => i.NumberOfCopies) * this.Copies;
+                this.MarkersCount = this._previewMarkers.Sum(i => i.NumberOfCopies) * this.Copies;
                 this.MediaLengthInCentimeters = this._printManagementService.CalculateExpectedMediaLengthInCentimeters(
                     this._printerId, 
                     media.MediaDimension,
-                    this.preview_markers,
+                    this._previewMarkers,
                     this.Copies,
                     this.SelectedSortingMode.Value);
                 ShowPreviewNavigation = MarkersCount > MarkersPerPageOnPreview ? Visibility.Visible : Visibility.Collapsed;
@@ -798,7 +798,7 @@ namespace Ralsalor.Printing.ViewModel
             FirstMarkerOnPreview = MarkersPageOnPreview * MarkersPerPageOnPreview + 1;
             LastMarkerOnPreview = Math.Min(MarkersCount, (MarkersPageOnPreview + 1) * MarkersPerPageOnPreview);
             pSettings = new PreviewSettings(media, task, this._lock, _markerTemplate, this);
-            task.Result = _printPreviewService.CreateMarkersControllersPreview(preview_markers, pSettings);
+            task.Result = _printPreviewService.CreateMarkersControllersPreview(_previewMarkers, pSettings);
         }
 
         /// <summary>
@@ -865,7 +865,7 @@ namespace Ralsalor.Printing.ViewModel
         public void UnsubscribeEvents()
         {
             _eventAggregator.GetEvent<DevicesStatusEvent>()?.Unsubscribe(ChangeDeviceList);
-            _eventAggregator.GetEvent<PrintDialogPrinterSettingsValidationInfoEvent>()?.Unsubscribe(IsPrintEnabled);
+            _eventAggregator.GetEvent<PrintDialogPrinterSettingsValidationInfoEvent>()?.Unsubscribe(OnPrinterSettingsValidated);
             _eventAggregator.GetEvent<LockGuiEvent>()?.Unsubscribe(SetBusyIndicator);
             _eventAggregator.GetEvent<PrintSettingsChangedEvent>()?.Unsubscribe(ChangePrintPreview);
         }
