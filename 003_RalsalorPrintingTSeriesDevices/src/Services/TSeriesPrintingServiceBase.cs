@@ -92,10 +92,10 @@ public abstract class TSeriesPrintingServiceBase : ITSeriesPrintingService
             var userDefinedTemplate = bundle.Marker.MarkerTemplate;
             if (userDefinedTemplate is not null)
             {
-                var parts2 = DeserializeDocumentParts(userDefinedTemplate);
-                var animationMarkerFrame = parts2.OfType<IFrameSettings>().FirstOrDefault();
-                textBoxes = parts2.OfType<ITextBoxSettings>().ToList();
-                var commandsSet = _printingCommandsService.CreateTemplateCommandsSet(animationMarkerFrame, textBoxes.First(), textBoxes.Count);
+                var userTemplateParts = DeserializeDocumentParts(userDefinedTemplate);
+                var userTemplateFrame = userTemplateParts.OfType<IFrameSettings>().FirstOrDefault();
+                textBoxes = userTemplateParts.OfType<ITextBoxSettings>().ToList();
+                var commandsSet = _printingCommandsService.CreateTemplateCommandsSet(userTemplateFrame, textBoxes.First(), textBoxes.Count);
                 builder.AddRange(commandsSet);
                 // A marker with its own template replaces the document template on the printer, so
                 // the next plain marker has to send the document template again.

@@ -24,7 +24,7 @@ namespace Ralsalor.Printing.TSeriesDevices.UsbApi
         /// Reads repeatedly until a reply starts with a zero byte or echoes the two request bytes,
         /// or a read returns 0 bytes. Earlier replies that match neither are dropped.
         /// </summary>
-        private int WaitForDataStart(byte[] data, int maxReadAmount, byte fstbyte, byte sndbyte)
+        private int WaitForDataStart(byte[] data, int maxReadAmount, byte firstByte, byte secondByte)
         {
             lock (Locker)
             {
@@ -34,8 +34,8 @@ namespace Ralsalor.Printing.TSeriesDevices.UsbApi
                 {
                     receivedData = ReadToBuffer(data, maxReadAmount);
                     // Needs at least two bytes in data, since data[1] is read whenever data[0]
-                    // equals fstbyte.
-                    startedReceiving = data[0] == 0 || (data[0] == fstbyte && data[1] == sndbyte);
+                    // equals firstByte.
+                    startedReceiving = data[0] == 0 || (data[0] == firstByte && data[1] == secondByte);
                 }
                 return receivedData;
             }
