@@ -65,22 +65,20 @@ namespace Ralsalor.Printing.TSeriesDevices.DataImport
 			return new WinsignParsedData(new List<WinsignSequenceParts> { new WinsignSequenceParts(outputList) }, maxFontSize);
 		}
 
-		private static decimal GetFontSize(Paragraph outputList, decimal maxFontSize)
+		private static decimal GetFontSize(Paragraph paragraph, decimal maxFontSize)
 		{
 			decimal result = maxFontSize;
-			if (outputList.Inlines.Count <= 0)
+			if (paragraph.Inlines.Count <= 0)
 			{
 				return result;
 			}
 
 			// Null if the first inline is not a run, which makes the size lookup below throw.
-			var firstParagraph = outputList.Inlines[0] as Run;
+			var run = paragraph.Inlines[0] as Run;
 			if (result != -1)
 			{
 				return result;
 			}
-
-			var run = firstParagraph;
 
 			var currentRunFontSize = run.FontSize;
 			// The size is expressed relative to the default run font size; when no default exists

@@ -176,16 +176,14 @@ namespace Ralsalor.Printing.TSeriesDevices.Navigator.Calculators
             var frameHeight = frameViewModel?.MinFontSpaceHeight ?? 0;
 
             var lineHeight = textBoxSettings.CharHeight;
-            var height = frameHeight;
-
-            var top = (markerHeight - height) / 2;
+            var top = (markerHeight - frameHeight) / 2;
             var left = frameLeft + frameParentLeft + lineHeight * index;
             var textSize = CalculateTextArea(textModel, textBoxSettings);
             var errors = AreaValidationErrorsFrom(textBoxSettings, markerHeight, textSize, markerWidth - left - frameLeft - frameRight);
 
             // Width and height are swapped compared with edit mode: each line is one line-height
             // wide and is shifted right by index.
-            return new AreaSizeAndPosition(lineHeight, height, top, left, errors);
+            return new AreaSizeAndPosition(lineHeight, frameHeight, top, left, errors);
         }
 
         public BorderSize CalculateBorderDimensionsFor(AreaSize markerPrintableArea, int markerHeight, int markerWidth, IFrameSettings settings)
