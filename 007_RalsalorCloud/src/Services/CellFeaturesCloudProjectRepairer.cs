@@ -44,17 +44,17 @@ namespace Ralsalor.Cloud.Services
             // Content arrays sit under templates[*].content; a missing templates token means there
             // is nothing to upgrade.
             var contents = templates.SelectTokens("[*].content");
-            foreach (var cnt in contents)
+            foreach (var templateContent in contents)
             {
-                foreach (var contentItem in cnt)
+                foreach (var contentItem in templateContent)
                 {
-                    var parsedCnt = contentItem as JObject;
-                    var top = ProcessFrame(parsedCnt, FrameTopTokenName);
-                    var bottom = ProcessFrame(parsedCnt, FrameBottomTokenName);
-                    var left = ProcessFrame(parsedCnt, FrameLeftTokenName);
-                    var right = ProcessFrame(parsedCnt, FrameRightTokenName);
+                    var itemObject = contentItem as JObject;
+                    var top = ProcessFrame(itemObject, FrameTopTokenName);
+                    var bottom = ProcessFrame(itemObject, FrameBottomTokenName);
+                    var left = ProcessFrame(itemObject, FrameLeftTokenName);
+                    var right = ProcessFrame(itemObject, FrameRightTokenName);
 
-                    if (left.HasValue && top.HasValue && right.HasValue && bottom.HasValue && !parsedCnt.ContainsKey(CellFeaturesTokenName))
+                    if (left.HasValue && top.HasValue && right.HasValue && bottom.HasValue && !itemObject.ContainsKey(CellFeaturesTokenName))
                     {
                         return true;
                     }
@@ -72,23 +72,23 @@ namespace Ralsalor.Cloud.Services
                 return content;
             }
             var contents = templates.SelectTokens("[*].content");
-            foreach (var cnt in contents)
+            foreach (var templateContent in contents)
             {
-                foreach (var contentItem in cnt)
+                foreach (var contentItem in templateContent)
                 {
-                    var parsedCnt = contentItem as JObject;
+                    var itemObject = contentItem as JObject;
                     // Items that already have cellFeatures are left as they are, frame properties
                     // included.
-                    if (parsedCnt.ContainsKey(CellFeaturesTokenName))
+                    if (itemObject.ContainsKey(CellFeaturesTokenName))
                     {
                         continue;
                     }
                     // ProcessFrame removes each frame property it finds, so an item with only some
                     // of the four loses them without gaining cellFeatures.
-                    var top = ProcessFrame(parsedCnt, FrameTopTokenName);
-                    var bottom = ProcessFrame(parsedCnt, FrameBottomTokenName);
-                    var left = ProcessFrame(parsedCnt, FrameLeftTokenName);
-                    var right = ProcessFrame(parsedCnt, FrameRightTokenName);
+                    var top = ProcessFrame(itemObject, FrameTopTokenName);
+                    var bottom = ProcessFrame(itemObject, FrameBottomTokenName);
+                    var left = ProcessFrame(itemObject, FrameLeftTokenName);
+                    var right = ProcessFrame(itemObject, FrameRightTokenName);
 
                     if (left.HasValue && top.HasValue && right.HasValue && bottom.HasValue)
                     {
@@ -99,7 +99,7 @@ namespace Ralsalor.Cloud.Services
                             Left = CreateCellSideFeatures(left.Value),
                             Right = CreateCellSideFeatures(right.Value)
                         };
-                        parsedCnt[CellFeaturesTokenName] = JToken.FromObject(cellFeatures, _serializer);
+                        itemObject[CellFeaturesTokenName] = JToken.FromObject(cellFeatures, _serializer);
                     }
                 }
             }
