@@ -37,44 +37,44 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services
                 }
                 else
                 {
-                    result.AddRange(this.Crypty(oldByte, amount));
+                    result.AddRange(this.EncodeRun(oldByte, amount));
                     oldByte = resultByte;
                     amount = 1;
                 }
             }
             // Flushes the last run; with an empty bitmap amount stays 0 and a single "0" digit is
             // still written.
-            result.AddRange(this.Crypty(oldByte, amount));
+            result.AddRange(this.EncodeRun(oldByte, amount));
             return result.ToArray();
         }
         /// <summary>
-        /// Writes the repeat count for y copies of nibble x, then the hex digit. A run of 1 is just
-        /// the digit. Example: y = 845 gives "zz" (800), then 45 as "pd"? no: 45 → 40 'h'... the
+        /// Writes the repeat count for count copies of the nibble, then its hex digit. A run of 1 is just
+        /// the digit. Example: count = 845 gives "zz" (800), then 45 as "pd"? no: 45 → 40 'h'... the
         /// lookup picks 'h' (40) and 'K' (5), then the digit.
         /// </summary>
-        private IEnumerable<byte> Crypty(byte x, int y)
+        private IEnumerable<byte> EncodeRun(byte nibble, int count)
         {
             var result = new List<byte>();
-            if (y > 1)
+            if (count > 1)
             {
-                int z = y / MaxRun;
-                int n = y % MaxRun;
+                int fullBlocks = count / MaxRun;
+                int remainder = count % MaxRun;
                 // Each full block of MaxRun is written as one 'z'; the remainder is then built
                 // greedily from the largest letter down, which relies on the dictionary keeping
                 // insertion order.
-                result.AddRange(Enumerable.Repeat((byte)this.codingLetters[MaxRun], z));
+                result.AddRange(Enumerable.Repeat((byte)this.codingLetters[MaxRun], fullBlocks));
                 foreach (var encodingLetter in this.codingLetters)
                 {
-                    if (n >= encodingLetter.Key)
+                    if (remainder >= encodingLetter.Key)
                     {
                         result.Add((byte)encodingLetter.Value);
-                        n -= encodingLetter.Key;
+                        remainder -= encodingLetter.Key;
                     }
                 }
             }
             // Only the low four bits are used, so the digit is always a single lowercase hex
             // character.
-            result.Add((byte)Convert.ToString(x & 0x0F, 16)[0]);
+            result.Add((byte)Convert.ToString(nibble & 0x0F, 16)[0]);
             return result;
         }
         private readonly Dictionary<int, char> codingLetters = new Dictionary<int, char>
@@ -123,18 +123,18 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services
         /// Cuts the locked pixel buffer into rows of whole bytes, dropping stride padding, and sets
         /// the unused trailing bits in each row's last byte.
         /// </summary>
-        private static IEnumerable<byte[]> CreateBAT(Bitmap x)
+        private static IEnumerable<byte[]> CreateBAT(Bitmap bitmap)
         {
-            var borderShift = (x.Width + 7) / 8;
-            var bytes = GetBytesFrom(x);
-            var lineLength = bytes.Length / x.Height;
+            var borderShift = (bitmap.Width + 7) / 8;
+            var bytes = GetBytesFrom(bitmap);
+            var lineLength = bytes.Length / bitmap.Height;
             var rows = from byteLine in bytes.Slice(lineLength)
                        select byteLine.Take(borderShift).ToArray();
             var result = rows.ToList();
             // Example: width 13 gives borderShift 2 and remainder 5, so 0xFF >> 5 sets the 3
             // padding bits past pixel 13. When the width is a multiple of 8 the remainder is 8 and
             // nothing is set.
-            var remainder = 8 - (borderShift * 8 - x.Width);
+            var remainder = 8 - (borderShift * 8 - bitmap.Width);
             foreach (var resultRow in result)
             {
                 resultRow[borderShift - 1] |= (byte)(0xFF >> remainder);
@@ -145,17 +145,17 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services
         /// Copies the raw scan lines in the bitmap's own pixel format; the caller treats them as 1
         /// bit per pixel.
         /// </summary>
-        private static byte[] GetBytesFrom(Bitmap x)
+        private static byte[] GetBytesFrom(Bitmap bitmap)
         {
-            var rect = new Rectangle(0, 0, x.Width, x.Height);
-            var lockBitsData = x.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadOnly, x.PixelFormat);
+            var rect = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
+            var lockBitsData = bitmap.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadOnly, bitmap.PixelFormat);
             var ptr = lockBitsData.Scan0;
             // Stride may be negative for bottom-up bitmaps, so its absolute value sizes the copy.
-            int size = Math.Abs(lockBitsData.Stride) * x.Height;
-            var arValues = new byte[size];
-            Marshal.Copy(ptr, arValues, 0, size);
-            x.UnlockBits(lockBitsData);
-            return arValues;
+            int size = Math.Abs(lockBitsData.Stride) * bitmap.Height;
+            var pixelBytes = new byte[size];
+            Marshal.Copy(ptr, pixelBytes, 0, size);
+            bitmap.UnlockBits(lockBitsData);
+            return pixelBytes;
         }
     }
 }
