@@ -49,8 +49,8 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services
         }
         /// <summary>
         /// Writes the repeat count for count copies of the nibble, then its hex digit. A run of 1 is just
-        /// the digit. Example: count = 845 gives "zz" (800), then 45 as "pd"? no: 45 → 40 'h'... the
-        /// lookup picks 'h' (40) and 'K' (5), then the digit.
+        /// the digit. Example: count = 845 gives "zz" (800), then 'h' (40) and 'K' (5), then the
+        /// digit.
         /// </summary>
         private IEnumerable<byte> EncodeRun(byte nibble, int count)
         {
