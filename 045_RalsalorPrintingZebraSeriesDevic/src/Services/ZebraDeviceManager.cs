@@ -203,10 +203,10 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services
             {
                 // The registry key is the base path with the queue port name appended, for example
                 // the TCP/IP ports key followed by the printer's IP address.
-                var key1 = string.Format(CultureInfo.InvariantCulture, "{0}{1}", registryKey, item.Value);
+                var registryPath = string.Format(CultureInfo.InvariantCulture, "{0}{1}", registryKey, item.Value);
 
-                var pathStringValue = _deviceSearcher.GetRegistryValue(key1, pathValueName, NoValue);
-                var printedIntValue = _deviceSearcher.GetRegistryValue(key1, @"Printed", NoValue);
+                var pathStringValue = _deviceSearcher.GetRegistryValue(registryPath, pathValueName, NoValue);
+                var printedIntValue = _deviceSearcher.GetRegistryValue(registryPath, @"Printed", NoValue);
 
                 // Both values must exist; a printer missing either one is skipped silently,
                 // without a task and without a removal id.
@@ -241,13 +241,13 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services
         /// Turns one batch response into the running job status. The status is passed by ref
         /// because the continuation in DoPrint keeps and updates the same object across batches.
         /// </summary>
-        private IPrintStepStatus GetStatus(Task<IList<byte[]>> x, bool statusInProgress, ref ThermoPrintStepStatus status)
+        private IPrintStepStatus GetStatus(Task<IList<byte[]>> batchTask, bool statusInProgress, ref ThermoPrintStepStatus status)
         {
             var error = false;
 
-            if (x.IsFaulted)
+            if (batchTask.IsFaulted)
             {
-                var ex = x.Exception?.InnerExceptions.LastOrDefault();
+                var ex = batchTask.Exception?.InnerExceptions.LastOrDefault();
 
                 // A pending API call is not an error; the status comes back unchanged so the next
                 // poll tries again.
@@ -264,14 +264,14 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services
                 return status;
             }
 
-            if (x.Result == null)
+            if (batchTask.Result == null)
             {
                 return status;
             }
 
             // BatchNumber is raised only after a real response, so a null or pending result sends
             // the same batch again.
-            status = GetPrintStepStatus(status, x.Result, ref error);
+            status = GetPrintStepStatus(status, batchTask.Result, ref error);
             status.BatchNumber++;
 
             // The job ends only once every batch has been sent, the printer no longer reports

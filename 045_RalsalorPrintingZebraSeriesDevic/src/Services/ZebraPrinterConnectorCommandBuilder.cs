@@ -32,11 +32,11 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services
                 return null;
             // Captured once here, so the pre-action reflects the state when the command was built,
             // not when it runs.
-            bool isWasPrinting = thermoStepStatus.Status?.IsPrinting == true;
+            bool wasPrinting = thermoStepStatus.Status?.IsPrinting == true;
             var command = new PrinterConnectorCommand
             {
                 NeedResult = false,
-                PreAction = () => !isWasPrinting && IsBatchNumberExist(thermoStepStatus),
+                PreAction = () => !wasPrinting && IsBatchNumberExist(thermoStepStatus),
                 PostCommandDelay = 500
             };
             if (IsBatchNumberExist(thermoStepStatus))

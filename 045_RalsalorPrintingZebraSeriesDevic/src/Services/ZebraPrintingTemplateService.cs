@@ -67,11 +67,11 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services
             var markerGridDimension = markerComponentsPositionCalculator.CalculateMarkerGridDimension(grid, components, textViewModels, false, printerSettings.AutoSize, resolution);
             // The first media command service that accepts the dimension decides paper size; if
             // none accepts it, NotSupportedException names the media type code.
-            var zmc = this.zebraMediaCommandServices.FirstOrDefault(x => x.IsSupported(mediaDimension));
-            if (zmc == null)
+            var mediaCommandService = this.zebraMediaCommandServices.FirstOrDefault(x => x.IsSupported(mediaDimension));
+            if (mediaCommandService == null)
                 throw new System.NotSupportedException(string.Format(CultureInfo.InvariantCulture, Resources.ZebraPrintingTemplateService_CreateTemplateCommandsSet_MediaType__0__not_supported, mediaDimension.MediaType.Code));
-            int paperWidth = zmc.CalculatePaperWidth(mediaDimension);
-            decimal paperHeight = zmc.CalculatePaperHeight(mediaDimension, marker);
+            int paperWidth = mediaCommandService.CalculatePaperWidth(mediaDimension);
+            decimal paperHeight = mediaCommandService.CalculatePaperHeight(mediaDimension, marker);
             return new TemplateResult(printerCommandsService.CreateLabelTemplate(
                                                                  paperWidth,
                                                                  paperHeight,

@@ -61,9 +61,9 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services
 
             // The first builder that accepts the media size and device wins, so the order of the
             // injected builders decides any overlap.
-            var cmd = _zebraPrinterCommandBuilders.FirstOrDefault(x => x.IsSupported(dimension, markingDocument.DeviceId));
+            var commandBuilder = _zebraPrinterCommandBuilders.FirstOrDefault(x => x.IsSupported(dimension, markingDocument.DeviceId));
 
-            if(cmd == null)
+            if(commandBuilder == null)
             {
                 // No builder for this media and device combination means no commands can be made,
                 // so the call fails.
@@ -71,13 +71,13 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services
             }
 
             // The chosen builder is initialized with this job's dimension before it is used.
-            cmd.Initialize(dimension);
+            commandBuilder.Initialize(dimension);
 
             var markers = GetMarkersListFromDocument(markingDocument, printSettings);
 
-            var markersToPrint = cmd.CreateMarkersListToPrint(markers, markingDocument, printSettings, dimension).ToList();
+            var markersToPrint = commandBuilder.CreateMarkersListToPrint(markers, markingDocument, printSettings, dimension).ToList();
 
-            commandSets.AddRange(cmd.AddHeader(printerSettings, dimension));
+            commandSets.AddRange(commandBuilder.AddHeader(printerSettings, dimension));
 
             foreach (var marker in markersToPrint)
             {
@@ -89,12 +89,12 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services
 
                 var settings = new NavigatorMediaSettings(false, (MarkerOrientation)markingDocument.DocumentSettings.MarkerOrientation);
 
-                commandSets.AddRange(cmd.AddMarkerCommand(marker, componentsToRefresh, media, templateResult, printSettings, settings));
+                commandSets.AddRange(commandBuilder.AddMarkerCommand(marker, componentsToRefresh, media, templateResult, printSettings, settings));
             }
 
             // The closing block gets the total copy count across all markers, for example three
             // markers with 2, 1 and 4 copies give 7.
-            commandSets.AddRange(cmd.EndDocument(dimension, markersToPrint.Sum(x=>x.NumberOfCopies)));
+            commandSets.AddRange(commandBuilder.EndDocument(dimension, markersToPrint.Sum(x=>x.NumberOfCopies)));
 
             // Everything goes out as one batch, so the device manager sees one command in
             // PrintBatches.

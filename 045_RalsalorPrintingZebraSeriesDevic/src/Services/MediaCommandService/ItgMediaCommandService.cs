@@ -23,8 +23,8 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services.MediaCommandService
         /// </summary>
         public decimal CalculatePaperHeight(IMediaDimension mediaDimension, IMarker marker)
         {
-            var itg = (IItgMediaDimension) mediaDimension;
-            return (itg.MediaWidth + itg.HeaderHeight) / 10M - (decimal) itg.Offset;
+            var itgMedia = (IItgMediaDimension) mediaDimension;
+            return (itgMedia.MediaWidth + itgMedia.HeaderHeight) / 10M - (decimal) itgMedia.Offset;
         }
 
         /// <summary>
@@ -32,8 +32,8 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services.MediaCommandService
         /// </summary>
         public decimal CalculateExpectedMediaLengthInCentimeters(IMediaDimension mediaDimension, IList<IMarker> markers, int copies, SortingMode sortingMode)
         {
-            var itg = (IItgMediaDimension) mediaDimension;
-            return markers.Sum(x => (itg.MediaWidth + itg.HeaderHeight) / 10M * x.NumberOfCopies) * copies / 10M;
+            var itgMedia = (IItgMediaDimension) mediaDimension;
+            return markers.Sum(x => (itgMedia.MediaWidth + itgMedia.HeaderHeight) / 10M * x.NumberOfCopies) * copies / 10M;
         }
 
         public int GetPreviewRotateAngle(IMediaDimension mediaDimension) => 180;
