@@ -38,7 +38,7 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services.MediaPrintCommandService
         public void Initialize(IMediaDimension mediaDimension)
         {
             _pageColumns = ((IPlnMediaDimension) mediaDimension).Columns;
-            _itemsToPrint = false;
+            _firstOnlyPrinted = false;
             _printedLabelCount = 0;
             _rollLabelCount = 0;
         }
@@ -48,7 +48,7 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services.MediaPrintCommandService
             var packet = new List<byte>();
 
             // After a FirstOnly print has closed its frame, every later marker adds nothing.
-            if (_itemsToPrint)
+            if (_firstOnlyPrinted)
             {
                 return packet.ToArray();
             }
@@ -117,7 +117,7 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services.MediaPrintCommandService
                 // still empty, and blocks later markers.
                 if (printSettings.FirstOnly)
                 {
-                    _itemsToPrint = true;
+                    _firstOnlyPrinted = true;
                     packet.AddRange(_printerNativeCommandsService.SetPrintQuantity(1));
                     packet.AddRange(_printerNativeCommandsService.EndFrame());
                     return packet.ToArray();
@@ -179,7 +179,7 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services.MediaPrintCommandService
 
         private readonly IPrinterNativeCommandsService _printerNativeCommandsService;
 
-        private bool _itemsToPrint;
+        private bool _firstOnlyPrinted;
 
         private int _pageColumns = 1;
 

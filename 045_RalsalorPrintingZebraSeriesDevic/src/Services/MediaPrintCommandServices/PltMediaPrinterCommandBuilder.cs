@@ -34,7 +34,7 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services.MediaPrintCommandService
         {
             // ColumnsCount must be at least one, because the modulo operations divide by it.
             _pageColumns = ((IPltMediaDimension) mediaDimension).ColumnsCount;
-            _itemsToPrint = false;
+            _firstOnlyPrinted = false;
             _printedLabelCount = 0;
             _rollLabelCount = 0;
         }
@@ -44,7 +44,7 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services.MediaPrintCommandService
             var packet = new List<byte>();
 
             // Once FirstOnly has printed, any further markers contribute no bytes.
-            if (_itemsToPrint)
+            if (_firstOnlyPrinted)
             {
                 return packet.ToArray();
             }
@@ -57,7 +57,7 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services.MediaPrintCommandService
             var printerSettings = printSettings.PrinterSettings;
             var resolution = printerSettings.Resolution;
 
-            var plnDimension = (IPltMediaDimension) media.MediaDimension;
+            var pltDimension = (IPltMediaDimension) media.MediaDimension;
 
             // Multiples of 360 count as unrotated. Any other angle swaps the frame's left and top
             // margins.
@@ -68,18 +68,18 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services.MediaPrintCommandService
 
             // Sizes are divided by 10, which suggests tenths of a millimetre. For example, 300 at
             // 12 dots/mm gives 360 dots.
-            var mediaHeightPx = (int) (plnDimension.MediaHeight * resolution.DotsPerMillimeter / 10);
-            var mediaWidthPx = plnDimension.MediaWidth * resolution.DotsPerMillimeter / 10;
+            var mediaHeightPx = (int) (pltDimension.MediaHeight * resolution.DotsPerMillimeter / 10);
+            var mediaWidthPx = pltDimension.MediaWidth * resolution.DotsPerMillimeter / 10;
             // LabelOffsetX is the gap between columns. It is scaled without the divide by 10.
-            var spacingColumnsPx = (decimal) plnDimension.LabelOffsetX * resolution.DotsPerMillimeter;
+            var spacingColumnsPx = (decimal) pltDimension.LabelOffsetX * resolution.DotsPerMillimeter;
 
             var rotatedMarginTopPx = marginTopPx;
 
             // Cable labels are shifted down by both the Y offset and the Y margin, once for every
             // column.
-            if (plnDimension.IsCableLabel)
+            if (pltDimension.IsCableLabel)
             {
-                rotatedMarginTopPx += (decimal) (plnDimension.LabelOffsetY + plnDimension.LabelMarginY) * resolution.DotsPerMillimeter;
+                rotatedMarginTopPx += (decimal) (pltDimension.LabelOffsetY + pltDimension.LabelMarginY) * resolution.DotsPerMillimeter;
             }
 
             for (var i = 0; i < marker.NumberOfCopies; i++)
@@ -121,7 +121,7 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services.MediaPrintCommandService
                 // FirstOnly ends the frame after one label and suppresses all later output.
                 if (printSettings.FirstOnly)
                 {
-                    _itemsToPrint = true;
+                    _firstOnlyPrinted = true;
                     packet.AddRange(_printerNativeCommandsService.SetPrintQuantity(1));
                     packet.AddRange(_printerNativeCommandsService.EndFrame());
                     return packet.ToArray();
@@ -164,8 +164,8 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services.MediaPrintCommandService
         /// </summary>
         public byte[] EndDocument(IMediaDimension mediaDimension, int markersCount)
         {
-            var plnDimension = (IPltMediaDimension) mediaDimension;
-            if (markersCount % plnDimension.ColumnsCount == 0)
+            var pltDimension = (IPltMediaDimension) mediaDimension;
+            if (markersCount % pltDimension.ColumnsCount == 0)
             {
                 return new byte[] { };
             }
@@ -183,7 +183,7 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services.MediaPrintCommandService
 
         private readonly IPrinterNativeCommandsService _printerNativeCommandsService;
 
-        private bool _itemsToPrint;
+        private bool _firstOnlyPrinted;
 
         private int _pageColumns = 1;
 
