@@ -139,16 +139,16 @@ namespace Ralsalor.Printing.ZebraSeriesDevices.Services
             return result;
         }
 
-        private IEnumerable<byte> PerBoxCutOption(int width, int height, int rounding)
+        private IEnumerable<byte> PerBoxCutOption(int width, int height, int dashLength)
         {
             var result = new List<byte>();
 
             // The counter advances by twice the segment length, drawing a segment and leaving a
             // gap of equal size; with 8 dots/mm and height 40 segments start at 0, 16 and 32.
-            for(int i = 0; i < height; i+= rounding, i += rounding)
+            for(int i = 0; i < height; i+= dashLength, i += dashLength)
             {
-                result.AddRange(_printerNativeCommandsService.LineCommand(i, 0, rounding));
-                result.AddRange(_printerNativeCommandsService.LineCommand(i, width - 1, rounding));
+                result.AddRange(_printerNativeCommandsService.LineCommand(i, 0, dashLength));
+                result.AddRange(_printerNativeCommandsService.LineCommand(i, width - 1, dashLength));
             }
             return result;
         }
