@@ -13,18 +13,18 @@ namespace Ralsalor.CompositePresentation.Docking
         {
             // Only non-document panes that implement IPaneModel are placed by their Position; all
             // other panes go straight to the base placement.
-            var animationPane = pane as IPaneModel;
-            if (animationPane != null && !(pane is RadDocumentPane))
+            var paneModel = pane as IPaneModel;
+            if (paneModel != null && !(pane is RadDocumentPane))
             {
                 // The pane joins its group before it is made floating, so the floating pane has a
                 // group to float from.
-                GetPaneGroup(animationPane.Position, radDocking).Items.Add(pane);
+                GetPaneGroup(paneModel.Position, radDocking).Items.Add(pane);
 
-                if (animationPane.Position == DockState.FloatingDockable)
+                if (paneModel.Position == DockState.FloatingDockable)
                 {
                     pane.MakeFloatingDockable();
                 }
-                else if (animationPane.Position == DockState.FloatingOnly)
+                else if (paneModel.Position == DockState.FloatingOnly)
                 {
                     pane.MakeFloatingOnly();
                 }

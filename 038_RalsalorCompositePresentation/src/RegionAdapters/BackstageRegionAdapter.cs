@@ -19,21 +19,21 @@ namespace Ralsalor.CompositePresentation.RegionAdapters
         {
             // Only Add and Remove are handled; Reset, Replace and Move leave the backstage items
             // unchanged and can get out of step.
-            region.ActiveViews.CollectionChanged += (e, s) =>
+            region.ActiveViews.CollectionChanged += (sender, e) =>
             {
-                switch (s.Action)
+                switch (e.Action)
                 {
                     case NotifyCollectionChangedAction.Add:
                         // Every view added to this region must be a RadRibbonBackstageItem,
                         // otherwise the cast in the loop throws.
-                        foreach (RadRibbonBackstageItem item in s.NewItems)
+                        foreach (RadRibbonBackstageItem item in e.NewItems)
                         {
                             regionTarget.Items.Add(item);
                         }
                         break;
 
                     case NotifyCollectionChangedAction.Remove:
-                        foreach (RadRibbonBackstageItem item in s.OldItems)
+                        foreach (RadRibbonBackstageItem item in e.OldItems)
                         {
                             regionTarget.Items.Remove(item);
                         }
