@@ -29,7 +29,7 @@ namespace Ralsalor.CompositePresentation.Controls
         protected override void OnKeyUp(KeyEventArgs e)
         {
             base.OnKeyUp(e);
-            if (!(e.Key == Key.Return || e.Key == Key.Return))
+            if (!(e.Key == Key.Return || e.Key == Key.Enter))
                 return;
 
             RemoveSelectionIfTextIsNewEnterValue();
