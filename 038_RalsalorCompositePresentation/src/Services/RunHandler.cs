@@ -9,9 +9,8 @@ public abstract class RunHandler
 
     static RunHandler()
     {
-        Guid empty = Guid.Empty;
         // Guid.ToString() uses the "D" format, so this is 36: 32 hex digits plus 4 hyphens.
-        GuidLength = empty.ToString().Length;
+        GuidLength = Guid.Empty.ToString().Length;
     }
 
     protected RunHandler()
