@@ -20,7 +20,7 @@ public class RalsalorServerConnectionChecker : IRalsalorServerConnectionChecker,
     {
         // Runs the blocking download on a thread-pool thread so callers, such as the UI thread,
         // are not held up while the server answers.
-        await Task.Run(new Action(CheckServerConnectionInternal));
+        await Task.Run(CheckServerConnectionInternal);
     }
 
     private string CreateUpdateDescriptionLink(string publicationIdentifier)
