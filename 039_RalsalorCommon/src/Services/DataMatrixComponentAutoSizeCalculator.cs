@@ -50,13 +50,13 @@ namespace Ralsalor.Common.Services
             bool isHorizontal = IsHorizontal(dataMatrixSettings.Orientation);
 
             // The cell's sides swap when the orientation is horizontal.
-            int width = isHorizontal ? cellDimension.Height : cellDimension.Width;
-            int height = isHorizontal ? cellDimension.Width : cellDimension.Height;
+            int extentForRows = isHorizontal ? cellDimension.Height : cellDimension.Width;
+            int extentForColumns = isHorizontal ? cellDimension.Width : cellDimension.Height;
 
             // The module is the largest whole size that fits both axes including quiet zones. For
             // example, 100 by 60 pixels with a 10-by-10 matrix gives min(8, 5) = 5.
-            int moduleSizeBasedOnWidth = Math.Min(width / (versionRow + (QuietZone * 2)), height / (versionColumn + (QuietZone * 2)));
-            int moduleSize = Math.Max(1, moduleSizeBasedOnWidth);
+            int largestFittingModuleSize = Math.Min(extentForRows / (versionRow + (QuietZone * 2)), extentForColumns / (versionColumn + (QuietZone * 2)));
+            int moduleSize = Math.Max(1, largestFittingModuleSize);
 
             // The returned width uses the column count and the height uses the row count, with the
             // quiet zone added to each.
