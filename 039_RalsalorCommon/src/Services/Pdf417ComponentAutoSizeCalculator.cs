@@ -30,18 +30,18 @@ namespace Ralsalor.Common.Services
 
             var isHorizontal = IsHorizontal(pdf417Settings.Orientation);
             // For portrait orientation the cell's width and height trade places before fitting.
-            var heightForNumberOfRows = isHorizontal ? cellDimension.Height : cellDimension.Width;
-            var widthForNumberOfColumns = isHorizontal ? cellDimension.Width : cellDimension.Height;
+            var availableHeight = isHorizontal ? cellDimension.Height : cellDimension.Width;
+            var availableWidth = isHorizontal ? cellDimension.Width : cellDimension.Height;
             // Both repeat counts are at least one, so the result never drops to zero even when the
             // cell is smaller than a single element.
-            var numberOfRows = Math.Max(widthForNumberOfColumns / elementWidth, 1);
-            var numberOfColumns = Math.Max(heightForNumberOfRows / elementHeight, 1);
-            var calculatedBarcodeWidth = numberOfRows * elementWidth;
-            var calculatedBarcodeHeight = numberOfColumns * elementHeight;
+            var widthMultiple = Math.Max(availableWidth / elementWidth, 1);
+            var heightMultiple = Math.Max(availableHeight / elementHeight, 1);
+            var calculatedBarcodeWidth = widthMultiple * elementWidth;
+            var calculatedBarcodeHeight = heightMultiple * elementHeight;
 
             // The width repeat count is passed on as the narrow element size, and the row and
             // column counts come from the cell at the configured dot size.
-            var barcodeSize = new Pdf417BarcodeSize(calculatedBarcodeWidth, calculatedBarcodeHeight, moduleSize: numberOfRows, rowsCount: rows, columnsCount: columns);
+            var barcodeSize = new Pdf417BarcodeSize(calculatedBarcodeWidth, calculatedBarcodeHeight, moduleSize: widthMultiple, rowsCount: rows, columnsCount: columns);
 
             return barcodeSize;
         }
