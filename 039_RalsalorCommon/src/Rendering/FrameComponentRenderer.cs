@@ -68,13 +68,13 @@ namespace Ralsalor.Common.Rendering
             // top neighbour row.
             var leftOffset = 0;
             var matrixIndex = -1;
-            for (var row = 0; row < verticalMatrix.Length; row++)
+            for (var column = 0; column < verticalMatrix.Length; column++)
             {
                 var lineNeghbors = GetNeighbours(horizontalMatrix, ref matrixIndex);
-                CreateVerticalLines(verticalMatrix[row], rowsSize, leftOffset, graphics, resolution, lineNeghbors);
-                if (row < columnsDimension.Count)
+                CreateVerticalLines(verticalMatrix[column], rowsSize, leftOffset, graphics, resolution, lineNeghbors);
+                if (column < columnsDimension.Count)
                 {
-                    leftOffset += columnsDimension[row];
+                    leftOffset += columnsDimension[column];
                 }
             }
         }
@@ -84,31 +84,31 @@ namespace Ralsalor.Common.Rendering
         /// indexed by row; outside the matrix a row of ZeroLine entries stands in, so thickness
         /// lookups never go out of range.
         /// </summary>
-        private static IFrameLineModel[][] GetNeighbours(IFrameLineModel[][] horizontalMatrix, ref int j)
+        private static IFrameLineModel[][] GetNeighbours(IFrameLineModel[][] horizontalMatrix, ref int matrixIndex)
         {
             IFrameLineModel[] topNeighbors;
-            if (j < 0)
+            if (matrixIndex < 0)
             {
                 topNeighbors = Enumerable.Range(0, horizontalMatrix.Length).Select(_ => ZeroLine).ToArray();
-                j++;
+                matrixIndex++;
             }
             else
             {
-                var index = j;
+                var index = matrixIndex;
                 topNeighbors = horizontalMatrix.Select(x => x[index]).ToArray();
-                j++;
+                matrixIndex++;
             }
 
             IFrameLineModel[] downNeighbors;
             // Past the last horizontal line index there is no lower neighbour, so zero lines are
             // used again.
-            if (j >= horizontalMatrix[0].Length)
+            if (matrixIndex >= horizontalMatrix[0].Length)
             {
                 downNeighbors = Enumerable.Range(0, horizontalMatrix.Length).Select(_ => ZeroLine).ToArray();
             }
             else
             {
-                var index = j;
+                var index = matrixIndex;
                 downNeighbors = horizontalMatrix.Select(x => x[index]).ToArray();
             }
             
