@@ -50,11 +50,11 @@ namespace Ralsalor.Common.Rendering
                     // combinations are not adjusted.
                     if (textInformation.Type == (TextTypes.Symbol | TextTypes.Subscript))
                     {
-                        var res = textInformation.FontStyle.FontSizeInMm * (double)textInformation.FontStyle.Resolution.MillimetersToDpiFactor;
+                        var fontPixels = textInformation.FontStyle.FontSizeInMm * (double)textInformation.FontStyle.Resolution.MillimetersToDpiFactor;
                         // Lowers the subscript symbol by the difference between the cell heights,
                         // converted to pixels at this font size.
                         dy += (textInformation.FontMetrics.CellHeightPixels -
-                              textInformation.SymbolMetrics.CellHeightPixels) * res;
+                              textInformation.SymbolMetrics.CellHeightPixels) * fontPixels;
                     }
 
                     var rectangle = new GraphicsRect(dx, dy, textInformation.Width, textInformation.Height);

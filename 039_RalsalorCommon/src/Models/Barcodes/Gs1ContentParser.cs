@@ -311,8 +311,8 @@ namespace Ralsalor.Common.Models.Barcodes
                 return false;
             }
 
-            var value2 = value.Substring(position + 1, closingBracketPosition - position - 1);
-            if (!Gs1ApplicationIdentifiers.All.TryGetValue(value2, out identifier))
+            var identifierCode = value.Substring(position + 1, closingBracketPosition - position - 1);
+            if (!Gs1ApplicationIdentifiers.All.TryGetValue(identifierCode, out identifier))
             {
                 return false;
             }
