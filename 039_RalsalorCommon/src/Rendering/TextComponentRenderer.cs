@@ -95,9 +95,7 @@ namespace Ralsalor.Common.Rendering
         {
             // When no marker data matches the Id, null is passed on to the model builder.
             var data = markerData.FirstOrDefault(x => x.Key == gridComponentSettings.Id);
-            var text = _textModelBuilder.CreateFor(data);
-
-            return text;
+            return _textModelBuilder.CreateFor(data);
         }
     }
 }

@@ -41,8 +41,7 @@ namespace Ralsalor.Common.Services
             var heightRatio = horizontal ? cellDimension.Height / height : cellDimension.Height / width;
             // The smaller ratio keeps the aspect ratio and fits both sides; a zero width or height
             // gives an infinite or NaN ratio.
-            var minSizeRatio = Math.Min(widthRatio, heightRatio);
-            return minSizeRatio;
+            return Math.Min(widthRatio, heightRatio);
         }
     }
 }

@@ -41,9 +41,7 @@ namespace Ralsalor.Common.Services
 
             // The width repeat count is passed on as the narrow element size, and the row and
             // column counts come from the cell at the configured dot size.
-            var barcodeSize = new Pdf417BarcodeSize(calculatedBarcodeWidth, calculatedBarcodeHeight, moduleSize: widthMultiple, rowsCount: rows, columnsCount: columns);
-
-            return barcodeSize;
+            return new Pdf417BarcodeSize(calculatedBarcodeWidth, calculatedBarcodeHeight, moduleSize: widthMultiple, rowsCount: rows, columnsCount: columns);
         }
 
         protected override double GetWidth(IPdf417Settings settings) => settings.BarcodeWidth;
