@@ -47,9 +47,9 @@ namespace Ralsalor.Common.Services
 
 		public decimal RecalculateFontSize(ITextBoxSettings settings, ITextModelBase textModel, IFontStyle fontStyle, ICellDimension cellDimension, bool isAutoSizeMarker)
 		{
-			var originalFontStyle = (IFontStyle)fontStyle.Clone();
+			var measuringFontStyle = (IFontStyle)fontStyle.Clone();
 
-			originalFontStyle.FontSizeInMm = (double)MaximumFontSizeInMm;
+			measuringFontStyle.FontSizeInMm = (double)MaximumFontSizeInMm;
 
 			// An auto-size marker grows in width, so only height limits the font.
 			var widthLimit = isAutoSizeMarker ? int.MaxValue : cellDimension.Width;
@@ -64,7 +64,7 @@ namespace Ralsalor.Common.Services
 			{
 				// Measuring once at 1000 mm gives a scale estimate, so the loop below needs only a
 				// few steps.
-				var contentSize = CalculateContentSize(graphics, settings, originalFontStyle, textModel);
+				var contentSize = CalculateContentSize(graphics, settings, measuringFontStyle, textModel);
 
 				var widthScale = containerWidth / contentSize.Width;
 				var heightScale = containerHeight / contentSize.Height;
@@ -73,9 +73,9 @@ namespace Ralsalor.Common.Services
 				// Example: content twice as wide as the container gives scale 0.5 and a start size
 				// of 500; never below 1.
 				fontSizeInMm = Math.Max((int)(fontSizeInMm * scale), 1);
-				originalFontStyle.FontSizeInMm = fontSizeInMm;
+				measuringFontStyle.FontSizeInMm = fontSizeInMm;
 
-				contentSize = CalculateContentSize(graphics, settings, originalFontStyle, textModel);
+				contentSize = CalculateContentSize(graphics, settings, measuringFontStyle, textModel);
 
 				// Truncation and non-linear glyph metrics can leave the estimate too large, so
 				// step down 1 mm until it fits.
@@ -86,8 +86,8 @@ namespace Ralsalor.Common.Services
 					if (fontSizeInMm <= 0)
 						return ((decimal)fontSizeInMm).Clamp(MinimumFontSizeInMm, MaximumFontSizeInMm);
 
-					originalFontStyle.FontSizeInMm = fontSizeInMm;
-					contentSize = CalculateContentSize(graphics, settings, originalFontStyle, textModel);
+					measuringFontStyle.FontSizeInMm = fontSizeInMm;
+					contentSize = CalculateContentSize(graphics, settings, measuringFontStyle, textModel);
 				}
 			}
 
