@@ -16,12 +16,12 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
 	/// </summary>
 	public class BarcodeBitmapImageBuilder : IBarcodeBitmapImageBuilder
 	{
-		private readonly IImageConverter myimageConverter;
-		private readonly IBarcodeRenderer[] mybarcodeRenderers;
-		private readonly IGraphicsFactory<System.Drawing.Bitmap> mygraphicsFactory;
-		private readonly IResolution myresolution;
-		private readonly IBarcodeFallbackBitmapImageBuilder mybarcodeFallbackBitmapImageBuilder;
-		private readonly ILogger<BarcodeBitmapImageBuilder> mylogger;
+		private readonly IImageConverter imageConverter;
+		private readonly IBarcodeRenderer[] barcodeRenderers;
+		private readonly IGraphicsFactory<System.Drawing.Bitmap> graphicsFactory;
+		private readonly IResolution resolution;
+		private readonly IBarcodeFallbackBitmapImageBuilder barcodeFallbackBitmapImageBuilder;
+		private readonly ILogger<BarcodeBitmapImageBuilder> logger;
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="BarcodeBitmapImageBuilder"/> class.
@@ -39,12 +39,12 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
 			IBarcodeFallbackBitmapImageBuilder barcodeFallbackBitmapImageBuilder,
 			ILogger<BarcodeBitmapImageBuilder> logger)
 		{
-			this.myimageConverter = imageConverter;
-			this.mybarcodeRenderers = barcodeRenderers;
-			this.mygraphicsFactory = graphicsFactory;
-			this.myresolution = resolution;
-			this.mybarcodeFallbackBitmapImageBuilder = barcodeFallbackBitmapImageBuilder;
-			this.mylogger = logger;
+			this.imageConverter = imageConverter;
+			this.barcodeRenderers = barcodeRenderers;
+			this.graphicsFactory = graphicsFactory;
+			this.resolution = resolution;
+			this.barcodeFallbackBitmapImageBuilder = barcodeFallbackBitmapImageBuilder;
+			this.logger = logger;
 		}
 
 		/// <summary>
@@ -66,19 +66,19 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
 
 			// Single throws when no renderer, or more than one, accepts these settings, so exactly
 			// one registered renderer must support each barcode type.
-			var codeRender = this.mybarcodeRenderers
+			var codeRender = this.barcodeRenderers
 				.Single(barcodeRenderer => barcodeRenderer.IsSupported(barcodeSettings));
 
-			var barcodeImage = this.mygraphicsFactory.CreateCanvas(
+			var barcodeImage = this.graphicsFactory.CreateCanvas(
 				barcodeWidth,
 				barcodeSettings.BarcodeHeight,
-				(float)this.myresolution.DotsPerInch);
-			using (var graphics = this.mygraphicsFactory.CreateGraphics(barcodeImage))
+				(float)this.resolution.DotsPerInch);
+			using (var graphics = this.graphicsFactory.CreateGraphics(barcodeImage))
 			{
 				graphics.SetAntiAliasRendering();
 
-				IGraphicsBrush mBrush = this.CreateComponentBrush(barcodeImageViewModel.BarcodeColor);
-				graphics.SetBrush(mBrush);
+				IGraphicsBrush brush = this.CreateComponentBrush(barcodeImageViewModel.BarcodeColor);
+				graphics.SetBrush(brush);
 
 				// An invalid size still draws the real text, only in red, and does not by itself
 				// set the returned error flag.
@@ -95,7 +95,7 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
 						// 100.
 						graphics.TranslateTransform(barcodeWidth / 2d, 0d);
 					}
-					codeRender.Render(graphics, barcodeSettings, barcodeImageViewModel.EncodedText, this.myresolution);
+					codeRender.Render(graphics, barcodeSettings, barcodeImageViewModel.EncodedText, this.resolution);
 				}
 				catch (WriterException)
 				{
@@ -113,24 +113,24 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
 					graphics.SetBrush(GraphicsBrush.Red);
 					try
 					{
-						codeRender.Render(graphics, barcodeSettings, defaultValue, this.myresolution);
+						codeRender.Render(graphics, barcodeSettings, defaultValue, this.resolution);
 					}
 					catch (System.Exception ex)
 					{
-						this.mylogger.LogWarning(ex, "The {barcodeType} wasn't handled.", barcodeSettings.CodeType);
-						this.mybarcodeFallbackBitmapImageBuilder.Render(graphics, barcodeWidth, barcodeSettings.BarcodeHeight, barcodeSettings.CodeType);
+						this.logger.LogWarning(ex, "The {barcodeType} wasn't handled.", barcodeSettings.CodeType);
+						this.barcodeFallbackBitmapImageBuilder.Render(graphics, barcodeWidth, barcodeSettings.BarcodeHeight, barcodeSettings.CodeType);
 					}
 				}
 				// Drawing is flushed before the graphics are disposed and the bitmap is converted.
 				graphics.Flush();
 			}
 
-			var barcodeBitmapImage = this.myimageConverter.BitmapToBitmapImage(barcodeImage);
+			var barcodeBitmapImage = this.imageConverter.BitmapToBitmapImage(barcodeImage);
 
 			return (barcodeError, barcodeBitmapImage);
 		}
 
-		private static readonly IGraphicsBrush mywhiteMGraphicBrush = new GraphicsBrush(255, 255, 255, 255);
+		private static readonly IGraphicsBrush whiteGraphicsBrush = new GraphicsBrush(255, 255, 255, 255);
 
 		/// <summary>
 		/// Shared by every instance and filled on first use of each colour string; the plain
@@ -142,7 +142,7 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
 			{ "Red", GraphicsBrush.Red },
 			{ "Black", GraphicsBrush.Black },
 			{ "#FF000000", GraphicsBrush.Black },
-			{ "#FFFFFFFF",  mywhiteMGraphicBrush }, 
+			{ "#FFFFFFFF",  whiteGraphicsBrush }, 
 		};
 
 		/// <summary>
