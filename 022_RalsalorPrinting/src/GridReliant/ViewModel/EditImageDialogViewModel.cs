@@ -216,10 +216,10 @@ namespace Ralsalor.Printing.GridReliant.ViewModel
 
         private bool CheckRange(decimal scalefactor)
         {
-            var value = Width * scalefactor;
-            var value2 = Height * scalefactor;
+            var scaledWidth = Width * scalefactor;
+            var scaledHeight = Height * scalefactor;
 
-            if (value < 1 || value > MaxWidth || value2 < 1 || value2 > MaxHeight)
+            if (scaledWidth < 1 || scaledWidth > MaxWidth || scaledHeight < 1 || scaledHeight > MaxHeight)
             {
                 return false;
             }
@@ -367,9 +367,9 @@ namespace Ralsalor.Printing.GridReliant.ViewModel
         {
             // Takes the smaller of the two ratios, capped at 1, e.g. a 600x300 image in a 240x240
             // cell gives min(0.8, 0.4)=0.4, so 240x120 dots.
-            var sendo = (double)maximumHeight / initialHeight;
-            var tsuyoi = (double)maximumWidth / initialWith;
-            var result = Math.Min(sendo, tsuyoi);
+            var heightRatio = (double)maximumHeight / initialHeight;
+            var widthRatio = (double)maximumWidth / initialWith;
+            var result = Math.Min(heightRatio, widthRatio);
             if (result > 1)
             {
                 result = 1;
