@@ -232,7 +232,7 @@ namespace Ralsalor.Printing.GridReliant.ViewModel
 
                 // The module size is held here and written back last, because the width and height
                 // assignments below may recompute it in the editor.
-                var pro = barcode1DSettings.ModuleSize;
+                var moduleSize = barcode1DSettings.ModuleSize;
                 // For auto size the editor is first stretched to the whole cell, and then the
                 // width alone is overwritten below.
                 if (barcodeSettings.AutoSize)
@@ -247,7 +247,7 @@ namespace Ralsalor.Printing.GridReliant.ViewModel
                 barcodeEditor.WidthMm = autoLength
                     ? (decimal)barcodeSizeCalculatorFacade.CalculateDefaultWidth(barcode1DSettings) / resolution.DotsPerMillimeter
                     : (decimal)CellWidth / resolution.DotsPerMillimeter;
-                barcode1DImageEditorViewModel.ModuleSize = pro;
+                barcode1DImageEditorViewModel.ModuleSize = moduleSize;
             }
             else if (barcodeSettings is IQrCodeSettings qrCodeSettings)
             {

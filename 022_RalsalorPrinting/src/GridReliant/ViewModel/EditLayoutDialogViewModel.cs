@@ -237,8 +237,8 @@ public class EditLayoutDialogViewModel : BindableBase, IEditLayoutDialogViewMode
         // selected cells are left as they are.
         foreach (var layoutGridCellViewModel in this.SelectedCellViewModels().Where(e => e.RowSpan > 1 || e.ColumnSpan > 1))
         {
-            var guP = new GridPosition(layoutGridCellViewModel.Row, layoutGridCellViewModel.Column, this.markerArea);
-            this.markerSettingsService.SplitArea(this.markerMediaDimension, this.MarkerComponentsSettings, this.MediaHeight, guP);
+            var gridPosition = new GridPosition(layoutGridCellViewModel.Row, layoutGridCellViewModel.Column, this.markerArea);
+            this.markerSettingsService.SplitArea(this.markerMediaDimension, this.MarkerComponentsSettings, this.MediaHeight, gridPosition);
         }
 
         this.ReInitializeAfterChangeButtonsListRepresentation();
@@ -255,8 +255,8 @@ public class EditLayoutDialogViewModel : BindableBase, IEditLayoutDialogViewMode
         var minRow = selectedCells.Min(x => x.Row);
         var rowSpan = selectedCells.Max(x => x.Row) - minRow + 1;
 
-        var guP = new GridPosition(minRow, minColumn, this.markerArea);
-        this.markerSettingsService.MergeArea(this.markerMediaDimension, this.MarkerComponentsSettings, this.MediaHeight, guP, rowSpan, columnSpan);
+        var gridPosition = new GridPosition(minRow, minColumn, this.markerArea);
+        this.markerSettingsService.MergeArea(this.markerMediaDimension, this.MarkerComponentsSettings, this.MediaHeight, gridPosition, rowSpan, columnSpan);
 
         this.ReInitializeAfterChangeButtonsListRepresentation();
         this.MergeSelectedCellsCommand.RaiseCanExecuteChanged();

@@ -98,7 +98,7 @@ namespace Ralsalor.Printing.GridReliant.Navigator.TemplateBuilders
             }
 
             var result = new List<IGridComponentSettings>( components );
-            var sett1 = new List<IGridComponentSettings>( components );
+            var widenedComponents = new List<IGridComponentSettings>( components );
             var localComponents = result.Where( e => e.Col == maxCol ).ToList();
             for( var col = 1; col < columns; col++ )
             {
@@ -108,18 +108,18 @@ namespace Ralsalor.Printing.GridReliant.Navigator.TemplateBuilders
 
                     newItem.Col = maxCol + col;
                     newItem.Id = Guid.NewGuid();
-                    sett1.Add( newItem );
+                    widenedComponents.Add( newItem );
                 }
             }
 
-            result.AddRange(sett1);
+            result.AddRange(widenedComponents);
 
-            // Row copies come from sett1, so they include the newly added columns. For example,
-            // one cell with rows 2 and columns 3 yields 2 column clones plus 3 row clones.
-            var localComponents2 = sett1.Where( e => e.Row == maxRow ).ToList();
+            // Row copies come from widenedComponents, so they include the newly added columns. For
+            // example, one cell with rows 2 and columns 3 yields 2 column clones plus 3 row clones.
+            var lastRowComponents = widenedComponents.Where( e => e.Row == maxRow ).ToList();
             for( var row = 1; row < rows; row++ )
             {
-                foreach( var item in localComponents2 )
+                foreach( var item in lastRowComponents )
                 {
                     var newItem = ( IGridComponentSettings )item.Clone();
 
