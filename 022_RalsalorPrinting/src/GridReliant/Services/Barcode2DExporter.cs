@@ -60,13 +60,13 @@ namespace Ralsalor.Printing.GridReliant.Services
 
             var result = new Bitmap(barcodeWidth, barcodeHeight, PixelFormat.Format32bppArgb);
             result.SetResolution(dpi, dpi);
-            using (var stream = Graphics.FromImage(result))
+            using (var graphics = Graphics.FromImage(result))
             {
-                stream.PageUnit = GraphicsUnit.Pixel;
+                graphics.PageUnit = GraphicsUnit.Pixel;
                 // The background matches the inverted symbol so the padding blends with the quiet
                 // zone.
-                stream.Clear(isNegative ? Color.Black : Color.White);
-                stream.DrawImage(barcodeContent, new Point(offsetX, offsetY));
+                graphics.Clear(isNegative ? Color.Black : Color.White);
+                graphics.DrawImage(barcodeContent, new Point(offsetX, offsetY));
             }
 
             return result;
@@ -171,21 +171,21 @@ namespace Ralsalor.Printing.GridReliant.Services
         private static void PackBarcodeRow(System.Collections.Generic.IList<byte> pixelData, int index, int x, int width,
             int pixelNumber, int offsetX, System.Collections.Generic.IList<byte> barcodeBits)
         {
-            byte array = 0;
+            byte packedByte = 0;
             for (var i = 0; i < 8; i++)
             {
-                var uncheckedRes = WhitePixelBit;
+                var pixelBit = WhitePixelBit;
                 if (x + i >= offsetX && x - offsetX + i < width)
                 {
                     // Every fourth byte is one pixel; the first channel decides black or white.
-                    var index1 = pixelNumber - offsetX * 4 + i * 4;
-                    uncheckedRes = pixelData[index1] == 0 ? BlackPixelBit : WhitePixelBit;
+                    var pixelIndex = pixelNumber - offsetX * 4 + i * 4;
+                    pixelBit = pixelData[pixelIndex] == 0 ? BlackPixelBit : WhitePixelBit;
                 }
 
-                array = (byte)(array | uncheckedRes << (7 - i));
+                packedByte = (byte)(packedByte | pixelBit << (7 - i));
             }
 
-            barcodeBits[index] = array;
+            barcodeBits[index] = packedByte;
         }
     }
 }
