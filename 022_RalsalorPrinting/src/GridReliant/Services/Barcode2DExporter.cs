@@ -95,7 +95,7 @@ namespace Ralsalor.Printing.GridReliant.Services
             var offsetX = (barcodeWidth - width) / 2;
 
             // Starts all white (bit 1 = white); only bytes covered by the symbol are overwritten.
-            var byteList = Enumerable.Repeat((byte)WhitePixelValue, bytesPerLine * barcodeHeight).ToArray();
+            var byteList = Enumerable.Repeat(WhitePixelValue, bytesPerLine * barcodeHeight).ToArray();
 
 
             // Unused padding bits at the end of each row: width 50 gives (32 - 18) % 32 = 14; a
