@@ -67,8 +67,7 @@ namespace Ralsalor.Rendering.PdfSharpCore
         {
             lock (_locker)
             {
-                var metrics = GetFromCache(fontFamily, fontStyle);
-                return metrics;
+                return GetFromCache(fontFamily, fontStyle);
             }
         }
 

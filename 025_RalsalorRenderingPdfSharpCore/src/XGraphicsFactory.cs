@@ -29,13 +29,11 @@ namespace Ralsalor.Rendering.PdfSharpCore
         {
             // Page size in points is divided by dots per mm because drawing is later scaled by the
             // same factor; 100 mm is about 283.46 pt.
-            var pdfPage = new PdfPage
+            return new PdfPage
             {
                 Width = new XUnit(width, XGraphicsUnit.Millimeter).Point / (double)_resolution.DotsPerMillimeter,
                 Height = new XUnit(height, XGraphicsUnit.Millimeter).Point / (double)_resolution.DotsPerMillimeter
             };
-
-            return pdfPage;
         }
 
         public IGraphicsWrapper CreateGraphics(PdfPage source)

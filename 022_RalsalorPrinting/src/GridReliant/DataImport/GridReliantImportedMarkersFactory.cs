@@ -141,9 +141,7 @@ namespace Ralsalor.Printing.GridReliant.DataImport
                 backRows = 1;
             }
 
-            var template = _markerTemplateGenerator.CreateImportTemplate(frontRows, backRows, media, deviceId, doubleSide);
-
-            return template;
+            return _markerTemplateGenerator.CreateImportTemplate(frontRows, backRows, media, deviceId, doubleSide);
         }
 
         private static Marker CreateMarker(int orderingNumber, IGridReliantSettingsContext context, IList<SettingsContext> contexts, IDataRow row, IList<Guid> ids)
@@ -338,12 +336,10 @@ namespace Ralsalor.Printing.GridReliant.DataImport
 
             var serializedFrame = _serializer.Serialize(templateComponents);
 
-            var template = new MarkerTemplate
+            return new MarkerTemplate
             {
                 Content = serializedFrame
             };
-
-            return template;
         }
 
         private void RemoveOptionalRows(IDataRow row, decimal height, bool shouldRemoveOptionalRows, IList<IComponentSettings> templateComponents)

@@ -49,12 +49,10 @@ namespace Ralsalor.Printing.GridReliant.Factories
 
             // A new template is returned and the input template is left unchanged; only its
             // content is carried over.
-            var template = new MarkerTemplate()
+            return new MarkerTemplate()
             {
                 Content = _serializer.Serialize(settings)
             };
-
-            return template;
         }
     }
 }

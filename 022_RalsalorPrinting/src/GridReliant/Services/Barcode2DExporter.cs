@@ -143,9 +143,7 @@ namespace Ralsalor.Printing.GridReliant.Services
                 }
             }
 
-            var result = CompressByteList(byteList);
-
-            return result;
+            return CompressByteList(byteList);
         }
 
         private static byte[] CompressByteList(byte[] input)

@@ -32,8 +32,7 @@ namespace Ralsalor.Printing.GridReliant.Services
 			barcode.Measure(new Size((double)barcodeSettings.BarcodeWidth, (double)barcodeSettings.BarcodeHeight));
 			barcode.Arrange(new Rect(new Size((double)barcodeSettings.BarcodeWidth, (double)barcodeSettings.BarcodeHeight)));
 
-			var rtb = this.elementExporter.ExportToPng(barcode, resolution);
-			return rtb;
+			return this.elementExporter.ExportToPng(barcode, resolution);
 		}
 	}
 }

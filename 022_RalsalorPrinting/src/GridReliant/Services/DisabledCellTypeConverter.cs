@@ -36,14 +36,12 @@ namespace Ralsalor.Printing.GridReliant.Services
 
             // All() on an empty sequence is true, so with no variable sources the change is
             // allowed.
-            var containsVariableSourceWithCell = markerComponentsSettings
+            return markerComponentsSettings
                 .OfType<IComponentDataSourceSettings>()
                 .Select(x => x.DataSource)
                 .OfType<IComponentVariableDataSource>()
                 .SelectMany(x => x.Sequence)
                 .All(x => x.ReferenceId != id);
-
-            return containsVariableSourceWithCell;
         }
 
         public override void ChangeCellType(IList<ILayoutGridButtonViewModel> selectedCells, IList<IComponentSettings> markerComponentsSettings, decimal mediaHeight, int area,

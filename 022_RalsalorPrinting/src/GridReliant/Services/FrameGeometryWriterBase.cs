@@ -251,9 +251,7 @@ namespace Ralsalor.Printing.GridReliant.Services
 			var bottomLineThickness = bottomLine[columnIndex].Line == FrameLine.Solid ? bottomLine[columnIndex].Thickness.GetValueOrDefault() : 0;
 
 			var maxLine = Math.Max(topLineThickness, bottomLineThickness);
-			var columnSpaceBetweenNeighbours = maxLine * (resolution.DotsPerMillimeter) / 2;
-
-			return columnSpaceBetweenNeighbours;
+			return maxLine * (resolution.DotsPerMillimeter) / 2;
 		}
 
 		protected abstract void DrawVerticalLine(StreamGeometryContext ctx, int x, int y, int dy, double thickness, double topNeighborThickness, double bottomNeighborThickness);

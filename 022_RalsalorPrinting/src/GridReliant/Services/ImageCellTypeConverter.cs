@@ -49,14 +49,12 @@ namespace Ralsalor.Printing.GridReliant.Services
 
             var id = selectedCells.First().GridComponentSettings.Id;
 
-            var containsVariableSourceWithCell = markerComponentsSettings
+            return markerComponentsSettings
                 .OfType<IComponentDataSourceSettings>()
                 .Select(x => x.DataSource)
                 .OfType<IComponentVariableDataSource>()
                 .SelectMany(x => x.Sequence)
                 .All(x => x.ReferenceId != id);
-
-            return containsVariableSourceWithCell;
         }
 
         public override void ChangeCellType(IList<ILayoutGridButtonViewModel> selectedCells, IList<IComponentSettings> markerComponentsSettings, decimal mediaHeight, int area,

@@ -125,7 +125,7 @@ namespace Ralsalor.Printing.GridReliant.ViewModel {
 		{
 			// The preview is built with width zero and an empty id; only the height follows the
 			// current cell size.
-			var settings = _markerSettingsFactory.NewBarcode1DSettingsBuilder()
+			return _markerSettingsFactory.NewBarcode1DSettingsBuilder()
 				.WithId(Guid.Empty)
 				.WithCodeType((BarcodeType)SelectedBarcodeId)
 				.WithShowChecksum(ShowChecksum)
@@ -137,8 +137,6 @@ namespace Ralsalor.Printing.GridReliant.ViewModel {
 				.WithInvertColors(InvertColors)
 				.WithAutoSize(AutoSize)
 				.Build();
-
-			return settings;
 		}
 
 		public override void SetInitialSize(decimal maxWidthMm, decimal maxHeightMm) {

@@ -459,9 +459,8 @@ public class EditLayoutDialogViewModel : BindableBase, IEditLayoutDialogViewMode
     {
         // A layout can be applied only when exactly one marker is selected and every cell is
         // valid.
-        var canSave = this.markerListViewModel?.SelectedMarkerControllers?.Count == 1 &&
-                       this.GridCells.OfType<ILayoutGridButtonViewModel>().All(cell => cell.IsValid);
-        return canSave;
+        return this.markerListViewModel?.SelectedMarkerControllers?.Count == 1 &&
+               this.GridCells.OfType<ILayoutGridButtonViewModel>().All(cell => cell.IsValid);
     }
 
     private void ApplyNewLayoutCommand_Execute()
