@@ -15,14 +15,14 @@ namespace Ralsalor.Printing.GridReliant.ViewModel {
 	/// chosen dot size.
 	/// </summary>
 	public class BarcodeDataMatrixEditorViewModel : BarcodeImageEditorViewModelBase, IBarcodeDataMatrixEditorViewModel {
-		private const int MAX_WIDTH_IN_MM_FOR_HORIZONTAL_ORIENTATION = 12;
-		private const int MAX_HEIGHT_IN_MM_FOR_HORIZONTAL_ORIENTATION = 20;
-		private const int MAX_MODULES_VERTICALLY_ALLOWED = 10;
+		private const int MinimumSquareModules = 12;
+		private const int MinimumRectWidthModules = 20;
+		private const int MinimumRectHeightModules = 10;
 		/// <summary>
 		/// Once set to true it is never reset, so FitsBarcodeInMarker fails every later check for
 		/// this instance.
 		/// </summary>
-		private bool _viewHasSourceWithoutListsOfAllowedValues = false;
+		private bool _cellTooSmall = false;
 		private const int MinimumWidthMm = 4;
 		private readonly IMarkerSettingsFactory _markerSettingsFactory;
 		private int _selectedBarcodeId;
@@ -73,7 +73,7 @@ namespace Ralsalor.Printing.GridReliant.ViewModel {
 			// Tested with the smallest dot size; if even that does not fit, the cell is marked as
 			// unable to hold this code.
 			if (!FitsBarcodeInMarker(MinimumSizeInPixelsForVerticalBarcode, horizontalWidthPixels, horizontalHeightPixels)) {
-				_viewHasSourceWithoutListsOfAllowedValues = true;
+				_cellTooSmall = true;
 			}
 
 			// Sets the limits and sizes; the overridden size setters already redraw, and
@@ -137,30 +137,30 @@ namespace Ralsalor.Printing.GridReliant.ViewModel {
 		/// Counts how many dots of the given pixel size fit each way; the integer division
 		/// truncates, so 119 pixels at 2 per dot gives 59.
 		/// </summary>
-		private bool FitsBarcodeInMarker(int minimumSizeInPixelsForVerticalBarcode, int labelWidthPixels, int labelHeightPixels) {
+		private bool FitsBarcodeInMarker(int dotSize, int labelWidthPixels, int labelHeightPixels) {
 			// Dot size in millimetres, e.g. 4 pixels gives 4/12 ≈ 0.33 mm, used only to word the
 			// error message.
-			var pixelMm = (decimal)minimumSizeInPixelsForVerticalBarcode / new decimal(12);
-			var marginsBuilder = (labelWidthPixels) / minimumSizeInPixelsForVerticalBarcode;
-			var marginsVertical = (labelHeightPixels) / minimumSizeInPixelsForVerticalBarcode;
-			var widthNeededErrorMessage = string.Format(Resources.BarcodeErrorDataMatrixTooSmall, Math.Round((MAX_WIDTH_IN_MM_FOR_HORIZONTAL_ORIENTATION * pixelMm), 1),
-				Math.Round((MAX_HEIGHT_IN_MM_FOR_HORIZONTAL_ORIENTATION * pixelMm), 1), Math.Round((MAX_MODULES_VERTICALLY_ALLOWED * pixelMm), 1));
-			if (_viewHasSourceWithoutListsOfAllowedValues) {
+			var dotSizeMm = (decimal)dotSize / new decimal(12);
+			var horizontalModules = (labelWidthPixels) / dotSize;
+			var verticalModules = (labelHeightPixels) / dotSize;
+			var widthNeededErrorMessage = string.Format(Resources.BarcodeErrorDataMatrixTooSmall, Math.Round((MinimumSquareModules * dotSizeMm), 1),
+				Math.Round((MinimumRectWidthModules * dotSizeMm), 1), Math.Round((MinimumRectHeightModules * dotSizeMm), 1));
+			if (_cellTooSmall) {
 				ErrorMessage = Resources.BarcodeErrorCodeNotAllowed;
 				return false;
 			}
 			else {
-				// Height in dots must reach MAX_MODULES_VERTICALLY_ALLOWED; e.g. 4-pixel dots need
+				// Height in dots must reach MinimumRectHeightModules; e.g. 4-pixel dots need
 				// at least 40 pixels, about 3.3 mm.
-				if (marginsVertical < MAX_MODULES_VERTICALLY_ALLOWED) {
+				if (verticalModules < MinimumRectHeightModules) {
 					ErrorMessage = widthNeededErrorMessage;
 					return false;
 				}
-				if (marginsVertical < MAX_WIDTH_IN_MM_FOR_HORIZONTAL_ORIENTATION && marginsBuilder < MAX_HEIGHT_IN_MM_FOR_HORIZONTAL_ORIENTATION) {
+				if (verticalModules < MinimumSquareModules && horizontalModules < MinimumRectWidthModules) {
 					ErrorMessage = widthNeededErrorMessage;
 					return false;
 				}
-				if (marginsVertical >= MAX_WIDTH_IN_MM_FOR_HORIZONTAL_ORIENTATION && marginsBuilder < MAX_WIDTH_IN_MM_FOR_HORIZONTAL_ORIENTATION) {
+				if (verticalModules >= MinimumSquareModules && horizontalModules < MinimumSquareModules) {
 					ErrorMessage = widthNeededErrorMessage;
 					return false;
 				}
