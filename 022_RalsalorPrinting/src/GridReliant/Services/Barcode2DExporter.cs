@@ -32,7 +32,7 @@ namespace Ralsalor.Printing.GridReliant.Services
                     if (i % 4 != 3)
                     {
                         // Only exact zeros become 255; any other value, including grey, becomes 0.
-                        rendering.Pixels[i] = rendering.Pixels[i] == 0 ? (byte)255 : (byte)0;
+                        rendering.Pixels[i] = rendering.Pixels[i] == 0 ? WhitePixelValue : (byte)0;
                     }
                 }
             }
@@ -103,11 +103,11 @@ namespace Ralsalor.Printing.GridReliant.Services
             var shift = (bitsWidth - barcodeWidth % bitsWidth) % bitsWidth;
             // Rounds the start down to a byte boundary so a symbol not aligned to 8 pixels still
             // fills its first partial byte; PackBarcodeRow masks pixels outside the symbol.
-            var leftBorder = ((offsetX - 1) / 8) * 8;
+            var leftBorder = ((offsetX - 1) / bitsPerByte) * bitsPerByte;
             var right = offsetX + width;
             for (var y = offsetY; y < offsetY + height; y++)
             {
-                for (var x = leftBorder; x < right; x += 8)
+                for (var x = leftBorder; x < right; x += bitsPerByte)
                 {
                     // Points at the source pixel for column x, before subtracting offsetX;
                     // PackBarcodeRow applies that correction.
