@@ -242,13 +242,13 @@ namespace Ralsalor.Rendering.Drawing
 				TempPath.Reset();
 				TempPath.FillMode = System.Drawing.Drawing2D.FillMode.Winding;
 				TempPath.AddString(content, family, (int)style, emSize, empty, stringFormat);
-				System.Drawing.RectangleF bounds2 = TempPath.GetBounds();
+				System.Drawing.RectangleF pathBounds = TempPath.GetBounds();
 				// The state is saved before the translation and restored after the fill, so the
 				// caller's transform is unchanged. Shifting by the path's top-left puts the glyph
 				// ink, not the layout origin, at position. For example, bounds starting at (2, 5)
 				// with position (10, 10) translate by (8, 5).
 				System.Drawing.Drawing2D.GraphicsState gstate = DrawingGraphics.Save();
-				DrawingGraphics.TranslateTransform((float)position.X - bounds2.Left, (float)position.Y - bounds2.Top);
+				DrawingGraphics.TranslateTransform((float)position.X - pathBounds.Left, (float)position.Y - pathBounds.Top);
 				DrawingGraphics.FillPath(DrawingBrush, TempPath);
 				DrawingGraphics.Restore(gstate);
 			}
