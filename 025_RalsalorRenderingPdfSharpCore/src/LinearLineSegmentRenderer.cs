@@ -18,8 +18,8 @@ namespace Ralsalor.Rendering.PdfSharpCore
         /// </summary>
         public void Render(IGraphicsPathWrapper graphicsPath, XPoint startPoint, ILineSegment segment)
         {
-            var linString = (LinearLineSegment) segment;
-            graphicsPath.AddLine(startPoint.X, startPoint.Y, linString.EndPoint.X, linString.EndPoint.Y);
+            var linearSegment = (LinearLineSegment) segment;
+            graphicsPath.AddLine(startPoint.X, startPoint.Y, linearSegment.EndPoint.X, linearSegment.EndPoint.Y);
         }
     }
 }
