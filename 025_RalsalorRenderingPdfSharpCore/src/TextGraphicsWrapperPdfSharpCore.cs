@@ -38,7 +38,7 @@ namespace Ralsalor.Rendering.PdfSharpCore
             _dotsPerMillimeter = (double)resolution.DotsPerMillimeter;
             // The inverse of dots per millimetre; for example 12 dots per mm gives a factor of
             // about 0.0833.
-            _factor = (double) 1 / _dotsPerMillimeter;
+            _factor = 1 / _dotsPerMillimeter;
         }
 
         public IGraphicsRect MeasureString(

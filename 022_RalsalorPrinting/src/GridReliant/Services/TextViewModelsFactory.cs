@@ -39,7 +39,7 @@ namespace Ralsalor.Printing.GridReliant.Services
             // Makes sure there is at least one editable text even when the marker has no data.
             if (components.Count == 0)
             {
-                components.Add(new TextViewModel((string)null));
+                components.Add(new TextViewModel(null));
             }
 
             return components;

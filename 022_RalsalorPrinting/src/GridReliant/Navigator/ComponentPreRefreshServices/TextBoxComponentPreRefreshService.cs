@@ -163,10 +163,10 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
 
             textBoxComponent.RotateAngle = OrientationHelper.OrientationToRotateAngle(textOrientation);
             textBoxComponent.EditHeight = (int)System.Math.Ceiling(textSize.Height);
-            textBoxComponent.EditWidth = (int)System.Math.Ceiling((double)width);
-            textBoxComponent.EditPageWidth = (int)System.Math.Ceiling((double)width);
+            textBoxComponent.EditWidth = width;
+            textBoxComponent.EditPageWidth = width;
             textBoxComponent.Height = height;
-            textBoxComponent.Width = (int)System.Math.Ceiling((double)width);
+            textBoxComponent.Width = width;
             textBoxComponent.Left = left;
             textBoxComponent.Top = top;
 
