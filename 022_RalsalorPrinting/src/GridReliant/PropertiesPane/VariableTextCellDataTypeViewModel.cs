@@ -268,13 +268,13 @@ namespace Ralsalor.Printing.GridReliant.PropertiesPane
 
             // Components whose data source is not variable keep an empty sequence, and IsValid
             // then stays false.
-            if (!(viewModel.Settings is IComponentDataSourceSettings settings1 &&
-                  settings1.DataSource is IComponentVariableDataSource))
+            if (!(viewModel.Settings is IComponentDataSourceSettings dataSourceSettings &&
+                  dataSourceSettings.DataSource is IComponentVariableDataSource))
             {
                 return;
             }
 
-            var sequence = ((IComponentVariableDataSource)settings1.DataSource).Sequence;
+            var sequence = ((IComponentVariableDataSource)dataSourceSettings.DataSource).Sequence;
 
             foreach (var i in sequence)
             {
