@@ -274,10 +274,10 @@ namespace Ralsalor.Printing.GridReliant.Navigator
             ThrowIfIndexOutOfRange(index, rows.Count - 1);
 
             //Take only that component who has both rows (index and index+1) in row locations.
-            var components1 = gridComponents.Where(e => e.Row == index);
-            var components2 = gridComponents.Where(e => e.Row == index + 1);
-            var loc = components1.Select(e => e.Locus).Distinct().ToList();
-            var nextLoc = components2.Select(e => e.Locus).Distinct().ToList();
+            var rowComponents = gridComponents.Where(e => e.Row == index);
+            var nextRowComponents = gridComponents.Where(e => e.Row == index + 1);
+            var loc = rowComponents.Select(e => e.Locus).Distinct().ToList();
+            var nextLoc = nextRowComponents.Select(e => e.Locus).Distinct().ToList();
             // Resizing is allowed only when the two adjacent rows hold exactly the same set of
             // loci. Otherwise the boundary between differently styled regions would move.
             if (nextLoc.Count != loc.Count || nextLoc.Any(l => !loc.Contains(l))) return;
@@ -336,10 +336,10 @@ namespace Ralsalor.Printing.GridReliant.Navigator
             ThrowIfIndexOutOfRange(index, columns.Count - 1);
 
             //Берем только тот компонент у которого оба столбца (index и index+1) есть в locations
-            var components1 = gridComponents.Where(e => e.Col == index);
-            var components2 = gridComponents.Where(e => e.Col == index + 1);
-            var loc = components1.Select(e => e.Locus).Distinct().ToList();
-            var nextLoc = components2.Select(e => e.Locus).Distinct().ToList();
+            var columnComponents = gridComponents.Where(e => e.Col == index);
+            var nextColumnComponents = gridComponents.Where(e => e.Col == index + 1);
+            var loc = columnComponents.Select(e => e.Locus).Distinct().ToList();
+            var nextLoc = nextColumnComponents.Select(e => e.Locus).Distinct().ToList();
             // This is the column counterpart of the locus check in ChangeRowSize. Columns index
             // and index+1 must carry the same set of loci.
             if (loc.Count != nextLoc.Count || loc.Any(l => !nextLoc.Contains(l))) return;
