@@ -58,13 +58,13 @@ namespace Ralsalor.Printing.GridReliant.Factories
 
             // Top and bottom share one row and left and right another, so the wrap group stacks
             // them as a two-by-two block.
-            var framesGroup = new RibbonButtonsRowViewModel(frameTop, frameBottom);
-            var framesGroup2 = new RibbonButtonsRowViewModel(frameLeft, frameRight);
+            var topBottomRow = new RibbonButtonsRowViewModel(frameTop, frameBottom);
+            var leftRightRow = new RibbonButtonsRowViewModel(frameLeft, frameRight);
 
-            var framesGroup3 =
+            var sideTogglesGroup =
                 new RibbonButtonWrapGroupViewModel(
-                    framesGroup,
-                    framesGroup2);
+                    topBottomRow,
+                    leftRightRow);
 
             var groupThickness = new RibbonButtonGroupViewModel(
                 groupThicknessField);
@@ -74,12 +74,12 @@ namespace Ralsalor.Printing.GridReliant.Factories
 
             // The thickness field and the enable/disable row come first in the group; the side
             // toggles follow.
-            var group2 = new RibbonButtonWrapGroupViewModel(
+            var thicknessGroup = new RibbonButtonWrapGroupViewModel(
                 groupThickness,
                 enableDisableText);
 
             return new RibbonGroupViewModel(Resources.RibbonFrameGroupName, Resources.ImgLineThickness16,
-                group2, framesGroup3);
+                thicknessGroup, sideTogglesGroup);
         }
     }
 }

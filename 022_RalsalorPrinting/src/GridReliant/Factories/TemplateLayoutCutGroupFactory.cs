@@ -112,9 +112,9 @@ namespace Ralsalor.Printing.GridReliant.Factories
             };
 
             // The radio group sits above a row that holds the length label and its input.
-            var group1 = new RibbonButtonWrapGroupViewModel(1, radioGroup, new RibbonButtonsRowViewModel(label, markerLengthUpDown));
+            var lengthSettingsGroup = new RibbonButtonWrapGroupViewModel(1, radioGroup, new RibbonButtonsRowViewModel(label, markerLengthUpDown));
 
-            return new RibbonGroupViewModel(Resources.RibbonMarkerLengthGroupLabel, Resources.ImgMarkerLength16, group1);
+            return new RibbonGroupViewModel(Resources.RibbonMarkerLengthGroupLabel, Resources.ImgMarkerLength16, lengthSettingsGroup);
         }
 
         /// <summary>
