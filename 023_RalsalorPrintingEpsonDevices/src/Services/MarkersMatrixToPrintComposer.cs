@@ -142,7 +142,7 @@ namespace Ralsalor.Printing.EpsonDevices.Services
         /// </summary>
         private static IMarker CreateOneCopyMarker(IMarker marker, int numberOfCopies)
         {
-            var mutated = new Marker
+            var copy = new Marker
             {
                 Id = marker.Id,
                 NumberOfCopies = numberOfCopies,
@@ -154,10 +154,10 @@ namespace Ralsalor.Printing.EpsonDevices.Services
             };
             foreach (IMarkerData data in marker.Data)
             {
-                mutated.Data.Add(data);
+                copy.Data.Add(data);
             }
 
-            return mutated;
+            return copy;
         }
     }
 }
