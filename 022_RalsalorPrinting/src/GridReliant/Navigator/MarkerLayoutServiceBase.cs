@@ -580,7 +580,6 @@ namespace Ralsalor.Printing.GridReliant.Navigator
             var cmp = GetGridComponentsFor(components, area);
             var mergedArea = cmp.Single(e => e.Row == rowIndex && e.Col == colIndex);
 
-            //redmine #11396
             //Исключать из процесса объединения компоненты с другим loсus.
             var regionElements = cmp
                 .Where(e => e.Row >= rowIndex && e.Row < rowIndex + rowSpan &&
