@@ -404,13 +404,13 @@ namespace Ralsalor.Printing.EngravingDevices.Services
             var leaveOpen = false;
             var opened = false;
 
-            // leaveOpen and opened are set only through the callbacks passed to jm. opened fires
+            // leaveOpen and opened are set only through the callbacks passed to RunPrintStep. opened fires
             // once the device information reply matches the expected device id and automatic
             // reconnect has been turned off. leaveOpen fires when the job is aborted and the
             // connector is disconnected.
             try
             {
-                return await this.jm(printerConnector, status, requestPrinter, () => leaveOpen = true, () => opened = true).ConfigureAwait(false);
+                return await this.RunPrintStep(printerConnector, status, requestPrinter, () => leaveOpen = true, () => opened = true).ConfigureAwait(false);
             }
             finally
             {
@@ -447,10 +447,10 @@ namespace Ralsalor.Printing.EngravingDevices.Services
         /// <summary>
         /// This runs one print step. The device information query is always sent first in the same
         /// multi-command exchange, and its predicate decides whether the rest of the batch counts
-        /// as valid. Any failed precondition ends the job through jo, which finishes it,
+        /// as valid. Any failed precondition ends the job through EndFailedJob, which finishes it,
         /// disconnects and invalidates the device.
         /// </summary>
-        private async Task < IPrintStepStatus > jm ( IPrinterConnector printerConnector ,
+        private async Task < IPrintStepStatus > RunPrintStep ( IPrinterConnector printerConnector ,
                                                FalconPrintStepStatus  status ,
                                                IDeviceViewModel       requestPrinter ,
                                                Action                 allowClosing ,
@@ -468,7 +468,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
                  ! string.Equals ( falcon.ModelName , "GL" , StringComparison.Ordinal ) ||
                  string.IsNullOrEmpty ( falcon.DeviceIdKey ) )
             {
-                return this.jo ( printerConnector ,
+                return this.EndFailedJob ( printerConnector ,
                                  status ,
                                  falcon ,
                                  allowClosing ) ;
@@ -488,7 +488,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
             catch ( Exception ex )
             {
                 this.je.Warn ( Resources.CannotParseResponse , ex ) ;
-                return this.jo ( printerConnector ,
+                return this.EndFailedJob ( printerConnector ,
                                  status ,
                                  falcon ,
                                  allowClosing ) ;
@@ -496,7 +496,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
 
             if ( ! authorized )
             {
-                return this.jo ( printerConnector , status , falcon , allowClosing ) ;
+                return this.EndFailedJob ( printerConnector , status , falcon , allowClosing ) ;
             }
 
             // A busy connector leaves the status untouched so the caller can retry this step
@@ -561,7 +561,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
             // aborted rather than sent unverified.
             if ( request == null )
             {
-                return this.jo ( printerConnector ,
+                return this.EndFailedJob ( printerConnector ,
                                  status ,
                                  falcon ,
                                  allowClosing ) ;
@@ -624,7 +624,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
                 //close port on parse issue and return error
                 if ( ! isAuthorized )
                 {
-                    return this.jo ( printerConnector ,
+                    return this.EndFailedJob ( printerConnector ,
                                      status ,
                                      falcon ,
                                      allowClosing ) ;
@@ -633,7 +633,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
                 // first buffer is info
                 List < byte[] > data = responsesTask.Result.Skip ( 1 ).ToList ( ) ;
 
-                status = this.jp ( status ,
+                status = this.ApplyStatusResponse ( status ,
                                    data ,
                                    ref isGeneralFailure ) ;
 
@@ -724,7 +724,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
         /// DoPrint will not turn automatic reconnect back on. Each later step is wrapped separately
         /// so a failure in one still lets the others run.
         /// </summary>
-        private IPrintStepStatus jo ( IPrinterConnector printerConnector ,
+        private IPrintStepStatus EndFailedJob ( IPrinterConnector printerConnector ,
                                      FalconPrintStepStatus  status ,
                                      FalconDeviceDetails falcon ,
                                      Action allowClosing )
@@ -775,7 +775,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
             return status ;
         }
 
-        private FalconPrintStepStatus jp (
+        private FalconPrintStepStatus ApplyStatusResponse (
             FalconPrintStepStatus status ,
             IList < byte[] > responses ,
             ref bool isGeneralFailure )
