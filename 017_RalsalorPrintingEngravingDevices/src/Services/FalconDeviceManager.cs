@@ -30,25 +30,25 @@ namespace Ralsalor.Printing.EngravingDevices.Services
 {
     public class FalconDeviceManager : IDeviceManager, IDisposable
     {
-        private readonly IRegistryReader               iw ;
-        private readonly IFalconDetailsBuilder         ix ;
+        private readonly IRegistryReader               _registryReader ;
+        private readonly IFalconDetailsBuilder         _falconDetailsBuilder ;
         private readonly IFalconNativeCommandService   iy ;
-        private readonly IFalconPrintingService        iz ;
-        private readonly IDeviceSearcher               ja ;
-        private readonly IMediaRepository              jb ;
-        private readonly Func < IFalconPrintDialogPrinterSettings >     jc ;
-        private readonly ITaskFactoryWrapper           jd ;
+        private readonly IFalconPrintingService        _falconPrintingService ;
+        private readonly IDeviceSearcher               _deviceSearcher ;
+        private readonly IMediaRepository              _mediaRepository ;
+        private readonly Func < IFalconPrintDialogPrinterSettings >     _createPrintDialogPrinterSettings ;
+        private readonly ITaskFactoryWrapper           _taskFactoryWrapper ;
         private readonly ILoggerFacade                 je ;
         private readonly IFalconConnectorCommandBuilder jf ;
-        private readonly IDisabledPrintersSettingsManager jg ;
+        private readonly IDisabledPrintersSettingsManager _disabledPrintersSettingsManager ;
         private readonly IDeviceAuthorizationService   jh ;
 
-        private readonly ConcurrentDictionary < Guid, byte > jj =
+        private readonly ConcurrentDictionary < Guid, byte > _reservedConnectorIds =
             new ConcurrentDictionary < Guid, byte >() ;
 
-        private readonly IEventAggregator ji ;
-        private          IList< string >  jk ;
-        private          IList< string >  jl ;
+        private readonly IEventAggregator _eventAggregator ;
+        private          IList< string >  _previousDevicePaths ;
+        private          IList< string >  _disabledDevicePaths ;
 
         public FalconDeviceManager(
                                                                 IRegistryReader
@@ -78,20 +78,20 @@ namespace Ralsalor.Printing.EngravingDevices.Services
                                                                 IEventAggregator
                                                                 eventAggregator )
         {
-            ja         = deviceSearcher ;
-            jb         = mediaRepository ;
-            jc         = createPrintDialogPrinterSettings ;
-            iz         = falconPrintingService ;
-            jd         = taskFactoryWrapper ;
+            _deviceSearcher         = deviceSearcher ;
+            _mediaRepository         = mediaRepository ;
+            _createPrintDialogPrinterSettings         = createPrintDialogPrinterSettings ;
+            _falconPrintingService         = falconPrintingService ;
+            _taskFactoryWrapper         = taskFactoryWrapper ;
             je         = loggerFacade ;
             jf         = falconConnectorCommandBuilder ;
-            jg         = disabledPrintersSettingsManager ;
-            iw         = registryReader ;
-            ix         = falconDetailsBuilder ;
+            _disabledPrintersSettingsManager         = disabledPrintersSettingsManager ;
+            _registryReader         = registryReader ;
+            _falconDetailsBuilder         = falconDetailsBuilder ;
             iy         = falconNativeCommandService ;
             jh         = deviceAuthorizationService ?? throw new ArgumentNullException ( nameof ( deviceAuthorizationService ) ) ;
-            ji         = eventAggregator ?? throw new ArgumentNullException ( nameof ( eventAggregator ) ) ;
-            jk         = new List < string > ( ) ;
+            _eventAggregator         = eventAggregator ?? throw new ArgumentNullException ( nameof ( eventAggregator ) ) ;
+            _previousDevicePaths         = new List < string > ( ) ;
         }
 
         /// <inheritdoc />
@@ -108,7 +108,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
         {
             List < IPrinterInfo > result = new List < IPrinterInfo > ( ) ;
 
-            foreach ( DeviceSearchResult device in ja.SearchDevices ( DeviceTypes
+            foreach ( DeviceSearchResult device in _deviceSearcher.SearchDevices ( DeviceTypes
                                                                          .Laser ) )
             {
                 // Serials containing this resource string are left out of the printer list
@@ -120,7 +120,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
                 }
 
                 string enGraverName =
-                    ja.GetEngraverNameFor ( device.UsbVendorId , device.UsbProductId , device.UsbDeviceSerial ) ;
+                    _deviceSearcher.GetEngraverNameFor ( device.UsbVendorId , device.UsbProductId , device.UsbDeviceSerial ) ;
 
                 result.Add ( new UsbPrinterInfo ( enGraverName ,
                                                   device.UsbDeviceSerial ,
@@ -135,7 +135,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
         {
             // The disabled list is refreshed on every search. Disabled entries are matched against
             // device serials, not paths.
-            this.jl = this.jg.GetDisabledPrinters ( )
+            this._disabledDevicePaths = this._disabledPrintersSettingsManager.GetDisabledPrinters ( )
                                .Select ( x => x.DevicePath )
                                .ToList ( ) ;
 
@@ -144,12 +144,12 @@ namespace Ralsalor.Printing.EngravingDevices.Services
             List < int >                     uniqIds = new List < int > ( ) ;
 
             IList < DeviceSearchResult >     devices =
-                ja.SearchDevices ( DeviceTypes.Laser ) ;
+                _deviceSearcher.SearchDevices ( DeviceTypes.Laser ) ;
 
             Dictionary < string , string > ports =
-                iw.GetRegistryDeviceSerialPort ( ) ;
+                _registryReader.GetRegistryDeviceSerialPort ( ) ;
 
-            foreach ( string disabledDevicePath in this.jl )
+            foreach ( string disabledDevicePath in this._disabledDevicePaths )
             {
                 // Only the first device with a given serial is removed. If no device matches,
                 // Remove(null) just returns false.
@@ -173,7 +173,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
                 }
 
                 Task < IDeviceDetails > deviceDetailsTask =
-                    ix.GetDeviceDetails ( registeredDeviceSerialPortPair.Value ,
+                    _falconDetailsBuilder.GetDeviceDetails ( registeredDeviceSerialPortPair.Value ,
                                           0 ,
                                           registeredDeviceSerialPortPair.Key ) ;
 
@@ -185,8 +185,8 @@ namespace Ralsalor.Printing.EngravingDevices.Services
                                                .ToList ( ) ;
 
             // Paths found in the previous search but not in this one are reported as unique ids to
-            // remove. Updating jk afterward makes each removal reported only once.
-            foreach ( string connectedDevicePath in this.jk )
+            // remove. Updating _previousDevicePaths afterward makes each removal reported only once.
+            foreach ( string connectedDevicePath in this._previousDevicePaths )
             {
                 if ( ! foundDevicePaths.Contains ( connectedDevicePath ) )
                 {
@@ -197,7 +197,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
                 }
             }
 
-            this.jk = foundDevicePaths ;
+            this._previousDevicePaths = foundDevicePaths ;
 
             // A details builder may return a null task, and null tasks must not reach callers
             // awaiting the list.
@@ -218,7 +218,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
             IPrinterConnectorCommand statusCommand =
                 this.jf.BuildStatusCommand ( ) ;
 
-            return this.jd
+            return this._taskFactoryWrapper
                       .CreateTaskContinuation ( connector
                                                .SendAndRead ( statusCommand
                                                                  .Buffer ,
@@ -312,7 +312,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
             IMarkingDocument markingDocument ,
             decimal        autoSize )
         {
-            IMedia            media   = this.jb.GetById ( markingDocument
+            IMedia            media   = this._mediaRepository.GetById ( markingDocument
                                                          .MediaId ) ;
             IMediaDimension mediaSize = media.MediaDimension ;
             // Only PGL media dimensions can be printed on this device. Any other kind raises
@@ -323,7 +323,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
             }
 
             IFalconPrintDialogPrinterSettings printerSettings =
-                this.jc.Invoke ( ) ;
+                this._createPrintDialogPrinterSettings.Invoke ( ) ;
 
             printerSettings.Init ( markingDocument.DeviceId , mediaSize ) ;
 
@@ -345,7 +345,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
                                             DeviceOptions  options )
         {
             var batches =
-                this.iz.PrintDocument ( markingDocument ,
+                this._falconPrintingService.PrintDocument ( markingDocument ,
                                         maxBufferSize ,
                                         printSettings ) ;
 
@@ -393,7 +393,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
                 // IsPreparing, which is per status. If the Id is already reserved, the preparing
                 // flag must be cleared before returning. Otherwise the job would stay blocked for
                 // good.
-                reservedInCache = this.jj.TryAdd(printerConnector.Id, 0);
+                reservedInCache = this._reservedConnectorIds.TryAdd(printerConnector.Id, 0);
                 if (!reservedInCache)
                 {
                     lock (status) status.IsPreparing = false;
@@ -439,7 +439,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
 
                 if (reservedInCache && printerConnector != null)
                 {
-                    this.jj.TryRemove(printerConnector.Id, out _);
+                    this._reservedConnectorIds.TryRemove(printerConnector.Id, out _);
                 }
             }
         }
@@ -517,7 +517,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
                 isAlreadyPrintedInfo = true ;
             }
 
-            var commands = this.iz.BuildCommands ( status ) ;
+            var commands = this._falconPrintingService.BuildCommands ( status ) ;
 
             FalconPrintBatch currentBatch  = null ;
             var          alreadySent = false ;
@@ -675,7 +675,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
                 return status ;
             }
 
-            return await this.jd
+            return await this._taskFactoryWrapper
                             .CreateTaskContinuation < IPrintStepStatus , IList < byte[] > > ( printerConnector
                                                          .SendAndReadMulti ( batchedCommands ) ,
                                                       continuator )
@@ -760,7 +760,7 @@ namespace Ralsalor.Printing.EngravingDevices.Services
             {
                 try
                 {
-                    this.ji.GetEvent < DeviceInvalidatedEvent > ( )
+                    this._eventAggregator.GetEvent < DeviceInvalidatedEvent > ( )
                        ?.Publish ( FalconDeviceDetails
                                       .CreateUniqueId ( falcon.DevicePath ) ) ;
                 }
