@@ -47,8 +47,8 @@ namespace Ralsalor.Printing.LaserPrinters.Factories
                 MarginSize = new System.Windows.Size(rowMargin, columnMargin),
                 Padding = new Container
                 {
-                    Left = (double)pllMedia.SheetLeftMargin,
-                    Top = (double)pllMedia.SheetTopMargin,
+                    Left = pllMedia.SheetLeftMargin,
+                    Top = pllMedia.SheetTopMargin,
                     Width = ((width + rowMargin) * pllMedia.Columns) - rowMargin,
                     Height = ((height + columnMargin) * pllMedia.Rows) - columnMargin
                 },
