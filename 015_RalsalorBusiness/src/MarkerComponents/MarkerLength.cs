@@ -15,7 +15,7 @@ namespace Ralsalor.Business.MarkerComponents
         /// <summary>
         /// The cast throws OverflowException for NaN, infinity or values outside the decimal range.
         /// </summary>
-        public decimal? Value => DoubleValue.HasValue ? (decimal)DoubleValue.Value : (decimal?)null;
+        public decimal? Value => DoubleValue.HasValue ? (decimal)DoubleValue.Value : null;
 
         public double? DoubleValue { get; }
 

@@ -227,7 +227,7 @@ namespace Ralsalor.Business.Wrappers
             // Affects only the calling thread. The worker sets nothing itself, so the action keeps
             // whatever culture that pool thread has.
             Thread.CurrentThread.CurrentUICulture = this._cultureSelectorService.ProgramCulture;
-            return this.CreateFireAndForget(action, (Action)null);
+            return this.CreateFireAndForget(action, null);
         }
 
         public Task CreateFireAndForget(Action action, Action onDoneAction)
