@@ -79,9 +79,7 @@ namespace Ralsalor.Printing.EngravingDevices.ViewModel
             this.eventAggregator.GetEvent<DevicesStatusEvent>().Subscribe(OnDevicesStatus, ThreadOption.UIThread);
             this.eventAggregator.GetEvent<DeviceStatusRequestEvent>().Publish(true);
             this.PrintPreview.Initialize(media, documentTemplate, backstage);
-            // The cast requires the backstage to also implement IMarkerListWithSettings; otherwise
-            // it throws.
-            this.PrintSummary.Initialize(media, backstage.PrinterSettings, ((IMarkerListWithSettings)backstage).DocumentSettings);
+            this.PrintSummary.Initialize(media, backstage.PrinterSettings, backstage.DocumentSettings);
         }
 
         /// <inheritdoc/>
