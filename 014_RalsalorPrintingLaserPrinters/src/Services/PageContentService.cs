@@ -53,11 +53,10 @@ namespace Ralsalor.Printing.LaserPrinters.Services
             }
             fixedPage.Children.Add(childrenContainer);
 
-            var result = new PageContent
+            return new PageContent
             {
                 Child = fixedPage
             };
-            return result;
         }
     }
 }
