@@ -65,8 +65,7 @@ namespace Ralsalor.Business.Service.DataReaders
 
             IList<IDataRow> dataRows = GetDataRowsFrom(sheet.Rows);
             IList<string> columnHeaders = GetColumnHeadersFrom(dataRows);
-            IDataResult result = DataResult.Success(sheetName, dataRows, columnHeaders);
-            return result;
+            return DataResult.Success(sheetName, dataRows, columnHeaders);
         }
 
         private static IList<IDataRow> GetDataRowsFrom(DataRowCollection rows)
