@@ -78,12 +78,10 @@ namespace Ralsalor.Printing.TSeriesDevices.T2000.Services
             // and this page's own header.
             var startPosition = pageNumber * (this.PageSize + FilePageHeaderSize) + FilePageHeaderSize;
 
-            var res = this.backupBytes
+            return this.backupBytes
                           .Skip(startPosition)
                           .Take(this.PageSize)
                           .ToArray();
-
-            return res;
         }
 
         // The header has the following structure:
