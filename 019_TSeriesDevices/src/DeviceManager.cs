@@ -304,7 +304,7 @@ internal class DeviceManager : IDeviceManager
         // The storage check runs once, before printing starts, and only when an expected size is
         // known and the connector reports device code 26. Every other step only reads the
         // printer's status.
-        if (!prevStatus.IsStarted && prevStatus.ExpectedStorage > 0 && device.DeviceCode == 26)
+        if (!prevStatus.IsStarted && prevStatus.ExpectedStorage > 0 && device.DeviceCode == DeviceCode.T1000XL)
         {
             prevStatus = RalsalorDeviceManager_CheckStorage(prevStatus, device.DeviceDetails, resultData, ref isErrorDetected);
         }

@@ -24,7 +24,7 @@ namespace Ralsalor.Printing.TSeriesDevices.T2000.Services
         public override bool IsSupported(int deviceId, int deviceCode)
         {
             // Backups are supported only for this model when the connector reports device code 50.
-            return deviceId == PrintersCodes.T2000 && deviceCode == 50;
+            return deviceId == PrintersCodes.T2000 && deviceCode == DeviceCode.T2000;
         }
 
         /// <inheritdoc/>

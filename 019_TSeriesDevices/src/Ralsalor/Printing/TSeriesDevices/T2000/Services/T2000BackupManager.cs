@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using Ralsalor.Core;
 using Ralsalor.Core.Events;
 using Ralsalor.Core.Models;
 using Ralsalor.Core.Printing;
@@ -45,12 +46,12 @@ namespace Ralsalor.Printing.TSeriesDevices.T2000.Services
 
         public bool IsBackupSupported(int deviceCode)
         {
-            return deviceCode == 50;
+            return deviceCode == DeviceCode.T2000;
         }
 
         public bool IsRestoreSupported(int sourceDeviceCode, int targetDeviceCode)
         {
-            return sourceDeviceCode == 50 && targetDeviceCode == 50;
+            return sourceDeviceCode == DeviceCode.T2000 && targetDeviceCode == DeviceCode.T2000;
         }
 
         public async Task<IPrinterBackupResponse> RestoreAsync(IDeviceViewModel device, IRalsalorBackup ralsalorBackup)
