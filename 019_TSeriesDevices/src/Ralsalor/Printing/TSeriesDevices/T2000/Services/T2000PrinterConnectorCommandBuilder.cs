@@ -42,7 +42,7 @@ namespace Ralsalor.Printing.TSeriesDevices.T2000.Services
         private bool PredicateMethod(IList<byte> buffer)
         {
             var response = _printerNativeCommandsService.ParseSystemInformation(buffer);
-            return response.CountryCode == "HT" && response.DeviceCode == DeviceCode.T2000; 
+            return response.CountryCode == Constants.RomCountryCode && response.DeviceCode == DeviceCode.T2000; 
         }
     }
 }
