@@ -38,7 +38,7 @@ internal class DeviceManager : IDeviceManager
     private readonly ITSeriesPrintingService _printingService;
     private readonly ILog _log;
     private readonly ITaskFactoryWrapper _taskFactoryWrapper;
-    private IList<string> _printQueuesCache;
+    private IList<string> _previousDevicePaths;
     protected bool disposed;
 
     private const int MaxBatchLength = 1402;
@@ -60,7 +60,7 @@ internal class DeviceManager : IDeviceManager
         _log = log;
         _printingService = printingService;
         _taskFactoryWrapper = taskFactoryWrapper;
-        _printQueuesCache = new List<string>();
+        _previousDevicePaths = new List<string>();
     }
 
     /// <summary>
@@ -123,9 +123,9 @@ internal class DeviceManager : IDeviceManager
 
         // Устройства, представленные в коллекции недоступны
         var reachableUsbPath = usbDevices.Select(x => x.DevicePath).ToList();
-        // _printQueuesCache holds the device paths seen on the previous call. A path that was
+        // _previousDevicePaths holds the device paths seen on the previous call. A path that was
         // there before but is missing now gets its unique id reported for removal.
-        foreach (var usbPath in _printQueuesCache)
+        foreach (var usbPath in _previousDevicePaths)
         {
             if (!reachableUsbPath.Contains(usbPath))
             {
@@ -136,7 +136,7 @@ internal class DeviceManager : IDeviceManager
 
         // The cache is replaced only after the comparison, so each call compares against exactly
         // the previous call's set of paths.
-        _printQueuesCache = reachableUsbPath;
+        _previousDevicePaths = reachableUsbPath;
         // Null entries are removed so callers can await every task in the list without null
         // checks.
         tasks.RemoveAll(x => x == null);
@@ -245,7 +245,7 @@ internal class DeviceManager : IDeviceManager
             if (t.Result == null)
                 return status;
 
-            status = RalsalorDeviceManager_GetPrintSettings(requestPrinter, status, t.Result, ref isErrorDetected);
+            status = ProcessAllModels(requestPrinter, status, t.Result, ref isErrorDetected);
             // A missing status counts as "not printing", so the job moves on to the next batch.
             var isPrinting = status.Status?.IsPrinting ?? false;
             // The batch number advances only while the printer is idle, so a busy printer makes
@@ -299,18 +299,18 @@ internal class DeviceManager : IDeviceManager
     /// <param name="resultData">New storage value after print</param>
     /// <param name="isErrorDetected">Sets to true if error was detected</param>
     /// <returns>Check storage status</returns>
-    private RalsalorPrintStepStatus RalsalorDeviceManager_GetPrintSettings(IDeviceViewModel device, RalsalorPrintStepStatus prevStatus, IList<byte[]> resultData, ref bool isErrorDetected)
+    private RalsalorPrintStepStatus ProcessAllModels(IDeviceViewModel device, RalsalorPrintStepStatus prevStatus, IList<byte[]> resultData, ref bool isErrorDetected)
     {
         // The storage check runs once, before printing starts, and only when an expected size is
         // known and the connector reports device code 26. Every other step only reads the
         // printer's status.
         if (!prevStatus.IsStarted && prevStatus.ExpectedStorage > 0 && device.DeviceCode == DeviceCode.T1000XL)
         {
-            prevStatus = RalsalorDeviceManager_CheckStorage(prevStatus, device.DeviceDetails, resultData, ref isErrorDetected);
+            prevStatus = ProcessFirstStep(prevStatus, device.DeviceDetails, resultData, ref isErrorDetected);
         }
         else
         {
-            prevStatus = RalsalorDeviceManager_StatusCheck(prevStatus, resultData, ref isErrorDetected);
+            prevStatus = ProcessPrintStep(prevStatus, resultData, ref isErrorDetected);
         }
 
         return prevStatus;
@@ -324,7 +324,7 @@ internal class DeviceManager : IDeviceManager
     /// <param name="resultData">New storage value after print</param>
     /// <param name="isErrorDetected">Sets to true if error was detected</param>
     /// <returns>Check storage status</returns>
-    private RalsalorPrintStepStatus RalsalorDeviceManager_CheckStorage(RalsalorPrintStepStatus prevStatus, IDeviceDetails device, IList<byte[]> resultData, ref bool isErrorDetected)
+    private RalsalorPrintStepStatus ProcessFirstStep(RalsalorPrintStepStatus prevStatus, IDeviceDetails device, IList<byte[]> resultData, ref bool isErrorDetected)
     {
         // The free space recorded when the device was found is the fallback. A memory reply in
         // this step's first response overrides it with a fresh value.
@@ -357,7 +357,7 @@ internal class DeviceManager : IDeviceManager
     /// <param name="resultData">New storage value after print</param>
     /// <param name="isErrorDetected">Sets to true if error was detected</param>
     /// <returns>Current print status</returns>
-    private RalsalorPrintStepStatus RalsalorDeviceManager_StatusCheck(RalsalorPrintStepStatus prevStatus, IList<byte[]> resultData, ref bool isErrorDetected)
+    private RalsalorPrintStepStatus ProcessPrintStep(RalsalorPrintStepStatus prevStatus, IList<byte[]> resultData, ref bool isErrorDetected)
     {
         // An empty reply is not an error here; the status stays as it was.
         if (resultData.Count == 0)
