@@ -185,10 +185,10 @@ namespace Ralsalor.ErrorReporter
         }
 
         /// <summary>
-        /// by is the device-class key name; each record is looked up under that class path joined
+        /// deviceClassName is the device-class key name; each record is looked up under that class path joined
         /// with path separators, ending in its "#" subkey.
         /// </summary>
-        private static void BuildSpecClass(RegistryKey deviceClass, string by, RegistryKey containers, Dictionary<string, string> specClasses, Dictionary<string, string> possibleClasses)
+        private static void BuildSpecClass(RegistryKey deviceClass, string deviceClassName, RegistryKey deviceClasses, Dictionary<string, string> specClasses, Dictionary<string, string> containers)
         {
             if (deviceClass == null)
             {
@@ -197,8 +197,8 @@ namespace Ralsalor.ErrorReporter
 
             foreach (var deviceClassRecordName in deviceClass.GetSubKeyNames())
             {
-                var devicePath = by + @"\" + deviceClassRecordName + @"\#";
-                using (var deviceNumberKey = containers.OpenSubKey(devicePath))
+                var devicePath = deviceClassName + @"\" + deviceClassRecordName + @"\#";
+                using (var deviceNumberKey = deviceClasses.OpenSubKey(devicePath))
                 {
                     // Records without a ContainerID value are skipped rather than added with null.
                     var containerId = deviceNumberKey?.GetValue("ContainerID");
@@ -209,13 +209,13 @@ namespace Ralsalor.ErrorReporter
                     }
 
                     // Upper-cases and drops "{" so the id can be matched by substring against keys
-                    // in possibleClasses; the closing "}" is kept.
+                    // in containers; the closing "}" is kept.
                     var searchText = containerId.ToString().ToUpper().Replace("{", string.Empty);
 
                     // FirstOrDefault on a dictionary yields a default pair when nothing matches,
                     // so the added value is null; a repeated record name throws and empties the
                     // whole result.
-                    specClasses.Add(deviceClassRecordName, possibleClasses.FirstOrDefault(x => x.Key.Contains(searchText)).Value);
+                    specClasses.Add(deviceClassRecordName, containers.FirstOrDefault(x => x.Key.Contains(searchText)).Value);
                 }
             }
         }
