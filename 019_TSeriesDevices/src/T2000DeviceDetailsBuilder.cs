@@ -215,7 +215,7 @@ internal class T2000DeviceDetailsBuilder : DeviceDetailsBuilder<IT2000PrinterCon
             if (systemInformation?.CountryCode != Constants.RomCountryCode)
             {
                 var limbusPartNumber = _registryReader.MachineGuid;
-                ShowUnknownDevCountryInformation(limbusPartNumber, pid, serial, string.Format(CultureInfo.InvariantCulture, "{0};{1};{2};", systemInformation?.DeviceCode, systemInformation?.CountryCode, systemInformation?.RomVersion));
+                ReportUnknownDeviceCountry(limbusPartNumber, pid, serial, string.Format(CultureInfo.InvariantCulture, "{0};{1};{2};", systemInformation?.DeviceCode, systemInformation?.CountryCode, systemInformation?.RomVersion));
                 return null;
             }
 
@@ -245,7 +245,7 @@ internal class T2000DeviceDetailsBuilder : DeviceDetailsBuilder<IT2000PrinterCon
     /// <param name="deviceType"></param>
     /// <param name="serialNumber"></param>
     /// <param name="baseName"></param>
-    private void ShowUnknownDevCountryInformation(string limbusPartNumber, int deviceType, string serialNumber, string baseName)
+    private void ReportUnknownDeviceCountry(string limbusPartNumber, int deviceType, string serialNumber, string baseName)
     {
         // The key combines all reported fields, so each distinct device and firmware combination
         // is posted at most once per builder instance.
