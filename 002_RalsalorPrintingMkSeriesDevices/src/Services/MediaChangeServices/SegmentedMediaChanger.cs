@@ -91,6 +91,12 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices
             {
                 return;
             }
+            // Added components are removed before the row shift is reversed, so a later change
+            // adds them back with the rows and locus they were created with.
+            foreach (var componentViewModel in AddedComponentViewModelsBackup[controller])
+            {
+                controller.ViewModel.ComponentsViewModel.Remove(componentViewModel);
+            }
             // Reverses the row shift using the offset stored in Change.
             controller.ViewModel.GetComponentsSettings().Front().ForEach(x => x.Row += FrontRowNormalizerBackup[controller]);
             controller.ViewModel.GetComponentsSettings().Front().ForEach(x => x.Locus = _textAreaLocusBackup[controller]);
@@ -98,10 +104,6 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices
             // The added-components entry is kept, so a later change can add the same view models
             // back.
             RemovedComponentViewModelsBackup.Remove(controller);
-            foreach (var componentViewModel in AddedComponentViewModelsBackup[controller])
-            {
-                controller.ViewModel.ComponentsViewModel.Remove(componentViewModel);
-            }
         }
 
         private void GetExtras(MediaChangerAreaInfo x, IMarkerController controller)
