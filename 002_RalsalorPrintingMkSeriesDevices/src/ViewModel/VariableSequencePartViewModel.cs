@@ -224,9 +224,9 @@ namespace Ralsalor.Printing.MkSeriesDevices.ViewModel
         {
             var copy = new VariableSequencePartViewModel(Part.Copy(), _componentSettings, _variableSequenceExpressionEvaluator, _selectorMarkerViewModelGenerator, _refreshAction)
             {
-                Text = Text,
                 Formats = Formats,
                 SelectedFormat = SelectedFormat,
+                Text = Text,
                 SelectedCellId = SelectedCellId,
                 IsValid = IsValid
             };
