@@ -102,12 +102,13 @@ namespace Ralsalor.Printing.MkSeriesDevices.ViewModel
             if (_area == obj)
                 return;
                 
-            // Marks the next reference refresh to be skipped, so the rebuilt selector's check does
-            // not reassign the reference.
+            // Skips reference refreshes while the selector is rebuilt, so its check does not
+            // reassign the reference; cleared after, so the user's next check counts.
             _hasSideChanged = true;
             
             _area = obj.Value;
             SequenceSelectorMarkerViewModel = _selectorMarkerViewModelGenerator.GenerateSelectorMarkerViewModel(_navigatorViewModel, SelectedCellId, Part, _controller, _area,ReferenceRefreshAction);
+            _hasSideChanged = false;
         }
 
         /// <summary>
