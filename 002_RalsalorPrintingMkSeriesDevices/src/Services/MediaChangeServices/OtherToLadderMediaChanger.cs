@@ -137,12 +137,13 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices
     }
 
     /// <summary>
-    /// Only rows used by components at the highest locus in the area are mapped. Max throws if the
-    /// area has no grid components.
+    /// Only rows used by components at the highest locus in the area are mapped. The map is empty if
+    /// the area has no grid components.
     /// </summary>
     private static Dictionary<int, decimal> CreateRowNumberMappings(IList<IGridComponentSettings> settings, IList<decimal> rowSizes, int area)
     {
       var result = new Dictionary<int, decimal>();
+      if (!settings.Any(x => x.Area == area)) return result;
       var maxLocus = settings.Where(x => x.Area == area).Max(x => x.Locus);
       foreach (var row in settings.Where(x => x.Locus == maxLocus && x.Area == area).Select(x => x.Row).Distinct())
       {
@@ -155,7 +156,8 @@ namespace Ralsalor.Printing.MkSeriesDevices.Services.MediaChangeServices
     {
       // Current sizes are read as percentages and spread over the total of the mapped rows. For
       // example, mapped sizes 20 and 40 give a total of 60, so a current size of 50 becomes 50 /
-      // (100 / 60) = 30. An empty map makes the total zero and this division throws.
+      // (100 / 60) = 30. An empty map leaves the sizes as they are.
+      if (sizes.Count == 0) return;
       var sum = new decimal(100) / sizes.Values.Sum();
       var index = 0;
       // Rows are filled in ascending row order, and each takes the next entry of currentSizes by
