@@ -33,9 +33,9 @@ namespace Ralsalor.Printing.MkSeriesDevices.Navigator {
         /// </summary>
         private static void CreateVerticelLineForTextBox(FrameLine[][] result, IGridComponentSettings cellSettings) {
             if (result[cellSettings.Col][cellSettings.Row] == FrameLine.Undefined) {
-                result[cellSettings.Col][cellSettings.Row] = cellSettings.FrameLeft == FrameLeft.Frame
-                    ? FrameLine.Frame
-                    : FrameLine.Transparent;
+                result[cellSettings.Col][cellSettings.Row] = cellSettings.FrameLeft == FrameLeft.Solid
+                    ? FrameLine.Solid
+                    : FrameLine.Dotted;
             }
 
             // Lines inside a column span are always forced to None, even if a smaller cell already
@@ -51,9 +51,9 @@ namespace Ralsalor.Printing.MkSeriesDevices.Navigator {
             // Col + 1 is the right edge of the first column only, which for a spanning cell is
             // already None from the loop above.
             if (result[cellSettings.Col + 1][cellSettings.Row] == FrameLine.Undefined) {
-                result[cellSettings.Col + 1][cellSettings.Row] = cellSettings.FrameRight == FrameRight.Frame
-                    ? FrameLine.Frame
-                    : FrameLine.Transparent;
+                result[cellSettings.Col + 1][cellSettings.Row] = cellSettings.FrameRight == FrameRight.Solid
+                    ? FrameLine.Solid
+                    : FrameLine.Dotted;
             }            
         }
 
@@ -74,9 +74,9 @@ namespace Ralsalor.Printing.MkSeriesDevices.Navigator {
 
         private static void CreateHorizontalLineForTextBox(FrameLine[][] result, IGridComponentSettings cellSettings) {
             if (result[cellSettings.Row][cellSettings.Col] == FrameLine.Undefined) {
-                result[cellSettings.Row][cellSettings.Col] = cellSettings.FrameTop == FrameTop.Frame
-                    ? FrameLine.Frame
-                    : FrameLine.Transparent;
+                result[cellSettings.Row][cellSettings.Col] = cellSettings.FrameTop == FrameTop.Solid
+                    ? FrameLine.Solid
+                    : FrameLine.Dotted;
             }
 
             // Mirror of the vertical case: the outer loop walks the column span and the inner loop
@@ -91,9 +91,9 @@ namespace Ralsalor.Printing.MkSeriesDevices.Navigator {
             }
 
             if (result[cellSettings.Row+1][cellSettings.Col] == FrameLine.Undefined) {
-                result[cellSettings.Row + 1][cellSettings.Col] = cellSettings.FrameBottom == FrameBottom.Frame
-                    ? FrameLine.Frame
-                    : FrameLine.Transparent;
+                result[cellSettings.Row + 1][cellSettings.Col] = cellSettings.FrameBottom == FrameBottom.Solid
+                    ? FrameLine.Solid
+                    : FrameLine.Dotted;
             }            
         }
     }
