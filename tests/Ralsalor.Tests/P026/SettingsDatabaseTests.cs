@@ -5,6 +5,7 @@ using Norbeza.Database.Core;
 using Ralsalor.Database;
 using Ralsalor.Database.Core.Files;
 using Ralsalor.Database.Core.Services;
+using Ralsalor.Database.Mappings.AppSettings;
 using Ralsalor.Domain.Entities.AppSettings;
 using Ralsalor.Domain.Interfaces.AppSettings;
 using Unity;
@@ -58,6 +59,37 @@ namespace Ralsalor.Tests.P026
                 Assert.True(repairer.Check());
                 repairer.Repair();
                 Assert.False(repairer.Check());
+            }
+        }
+
+        [Fact]
+        public void TmiMediaDimension_LoadedLazily_ReadsAsTmiDimension()
+        {
+            using (var container = _fixture.SettingsContainer())
+            {
+                // The map is not among AppSettingsMaps, so a factory is built here with it added.
+                var path = System.IO.Path.Combine(_fixture.Folder, "tmi.db");
+                var factory = new SqliteSessionFactoryFactory(DatabaseFixture.AppSettingsKey,
+                    NHibernateMaps.AppSettingsMaps.Concat(new[] { typeof(TmiMediaDimensionMap) }), container.Resolve<ISQLiteSessionFactoryAide>());
+                using (var sessionFactory = factory.Create(path))
+                {
+                    new NHibernate.Tool.hbm2ddl.SchemaExport(factory.GetConfiguration(path)).Create(false, true);
+                    int id;
+                    using (var session = sessionFactory.OpenSession())
+                    {
+                        var dimension = new TmiMediaDimension { Code = "T", MediaHeight = 90, OffsetX = 1.5m, OffsetY = 2, Spacer = 3,
+                            MediaType = new MediaType { Code = "M" }, Sensor = new Sensor { Name = "S" } };
+                        session.Save(dimension.MediaType);
+                        session.Save(dimension.Sensor);
+                        id = (int)session.Save(dimension);
+                        session.Flush();
+                    }
+
+                    using (var session = sessionFactory.OpenSession())
+                    {
+                        Assert.Equal(1.5m, ((ITmiMediaDimension)session.Load(typeof(MediaDimension), id)).OffsetX);
+                    }
+                }
             }
         }
 

@@ -11,9 +11,9 @@ namespace Ralsalor.Database.Mappings.AppSettings
     {
         public TmiMediaDimensionMap()
         {
-            // Lazy loads proxy through IPoMediaDimension, so callers must use that interface
+            // Lazy loads proxy through ITmiMediaDimension, so callers must use that interface
             // rather than casting to TmiMediaDimension.
-            Proxy<IPoMediaDimension>();
+            Proxy<ITmiMediaDimension>();
 
             // Offsets and spacer are required columns, so saves fail when any is null.
             Map(x => x.OffsetX).Not.Nullable();
