@@ -128,9 +128,10 @@ namespace Ralsalor.Printing.GridReliant.Navigator.ComponentPreRefreshServices
 
                 try
                 {
-                    if (calculateWidth)
+                    if (barcodeComponentSettings is IBarcode1DSettings)
                     {
-                        // A computed-width code is shifted right by half its width before drawing.
+                        // A one-dimensional code is drawn around the centre, so it is shifted
+                        // right by half its width before drawing.
                         graphics.TranslateTransform(fixedWidth / 2.0, 0.0);
                     }
 
