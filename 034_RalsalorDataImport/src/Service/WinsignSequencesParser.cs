@@ -29,9 +29,8 @@ namespace Ralsalor.DataImport.Service
         /// </summary>
         public WinsignSequenceParsedData Parse(string sequence)
         {
-            // Stays null unless a '4' block appears; CreateDataFromSequences reads it without a
-            // check.
-            FontFormatInfo fontInfo = null;
+            // Without a '4' block the font keeps the defaults the RTF parsers start from.
+            FontFormatInfo fontInfo = new FontFormatInfo(string.Empty, decimal.MinusOne, false, false, false, Alignment.Left);
             List<IList<ISequencePart>> listOfParts =
                 new List<IList<ISequencePart>>();
 

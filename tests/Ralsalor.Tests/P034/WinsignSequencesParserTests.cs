@@ -26,5 +26,15 @@ namespace Ralsalor.Tests.P034
             Assert.Equal(underline, data.Underline);
             Assert.Equal("AB", Assert.Single(Assert.Single(data.Data).Parts));
         }
+
+        [Fact]
+        public void SequenceWithoutFontBlock_StillGivesItsText()
+        {
+            var parser = new WinsignSequencesParser(new SequenceGeneratorService(), new WinsignSequencesParserHelper());
+
+            var data = parser.Parse("10002AB");
+
+            Assert.Equal("AB", Assert.Single(Assert.Single(data.Data).Parts));
+        }
     }
 }
