@@ -169,7 +169,8 @@ namespace Ralsalor.NavigatorPane.Service
 
         private static string FixSize(ISequencePart sequencePart, string text, int expectedLength)
         {
-            if (text.Length == expectedLength) return text;
+            // Empty filler rows added by UpdateListForFixingSize stay empty.
+            if (text.Length == expectedLength || text.Length == 0) return text;
 
             // Only the first character of PaddingChar is used, so it must be non-empty.
             return !sequencePart.IsLeftPadding

@@ -43,6 +43,21 @@ namespace Ralsalor.Tests.P037
         }
 
         [Fact]
+        public void PaddedPartShorterThanThePreview_LeavesItsFillerRowsEmpty()
+        {
+            var number = Part(SequenceType.Decimal);
+            number.StartValue = "9";
+            number.EndValue = "10";
+            number.IsPaddingEnabled = true;
+
+            var texts = new SequenceGeneratorService()
+                .GeneratePreviewFor(new List<ISequencePart> { number }, 4)
+                .Select(e => e.JoinedText);
+
+            Assert.Equal(new[] { "09", "10", "", "" }, texts);
+        }
+
+        [Fact]
         public void InvalidOrOutOfRangeValues_AreRejectedByTheirPart()
         {
             var number = Part(SequenceType.Decimal);
