@@ -127,8 +127,8 @@ namespace Ralsalor.NavigatorPane.Service
 
 
         /// <summary>
-        /// Rotates the list in place. For "ab|cd" with "|" at 2 the order becomes "|cdab", then
-        /// Switch gives "cd|ab" and Remove gives "cdab".
+        /// Rotates the list in place. For "ab|cd" with "|" at 2 the order becomes "cd|ab", which None
+        /// keeps; Remove gives "cdab" and Switch moves the separator to the front, "|cdab".
         /// </summary>
         private static void InverseLists(IList<MetadataAdornedText> adornedTexts, InversionIndicatorOptions options,
             int indicatorIndex, int indicatorLength)
