@@ -146,23 +146,19 @@ namespace Ralsalor.Cloud.Factories
         /// </summary>
         private static IMarker CreateMarker(ICloudMarker cloudMarker, IMarkerTemplate template, ref int iterator, IList<int> defaultTemplateIds)
         {
-            var wasIteratorIncremented = false;
+            // A marker with its own template takes the next id; document-template markers and
+            // markers without their own template leave the iterator unchanged.
+            if (!cloudMarker.IsDocumentTemplate && template != null)
+            {
+                iterator++;
+            }
 
-            // Ids already claimed as a group's first-marker template are skipped and removed from
-            // the list, so a marker's copied template never reuses one; this mutates the caller's
-            // list, so later calls see fewer reserved ids.
+            // Ids already claimed as a group's first-marker template are then skipped and removed
+            // from the list, so a marker's copied template never reuses one; this mutates the
+            // caller's list, so later calls see fewer reserved ids.
             while (defaultTemplateIds.Contains(iterator))
             {
                 defaultTemplateIds.Remove(iterator);
-                iterator++;
-                wasIteratorIncremented = true;
-            }
-
-            // The iterator only advances here when the skip loop did not move it, so a marker
-            // takes one new id either way; document-template markers and markers without their own
-            // template leave it unchanged.
-            if (!wasIteratorIncremented && !cloudMarker.IsDocumentTemplate && template != null)
-            {
                 iterator++;
             }
 

@@ -174,8 +174,24 @@ namespace Ralsalor.Tests.P007
             Assert.Equal((FrameLineType.Solid, FrameLineType.None), (textBox.CellFeatures.Left.Type, textBox.CellFeatures.Top.Type));
         }
 
-        private string Content() => _container.Resolve<ISerializer>().Serialize<IList<IComponentSettings>>(
-            new List<IComponentSettings> { new TextBoxSettings { Row = 1, DataSource = new ComponentTextDataSource { Text = "L1" } } });
+        [Fact]
+        public void AMarkersOwnTemplateReadFromACloudFileWithoutDocumentsGetsAnIdOfItsOwn()
+        {
+            var adapter = _container.Resolve<ICloudAdapter>();
+            var project = CreateProject();
+            var document = project.Documents.Single();
+            var marker = new Marker { Id = 2, OrderingNumber = 2, NumberOfCopies = 1, MarkingDocument = document, MarkerTemplate = new MarkerTemplate { Id = 2, Content = Content("L2") } };
+            document.Markers.Add(marker);
+            var json = JObject.Parse(Encoding.UTF8.GetString(adapter.ConvertToRawCloud(project)));
+            json.Remove("documents");
+
+            var read = adapter.ConvertRawToRalsalor(Encoding.UTF8.GetBytes(json.ToString())).Documents.Single();
+
+            Assert.Equal((1, 2), (read.MarkerTemplate.Id, read.Markers.Single(m => m.Id == 2).MarkerTemplate.Id));
+        }
+
+        private string Content(string text = "L1") => _container.Resolve<ISerializer>().Serialize<IList<IComponentSettings>>(
+            new List<IComponentSettings> { new TextBoxSettings { Row = 1, DataSource = new ComponentTextDataSource { Text = text } } });
 
         private IProject CreateProject()
         {
