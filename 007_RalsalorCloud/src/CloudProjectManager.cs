@@ -163,6 +163,9 @@ namespace Ralsalor.Cloud
             }
             // Copied before LockId is cleared so the delete call still has the id.
             var lockId = LockId;
+            // Cleared before anything is awaited so a second event arriving meanwhile returns
+            // early.
+            LockId = null;
             try
             {
                 _pingServerTokenSource.Cancel();
@@ -179,9 +182,6 @@ namespace Ralsalor.Cloud
                 _pingServerTask = null;
                 _pingServerTokenSource = null;
             }
-            // Cleared before the awaited delete so a second event arriving meanwhile returns
-            // early.
-            LockId = null;
             await ClearCloudLock(lockId);
             _eventAggregator.GetEvent<ProjectOpenedEvent>().Unsubscribe(_subscriptionToken);
         }

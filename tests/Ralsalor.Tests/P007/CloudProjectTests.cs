@@ -158,6 +158,44 @@ namespace Ralsalor.Tests.P007
         }
 
         [Fact]
+        public async Task TwoProjectsOpenedWhileALockPingIsUnderwayReleaseTheLockOnce()
+        {
+            var manager = _container.Resolve<ICloudProjectManager>();
+            var created = await manager.SaveToCloudAsync(CreateProject(), "Labels", null, new List<int> { 1 });
+            var connection = new CloudConnectionData(created.FileId, created.VersionId, "Labels", 3, true);
+            _container.Resolve<IConnectionDataStorage>().ConnectionData = connection;
+            _server.SlowPing = true;
+            try
+            {
+                Assert.Single(await manager.ReadProjectFromCloudAsync(connection));
+                for (var i = 0; i < 80 && !_server.Requests.Contains("PUT /Cloud/lock"); i++)
+                {
+                    await Task.Delay(100);
+                }
+                // Published on a context that, like the program's UI thread, resumes the handlers
+                // and keeps what they throw.
+                var context = new UiContext();
+                SynchronizationContext.SetSynchronizationContext(context);
+                var opened = _container.Resolve<IEventAggregator>().GetEvent<ProjectOpenedEvent>();
+                opened.Publish(new SqliteConnectionData(string.Empty));
+                opened.Publish(new SqliteConnectionData(string.Empty));
+                SynchronizationContext.SetSynchronizationContext(null);
+                for (var i = 0; i < 50 && _server.Lock != null; i++)
+                {
+                    await Task.Delay(100);
+                }
+                await Task.Delay(500);
+
+                Assert.Empty(context.Thrown);
+                Assert.Single(_server.Requests, request => request == "DELETE /Cloud/lock");
+            }
+            finally
+            {
+                File.Delete(connection.FilePath);
+            }
+        }
+
+        [Fact]
         public void OldFrameValuesInCloudJsonAreRepairedIntoCellFeaturesWhenRead()
         {
             var adapter = _container.Resolve<ICloudAdapter>();
@@ -258,6 +296,27 @@ namespace Ralsalor.Tests.P007
         private sealed class ProgramVersion : IRalsalorVersionService
         {
             public string Version => "4.2.0";
+        }
+
+        /// <summary>Test double: runs what is posted on the thread pool and records what it throws.</summary>
+        private sealed class UiContext : SynchronizationContext
+        {
+            public readonly List<Exception> Thrown = new List<Exception>();
+            public override void Post(SendOrPostCallback d, object state) => ThreadPool.QueueUserWorkItem(_ =>
+            {
+                SetSynchronizationContext(this);
+                try
+                {
+                    d(state);
+                }
+                catch (Exception exception)
+                {
+                    lock (Thrown)
+                    {
+                        Thrown.Add(exception);
+                    }
+                }
+            });
         }
 
         /// <summary>Test double: records the warnings shown.</summary>

@@ -42,6 +42,8 @@ namespace Ralsalor.Tests.P007
         public bool LockedByOther { get; set; }
         /// <summary>Lock pings and shares are refused as the server refuses: no content, an error.</summary>
         public bool Refuse { get; set; }
+        /// <summary>Lock pings are answered a second late, as over a slow connection.</summary>
+        public bool SlowPing { get; set; }
         public const string Refusal = "The file is not locked by this user.";
         public Dictionary<string, string> Shares { get; } = new Dictionary<string, string>();
         public List<string> Requests { get; } = new List<string>();
@@ -72,6 +74,10 @@ namespace Ralsalor.Tests.P007
                 }
 
                 var reply = Handle(request, body, context.Request.QueryString);
+                if (SlowPing && request == "PUT /Cloud/lock")
+                {
+                    await Task.Delay(1000);
+                }
                 var bytes = reply as byte[] ?? Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(reply));
                 context.Response.StatusCode = reply == null ? 404 : 200;
                 context.Response.ContentLength64 = bytes.Length;
