@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
@@ -32,13 +33,21 @@ namespace Ralsalor.Core.Helpers
                 new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.None));
 
         /// <summary>
-        /// Only the first value set on a CustomRichTextBox with a view model, a document, a leading
-        /// Paragraph and a collection is wired fully; any other ICustomRichTextBox gets only the
-        /// structure-change handler. Handlers are added on every call and never removed, so setting
-        /// the value twice subscribes twice.
+        /// Detaches the handlers that the last value attached.
+        /// </summary>
+        private static readonly DependencyProperty DetachHandlersProperty =
+            DependencyProperty.RegisterAttached("DetachHandlers", typeof(Action), typeof(ParagraphHelper));
+
+        /// <summary>
+        /// A value set on a CustomRichTextBox with a view model, a document, a leading Paragraph and
+        /// a collection is wired fully; any other ICustomRichTextBox gets only the structure-change
+        /// handler. The handlers of the previous value are detached first, so setting the value
+        /// again or clearing it leaves no earlier subscription behind.
         /// </summary>
         private static void ParagraphContentChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
+            (d.GetValue(DetachHandlersProperty) as Action)?.Invoke();
+
             if (d is CustomRichTextBox customRichTextBox && customRichTextBox.DataContext is ICustomRichTextBoxViewModel viewModel
                                                          && customRichTextBox.Document is { } document
                                                          && document.Blocks.FirstBlock is Paragraph paragraph
@@ -71,13 +80,25 @@ namespace Ralsalor.Core.Helpers
 
                 // The lambda captures this paragraph, so later collection changes always edit the
                 // paragraph found here, not whatever the document holds later.
-                viewModel.ModelInlineContent.CollectionChanged += (sender, eventArg) => OnCollectionChanged(paragraph, sender, eventArg);
+                var modelInlineContent = viewModel.ModelInlineContent;
+                NotifyCollectionChangedEventHandler collectionChanged = (sender, eventArg) => OnCollectionChanged(paragraph, sender, eventArg);
+                modelInlineContent.CollectionChanged += collectionChanged;
+
+                d.SetValue(DetachHandlersProperty, new Action(() =>
+                {
+                    customRichTextBox.TextValueChanged -= viewModel.OnTextValueChanged;
+                    customRichTextBox.DocumentStructureChanged -= OnDocumentStructureChanged;
+                    modelInlineContent.CollectionChanged -= collectionChanged;
+                }));
 
                 return;
             }
 
             if (d is ICustomRichTextBox richTextBox)
+            {
                 richTextBox.DocumentStructureChanged += OnDocumentStructureChanged;
+                d.SetValue(DetachHandlersProperty, new Action(() => richTextBox.DocumentStructureChanged -= OnDocumentStructureChanged));
+            }
         }
 
         /// <summary>
