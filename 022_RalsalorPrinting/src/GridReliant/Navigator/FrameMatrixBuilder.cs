@@ -31,7 +31,7 @@ namespace Ralsalor.Printing.GridReliant.Navigator
             // it.
             if (frameMatrix[settings.Col][settings.Row] == FrameLine.Undefined)
             {
-                frameMatrix[settings.Col][settings.Row] = settings.FrameLeft == FrameLeft.Left ? FrameLine.Exist : FrameLine.NotExist;
+                frameMatrix[settings.Col][settings.Row] = settings.FrameLeft == FrameLeft.Solid ? FrameLine.Solid : FrameLine.Dotted;
             }
 
             if (settings.ColSpan > 1)
@@ -49,7 +49,7 @@ namespace Ralsalor.Printing.GridReliant.Navigator
             // The right border is read at Col+1 of the first row only.
             if (frameMatrix[settings.Col + 1][settings.Row] == FrameLine.Undefined)
             {
-                frameMatrix[settings.Col + 1][settings.Row] = settings.FrameRight == FrameRight.Right ? FrameLine.Exist : FrameLine.NotExist;
+                frameMatrix[settings.Col + 1][settings.Row] = settings.FrameRight == FrameRight.Solid ? FrameLine.Solid : FrameLine.Dotted;
             }
         }
 
@@ -76,7 +76,7 @@ namespace Ralsalor.Printing.GridReliant.Navigator
         {
             if (frameMatrix[settings.Row][settings.Col] == FrameLine.Undefined)
             {
-                frameMatrix[settings.Row][settings.Col] = settings.FrameTop == FrameTop.Top ? FrameLine.Exist : FrameLine.NotExist;
+                frameMatrix[settings.Row][settings.Col] = settings.FrameTop == FrameTop.Solid ? FrameLine.Solid : FrameLine.Dotted;
             }
 
             if (settings.RowSpan > 1)
@@ -93,7 +93,7 @@ namespace Ralsalor.Printing.GridReliant.Navigator
             // The bottom border is read at Row+1 of the first column only.
             if (frameMatrix[settings.Row + 1][settings.Col] == FrameLine.Undefined)
             {
-                frameMatrix[settings.Row + 1][settings.Col] = settings.FrameBottom == FrameBottom.Bottom ? FrameLine.Exist : FrameLine.NotExist;
+                frameMatrix[settings.Row + 1][settings.Col] = settings.FrameBottom == FrameBottom.Solid ? FrameLine.Solid : FrameLine.Dotted;
             }
         }
     }
