@@ -176,8 +176,8 @@ namespace Ralsalor.Printing.GridReliant.ViewModel
 
         /// <summary>
         /// Null values, or the side that is already active, are ignored. Switching sides sets
-        /// _isSideChanged so that the first column-change callback from the regenerated selector
-        /// does not overwrite the reference.
+        /// _isSideChanged while the selector is regenerated, so its column-change callback does not
+        /// overwrite the reference; it is cleared after, so the user's next check counts.
         /// </summary>
         private void RefreshPreview(int? value)
         {
@@ -190,6 +190,7 @@ namespace Ralsalor.Printing.GridReliant.ViewModel
                 SelectedCellId,
                 Part, _controller, _activeSide,
                 OnColumnHasChanged, _resolution);
+            _isSideChanged = false;
         }
 
         public void Initialize(IVariableSequencePart part, INavigatorViewModelCore navigatorViewModel, IResolution resolution)
@@ -251,8 +252,7 @@ namespace Ralsalor.Printing.GridReliant.ViewModel
 
             var column = activeTargetCells.First();
 
-            // Skips one callback right after a side change. The flag is only consumed once a
-            // single checked cell exists.
+            // Skips the callback of the selector being regenerated after a side change.
             if (_isSideChanged)
             {
                 _isSideChanged = false;
