@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Ralsalor.Common.Models.Barcodes
 {
-    public class Gs1Content
+    public partial class Gs1Content
     {
         /// <summary>
         /// Data starts as an empty list, so content with no elements is empty rather than null.

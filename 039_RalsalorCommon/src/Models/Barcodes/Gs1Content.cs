@@ -4,7 +4,7 @@ namespace Ralsalor.Common.Models.Barcodes
     /// Pair of strings: the value passed to the encoder, which holds separator characters, and the
     /// bracketed text printed below the barcode.
     /// </summary>
-    public class Gs1Content
+    public partial class Gs1Content
     {
         public Gs1Content(string encodedValue, string humanReadableValue)
         {
