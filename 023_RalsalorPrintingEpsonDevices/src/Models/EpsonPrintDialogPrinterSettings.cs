@@ -162,7 +162,7 @@ namespace Ralsalor.Printing.EpsonDevices.Models
 
         private void Init()
         {
-            // Custom means no stored settings were found for this device and media.
+            // Custom means saved settings, not the defaults, were applied for this device and media.
             IsCustom = !printSettingsService.ApplyStoredSettingsTo(this, DeviceId, MediaDimensionId);
             IsDirty = false;
         }
